@@ -1,0 +1,34 @@
+using Belmebex.AI_Shared;
+using Belmebex.Game;
+
+namespace Belmebex.AI_Opponents.Barbarian
+{
+	public class BestMoveCalculatorMaxEvalBased : AI_Opponents.BestMoveCalculatorMaxEvalBased
+	{
+		public BestMoveCalculatorMaxEvalBased(int movesEvaluatedPerMove, int dummy)
+			: base(movesEvaluatedPerMove, dummy)
+		{
+		}
+
+		public override string Description
+		{
+			get
+			{
+				return "Barbarian";
+			}
+		}
+
+		public override int AlgorithmStrength
+		{
+			get
+			{
+				return 5;
+			}
+		}
+
+		protected override Engines.Base CreateEngine()
+		{
+			return Engines.Base.Create_Barbarian();
+		}
+	}
+}

@@ -1,0 +1,54 @@
+namespace NGDDHLCEMKBAJNGOFDJKOCILJNKBKJFCPJBL
+{
+    internal class ComponentComparer : System.Collections.Generic.IComparer<int>
+    {
+        private int componentIndex;
+        private bool ascending;
+        private BOGPCKLCCEAOJPHFPMFDCAADNKMFGFHDOJOG.JBBIMDILKIOJGEKKNKMGEPDKICLMIJLEGODC[] vectors;
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal ComponentComparer()
+        {
+            CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal void Prepare(int index, bool sortAscending, BOGPCKLCCEAOJPHFPMFDCAADNKMFGFHDOJOG.JBBIMDILKIOJGEKKNKMGEPDKICLMIJLEGODC[] items)
+        {
+            componentIndex = index;
+            ascending = sortAscending;
+            vectors = items;
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public int Compare(int x, int y)
+        {
+            if (x == y)
+            {
+                return 0;
+            }
+            float difference = vectors[x].FMALIIHCENEFKMEMLFJANFEGDHOKKFMCLCAJ[componentIndex] - vectors[y].FMALIIHCENEFKMEMLFJANFEGDHOKKFMCLCAJ[componentIndex];
+            if (ascending)
+            {
+                if (difference < -float.Epsilon)
+                {
+                    return -1;
+                }
+                else if (difference > +float.Epsilon)
+                {
+                    return +1;
+                }
+                return 0;
+            }
+            else
+            {
+                if (difference < -float.Epsilon)
+                {
+                    return +1;
+                }
+                else if (difference > +float.Epsilon)
+                {
+                    return -1;
+                }
+                return 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// BattleType
+    /// </summary>
+    public enum BattleType
+    {
+        Exact,
+        Random
+    }
+}

@@ -1,0 +1,11 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// ContinentStateModificationType
+    /// </summary>
+    public enum ContinentStateModificationType
+    {
+        Player,
+        FOWStatusDisplay
+    }
+}

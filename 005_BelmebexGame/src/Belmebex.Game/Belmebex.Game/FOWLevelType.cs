@@ -1,0 +1,13 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// FOW level type
+    /// </summary>
+    public enum FOWLevelType
+    {
+        /// <summary>Light</summary>
+        Light,
+        /// <summary>Dark</summary>
+        Dark
+    }
+}

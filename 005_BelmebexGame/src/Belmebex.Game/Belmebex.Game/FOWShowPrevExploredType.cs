@@ -1,0 +1,12 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// FOWShowPrevExploredType
+    /// </summary>
+    public enum FOWShowPrevExploredType
+    {
+        Completely,
+        Outline,
+        Not
+    }
+}

@@ -1,0 +1,7 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// FOWVisibilityChangedDelegate
+    /// </summary>
+    internal delegate void FOWVisibilityChangedDelegate(FOWStatusType value, FOWStatusType newv);
+}

@@ -1,0 +1,10 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// GameStateOptimizationType
+    /// </summary>
+    public enum GameStateOptimizationType
+    {
+        None
+    }
+}

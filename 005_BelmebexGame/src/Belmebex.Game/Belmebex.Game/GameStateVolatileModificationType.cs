@@ -1,0 +1,14 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// GameStateVolatileModificationType
+    /// </summary>
+    public enum GameStateVolatileModificationType
+    {
+        GameStatus,
+        Started,
+        PossibleSeaNeighbors,
+        PlayerDescription,
+        TurnCount
+    }
+}

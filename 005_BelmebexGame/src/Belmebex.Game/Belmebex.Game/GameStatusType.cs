@@ -1,0 +1,12 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// GameStatusType
+    /// </summary>
+    public enum GameStatusType
+    {
+        Placing,
+        Playing,
+        Ended
+    }
+}

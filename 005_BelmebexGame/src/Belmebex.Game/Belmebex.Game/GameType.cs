@@ -1,0 +1,11 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// GameType
+    /// </summary>
+    public enum GameType
+    {
+        Conquest,
+        Explore
+    }
+}

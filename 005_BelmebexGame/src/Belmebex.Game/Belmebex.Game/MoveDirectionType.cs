@@ -1,0 +1,13 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// MoveDirectionType
+    /// </summary>
+    public enum MoveDirectionType
+    {
+        None,
+        New,
+        TakeForward,
+        TakeBack
+    }
+}

@@ -1,0 +1,11 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// NewGameSettingsProfileType
+    /// </summary>
+    public enum NewGameSettingsProfileType
+    {
+        Normal,
+        RankingGame
+    }
+}

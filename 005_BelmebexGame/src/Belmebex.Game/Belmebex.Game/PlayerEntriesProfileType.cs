@@ -1,0 +1,12 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// PlayerEntriesProfileType
+    /// </summary>
+    public enum PlayerEntriesProfileType
+    {
+        ComputerGame,
+        ComputerGameRandom,
+        NetworkGame
+    }
+}

@@ -1,0 +1,14 @@
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// TerritoryStateModificationType
+    /// </summary>
+    public enum TerritoryStateModificationType
+    {
+        Player,
+        Armies,
+        AddNeighbor,
+        RemoveNeighbor,
+        FOWStatusDisplay
+    }
+}

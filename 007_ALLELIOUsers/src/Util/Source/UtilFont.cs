@@ -1,0 +1,7 @@
+namespace Belmebex.GlobalUtil
+{
+	public class UtilFont
+	{
+		static UtilFont() {}
+	}
+}

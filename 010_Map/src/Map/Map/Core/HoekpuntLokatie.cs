@@ -1,0 +1,12 @@
+namespace Belmebex.Map
+{
+    public enum HoekpuntLokatie
+    {
+        Linksboven,
+        Rechtsboven,
+        Rechts,
+        Rechtsonder,
+        Linksonder,
+        Links
+    }
+}

@@ -1,0 +1,9 @@
+namespace Belmebex.Map
+{
+    public enum MapModificationType
+    {
+        ColorNoContinent,
+        Image,
+        SkinType,
+    }
+}

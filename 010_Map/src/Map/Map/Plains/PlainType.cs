@@ -1,0 +1,12 @@
+namespace Belmebex.Map.Plains
+{
+    /// <summary>
+    /// Type vlakte
+    /// </summary>
+    public enum PlainType
+    {
+        Polar,
+        Moderate,
+        Desert,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Belmebex.Map.Roads
+{
+    /// <summary>
+    /// RoadType waardes
+    /// </summary>
+    public enum RoadType
+    {
+        WaterToWater,
+        TerritoryToTerritory,
+        TerritoryToWater,
+    }
+}

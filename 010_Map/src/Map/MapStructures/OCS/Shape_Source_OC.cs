@@ -1,0 +1,105 @@
+using System;
+using System.Drawing;
+
+namespace Belmebex.Map.MapStructures.OCS
+{
+    [Serializable]
+    public class Shape_Source_OC : Shape_Source
+    {
+        internal Shape_Source_OC(Adjustment_Source source, Point[] boundariesOnlyPoints)
+            : base(source, boundariesOnlyPoints)
+        {
+        }
+
+        private bool Match_LSS(int index1, int index2, bool shape1_can_have_entrance, bool shape2_can_have_entrance)
+        {
+            if (shape1_can_have_entrance)
+            {
+                if (_countEntrance_LSS[index1] != 1)
+                {
+                    return false;
+                }
+            }
+            else
+            {
+                if (_countEntrance_LSS[index1] != 1)
+                {
+                    return false;
+                }
+            }
+
+            if (shape2_can_have_entrance)
+            {
+                if (_countEntrance_LSS[index2] != 1)
+                {
+                    return false;
+                }
+            }
+            else
+            {
+                if (_countEntrance_LSS[index2] != 1)
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        protected override Point[] CalculatePoints(Point[] points)
+        {
+            if (points[0].X < points[points.Length - 1].X)
+            {
+                return points;
+            }
+
+            Point[] newPoints = new Point[points.Length];
+            for (int i = (points.Length - 1), j = 0; i >= 0; i--, j++)
+            {
+                newPoints[j] = points[i];
+            }
+
+            return newPoints;
+        }
+
+        internal bool Stripes_BreadthFirst(int startIndex, bool AtoB, int step, int width, out int atIndex_l, out int atIndex_u)
+        {
+            for (atIndex_l = startIndex; atIndex_l >= 0; atIndex_l--)
+            {
+                atIndex_u = (((atIndex_l + step) < _adjustmentOC.CountPoints_ADJ) ? (atIndex_l + step) : (_adjustmentOC.CountPoints_ADJ - 1));
+
+                while (atIndex_u >= atIndex_l)
+                {
+                    bool foundStripe = ((atIndex_u - atIndex_l) == width);
+                    if (Match_LSS(atIndex_l, atIndex_u, AtoB, foundStripe))
+                    {
+                        return true;
+                    }
+
+                    atIndex_u--;
+                }
+            }
+
+            for (atIndex_l = (startIndex + 1); atIndex_l < _adjustmentOC.CountPoints_ADJ; atIndex_l++)
+            {
+                atIndex_u = (((atIndex_l + step) < _adjustmentOC.CountPoints_ADJ) ? (atIndex_l + step) : (_adjustmentOC.CountPoints_ADJ - 1));
+
+                while (atIndex_u >= atIndex_l)
+                {
+                    bool foundStripe = ((atIndex_u - atIndex_l) == width);
+                    if (Match_LSS(atIndex_l, atIndex_u, AtoB, foundStripe))
+                    {
+                        return true;
+                    }
+
+                    atIndex_u--;
+                }
+            }
+
+            atIndex_l = int.MinValue;
+            atIndex_u = int.MinValue;
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+namespace Belmebex.Map.Plains
+{
+    using System;
+
+    [Serializable]
+    public class Plain
+    {
+        // Fields
+        private int _countGES_MinHeight;
+        private int _geYHigh;
+        private int _geYLow;
+        private int _pYHigh;
+        private int _pYLow;
+        private readonly PlainType _type;
+
+        // Methods
+        public Plain(PlainType _type, int _countGES_MinHeight)
+        {
+            ModuleInitializer.Instance.Initialize();
+            this._type = _type;
+            this._countGES_MinHeight = _countGES_MinHeight;
+            this._geYLow = -2147483648;
+            this._geYHigh = -2147483648;
+            this._pYLow = -2147483648;
+            this._pYHigh = -2147483648;
+        }
+
+        internal void SetHigh(int geYHigh, int pYHigh)
+        {
+            this._geYHigh = geYHigh;
+            this._pYHigh = pYHigh;
+        }
+
+        internal void SetLow(int geYLow, int pYLow)
+        {
+            this._geYLow = geYLow;
+            this._pYLow = pYLow;
+        }
+
+        // Properties
+        public PlainType Type =>
+            this._type;
+
+        public int CountGES_MinHeight =>
+            this._countGES_MinHeight;
+
+        public int GeYLow =>
+            this._geYLow;
+
+        public int GeYHigh =>
+            this._geYHigh;
+
+        public int PYLow =>
+            this._pYLow;
+
+        public int PYHigh =>
+            this._pYHigh;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Belmebex.MapRenderer
+{
+    public enum RenderMapStageType
+    {
+        BeforeGES,
+        AfterGES,
+        AfterTerrArmyIndicators
+    }
+}
