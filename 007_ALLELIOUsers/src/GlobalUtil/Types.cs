@@ -11,7 +11,7 @@ namespace Belmebex.GlobalUtil
     /// Indicates a method used to create Bitmap pixels of a given bitmap array values. Used for testing purposes.
     /// </summary>
     public enum CreateBitmapPixelsType { Random, Controlled,ControlledRandom };
-    public enum EnvironmentType { Unknown, Belmebex, MapEditor };
+    public enum EnvironmentType { Unknown, Belmebex, MapEditor, None = Unknown, Client = Belmebex, Game = Belmebex, Editor = MapEditor };
     public enum LongitudeType { West,East};
     public enum LatitudeType {North, South};
     public enum ModificationType { Added, Modified, Removed}; 

@@ -20,7 +20,7 @@ namespace Belmebex.GlobalUtil
 				}
 			}
 			T[] ret = (T[]) this[countItems];
-			Array.Clear(ret, 0, countItems);
+			System.Array.Clear(ret, 0, countItems);
 			return ret;
 		}
 

@@ -36,7 +36,7 @@ namespace Belmebex.GlobalUtil
 			Point[] newArray = new Point[newLength];
 			if (_count > 0)
 			{
-				Array.Copy(_array, 0, newArray, 0, _count);
+				System.Array.Copy(_array, 0, newArray, 0, _count);
 			}
 			_array = newArray;
 		}
@@ -79,7 +79,7 @@ namespace Belmebex.GlobalUtil
 				EnsureCapacity(_count + countItems);
 			}
 
-			Array.Copy(fa.ToArray(true), startIndex, _array, _count, countItems);
+			System.Array.Copy(fa.ToArray(true), startIndex, _array, _count, countItems);
 			_count += countItems;
 
 			if (_bitIndex != null)
@@ -105,7 +105,7 @@ namespace Belmebex.GlobalUtil
 			{
 				EnsureCapacity(_count + points.Length);
 			}
-			Array.Copy(points, 0, _array, _count, points.Length);
+			System.Array.Copy(points, 0, _array, _count, points.Length);
 			_count += points.Length;
 
 			if (_bitIndex != null)
@@ -144,7 +144,7 @@ namespace Belmebex.GlobalUtil
 			}
 			if (index < _count)
 			{
-				Array.Copy(_array, index, _array, index + 1, _count - index);
+				System.Array.Copy(_array, index, _array, index + 1, _count - index);
 			}
 
 			_array[index] = obj;
@@ -169,8 +169,8 @@ namespace Belmebex.GlobalUtil
 				EnsureCapacity(_count + fa.Count);
 			}
 
-			Array.Copy(_array, index, _array, index + fa.Count, _count - index);
-			Array.Copy(fa.ToArray(true), 0, _array, index, fa.Count);
+			System.Array.Copy(_array, index, _array, index + fa.Count, _count - index);
+			System.Array.Copy(fa.ToArray(true), 0, _array, index, fa.Count);
 			_count += fa.Count;
 
 			if (_bitIndex != null)
@@ -196,12 +196,12 @@ namespace Belmebex.GlobalUtil
 			{
 				if (Contains(obj))
 				{
-					RemoveAt(Array.IndexOf(_array, obj, 0, _count));
+					RemoveAt(System.Array.IndexOf(_array, obj, 0, _count));
 				}
 			}
 			else
 			{
-				int index = Array.IndexOf(_array, obj, 0, _count);
+				int index = System.Array.IndexOf(_array, obj, 0, _count);
 				if (index >= 0)
 				{
 					RemoveAt(index);
@@ -221,7 +221,7 @@ namespace Belmebex.GlobalUtil
 				//preserver order, right to left
 				if (index < _count)
 				{
-					Array.Copy(_array, index + 1, _array, index, _count - index);
+					System.Array.Copy(_array, index + 1, _array, index, _count - index);
 				}
 			}
 			else
@@ -233,15 +233,15 @@ namespace Belmebex.GlobalUtil
 
 		public virtual void Reverse()
 		{
-			Array.Reverse(_array, 0, _count);
+			System.Array.Reverse(_array, 0, _count);
 		}
 		public virtual void Reverse(int index, int length)
 		{
-			Array.Reverse(_array, index, length);
+			System.Array.Reverse(_array, index, length);
 		}
 		public void Sort(IComparer<Point> comparer)
 		{
-			Array.Sort(_array, 0, _count, comparer);
+			System.Array.Sort(_array, 0, _count, comparer);
 		}
 		#endregion
 

@@ -3,12 +3,6 @@ using System.Threading;
 
 namespace Belmebex.GlobalUtil
 {
-	public interface ICacheable
-	{
-		void OnGetFromCache();
-		void OnReturnToCache();
-	}
-
 	[Serializable]
 	public abstract class Cacheable<T> : ICacheable where T : Cacheable<T>
 	{
