@@ -21,6 +21,10 @@ namespace Belmebex.GlobalUtil {
     }
 
 
+    public FastArrayList_IIndex(int initialCapacity, int initialMaxIndex) : this(initialCapacity, initialMaxIndex, false) {
+    }
+
+
     public FastArrayList_IIndex() : this(_defaultInitialCapacity, _defaultInitialMaxIndex, false) {
     }
 

@@ -16,6 +16,9 @@ namespace Belmebex.GlobalUtil
         public FastArrayList_Int32(int initialCapacity, int initialMaxIndex, bool preserveOrder): base(initialCapacity, initialMaxIndex, preserveOrder)
         {}
 
+        public FastArrayList_Int32(int initialCapacity, bool preserveOrder) : this(initialCapacity, FastArrayList_Int32_ReadOnly._defaultInitialMaxIndex, preserveOrder)
+        {}
+
         public FastArrayList_Int32(bool preserveOrder) : this(FastArrayList_Base._defaultInitialCapacity, FastArrayList_Int32_ReadOnly._defaultInitialMaxIndex, preserveOrder)
         {}
 

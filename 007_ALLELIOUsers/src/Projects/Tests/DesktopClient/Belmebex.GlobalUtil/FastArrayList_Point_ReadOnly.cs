@@ -165,6 +165,11 @@ namespace Belmebex.GlobalUtil
             return lengthSegments;
         }
 
+        public Point[] ToArray()
+        {
+            return ToArray(false);
+        }
+
         /// <summary>
         /// Works also if the FAL isn't full yet (so _array.Length != _count)
         /// </summary>
