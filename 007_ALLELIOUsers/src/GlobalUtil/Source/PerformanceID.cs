@@ -19,6 +19,5 @@ namespace Belmebex.GlobalUtil
 				_counts[type] = count + 1;
 			}
 		}
-
 	}
 }
