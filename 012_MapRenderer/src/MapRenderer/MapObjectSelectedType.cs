@@ -9,5 +9,6 @@ namespace Belmebex.MapRenderer
         None = 0,
         Mode_Default = 1,
         Mode_Special = 2,
+        Once = 4,
     }
 }

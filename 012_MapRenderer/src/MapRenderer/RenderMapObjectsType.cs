@@ -11,6 +11,16 @@ namespace Belmebex.MapRenderer
         Dynamic = 2,
         Optional_ContinentNames = 4,
         Optional_TerrPlayerImages = 8,
+        BelowTerritories = 16,
+        AboveTerritories = 32,
+        Territory = 64,
+        Other = 128,
+        MapExtras = 256,
+        Territories = Territory,
+        TerrPlayerImages = Optional_TerrPlayerImages,
+        TerritoriesPlayerImages = Optional_TerrPlayerImages,
+        RoadsAll = BelowTerritories | AboveTerritories,
+        MapImageOnly = Static,
         All = int.MaxValue
     }
 }

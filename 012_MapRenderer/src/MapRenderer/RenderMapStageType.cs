@@ -4,6 +4,11 @@ namespace Belmebex.MapRenderer
     {
         BeforeGES,
         AfterGES,
-        AfterTerrArmyIndicators
+        MapExtras_BeforeVisitedCache,
+        Under,
+        BelowPlayers,
+        ObjectsIndicatorsPlayer,
+        AfterTerrArmyIndicators,
+        OnTop
     }
 }

@@ -20,5 +20,10 @@ namespace Belmebex.MapRenderer
         LeftEqualsRight_Water = 1024,
         Left_Water = 2048,
         Right_Water = 4096,
+
+        LeftCorner = 8192,
+        LeftCorner_Flag = 16384,
+        RightCorner = 32768,
+        RightCorner_Flag = 65536,
     }
 }
