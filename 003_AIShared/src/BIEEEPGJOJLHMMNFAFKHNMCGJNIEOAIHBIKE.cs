@@ -1,61 +1,60 @@
-namespace PLCAHMKABNMNIKEHFLJNHKJNANHNBIKPBFMK
+namespace Belmebex.AI_Shared.Engines.SearchTree
 {
 	using Belmebex.Game;
 	using Belmebex.GlobalUtil;
 
-	internal class BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE : Cacheable<BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE>
+	internal class Node : Cacheable<Node>
 	{
 		internal MoveAI
-			MGHMJLNCEJACLBNCPACDLJJDCBHJOPIFKCJK;
+			Move;
 		internal bool
 			NJDKMMDFKLJNACFOFEMNFAFKAGMAPEIOOKNI;
 
-		internal DLOAAMLPLBDPDFJMOMHFBKEGCKGEFMJHPLMA
-				DLOAAMLPLBDPDFJMOMHFBKEGCKGEFMJHPLMA;
+		internal NodeList
+				ParentList;
 
-		internal DLOAAMLPLBDPDFJMOMHFBKEGCKGEFMJHPLMA
-			GMBBGNECKCOOMPDEAGADKAIGIKJIDNFHENAI;
-		internal DLOAAMLPLBDPDFJMOMHFBKEGCKGEFMJHPLMA
+		internal NodeList
+			Children;
+		internal NodeList
 			CEEIKOKHMGIHHCBFIEHHODMGKGFHOLBHPOHO;
 
-		internal BOGPCKLCCEAOJPHFPMFDCAADNKMFGFHDOJOG.JBBIMDILKIOJGEKKNKMGEPDKICLMIJLEGODC
-				EGOFNLBFJAJJKCNAAJCENPGBDNKIIBALMIIG;
-		internal BOGPCKLCCEAOJPHFPMFDCAADNKMFGFHDOJOG.JBBIMDILKIOJGEKKNKMGEPDKICLMIJLEGODC
-				NAADKECIOCPHOGNOENMAOJNICJGOCJPHKKBJ;
+		internal PlayerValueArray
+				Evaluation;
+		internal PlayerValueArray
+				State;
 
 		internal float
-				CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK;
+				Score;
 		internal float
-				OAIKKKGICCAOFEHMGMBLAHGMGDLCKNNIDNAJ;
+				ScoreBest;
 
 		internal int
-			CJIEBJCFLDNDKCDAOGAAGBNNBHLLIOPBILLE;
+			Depth;
 		internal int
-			IFNLKMLLPGNMJLHCGKIPJGLIIDLHNDOAFGBK;
+			Turn;
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE()
+		private Node()
 		{
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
-			MGHMJLNCEJACLBNCPACDLJJDCBHJOPIFKCJK = new MoveAI();
+			Move = new MoveAI();
 			NJDKMMDFKLJNACFOFEMNFAFKAGMAPEIOOKNI = false;
-			this.DLOAAMLPLBDPDFJMOMHFBKEGCKGEFMJHPLMA = null;
-			EGOFNLBFJAJJKCNAAJCENPGBDNKIIBALMIIG = new BOGPCKLCCEAOJPHFPMFDCAADNKMFGFHDOJOG.JBBIMDILKIOJGEKKNKMGEPDKICLMIJLEGODC(this);
-			CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK = float.MinValue;
-			OAIKKKGICCAOFEHMGMBLAHGMGDLCKNNIDNAJ = float.MinValue;
-			CJIEBJCFLDNDKCDAOGAAGBNNBHLLIOPBILLE = int.MinValue;
-			IFNLKMLLPGNMJLHCGKIPJGLIIDLHNDOAFGBK = int.MinValue;
+			this.ParentList = null;
+			Evaluation = new PlayerValueArray(this);
+			Score = float.MinValue;
+			ScoreBest = float.MinValue;
+			Depth = int.MinValue;
+			Turn = int.MinValue;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE IFIMHPJLGPLMFHKGOLIFEMLBCIPIKBPKPMGF(DLOAAMLPLBDPDFJMOMHFBKEGCKGEFMJHPLMA PPrev)
+		internal static Node Create(NodeList PPrev)
 		{
-			BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE PrevScan = Cacheable<BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE>.GetFromCache();
+			Node PrevScan = Cacheable<Node>.GetFromCache();
 			if (PrevScan == null)
 			{
-				PrevScan = new BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE();
+				PrevScan = new Node();
 			}
-			PrevScan.DLOAAMLPLBDPDFJMOMHFBKEGCKGEFMJHPLMA = PPrev;
+			PrevScan.ParentList = PPrev;
 			return PrevScan;
 
 		}
@@ -64,10 +63,10 @@ namespace PLCAHMKABNMNIKEHFLJNHKJNANHNBIKPBFMK
 		internal void OMLMKCHNENLHGBBCKMHGFIAHPEFDKKLGIMHH()
 		{
 			NJDKMMDFKLJNACFOFEMNFAFKAGMAPEIOOKNI = true;
-			if (GMBBGNECKCOOMPDEAGADKAIGIKJIDNFHENAI != null)
+			if (Children != null)
 			{
-				GMBBGNECKCOOMPDEAGADKAIGIKJIDNFHENAI.ReturnToCache();
-				GMBBGNECKCOOMPDEAGADKAIGIKJIDNFHENAI = null;
+				Children.ReturnToCache();
+				Children = null;
 			}
 			if (CEEIKOKHMGIHHCBFIEHHODMGKGFHOLBHPOHO != null)
 			{
@@ -80,30 +79,30 @@ namespace PLCAHMKABNMNIKEHFLJNHKJNANHNBIKPBFMK
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override void OnGetFromCache()
 		{
-			MGHMJLNCEJACLBNCPACDLJJDCBHJOPIFKCJK.ReUse();
+			Move.ReUse();
 			NJDKMMDFKLJNACFOFEMNFAFKAGMAPEIOOKNI = false;
-			EGOFNLBFJAJJKCNAAJCENPGBDNKIIBALMIIG.ReUse();
-			NAADKECIOCPHOGNOENMAOJNICJGOCJPHKKBJ = null;
-			CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK = float.MinValue;
-			OAIKKKGICCAOFEHMGMBLAHGMGDLCKNNIDNAJ = float.MinValue;
-			CJIEBJCFLDNDKCDAOGAAGBNNBHLLIOPBILLE = int.MinValue;
-			IFNLKMLLPGNMJLHCGKIPJGLIIDLHNDOAFGBK = int.MinValue;
+			Evaluation.ReUse();
+			State = null;
+			Score = float.MinValue;
+			ScoreBest = float.MinValue;
+			Depth = int.MinValue;
+			Turn = int.MinValue;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override void OnReturnToCache()
 		{
-			if (GMBBGNECKCOOMPDEAGADKAIGIKJIDNFHENAI != null)
+			if (Children != null)
 			{
-				GMBBGNECKCOOMPDEAGADKAIGIKJIDNFHENAI.ReturnToCache();
-				GMBBGNECKCOOMPDEAGADKAIGIKJIDNFHENAI = null;
+				Children.ReturnToCache();
+				Children = null;
 			}
 			if (CEEIKOKHMGIHHCBFIEHHODMGKGFHOLBHPOHO != null)
 			{
 				CEEIKOKHMGIHHCBFIEHHODMGKGFHOLBHPOHO.ReturnToCache();
 				CEEIKOKHMGIHHCBFIEHHODMGKGFHOLBHPOHO = null;
 			}
-			DLOAAMLPLBDPDFJMOMHFBKEGCKGEFMJHPLMA = null;
+			ParentList = null;
 		}
 	}
 }

@@ -2,32 +2,32 @@ using System;
 using System.Collections.Generic;
 using Belmebex.GlobalUtil;
 using Belmebex.Game;
-namespace Belmebex.AI{ internal class MoveNodeList:FastArrayList_Cacheable<MoveNode>
-{internal MoveNode Parent;
-internal MoveNode SelectedNode;
+namespace Belmebex.AI_Shared.Engines.SearchTree{ internal class NodeList:FastArrayList_Cacheable<Node>
+{internal Node ParentNode;
+internal Node BestNode;
 internal MoveType MoveTypes;
 internal Dictionary<int,MoveAI>MoveAIByHash;
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-private MoveNodeList(int capacity):base(capacity){AiRuntime.Current.EnsureInitialized();
-Parent=(null);
-SelectedNode=(null);
+private NodeList(int capacity):base(capacity){
+ParentNode=(null);
+BestNode=(null);
 MoveTypes=default(MoveType);
 MoveAIByHash=new Dictionary<int, MoveAI>(capacity);
 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-internal static MoveNodeList Create(int capacity,MoveNode parent){MoveNodeList list=((MoveNodeList)(FastArrayList_Cacheable<MoveNode>.GetFromCache()));
-if((object)(list)==(null)){list=(new MoveNodeList(capacity));
-}list.Parent=(parent);
+internal static NodeList GetFromCache(int capacity,Node parent){NodeList list=((NodeList)(FastArrayList_Cacheable<Node>.GetFromCache()));
+if((object)(list)==(null)){list=(new NodeList(capacity));
+}list.ParentNode=(parent);
 return(list);
 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-public override void Add(MoveNode node){base.Add(node);
+public override void Add(Node node){base.Add(node);
 MoveTypes|=((MoveBase)node.Move).Type;
-MoveAIByHash.Add(node.Move.GetHashCode(),(null));
+MoveAIByHash[node.Move.GetHashCode()]=(null);
 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 public override void Clear(bool clearArray,bool keepCapacity){base.Clear(clearArray,keepCapacity);
-SelectedNode=(null);
+BestNode=(null);
 MoveTypes=default(MoveType);
 MoveAIByHash.Clear();
 }
@@ -42,7 +42,7 @@ public override void OnGetFromCache(){base.OnGetFromCache();
 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 public override void OnReturnToCache(){Clear(false,true);
-Parent=(null);
+ParentNode=(null);
 }
 }
 }

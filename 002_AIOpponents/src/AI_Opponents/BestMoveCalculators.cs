@@ -1,3 +1,4 @@
+global using Engines = Belmebex.AI_Shared.Engines;
 using Belmebex.AI_Shared;
 using Belmebex.Game;
 using System;
@@ -26,6 +27,7 @@ namespace Belmebex.AI_Opponents
 			// recalculate parameters based on speedFactor
 			int movesEvaluatedPerMove = (int)Math.Round(_movesEvaluatedPerMove * speedFactor);
 			int dummy = Int32.MinValue;
+			if (engine == null) engine = CreateEngine();
 
 			return engine.CalculateBestMove(gameState, ref movesEvaluatedPerMove, dummy);
 		}
@@ -57,6 +59,7 @@ namespace Belmebex.AI_Opponents
 			// recalculate parameters based on speedFactor
 			int movesEvaluatedPerMove = Int32.MaxValue;
 			int milliSecondsPerMove = (int)Math.Round(_milliSecondsPerMove * speedFactor);
+			if (engine == null) engine = CreateEngine();
 
 			return engine.CalculateBestMove(gameState, ref movesEvaluatedPerMove, milliSecondsPerMove);
 		}

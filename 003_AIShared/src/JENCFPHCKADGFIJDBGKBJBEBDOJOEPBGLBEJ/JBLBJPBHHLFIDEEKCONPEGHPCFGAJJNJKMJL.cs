@@ -3,34 +3,33 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 namespace MoveSorting
 {
-	internal class MoveScoreComparer : IComparer<PLCAHMKABNMNIKEHFLJNHKJNANHNBIKPBFMK.BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE>
+	internal class MoveScoreComparer : IComparer<Belmebex.AI_Shared.Engines.SearchTree.Node>
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public MoveScoreComparer()
 		{
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		int IComparer<PLCAHMKABNMNIKEHFLJNHKJNANHNBIKPBFMK.BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE>.Compare(PLCAHMKABNMNIKEHFLJNHKJNANHNBIKPBFMK.BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE x, PLCAHMKABNMNIKEHFLJNHKJNANHNBIKPBFMK.BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE y)
+		int IComparer<Belmebex.AI_Shared.Engines.SearchTree.Node>.Compare(Belmebex.AI_Shared.Engines.SearchTree.Node x, Belmebex.AI_Shared.Engines.SearchTree.Node y)
 		{
-			if (Math.Abs(x.CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK - y.CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK) < float.Epsilon)
+			if (Math.Abs(x.Score - y.Score) < float.Epsilon)
 			{
 				return 0;
 			}
-			if (x.CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK <= float.MinValue)
+			if (x.Score <= float.MinValue)
 			{
 				return -1;
 			}
-			if (y.CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK <= float.MinValue)
+			if (y.Score <= float.MinValue)
 			{
 				return 1;
 			}
-			if (y.CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK > x.CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK)
+			if (y.Score > x.Score)
 			{
 				return 1;
 			}
-			if (x.CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK > y.CLPMNKHLGIPPJDPIBOBLLDCNJBOAPKBHGCLK)
+			if (x.Score > y.Score)
 			{
 				return -1;
 			}

@@ -1,6 +1,6 @@
 using System;
 using Belmebex.GlobalUtil;
-using Belmebex.AI_Shared.MoveEvaluation;
+using MoveCandidate = Belmebex.AI_Shared.Engines.SearchTree.Node;
 
 namespace Belmebex.GlobalUtil
 {
@@ -8,6 +8,7 @@ namespace Belmebex.GlobalUtil
 	{
 		internal float[] _maxValues;
 		internal MoveCandidate MoveCandidate;
+		internal float[] PlayerScores { get { return _maxValues; } }
 
 		internal PlayerValueArray(MoveCandidate parent)
 		{

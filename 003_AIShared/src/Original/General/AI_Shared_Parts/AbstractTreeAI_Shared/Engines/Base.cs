@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Belmebex.GlobalUtil;
+using YCalculator = Belmebex.GlobalUtil.YCalculator;
 using Belmebex.Game;
 using Belmebex.AI_Shared.Results.Calculators.InfluenceAnalyzers.Single;
 using Belmebex.AI_Shared.Results.Calculators.InfluenceAnalyzers;
@@ -54,7 +55,7 @@ namespace Belmebex.AI_Shared.Engines
             to.AI_Cooperation_CountTerrPerc = 0;
             to.AI_Cooperation_LinkGuardBonus = 0;
             to.rewardFactor = 1;
-            to.AI_Implementation = GameStatusType.Pending_AddReinforcements;
+            to.AI_Implementation = GameStatusType.Placing;
             return to;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -137,7 +138,7 @@ namespace Belmebex.AI_Shared.Engines
                 new YCalculator.Formula(0, 1, 4, 0.8f, 1),
                 new YCalculator.Formula(4, 0.8f, PlayersCountMax, 0, 1)
             }, 1f, 0f);
-            to.AI_Implementation = GameStatusType.Playing_Attack;
+            to.AI_Implementation = GameStatusType.Playing;
             return to;
         }
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -542,7 +543,7 @@ namespace Belmebex.AI_Shared.Engines
             var n0 = moveFirst;
             while (n0 != null)
             {
-				if (n0.Move.Type == MoveType.GodPlayer_DrawCard)
+				if (n0.Move.Type == MoveType.HandInCards)
 					cards.AddCards(n0.Move.GetCards());
 				if (n0.Children != null)
 					n0 = n0.Children.BestNode;
@@ -552,14 +553,14 @@ namespace Belmebex.AI_Shared.Engines
 			moveParameters.Clear();
 			moveParameters.Add(cards.CardsToInt);
 			int resourceCount = gameState.GameStateConstant.RuleProfile.GetMaxResourceCount(moveFirst.Move.ResourceTypeHandInCards, cards);
-			if (moveFirst.Move.ResourceTypeHandInCards == ResourceType.ArmiesToAddCards)
+			if (moveFirst.Move.ResourceTypeHandInCards == ResourceType.ArmiesToAdd)
 			{
 				int armiesToAdd_Pot = gameState.PlayerTurn.PlayerState.CalcArmiesToAddPotential(UtilConstants.ResourceCount_ArmiesToAddCards_Max);
 				if (resourceCount > armiesToAdd_Pot) resourceCount = armiesToAdd_Pot;
 			}
 			moveParameters.Add(resourceCount);
 			moveParameters.Add((int)moveFirst.Move.ResourceTypeHandInCards);
-			gameState.Create_Move(MoveType.GodPlayer_DrawCard, moveParameters, move, MoveAI.CalcHashCode(MoveType.GodPlayer_DrawCard, moveParameters));
+			gameState.Create_Move(MoveType.HandInCards, moveParameters, move, MoveAI.CalcHashCode(MoveType.HandInCards, moveParameters));
 			return move;
         }
 
@@ -579,7 +580,7 @@ namespace Belmebex.AI_Shared.Engines
 			var move = new MoveAI();
             moveParameters.Clear();
 			moveParameters.Add(toID, fromID, directionOfAttackFrom, directionOfAttackFrom, directionOfAttackFrom);
-			gameState.Create_Move(MoveType.Reinforce_Reinforce, moveParameters, move, MoveAI.CalcHashCode(MoveType.Reinforce_Reinforce, moveParameters));
+			gameState.Create_Move(MoveType.AttackSucces, moveParameters, move, MoveAI.CalcHashCode(MoveType.AttackSucces, moveParameters));
 			return move;
         }
 
@@ -587,7 +588,7 @@ namespace Belmebex.AI_Shared.Engines
         {
 			var move = new MoveAI();
 			moveParameters.Clear();
-			gameState.Create_Move(MoveType.Undefined, moveParameters, move, MoveAI.CalcHashCode(MoveType.Undefined, moveParameters));
+			gameState.Create_Move(MoveType.None, moveParameters, move, MoveAI.CalcHashCode(MoveType.None, moveParameters));
 			return move;
 		}
 
@@ -634,15 +635,15 @@ namespace Belmebex.AI_Shared.Engines
 			var move = rootState.BestNode.Move;
             switch (move.Type)
             {
-				case MoveType.GodPlayer_DrawCard:
+				case MoveType.HandInCards:
 					move = CalculateBestMove_DrawCards(rootState.BestNode);
                     break;
 				
-                case MoveType.Reinforce_2Steps:
-				case MoveType.Attack_ConquerContinent:
+                case MoveType.AttackSuccesSpecial:
+				case MoveType.AttackFailureSpecial:
 					move = TraceAttackLineBack(move);
                     break;
-				case MoveType.GodPlayer_TradeCards:
+				case MoveType.AttackFailure | MoveType.AttackSucces:
 					move = Create_Move_Undefined(move);
 					break;
             }

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using Belmebex.Game;
 using Belmebex.GlobalUtil;
+using YCalculator = Belmebex.GlobalUtil.YCalculator;
 
 
 
@@ -18,13 +19,13 @@ public class Config : ICloneable
 
     //-//Conditions//-//
 
-    internal TerritoryReinforceScoreType TerritoryReinforceScoreType;
+    internal TerritoryReinforceScoreType TerrReinf_score_ForChance;
 
 
 
     //---//Territory//---//
 
-    internal TerritoryContinentOccupiedScoreType TerritoryContinentOccupiedScoreType;
+    internal TerritoryContinentOccupiedScoreType TerrCOcc_score_ForChance;
 
 
 
@@ -32,15 +33,15 @@ public class Config : ICloneable
 
     internal ContinentNotOccupiedScoreType ContinentNotOccupiedScoreType;
 
-    internal ContinentOccupiedScoreType ContinentOccupiedScoreType;
+    internal ContinentOccupiedScoreType ContinentOccupiedScoreTypes;
 
 
 
     //---//Player//---//
 
-    internal PlayerArmiesType PlayerArmiesType;
+    internal PlayerArmiesType godPlayerArmyTypes;
 
-    internal PlayerScoreType PlayerScoreType;
+    internal PlayerScoreType finalAnalysisPlayerArmiesType;
 
 
 
@@ -100,9 +101,49 @@ public class Config : ICloneable
     internal YCalculator.Calculator ReinforceByFoe;
     internal YCalculator.Calculator HoldFOEScoreByTurns;
 
-    internal GameStatusType DistributeArmiesAnalyzerGameStatusType;
+    internal GameStatusType AI_Implementation;
 
     internal bool AllowHold;
+
+    //---//Presets of Engines.Base//---//
+
+    internal bool ForcefullyReinforcePlayer;
+    internal float[] cardBonusDefense_Corr_Perc;
+
+    internal YCalculator.Calculator crossNumberOfPlayersCorrectionFactor;
+    internal YCalculator.Calculator ArmiesToAdd_crossPercentageFaktor;
+    internal YCalculator.Calculator armiesToAddTotalToArmiesCount_Est_crossPercentageFaktor;
+    internal YCalculator.Calculator FaktorContInfluenceBonusOnContinentDesireForCreateTerrOutside;
+    internal YCalculator.Calculator updatePlayerCorrectionPercFactorCalc;
+
+    internal float BonusArmiesPerc_Input_Use;
+    internal float percCardsInterruptFromOutside;
+    internal float percCardsNewToBoard;
+    internal float influenceMinBonus;
+    internal float influenceEstimateThershold;
+    internal float influenceReductionMult;
+    internal float mult_ArmiesToAdd_ContCount;
+    internal float mult_ArmiesToAdd_ContBonus;
+    internal float mult_ArmiesToAdd_DifflvlEndturnBonus;
+    internal float mult_ArmiesToAdd_Land;
+    internal float minPerc_ContinentInfluence;
+    internal float minPerc_TerritoryInfluence;
+    internal float percArmiesInTerrNeeded_ForDefense;
+    internal float mult_ArmiesToAdd_Cards;
+    internal float mult_ArmiesToAdd_Reinforce;
+    internal float score_DestinationTerr_VertexDistanceMult;
+    internal float score_DestinationTerr_SpecifiedCount_Mult;
+    internal float AI_Cooperation_StrengthPerc;
+    internal float AI_Cooperation_CountTerrPerc;
+    internal float rewardFactor;
+
+    internal int cardsCountEstimate;
+    internal int ArmiesToAddFromPlayerCorrectionPerc;
+    internal int percArmiesInState_FromContToCreateTerr_Estimate;
+    internal int percArmies_Continents_ConnectedLands_ReinfMovesPerc;
+    internal int percArmies_Continents_ConnectedLands_InterruptOuterBorders;
+    internal int AI_Cooperation_LinkGuardBonus;
+    internal int AI_Cooperation_ContFull_AddArmyBonus;
 
     #endregion
 
@@ -113,7 +154,7 @@ public class Config : ICloneable
     [MethodImpl(MethodImplOptions.NoInlining)]
     public Config()
     {
-        DistributeArmiesAnalyzerGameStatusType = GameStatusType.Attack;
+        AI_Implementation = GameStatusType.Playing;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

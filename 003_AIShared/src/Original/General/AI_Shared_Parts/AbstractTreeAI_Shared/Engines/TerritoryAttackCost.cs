@@ -1,0 +1,53 @@
+using System;
+using System.Runtime.CompilerServices;
+using Belmebex.Game;
+using Belmebex.Game.Util;
+
+
+namespace Belmebex.AI_Shared.Engines.TerritoryAttackCost
+{
+	/// <summary>
+	/// Expected outcome of an attack or a move over the road between two neighbours (exact calculation, no dice).
+	/// </summary>
+	internal class Calculator
+	{
+		private readonly int playersCountMax;
+		private readonly bool isMultiPlayer;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal Calculator(int playersCountMax, bool isMultiPlayer)
+		{
+			this.playersCountMax = playersCountMax;
+			this.isMultiPlayer = isMultiPlayer;
+		}
+
+		/// <summary>Armies that arrive at dest when armies leave source.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal int CalcArrived(GameStateVolatileAI gameState, int source, int dest, int armies)
+		{
+			int lost = gameState.Terr_SourceDest_ArmiesLost[source, dest];
+			if (lost == int.MaxValue)
+				return 0;
+			int arrived, roadLeft;
+			BattleCalculation.RoadCalculation_Exact(armies, out arrived, lost, out roadLeft);
+			return arrived;
+		}
+
+		/// <summary>Returns true when the attack conquers dest; armiesLeft is then the attacker's, else the defender's.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal bool CalcAttack(GameStateVolatileAI gameState, int source, int dest, int armies, out int arrived, out int armiesLeft)
+		{
+			arrived = CalcArrived(gameState, source, dest, armies);
+			int defenders = gameState.GetTerritoryState(dest).Armies;
+			int attackersLeft, defendersLeft;
+			BattleCalculation.BattleCalculation_Exact(arrived, out attackersLeft, defenders, out defendersLeft);
+			if (defendersLeft == 0 && attackersLeft > 0)
+			{
+				armiesLeft = attackersLeft;
+				return true;
+			}
+			armiesLeft = defendersLeft;
+			return false;
+		}
+	}
+}

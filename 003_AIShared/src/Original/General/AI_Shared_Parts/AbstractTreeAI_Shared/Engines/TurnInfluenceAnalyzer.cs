@@ -1,0 +1,119 @@
+using System;
+using System.Runtime.CompilerServices;
+using Belmebex.Game;
+using Belmebex.GlobalUtil;
+using Belmebex.AI_Shared.Results.Calculators.InfluenceAnalyzers.Single;
+
+
+namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
+{
+	/// <summary>
+	/// Scores a game state per player with the Config whose AI_Implementation is the current game status
+	/// (the first Config when none matches): land, armies, continents held or nearly held,
+	/// reinforcements and cards, less the armies missing on threatened borders.
+	/// </summary>
+	internal class Calculator
+	{
+		private readonly Config[] configs;
+		private readonly TerritoryBonus.Calculator territoryBonus;
+		private readonly TerritoryAttacksMovement.Calculator territoryAttacksMovement;
+		private readonly TerritoryAttackCost.Calculator territoryAttackCost;
+		private int[] continentTerritories;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal Calculator(Config[] configs, TerritoryBonus.Calculator territoryBonus,
+			TerritoryAttacksMovement.Calculator territoryAttacksMovement, TerritoryAttackCost.Calculator territoryAttackCost)
+		{
+			this.configs = configs;
+			this.territoryBonus = territoryBonus;
+			this.territoryAttacksMovement = territoryAttacksMovement;
+			this.territoryAttackCost = territoryAttackCost;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal Config GetConfig(GameStatusType gameStatus)
+		{
+			for (int i = 0; i < configs.Length; i++)
+				if (configs[i].AI_Implementation == gameStatus)
+					return configs[i];
+			return configs[0];
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void CalculateScores(GameStateVolatileAI gameState, PlayerValueArray result)
+		{
+			var config = GetConfig(gameState.GameStatus);
+			int playersCount = gameState.PlayersCount;
+			int continentsCount = gameState.ContinentsCount;
+			result.ReUse_And_InitEmpty(playersCount);
+			var scores = result.PlayerScores;
+			if (continentTerritories == null || continentTerritories.Length != continentsCount * playersCount)
+				continentTerritories = new int[continentsCount * playersCount];
+			Array.Clear(continentTerritories, 0, continentTerritories.Length);
+
+			for (int t = 0; t < gameState.TerritoriesCount; t++)
+			{
+				var ts = gameState.GetTerritoryState(t);
+				int p = ts.Player;
+				if (p < 0 || p >= playersCount)
+					continue;
+				continentTerritories[ts.Continent * playersCount + p]++;
+				float bonus = territoryBonus.GetBonus(gameState, t);
+				scores[p] += ts.Armies + config.mult_ArmiesToAdd_Land * bonus;
+
+				int threat = territoryAttacksMovement.GetThreat(gameState, t);
+				if (threat > 0)
+				{
+					float needed = threat * config.percArmiesInTerrNeeded_ForDefense;
+					if ((config.ContinentOccupiedScoreTypes & ContinentOccupiedScoreType.Armies_NeededForDefense) != 0
+						&& gameState.GetContinentState(ts.Continent).Player == p)
+						needed *= 1f + config.percArmies_Continents_ConnectedLands_InterruptOuterBorders / 100f;
+					if (needed > ts.Armies)
+						scores[p] -= (needed - ts.Armies) * config.minPerc_TerritoryInfluence * 100f * bonus;
+				}
+			}
+
+			for (int c = 0; c < continentsCount; c++)
+			{
+				var cs = gameState.GetContinentState(c);
+				int count = cs.Territories.Count;
+				if (count == 0)
+					continue;
+				for (int p = 0; p < playersCount; p++)
+				{
+					int owned = continentTerritories[c * playersCount + p];
+					if (owned == count)
+						scores[p] += cs.Armies * config.mult_ArmiesToAdd_ContBonus + config.mult_ArmiesToAdd_ContCount;
+					else if (owned > 0)
+					{
+						float perc = (float)owned / count;
+						if ((config.ContinentNotOccupiedScoreType & ContinentNotOccupiedScoreType.PercTerrOccupied) != 0)
+							scores[p] += perc * cs.Armies * config.BonusArmiesPerc_Input_Use * config.mult_ArmiesToAdd_ContBonus;
+						if ((config.ContinentNotOccupiedScoreType & ContinentNotOccupiedScoreType.Conquer) != 0)
+							scores[p] += perc * perc * cs.Armies * config.BonusArmiesPerc_Input_Use;
+					}
+				}
+			}
+
+			for (int p = 0; p < playersCount; p++)
+			{
+				var ps = gameState.GetPlayerState(p);
+				if (ps.Territories.Count == 0)
+				{
+					scores[p] = 0;
+					continue;
+				}
+				if ((config.godPlayerArmyTypes & PlayerArmiesType.ArmiesToAddReinforce_Estimate) != 0)
+					scores[p] += gameState.CalcArmiesToAddReinforce(p, false) * config.mult_ArmiesToAdd_Reinforce;
+				if ((config.godPlayerArmyTypes & PlayerArmiesType.ArmiesToAddCards) != 0)
+				{
+					int cards = ps.Cards.CardsCount;
+					float perc = config.cardBonusDefense_Corr_Perc == null || config.cardBonusDefense_Corr_Perc.Length == 0 ? 1f
+						: config.cardBonusDefense_Corr_Perc[Math.Min(cards, config.cardBonusDefense_Corr_Perc.Length - 1)];
+					scores[p] += cards * config.mult_ArmiesToAdd_Cards * config.cardsCountEstimate * (1f - perc * config.percCardsInterruptFromOutside);
+				}
+				scores[p] *= config.rewardFactor;
+			}
+		}
+	}
+}
