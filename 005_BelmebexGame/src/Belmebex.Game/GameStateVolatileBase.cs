@@ -358,8 +358,8 @@ namespace Belmebex.Game
 		protected FastArrayList_Int32_NoBitIndex GetNextMoveAtom(Boolean forward)
 		{
 			if (forward)
-				return _moveNewTemp._atomsForward.Repurpose();
-			return _moveNewTemp._atomsBackward.Repurpose();
+				return _moveNewTemp._atomsForward.NextItem();
+			return _moveNewTemp._atomsBackward.NextItem();
 		}
 
 		protected virtual Int32 CalcVictoriousPlayer(Int32 attackTerrIndex)
@@ -843,7 +843,7 @@ namespace Belmebex.Game
 		private void ChangeRoadCanBeDeactivated_Package(Int32 road, Boolean canBeDeactivated, Boolean forward)
 		{
 			FastArrayList_Int32_NoBitIndex atom = GetNextMoveAtom(forward);
-			atom.Add((Int32) MoveAtomType.ChangeRoadCanBeDeactivated, road, Convert.ToInt32(canBeDeactivated));
+			atom.Add((Int32) MoveAtomType.ChangeRoadIsActivated, road, Convert.ToInt32(canBeDeactivated));
 		}
 
 		private void ArmiesLost_Package(Int32 terrSource, Int32 terrDest, Int32 x, Int32 y, Boolean forward)
@@ -1439,7 +1439,7 @@ namespace Belmebex.Game
 		private Int32 CalcArmiesMax(Int32 terrAttack, Int32 terrOther, Int32 source)
 		{
 			Int32 maxNew = CalcArmiesMaxToAdd(terrOther);
-			if (_gsConstBase.RoadType == RoadType.SlowLane)
+			if (_gsConstBase.RoadType == BattleType.Exact)
 				maxNew += _terr_SourceDest_ArmiesLost[terrAttack, terrOther];
 			if (maxNew > source - 1)
 				maxNew = source - 1;
@@ -1658,12 +1658,12 @@ namespace Belmebex.Game
 
 			switch (_roads[road].Type)
 			{
-				case RoadType.Expansions:
+				case RoadType.WaterToWater:
 					mesFalse = "noslactivationpossible";
 					mesTrue = "nosldeactivationpossible";
 					break;
-				case RoadType.Highways:
-				case RoadType.TruckRoutes:
+				case RoadType.TerritoryToTerritory:
+				case RoadType.TerritoryToWater:
 					mesFalse = "noroadactivationpossible";
 					mesTrue = "noroaddeactivationpossible";
 					break;
@@ -1723,7 +1723,7 @@ namespace Belmebex.Game
 			Int32 i = 0;
 			while (i < _gsConstBase.Map.GES[ter.GECenter.X, ter.GECenter.Y].Roads.Count)
 			{
-				Road road = _gsConstBase.Map.GES[ter.GECenter.X, ter.GECenter.Y].Roads[i];
+				Belmebex.Map.Roads.Road road = _gsConstBase.Map.GES[ter.GECenter.X, ter.GECenter.Y].Roads[i];
 				FillConnectingTerritories(road.IndexGameState, roadsActivatedOnly, roadsExcluded, distance, _temp_Terrs_Connected);
 				for (Int32 j = 0; j < _temp_Terrs_Connected.Count; j++)
 				{
@@ -1744,7 +1744,7 @@ namespace Belmebex.Game
 			Int32 i = 0;
 			while (i < _gsConstBase.Map.GES[ter.GECenter.X, ter.GECenter.Y].Roads.Count)
 			{
-				Road road = _gsConstBase.Map.GES[ter.GECenter.X, ter.GECenter.Y].Roads[i];
+				Belmebex.Map.Roads.Road road = _gsConstBase.Map.GES[ter.GECenter.X, ter.GECenter.Y].Roads[i];
 				FillConnectingRoads(road.IndexGameState, roadsActivatedOnly, roadsExcluded, distance, _temp_Roads_Connected);
 				for (Int32 j = 0; j < _temp_Roads_Connected.Count; j++)
 				{
@@ -1764,9 +1764,9 @@ namespace Belmebex.Game
 			FillConnectingRoads(roadSource, roadsActivatedOnly, roadsExcluded, distance, _temp_Roads_Connected);
 			for (Int32 i = 0; i < _temp_Roads_Connected.Count; i++)
 			{
-				Road roadCalc = _gsConstBase.Map.Roads[_temp_Roads_Connected[i]];
+				Belmebex.Map.Roads.Road roadCalc = _gsConstBase.Map.Roads[_temp_Roads_Connected[i]];
 				GridElement ege = _gsConstBase.Map.GES[roadCalc.GES[0].X, roadCalc.GES[0].Y];
-				if ((ege.Location & Location.ClosedCurve) == Location.ClosedCurve)
+				if ((ege.Location & GELocationType.TerrCenter) == GELocationType.TerrCenter)
 				{
 					Int32 ege_tsge = ege.ClosedCurve.Territory.IndexGameState;
 					if (!set.Contains(ege_tsge))
@@ -1775,7 +1775,7 @@ namespace Belmebex.Game
 					}
 				}
 				ege = _gsConstBase.Map.GES[roadCalc.GES[roadCalc.GES.Count - 1].X, roadCalc.GES[roadCalc.GES.Count - 1].Y];
-				if ((ege.Location & Location.ClosedCurve) == Location.ClosedCurve)
+				if ((ege.Location & GELocationType.TerrCenter) == GELocationType.TerrCenter)
 				{
 					Int32 ege_tsge = ege.ClosedCurve.Territory.IndexGameState;
 					if (!set.Contains(ege_tsge))
@@ -1814,7 +1814,7 @@ namespace Belmebex.Game
 			if (subtractOne && distance == 0)
 				return;
 
-			Road road = _gsConstBase.Map.Roads[roadSource];
+			Belmebex.Map.Roads.Road road = _gsConstBase.Map.Roads[roadSource];
 			FillConnectingRoads_Internal(road.GES[0], roadsActivatedOnly, roadsExcluded, distance, set);
 			FillConnectingRoads_Internal(road.GES[road.GES.Count - 1], roadsActivatedOnly, roadsExcluded, distance, set);
 		}
@@ -1822,7 +1822,7 @@ namespace Belmebex.Game
 		private void FillConnectingRoads_Internal(Point p, Int32[] roadsActivatedOnly, Int32[] roadsExcluded, Int32 distance, FastArrayList_Int32 set)
 		{
 			GridElement ge = _gsConstBase.Map.GES[p.X, p.Y];
-			if ((ge.Location & Location.ClosedCurve) == Location.ClosedCurve)
+			if ((ge.Location & GELocationType.TerrCenter) == GELocationType.TerrCenter)
 				return;
 			for (Int32 i = 0; i < ge.Roads.Count; i++)
 			{
@@ -1854,7 +1854,7 @@ namespace Belmebex.Game
 				if (copyTerrsCalc <= 0 && roadsConnectedDest.Contains(roadCalc))
 				{
 					_temp_Roads_Connected.Add(roadCalc);
-					if (!seaPresent && _roads[roadCalc].Type == RoadType.Expansions)
+					if (!seaPresent && _roads[roadCalc].Type == RoadType.WaterToWater)
 						seaPresent = true;
 				}
 			}
@@ -1911,7 +1911,7 @@ namespace Belmebex.Game
 				{
 					_fringe_Done_RoadCalc.Add(top);
 
-					List<Road> roads = top._ge.Roads;
+					List<Belmebex.Map.Roads.Road> roads = top._ge.Roads;
 					for (Int32 i = 0, j = roads.Count; i < j; i++)
 					{
 						RoadBase rCalc = _roads[roads[i].IndexGameState];
@@ -2072,7 +2072,7 @@ namespace Belmebex.Game
 					Int32 roadCalc = connected[i];
 					if (!stack.Contains(roadCalc))
 					{
-						Road road = _gsConstBase.Map.Roads[roadCalc];
+						Belmebex.Map.Roads.Road road = _gsConstBase.Map.Roads[roadCalc];
 						Point pNext = UtilConstants.EmptyPoint;
 						if (road.GES[0] == pointScan)
 						{

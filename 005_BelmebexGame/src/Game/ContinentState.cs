@@ -17,7 +17,6 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ContinentState(ContinentState source, GameStateVolatile gsVol) : base(source, gsVol)
 		{
-			_IDisposableBaseClassConstructor();
 			this._utilResource = UtilResource.GetInstance();
 			this._gsVol = gsVol;
 		}
@@ -25,7 +24,6 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ContinentState(int index, GameStateVolatile gsVol) : base(index, gsVol)
 		{
-			_IDisposableBaseClassConstructor();
 			this._utilResource = UtilResource.GetInstance();
 			this._gsVol = gsVol;
 			Belmebex.Map.Map map = this._gsVol.GameStateConstant.Map;
@@ -56,7 +54,7 @@ namespace Belmebex.Game
 				if (this._player != value)
 				{
 					base.Player_Internal = value;
-					this._gsVol.OnContinentPropertyValueChanged(this, ContinentStateProperties.Player, value);
+					this._gsVol.OnContinentPropertyValueChanged(this, ContinentStateModificationType.Player, value);
 				}
 			}
 		}

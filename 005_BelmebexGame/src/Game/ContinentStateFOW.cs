@@ -52,7 +52,7 @@ namespace Belmebex.Game
 				if (this._fowStatusDisplay != value)
 				{
 					this._fowStatusDisplay = value;
-					this._gsVol.OnContinentPropertyValueChanged(this, ContinentStateFOWProperties.FOWStatusDisplay, (int)value);
+					this._gsVol.OnContinentPropertyValueChanged(this, ContinentStateModificationType.FOWStatusDisplay, (int)value);
 				}
 			}
 		}
@@ -69,14 +69,13 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ContinentStateFOW(ContinentState continentState, GameStateVolatileFOW gsVolFOW) : base(continentState, gsVolFOW)
 		{
-			_IDisposableBaseClassConstructor();
 			if (continentState is ContinentStateFOW)
 			{
 				ContinentStateFOW continentStateFOW = (ContinentStateFOW)continentState;
 				this._player_Frozen = continentStateFOW.Player_Frozen;
 				this._fowVisibility = continentStateFOW.FOWVisibility.Clone();
 
-				this._fowVisibility.FOWVisibilityChangedEvent += new OnFOWVisibilityChangedDelegate(_fowVisibility_FOWVisibilityChangedEvent);
+				this._fowVisibility.FOWVisibilityChangedEvent += new FOWVisibilityChangedDelegate(_fowVisibility_FOWVisibilityChangedEvent);
 				this._fowStatusDisplay = continentStateFOW._fowStatusDisplay;
 				
 				return;
@@ -85,13 +84,25 @@ namespace Belmebex.Game
 			this._player_Frozen = -2147483648;
 			this._fowVisibility = new FOWVisibility();
 
-			this._fowVisibility.FOWVisibilityChangedEvent += new OnFOWVisibilityChangedDelegate(_fowVisibility_FOWVisibilityChangedEvent);
+			this._fowVisibility.FOWVisibilityChangedEvent += new FOWVisibilityChangedDelegate(_fowVisibility_FOWVisibilityChangedEvent);
 			this._fowStatusDisplay = FOWStatusType.NeverExplored;
 			if (this._gsVol.GameStateConstant.NewGameSettings.FOWSettings.CommunicateHiddenContinents)
 			{
 				this.FOWVisibility_CommunicateHiddenToCurrentlyExplored();
 			}
 			
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void IncreaseVisibility()
+		{
+			this._fowVisibility.IncreaseVisibility();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void DecreaseVisibility()
+		{
+			this._fowVisibility.DecreaseVisibility();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -148,7 +159,7 @@ namespace Belmebex.Game
 		public override void OnDeserialization(object sender)
 		{
 			base.OnDeserialization(sender);
-			this._fowVisibility.FOWVisibilityChangedEvent += new OnFOWVisibilityChangedDelegate(_fowVisibility_FOWVisibilityChangedEvent);
+			this._fowVisibility.FOWVisibilityChangedEvent += new FOWVisibilityChangedDelegate(_fowVisibility_FOWVisibilityChangedEvent);
 		}
 	}
 }

@@ -115,7 +115,7 @@ namespace Belmebex.Game
             BattleType = Belmebex.Game.BattleType.Random;
             RoadType = Belmebex.Game.BattleType.Exact;
             CardPickingType = Belmebex.Game.BattleType.Random;
-            SkinType = SkinType.Belmebex;
+            SkinType = SkinType.ThreeD;
             VerdeelTerritoriesType = VerdeelTerritoriesType.Normal;
             _currentPlayerEntriesProfileType = PlayerEntriesProfileType.ComputerGame;
             _playerEntriesProfiles = new ArrayList[Enum.GetValues(typeof(PlayerEntriesProfileType)).Length];

@@ -44,7 +44,6 @@ namespace Belmebex.Game
         internal TerritoryStateFOW(TerritoryState src_terr_state, GameStateVolatileFOW gs_vol_fow)
             : base(src_terr_state, gs_vol_fow)
         {
-            AssemblyStartup.Instance.Initialize();
             _gsVolFOW = gs_vol_fow;
             if (src_terr_state is TerritoryStateFOW)
             {
@@ -258,6 +257,24 @@ namespace Belmebex.Game
             }
         }
 
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void ApplyVisibility(bool visible)
+        {
+            // what this territory of the viewpoint lets it see: its neighbors, itself and its connecting roads
+            for (int i = 0; i < _neighbors.Count; i++)
+            {
+                if (visible)
+                    _gsVolFOW.GetTerritoryState(_neighbors[i]).IncreaseVisibility();
+                else
+                    _gsVolFOW.GetTerritoryState(_neighbors[i]).DecreaseVisibility();
+            }
+            if (visible)
+                IncreaseVisibility();
+            else
+                DecreaseVisibility();
+            SetConnectingRoadsVisibility(visible);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void IncreaseVisibility()

@@ -116,7 +116,6 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CardCollectionResource(int[] cards, int resourceCount, ResourceType resourceType)
 		{
-			_IDisposableBaseClassConstructor();
 			CardCollectionResource_Private_Old(cards, resourceCount, resourceType);
 		}
 
@@ -140,7 +139,7 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static new CardCollectionResource CreateOrGetFromCache(int[] cards, int resourceCount, ResourceType resourceType)
 		{
-			CardCollectionResource cardCollection = Cacheable<CardCollectionResource>.GetFromCache();
+			CardCollectionResource cardCollection = Cacheable<CardCollection>.GetFromCache() as CardCollectionResource;
 			if (cardCollection == null)
 			{
 				cardCollection = new CardCollectionResource(cards, resourceCount, resourceType);

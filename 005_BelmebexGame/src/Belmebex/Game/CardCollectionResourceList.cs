@@ -8,7 +8,6 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CardCollectionResourceList(int capacity) : base(capacity)
 		{
-			_IDisposableBaseClassConstructor();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -7,7 +7,6 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ContinentStateAI(ContinentState continentState, GameStateVolatileAI gsVol) : base(continentState, gsVol)
 		{
-			_IDisposableBaseClassConstructor();
 		}
 	}
 }

@@ -10,7 +10,6 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ContinentStateAIFOW(ContinentStateFOW continentStateFOW, GameStateVolatileAIFOW gsVolAIFOW, TerritoryStateAIFOW[] territoryStatesFOW, float armiesToPlacePerCardTypeAvg, Random random) : base(continentStateFOW, gsVolAIFOW)
 		{
-			_IDisposableBaseClassConstructor();
 			this._gsVolAIFOW = gsVolAIFOW;
 			SetVisibility_Private(continentStateFOW, territoryStatesFOW, armiesToPlacePerCardTypeAvg, random);
 		}

@@ -16,8 +16,17 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected ContinentStateBase(int index, GameStateVolatileBase gsVol) : base(index, gsVol)
 		{
-			_IDisposableBaseClassConstructor();
 			this._player = -2147483648;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected ContinentStateBase(ContinentStateBase source, GameStateVolatileBase gsVol) : base(source, gsVol)
+		{
+			this._player = source.Player;
+			this._armies = source.Armies;
+			this._territories = new FastArrayList_Int32(source._territories);
+			this._neighbors = new FastArrayList_Int32(source._neighbors);
+			this._neighborsReferenceCount = (int[])source._neighborsReferenceCount.Clone();
 		}
 
 		internal virtual int Player_Internal

@@ -303,12 +303,12 @@ namespace Belmebex.Game
             {
                 if ((ccr.ResourceType & resourceType) == ccr.ResourceType)
                 {
-                    CardCollectionResource match = ccr.IsMatch(cards, false, this);
+                    CardCollectionResource match = ccr.GetResourceCommonComplement(cards, false, this);
                     if (match != null)
                     {
                         if (match.ResourceType == ResourceType.ArmiesToAdd && match.ResourceCount > maxArmies)
                         {
-                            match.ReplaceInnerResCountWithLower(maxArmies);
+                            match.ResourceCount_Internal = maxArmies;
                         }
                         ((FastArrayList<CardCollectionResource>)pccr).Add(match);
                     }
@@ -324,7 +324,7 @@ namespace Belmebex.Game
             {
                 if ((ccr.ResourceType & resourceType) == ccr.ResourceType && ccr.CardsCount >= numbCardsMin && ccr.CardsCount <= numbCardsMax)
                 {
-                    CardCollectionResource match = ccr.IsMatch(cards, true, this);
+                    CardCollectionResource match = ccr.GetResourceCommonComplement(cards, true, this);
                     if (match != null)
                     {
                         int match_ResCount = match.ResourceCount;
@@ -402,7 +402,7 @@ namespace Belmebex.Game
                     CardCollectionResource ruleProfile = (CardCollectionResource)_cardCollectionsRuleProfileAllowed[i];
                     if (ruleProfile.ResourceType == rt)
                     {
-                        CardCollectionResource match = ruleProfile.IsMatch(cards, true, this);
+                        CardCollectionResource match = ruleProfile.GetResourceCommonComplement(cards, true, this);
                         if (match != null && match.ResourceCount > maxResourcesCount) maxResourcesCount = match.ResourceCount;
                     }//if(ccrp.ResourceType == rt)
                 }//foreach(CardCollectionResource ruleProfile in _cardCollectionsRuleProfile)

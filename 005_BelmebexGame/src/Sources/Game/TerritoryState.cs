@@ -41,7 +41,7 @@ namespace Belmebex.Game
                     int i_playerOld = _player;
                     base.Player_Internal = value;
 
-                    _gsVol.RaiseEventTerritoryStateChanged(this, (int)TerritoryField.Player, i_playerOld);
+                    _gsVol.RaiseEventTerritoryStateChanged(this, (int)TerritoryStateModificationType.Player, i_playerOld);
                 }
             }
         }
@@ -56,7 +56,7 @@ namespace Belmebex.Game
                     int i_armiesOld = _armies;
                     base.Armies_Internal = value;
 
-                    _gsVol.RaiseEventTerritoryStateChanged(this, (int)TerritoryField.Armies, i_armiesOld);
+                    _gsVol.RaiseEventTerritoryStateChanged(this, (int)TerritoryStateModificationType.Armies, i_armiesOld);
                 }
             }
         }
@@ -78,7 +78,7 @@ namespace Belmebex.Game
          
             base.AddNeighbor(neighbor);
 
-            _gsVol.RaiseEventTerritoryStateChanged(this, (int)TerritoryField.Neighbors_Add, neighbor);
+            _gsVol.RaiseEventTerritoryStateChanged(this, (int)TerritoryStateModificationType.AddNeighbor, neighbor);
         }
 
         internal override void RemoveNeighbor(int neighbor)
@@ -86,7 +86,7 @@ namespace Belmebex.Game
 
             base.RemoveNeighbor(neighbor);
 
-            _gsVol.RaiseEventTerritoryStateChanged(this, (int)TerritoryField.Neighbors_Remove, neighbor);
+            _gsVol.RaiseEventTerritoryStateChanged(this, (int)TerritoryStateModificationType.RemoveNeighbor, neighbor);
         }
     }
 }

@@ -18,6 +18,16 @@ namespace Belmebex.Game
         {
         }
 
+        protected TerritoryStateBase(TerritoryStateBase source, GameStateVolatileBase gsVolBase)
+            : base(source, gsVolBase)
+        {
+            _player = source.Player;
+            _armies = source.Armies;
+            _continent = source.Continent;
+            _neighbors = new FastArrayList_Int32(source._neighbors);
+            _count_Neighbors_OtherCont = source._count_Neighbors_OtherCont;
+        }
+
         internal virtual int Player_Internal
         {
             get { return _player; }
@@ -54,7 +64,7 @@ namespace Belmebex.Game
         {
             get
             {
-                if (_gsVolBase.GameStatus == GameStatusType.Playing)//also when ended 
+                if (_gsVolBase.GameStatus != GameStatusType.Placing)//also when ended 
                 {
                     return _gsVolBase.GameStateConstant.RuleProfile.ArmiesMaxPerTerritory;
                 }

@@ -4,7 +4,6 @@ using Belmebex.GlobalUtil;
 
 using Belmebex.Resources;
 
-using Belmebex.Game.Map;
 
 
 
@@ -78,7 +77,7 @@ namespace Belmebex.Game
 
 
 
-                    _gsVol.LogEvent(this, StateLogSubjectType.HasPlaced, Convert.ToInt32(value));
+                    _gsVol.LogEvent(this, PlayerStateModificationType.HasPlaced, Convert.ToInt32(value));
 
                 }
 
@@ -111,7 +110,7 @@ namespace Belmebex.Game
 
 
 
-                    _gsVol.LogEvent(this, StateLogSubjectType.ArmiesLost, Convert.ToInt32(value));
+                    _gsVol.LogEvent(this, PlayerStateModificationType.ArmiesLost, Convert.ToInt32(value));
 
                 }
 
@@ -130,7 +129,7 @@ namespace Belmebex.Game
 
 
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Territory, 0);
+            _gsVol.LogEvent(this, PlayerStateModificationType.Territories, 0);
 
         }
 
@@ -143,7 +142,7 @@ namespace Belmebex.Game
 
 
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Territory, 0);
+            _gsVol.LogEvent(this, PlayerStateModificationType.Territories, 0);
 
         }
 
@@ -156,7 +155,7 @@ namespace Belmebex.Game
 
 
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Continent, 0);
+            _gsVol.LogEvent(this, PlayerStateModificationType.Continents, 0);
 
         }
 
@@ -169,7 +168,7 @@ namespace Belmebex.Game
 
 
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Continent, 0);
+            _gsVol.LogEvent(this, PlayerStateModificationType.Continents, 0);
 
         }
 
@@ -182,9 +181,9 @@ namespace Belmebex.Game
 
 
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Card, 0);
+            _gsVol.LogEvent(this, PlayerStateModificationType.AddCards, 0);
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Cards, new int[] { card });
+            _gsVol.LogEvent(this, PlayerStateModificationType.AddCards, new int[] { card });
 
         }
 
@@ -197,9 +196,9 @@ namespace Belmebex.Game
 
 
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Card, 0);
+            _gsVol.LogEvent(this, PlayerStateModificationType.AddCards, 0);
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Cards, cards);
+            _gsVol.LogEvent(this, PlayerStateModificationType.AddCards, cards);
 
         }
 
@@ -212,7 +211,7 @@ namespace Belmebex.Game
 
 
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Null, 0);
+            _gsVol.LogEvent(this, PlayerStateModificationType.RemoveCards, 0);
 
         }
 
@@ -225,7 +224,7 @@ namespace Belmebex.Game
 
 
 
-            _gsVol.LogEvent(this, StateLogSubjectType.Null, 0);
+            _gsVol.LogEvent(this, PlayerStateModificationType.RemoveCards, 0);
 
         }
 
@@ -240,7 +239,7 @@ namespace Belmebex.Game
 
 
 
-            CardCollectionResourceList cardCollectionResourceList = _gsVolBase.GameStateConstant.RuleProfile.GetPossibleCardCollectionsResource(resourceType, _cards, nArmiesToAddPotential);
+            CardCollectionResourceList cardCollectionResourceList = _gsVolBase.GameStateConstant.RuleProfile.GetPossiblePureCardCollections(resourceType, _cards, nArmiesToAddPotential);
 
             return cardCollectionResourceList;
 

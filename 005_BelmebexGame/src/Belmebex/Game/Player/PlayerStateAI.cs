@@ -32,7 +32,7 @@ namespace Belmebex.Game
 
 
 
-            if (_gsVolBase.GameStateConstant.CardPickingType == CardPickingType.NL)
+            if (_gsVolBase.GameStateConstant.CardPickingType == BattleType.Exact)
             {
 
                 cardType = CardType.Joker;

@@ -47,6 +47,25 @@ namespace Belmebex.Game
 
 
 
+        protected PlayerStateBase(PlayerStateBase playerState, GameStateVolatileBase gsVolBase) : base(playerState, gsVolBase)
+        {
+
+            _territories = new FastArrayList_Int32(playerState._territories);
+
+            _cards = new CardCollection(playerState.Cards);
+
+            _continents = new FastArrayList_Int32(playerState._continents);
+
+
+
+            _hasPlaced = playerState.HasPlaced;
+
+            _armiesLost = playerState.ArmiesLost;
+
+        }
+
+
+
         public FastArrayList_Int32_ReadOnly Territories
         {
 
@@ -308,7 +327,7 @@ namespace Belmebex.Game
             for (int i = 0; i < _territories.Count; i++)
             {
 
-                TerritoryState territoryState = _gsVolBase.GetTerritoryState(_territories[i]);
+                TerritoryStateBase territoryState = _gsVolBase.GetTerritoryState(_territories[i]);
 
 
 
@@ -343,7 +362,7 @@ namespace Belmebex.Game
             for (int i = 0, nCount = _territories.Count; i < nCount; i++)
             {
 
-                TerritoryState territoryState = _gsVolBase.GetTerritoryState(_territories[i]);
+                TerritoryStateBase territoryState = _gsVolBase.GetTerritoryState(_territories[i]);
 
 
 
@@ -393,7 +412,7 @@ namespace Belmebex.Game
 
 
 
-            return _gsVolBase.GameStateConstant.RuleProfile.HasPossibleCardCollectionsResource(ResourceType.All, _cards);
+            return _gsVolBase.GameStateConstant.RuleProfile.HasResult(ResourceType.All, _cards);
 
         }
 

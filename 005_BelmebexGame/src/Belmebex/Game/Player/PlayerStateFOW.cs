@@ -7,7 +7,6 @@ using Belmebex.GlobalUtil;
 
 using Belmebex.Resources;
 
-using Belmebex.Game.Map;
 
 
 
@@ -155,7 +154,7 @@ namespace Belmebex.Game
 
 
 
-                    _gsVol.LogEvent(this, StateLogSubjectType.FOWStatusDisplay, (int)value);
+                    _gsVol.LogEvent(this, PlayerStateModificationType.FOWStatusDisplay, (int)value);
 
                 }
 
@@ -180,6 +179,16 @@ namespace Belmebex.Game
 
 
 
+
+        internal void IncreaseVisibility()
+        {
+            _fowVisibility.IncreaseVisibility();
+        }
+
+        internal void DecreaseVisibility()
+        {
+            _fowVisibility.DecreaseVisibility();
+        }
 
         internal void RevealCurrentlyExplored()
         {

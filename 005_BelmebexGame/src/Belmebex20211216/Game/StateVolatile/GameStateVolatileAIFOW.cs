@@ -187,7 +187,7 @@ namespace Belmebex.Game
                 else
                 {
                     resultCont = (ContinentStateAIFOW)_continents[n];
-                    resultCont.InitData(continents_ObjEngine_FOWCheck[n], territories_ObjAI, avg, random);
+                    resultCont.SetVisibility_Private(continents_ObjEngine_FOWCheck[n], territories_ObjAI, avg, random);
                 }
 
                 continents_ObjAI[n] = resultCont;

@@ -5,6 +5,7 @@ using System.Drawing;
 using Belmebex.GlobalUtil;
 using Belmebex.Map;
 using Belmebex.Map.Roads;
+using GameStateChangeType = Belmebex.Game.RoadModificationType;
 
 #endregion
 

@@ -23,6 +23,24 @@ namespace Belmebex.Game
         private bool _canBeDeactivated;
         #endregion Fields 
 
+        #region Constructors (2) 
+
+        protected RoadBase(Belmebex.Map.Roads.Road mapRoad, GameStateVolatileBase gsVolBase)
+            : base(mapRoad.IndexGameState, gsVolBase)
+        {
+            _armiesLost = mapRoad.ArmiesLost;
+            _isActivated = mapRoad.IsActivated;
+            _canBeDeactivated = true;
+        }
+
+        protected RoadBase(RoadBase road, GameStateVolatileBase gsVolBase)
+            : base(road, gsVolBase)
+        {
+            CopyDataFrom(road);
+        }
+
+        #endregion Constructors 
+
         #region Properties (7) 
 
         public float ArmiesLost

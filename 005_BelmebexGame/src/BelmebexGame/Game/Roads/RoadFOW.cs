@@ -3,6 +3,7 @@
 using System;
 using Belmebex.GlobalUtil;
 using System.Runtime.Serialization;
+using GameStateChangeType = Belmebex.Game.RoadModificationType;
 
 #endregion
 
@@ -158,6 +159,16 @@ namespace Belmebex.Game
         }
 
         #endregion Methods
+
+        internal void IncreaseVisibility()
+        {
+            _fowVisibility.IncreaseVisibility();
+        }
+
+        internal void DecreaseVisibility()
+        {
+            _fowVisibility.DecreaseVisibility();
+        }
 
         internal void BeginUpdate()
         {

@@ -340,7 +340,7 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
 		protected override CardType GetNewCard()
 		{
-			if (this._gsConstAI.CardPickingType == DeckPickingType.DetermineCardWithCompleteDeck)
+			if (this._gsConstAI.CardPickingType == BattleType.Exact)
 			{
 				return CardType.Joker;
 			}
@@ -676,7 +676,7 @@ namespace Belmebex.Game
 						for (Int32 i = 0; i < possible_ServeMe.Count; i++) {
 							CardCollectionResource ccr = possible_ServeMe[i];
 							if (hic_MaxResCount) {
-								ccr.EstimateResourceCountMax(this._gsConstAI.RuleProfile.CardChanceCalculator.EstimateMaxResourceCount(ResourceType.ActivationRoad, ccr.CardsCount));
+								ccr.ResourceCount_Internal = this._gsConstAI.RuleProfile.CardChanceCalculator.EstimateMaxResourceCount(ResourceType.ActivationRoad, ccr.CardsCount);
 							}
 							if (ccr.ResourceCount > 0) {
 								pt_new.HasHandedInCards_Internal = true;
@@ -700,7 +700,7 @@ namespace Belmebex.Game
 						for (Int32 i = 0; i < possible_ServeMe.Count; i++) {
 							CardCollectionResource ccr = possible_ServeMe[i];
 							if (hic_MaxResCount) {
-								ccr.EstimateResourceCountMax(this._gsConstAI.RuleProfile.CardChanceCalculator.EstimateMaxResourceCount(ResourceType.ActivationSeaBelmebex, ccr.CardsCount));
+								ccr.ResourceCount_Internal = this._gsConstAI.RuleProfile.CardChanceCalculator.EstimateMaxResourceCount(ResourceType.ActivationSeaBelmebex, ccr.CardsCount);
 							}
 							if (ccr.ResourceCount > 0) {
 								pt_new.HasHandedInCards_Internal = true;
@@ -792,7 +792,7 @@ namespace Belmebex.Game
 				return false;
 			}
 
-			Belmebex.Game.Influence.Attack.Influence i = this._influenceAttackCalculator.GetInfluence(source, dest);
+			Belmebex.Game.Influence.Attack.Influence i = (Belmebex.Game.Influence.Attack.Influence) this._influenceAttackCalculator.GetInfluence(source, dest);
 			if (i.Count <= 0) {
 				return false;
 			}
@@ -806,7 +806,7 @@ namespace Belmebex.Game
 
 			Int32 new_armies_dest = armies_attacking_lost - this._territories[dest].Armies;
 
-			Belmebex.Game.Influence.Attack.Influence inf = this._influenceAttackCalculator.GetInfluence(source, dest);
+			Belmebex.Game.Influence.Attack.Influence inf = (Belmebex.Game.Influence.Attack.Influence) this._influenceAttackCalculator.GetInfluence(source, dest);
 
 			Array.Clear(this._terrPerPlayerConquered_AttackSpecial, 0, this._terrPerPlayerConquered_AttackSpecial.Length);
 
@@ -828,7 +828,7 @@ namespace Belmebex.Game
 				this.OccupyTerritory_Package(i, 1, this._playerTurn.Player, this._territories[i].Armies, this._territories[i].Player, false);
 				cardsWonCount++;
 				this._terrPerPlayerConquered_AttackSpecial[this._territories[i].Player]++;
-				inf = this._influenceAttackCalculator.GetInfluence(source, i);
+				inf = (Belmebex.Game.Influence.Attack.Influence) this._influenceAttackCalculator.GetInfluence(source, i);
 				i = inf.Previous;
 			}
 
@@ -875,7 +875,7 @@ namespace Belmebex.Game
 		private void Create_Move_AttackSuccesSpecial(Int32 source, Int32 dest, Int32 streets, Int32 influenceStreet_1_Exponent, Int32 armies_attacking_lost, Boolean key_bool) {
 			this._moveNewTemp = this.GetMoveNewTemp();
 
-			Belmebex.Game.Influence.Attack.Influence inf = this._influenceAttackCalculator.GetInfluence(source, dest);
+			Belmebex.Game.Influence.Attack.Influence inf = (Belmebex.Game.Influence.Attack.Influence) this._influenceAttackCalculator.GetInfluence(source, dest);
 
 			Array.Clear(this._terrPerPlayerConquered_AttackSpecial, 0, this._terrPerPlayerConquered_AttackSpecial.Length);
 			this._terrConquered_AttackSpecial.Clear();
@@ -902,7 +902,7 @@ namespace Belmebex.Game
 				cardsWonCount++;
 				this._terrConquered_AttackSpecial.Add(i);
 				this._terrPerPlayerConquered_AttackSpecial[this._territories[i].Player]++;
-				inf = this._influenceAttackCalculator.GetInfluence(source, i);
+				inf = (Belmebex.Game.Influence.Attack.Influence) this._influenceAttackCalculator.GetInfluence(source, i);
 				i = inf.Previous;
 			}
 

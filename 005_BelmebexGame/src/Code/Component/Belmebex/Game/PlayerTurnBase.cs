@@ -1,6 +1,7 @@
 using System;
 using Belmebex.Map.Roads;
 using Belmebex.GlobalUtil;
+using PlayerTurnParamNames = Belmebex.Game.GameStateVolatile.PlayerTurnParamNames;
 
 
 
@@ -149,7 +150,7 @@ namespace Belmebex.Game
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual Boolean CanEndTurn()
         {
-            if (_gsVolBase.GameStatus != GameStatusType.Playing && _gsVolBase.GameStatus != GameStatusType.ArmiesToAdd)
+            if (_gsVolBase.GameStatus != GameStatusType.Playing && _gsVolBase.GameStatus != GameStatusType.Placing)
                 return (false);
 
             if (_gsVolBase.GameStatus == GameStatusType.Playing)
@@ -158,7 +159,7 @@ namespace Belmebex.Game
                     return (false);
             }
             
-            if (_gsVolBase.GameStatus == GameStatusType.ArmiesToAdd)
+            if (_gsVolBase.GameStatus == GameStatusType.Placing)
             {
                 if (this._armiesToAdd > 0)
                     return (false);
@@ -190,11 +191,11 @@ namespace Belmebex.Game
 
             switch (rt)
             {
-                case RoadType.Sea:
+                case RoadType.WaterToWater:
                     return (_roadActionTypeToDo == ResourceType.ActivationSeaBelmebex);
 
-                case RoadType.CompleteEntry:
-                case RoadType.BoundedEntry:
+                case RoadType.TerritoryToTerritory:
+                case RoadType.TerritoryToWater:
                     return (_roadActionTypeToDo == ResourceType.ActivationRoad);
             }
 

@@ -1,0 +1,22 @@
+using System;
+
+namespace Belmebex.Game
+{
+    /// <summary>
+    /// Who plays a seat of a game: name, kind of player and, for an AI, its personality.
+    /// </summary>
+    [Serializable]
+    public class PlayerDescription
+    {
+        public string Name;
+        public PlayerType PlayerType;
+        public PersonalityAI PersonalityAI;
+
+        public PlayerDescription(string name, PlayerType playerType, PersonalityAI personalityAI)
+        {
+            Name = name;
+            PlayerType = playerType;
+            PersonalityAI = personalityAI;
+        }
+    }
+}
