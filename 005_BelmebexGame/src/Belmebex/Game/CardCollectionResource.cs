@@ -37,6 +37,15 @@ namespace Belmebex.Game
 			}
 		}
 
+		public CardType EersteCard
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this._cards[0];
+			}
+		}
+
 		public ResourceType ResourceType
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
