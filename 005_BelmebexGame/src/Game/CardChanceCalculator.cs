@@ -6,7 +6,7 @@ namespace Belmebex.Game
     /// <summary>
     /// Estimates what a number of unknown cards is worth under a rule profile: every hand of that size is weighed with
     /// its chance (ChanceAtJoker per joker, ChanceAtNonJoker per other card) and valued with the profile's best hand-in
-    /// for the resource type. Results are kept per resource type and card count.
+    /// for the resource type (the best allowed set the hand matches). Results are kept per resource type and card count.
     /// </summary>
     public class CardChanceCalculator
     {
@@ -49,11 +49,6 @@ namespace Belmebex.Game
             if (_avg.ContainsKey(key))
                 return;
 
-            // provisional values: valuing a hand asks for these again (jokers standing for unknown cards)
-            _avg[key] = 0f;
-            _avgAboveZero[key] = 0f;
-            _max[key] = 0;
-
             float sum = 0f, sumAboveZero = 0f, chanceAboveZero = 0f;
             int max = 0;
             int[] counts = new int[Enum.GetValues(typeof(CardType)).Length];
@@ -72,7 +67,12 @@ namespace Belmebex.Game
                         counts[(int)CardType.Joker] = joker;
                         CardCollection hand = new CardCollection();
                         hand.AddCardTypes(counts);
-                        int value = _ruleProfile.GetMaxResourceCount(resourceType, hand);
+                        int value = 0;
+                        foreach (CardCollectionResource ccr in _ruleProfile.CardCollectionsRuleProfileAllowed)
+                        {
+                            if (ccr.ResourceType == resourceType && ccr.ResourceCount > value && ccr.IsMatchingCardCollection(hand))
+                                value = ccr.ResourceCount;
+                        }
                         sum += (float)chance * value;
                         if (value > 0)
                         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 using Belmebex.GlobalUtil;
 using Belmebex.Game.Util;
 
@@ -55,6 +56,7 @@ namespace Belmebex.Game
         protected bool _replay;
         protected GameStateVolatileFOW[] _gssFOW;
         protected GameStateVolatile _gsReal;
+        [NonSerialized]
         protected Random _random;
         protected Guid _applicationID;
         [NonSerialized]
@@ -197,6 +199,12 @@ namespace Belmebex.Game
                     }
                 }
             }
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            _random = new Random(_gsConstBase.NewGameSettings.Seed + _lastMove);
         }
 
         #endregion
