@@ -36,7 +36,9 @@ namespace Belmebex.Game
         protected RoadBase(RoadBase road, GameStateVolatileBase gsVolBase)
             : base(road, gsVolBase)
         {
-            CopyDataFrom(road);
+            _armiesLost = road.ArmiesLost;
+            _isActivated = road.IsActivated;
+            _canBeDeactivated = road.CanBeDeactivated;
         }
 
         #endregion Constructors 
