@@ -1,6 +1,5 @@
 using System;
 using Belmebex.Game;
-using Belmebex.GlobalUtil.Elements.External.StaticTexts;
 
 namespace Utilities
 {

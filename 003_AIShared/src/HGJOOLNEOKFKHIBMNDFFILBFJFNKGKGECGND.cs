@@ -1,14 +1,11 @@
-using Belmebex.Game.TerritoryModel;
-using Belmebex.GlobalUtil.Script;
 using Belmebex.Game.Influence.Distance;
 using Belmebex.Game;
-using Belmebex.GlobalUtil.Elements.External.StaticTexts;
 
 namespace Weighting
 {
 	internal class WeightedEntry
 	{
-        internal PLCAHMKABNMNIKEHFLJNHKJNANHNBIKPBFMK.BIEEEPGJOJLHMMNFAFKHNMCGJNIEOAIHBIKE Analyzer;
+        internal Belmebex.AI_Shared.Engines.SearchTree.Node Analyzer;
 
         internal float Weight;
 

@@ -10,7 +10,6 @@ namespace IndexSorting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal IndexByValueComparer()
 		{
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

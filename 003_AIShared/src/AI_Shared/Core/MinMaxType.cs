@@ -1,5 +1,4 @@
 using System;
-using Belmebex.AI_Shared.AI;
 using Belmebex.Game;
 
 namespace Belmebex.AI_Shared

@@ -9,13 +9,12 @@ namespace NGDDHLCEMKBAJNGOFDJKOCILJNKBKJFCPJBL
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal AbsoluteSumComparer(int itemCount, int itemDimension)
         {
-            CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
             sums = new float[itemCount];
             count = itemCount;
             dimension = itemDimension;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal void Prepare(bool sortAscending, BOGPCKLCCEAOJPHFPMFDCAADNKMFGFHDOJOG.JBBIMDILKIOJGEKKNKMGEPDKICLMIJLEGODC[] vectors)
+        internal void Prepare(bool sortAscending, Belmebex.GlobalUtil.PlayerValueArray[] vectors)
         {
             ascending = sortAscending;
             for (int i = 0; i < count; i++)
@@ -23,7 +22,7 @@ namespace NGDDHLCEMKBAJNGOFDJKOCILJNKBKJFCPJBL
                 float sum = 0.0f;
                 for (int j = 0; j < dimension; j++)
                 {
-                    sum += System.Math.Abs(vectors[i].FMALIIHCENEFKMEMLFJANFEGDHOKKFMCLCAJ[j]);
+                    sum += System.Math.Abs(vectors[i].PlayerScores[j]);
                 }
                 sums[i] = sum;
             }

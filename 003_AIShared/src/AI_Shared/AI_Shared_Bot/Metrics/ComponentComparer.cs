@@ -4,14 +4,13 @@ namespace NGDDHLCEMKBAJNGOFDJKOCILJNKBKJFCPJBL
     {
         private int componentIndex;
         private bool ascending;
-        private BOGPCKLCCEAOJPHFPMFDCAADNKMFGFHDOJOG.JBBIMDILKIOJGEKKNKMGEPDKICLMIJLEGODC[] vectors;
+        private Belmebex.GlobalUtil.PlayerValueArray[] vectors;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal ComponentComparer()
         {
-            CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal void Prepare(int index, bool sortAscending, BOGPCKLCCEAOJPHFPMFDCAADNKMFGFHDOJOG.JBBIMDILKIOJGEKKNKMGEPDKICLMIJLEGODC[] items)
+        internal void Prepare(int index, bool sortAscending, Belmebex.GlobalUtil.PlayerValueArray[] items)
         {
             componentIndex = index;
             ascending = sortAscending;
@@ -24,7 +23,7 @@ namespace NGDDHLCEMKBAJNGOFDJKOCILJNKBKJFCPJBL
             {
                 return 0;
             }
-            float difference = vectors[x].FMALIIHCENEFKMEMLFJANFEGDHOKKFMCLCAJ[componentIndex] - vectors[y].FMALIIHCENEFKMEMLFJANFEGDHOKKFMCLCAJ[componentIndex];
+            float difference = vectors[x].PlayerScores[componentIndex] - vectors[y].PlayerScores[componentIndex];
             if (ascending)
             {
                 if (difference < -float.Epsilon)
