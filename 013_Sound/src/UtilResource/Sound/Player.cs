@@ -19,7 +19,14 @@ namespace Belmebex.Sound
         Explosion,
         Repair,
         Triumph_1sthalf,
-        Triumph_2ndhalf
+        Triumph_2ndhalf,
+        ArmyDie,
+        Getting,
+        GunShotClose,
+        Lost,
+        RepairComplete,
+        TankFast,
+        UpdateScoreMove
        
     }
 
@@ -62,6 +69,7 @@ namespace Belmebex.Sound
 
         private System.Media.SoundPlayer _soundPlayer = new System.Media.SoundPlayer();
         private Random _random = new Random();
+        private static readonly bool _noSoundDevice = Environment.OSVersion.Platform == PlatformID.Unix && !System.IO.Directory.Exists("/dev/snd"); // Mono's SoundPlayer loops forever without a device
 
         #endregion
 
@@ -79,7 +87,7 @@ namespace Belmebex.Sound
         {
             string foldername = type.ToString().ToLower();
 
-            return _utilResource.GetSoundsFromDirRelative(UtilConstants.DirectorySounds + "\\" + foldername);
+            return _utilResource.GetSoundsFromDirRelative(System.IO.Path.Combine(UtilConstants.DirectorySounds, foldername));
         }
 
         private GenuineChunkedStream GetRandomSound(SoundType type)
@@ -111,7 +119,7 @@ namespace Belmebex.Sound
 
         public void PlaySound(SoundType type, bool aSync)
         {
-            if (_mute)
+            if (_mute || _noSoundDevice)
             {
                 return;
             }
