@@ -1,4 +1,7 @@
+using System;
+using System.Drawing;
 using System.IO;
+using System.Net;
 using Belmebex.GlobalUtil;
 using Xunit;
 
@@ -19,6 +22,55 @@ namespace Belmebex.Tests
 			Assert.Equal(3, back.Count);
 			Assert.Equal(new[] { 3, 1, 2 }, new[] { back[0], back[1], back[2] });
 			Assert.True(back.Contains(2));
+		}
+
+		[Fact]
+		public void SettingsObjectRoundTripsPlainAndCompressedAndAMissingFileIsAResult()
+		{
+			NewMapSettings settings = new NewMapSettings();
+			settings.CountTerritories = 42;
+			settings.PixelGrootte = new Point(640, 480);
+			string dir = Path.Combine(Path.GetTempPath(), "belmebex-tests", "settings");
+
+			Assert.True(UtilFile.SerializeObject(settings, Path.Combine(dir, "plain.bin")).Succes);
+			Assert.True(UtilFile.SerializeObjectCompressed(settings, Path.Combine(dir, "packed.bin")).Succes);
+			NewMapSettings plain = (NewMapSettings)UtilFile.DeSerializeObject(Path.Combine(dir, "plain.bin"), true);
+			NewMapSettings packed = (NewMapSettings)UtilFile.DeSerializeObjectCompressed(Path.Combine(dir, "packed.bin"), true);
+
+			Assert.Equal(42, plain.CountTerritories);
+			Assert.Equal(new Point(640, 480), packed.PixelGrootte);
+			Assert.False(((FunctionResult)UtilFile.DeSerializeObject(Path.Combine(dir, "none.bin"), true)).Succes);
+		}
+
+		[Fact]
+		public void LinesWithOppositeSlopesCrossAndParallelLinesDoNot()
+		{
+			SlopeEquation rising = new SlopeEquation(new Point(0, 0), new Point(10, 10));
+			SlopeEquation falling = new SlopeEquation(new Point(0, 10), new Point(10, 0));
+			SlopeEquation parallel = new SlopeEquation(new Point(0, 5), new Point(10, 15));
+
+			Assert.Equal(new Point(5, 5), UtilGraphics.CalcSlopeEquationsIntersection(rising, falling));
+			Assert.Equal(UtilConstants.EmptyPoint, UtilGraphics.CalcSlopeEquationsIntersection(rising, parallel));
+		}
+
+		[Fact]
+		public void SettingsFoldersAreMadeInsideTheDocumentsFolder()
+		{
+			string dir = UtilConstants.Dir_MyDocuments_Belmebex_Absolute;
+
+			Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Personal), Path.GetDirectoryName(dir));
+			Assert.True(Directory.Exists(Path.Combine(dir, UtilConstants.DirectoryMaps)));
+			Assert.True(Directory.Exists(Path.Combine(dir, UtilConstants.DirectoryGames)));
+		}
+
+		[Fact]
+		public void HostAndPortSplitAndResolve()
+		{
+			int port;
+			Assert.Equal(IPAddress.Loopback, UtilNetwork.SplitToHostAndPort("localhost:8737", out port));
+			Assert.Equal(8737, port);
+			Assert.Null(UtilNetwork.SplitToHostAndPort("localhost", out port));
+			Assert.Null(UtilNetwork.SplitToHostAndPort("localhost:port", out port));
 		}
 	}
 }

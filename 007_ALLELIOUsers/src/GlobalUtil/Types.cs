@@ -14,8 +14,8 @@ namespace Belmebex.GlobalUtil
     public enum EnvironmentType { Unknown, Belmebex, MapEditor, None = Unknown, Client = Belmebex, Game = Belmebex, Editor = MapEditor };
     public enum LongitudeType { West,East};
     public enum LatitudeType {North, South};
-    public enum ModificationType { Added, Modified, Removed}; 
-    public enum RectangleCornerType { LeftTop, RightTop, LeftBottom, RightBottom, CenterBottom }
+    public enum ModificationType { Added, Modified, Removed, Addition = Added, Update = Modified, Removal = Removed }; 
+    public enum RectangleCornerType { LeftTop, RightTop, LeftBottom, RightBottom, CenterBottom, None = -1, BottomLeft = LeftBottom, BottomRight = RightBottom }
     /// <summary>
     /// This indicates the result status of an update operation. 
     /// </summary>

@@ -54,7 +54,7 @@ namespace Belmebex.GlobalUtil
 			_dirBackup	   = AppDomain.CurrentDomain.BaseDirectory + _subdirBackup;
 			_fileUpdaterExe= AppDomain.CurrentDomain.BaseDirectory + "Updater.exe";
 			_fileUpdaterPdb= AppDomain.CurrentDomain.BaseDirectory + "Updater.pdb";
-			_fileUpdateZip = AppDomain.CurrentDomain.BaseDirectory + _subdirUpdate + "\\update.zip";
+			_fileUpdateZip = Path.Combine(_dirUpdate, "update.zip");
 		}
 
 		private UtilUpdate()
@@ -89,12 +89,12 @@ namespace Belmebex.GlobalUtil
 			if (Directory.Exists(_dirBackup))
 				Directory.Delete(_dirBackup, true);
 			UtilDirectory.CreateDirectory(_dirBackup);
-			File.Copy(_fileUpdaterExe, _dirBackup + "\\" + Path.GetFileName(_fileUpdaterExe), true);
+			File.Copy(_fileUpdaterExe, Path.Combine(_dirBackup, Path.GetFileName(_fileUpdaterExe)), true);
 			if (File.Exists(_fileUpdaterPdb))
-				File.Copy(_fileUpdaterPdb, _dirBackup + "\\" + Path.GetFileName(_fileUpdaterPdb), true);
-			File.Copy(_dirUpdate + "\\" + Path.GetFileName(_fileUpdaterExe), _fileUpdaterExe, true);
-			if (File.Exists(_dirUpdate + "\\" + Path.GetFileName(_fileUpdaterPdb)))
-				File.Copy(_dirUpdate + "\\" + Path.GetFileName(_fileUpdaterPdb), _fileUpdaterPdb, true);
+				File.Copy(_fileUpdaterPdb, Path.Combine(_dirBackup, Path.GetFileName(_fileUpdaterPdb)), true);
+			File.Copy(Path.Combine(_dirUpdate, Path.GetFileName(_fileUpdaterExe)), _fileUpdaterExe, true);
+			if (File.Exists(Path.Combine(_dirUpdate, Path.GetFileName(_fileUpdaterPdb))))
+				File.Copy(Path.Combine(_dirUpdate, Path.GetFileName(_fileUpdaterPdb)), _fileUpdaterPdb, true);
 
 			// Start the child process.
  			ProcessStartInfo positStartInfo = new ProcessStartInfo(_fileUpdaterExe);

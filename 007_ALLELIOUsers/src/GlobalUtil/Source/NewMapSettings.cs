@@ -40,7 +40,7 @@ namespace Belmebex.GlobalUtil
 
 		static NewMapSettings()
 		{
-			NewMapSettings._serializePath = UtilConstants.Dir_MyDocuments_Belmebex_Absolute + "\\" + UtilConstants.DirectorySettings + "\\newmapsettings.bin";
+			NewMapSettings._serializePath = System.IO.Path.Combine(UtilConstants.Dir_MyDocuments_Belmebex_Absolute, UtilConstants.DirectorySettings, "newmapsettings.bin");
 		}
 
 		public static NewMapSettings GetInstance()

@@ -639,7 +639,7 @@ namespace Belmebex.GlobalUtil
 		public static Point CalcSlopeEquationsIntersection(SlopeEquation se1,SlopeEquation se2)
 		{
 			if(Math.Abs(se1.Slope-se2.Slope)<double.Epsilon
-				||Math.Abs(se1.Slope)==Math.Abs(se2.Slope))
+				||double.IsInfinity(se1.Slope)&&double.IsInfinity(se2.Slope))
 			{
 				if(Math.Abs(se1.Constant)!=Math.Abs(se2.Constant))
 					return UtilConstants.EmptyPoint;

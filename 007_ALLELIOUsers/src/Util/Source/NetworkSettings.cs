@@ -74,7 +74,7 @@ namespace Belmebex.GlobalUtil
 		{
 			if (_singleInstance == null)
 			{
-				_serializePath = UtilConstants.Dir_MyDocuments_Belmebex_Absolute + "\\" + UtilConstants.DirectorySettings + "\\networksettings.bin";
+				_serializePath = System.IO.Path.Combine(UtilConstants.Dir_MyDocuments_Belmebex_Absolute, UtilConstants.DirectorySettings, "networksettings.bin");
 				object si = UtilFile.DeSerializeObject(_serializePath, true);
 				if (si is NetworkSettings)
 				{

@@ -95,7 +95,7 @@ namespace Belmebex.GuiTemplates
 			}
 			catch (System.Exception ex)
 			{
-				System.Diagnostics.Trace.WriteLine(new ErrorReport(ex).ToString());
+				System.Diagnostics.Trace.WriteLine(ex.ToString());
 			}
 		}
 

@@ -32,10 +32,10 @@ namespace Belmebex.GlobalUtil
             {
                 if(_dir_MyDocuments_Belmebex_Absolute == string.Empty)
                 {
-                    _dir_MyDocuments_Belmebex_Absolute = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Corridor";
+                    _dir_MyDocuments_Belmebex_Absolute = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Corridor");
     	            UtilDirectory.CreateDirectory(_dir_MyDocuments_Belmebex_Absolute);
-                    UtilDirectory.CreateDirectory(_dir_MyDocuments_Belmebex_Absolute + @"\" + UtilConstants.DirectoryMaps);
-                    UtilDirectory.CreateDirectory(_dir_MyDocuments_Belmebex_Absolute + @"\" + UtilConstants.DirectoryGames);
+                    UtilDirectory.CreateDirectory(System.IO.Path.Combine(_dir_MyDocuments_Belmebex_Absolute, UtilConstants.DirectoryMaps));
+                    UtilDirectory.CreateDirectory(System.IO.Path.Combine(_dir_MyDocuments_Belmebex_Absolute, UtilConstants.DirectoryGames));
                 }
     	        return _dir_MyDocuments_Belmebex_Absolute;
             }
@@ -91,7 +91,7 @@ namespace Belmebex.GlobalUtil
             DirectorySounds = "sounds";
             DirectorySettings = "settings";
             DirectoryMapStructures = "cmst";
-            DirectoryProbabilities = @"settings\probabilities";
+            DirectoryProbabilities = System.IO.Path.Combine("settings", "probabilities");
             DirectorySurface = "surface";
 
 			FileNameAvgResourceCountCards = "avgresourcecountcards.bin";
