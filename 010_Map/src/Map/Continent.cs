@@ -22,6 +22,12 @@ namespace Belmebex.Map
 		private int _transparency = 100;
 
 
+		public Continent(int index, Map map)
+			: base(index, map.MapObjectContainer)
+		{
+			_map = map;
+		}
+
 		public int IndexGameState
 		{
 			get { return _indexGameState; }
@@ -55,7 +61,7 @@ namespace Belmebex.Map
 		internal void SetArmiesGenerated(int q)
 		{
 			_armiesGenerated = q;
-			MapObjectContainer.NotifyChanged(this);
+			MapObjectContainer.ModifyMo(this);
 		}
 
 		public int ArmiesManual
@@ -66,7 +72,7 @@ namespace Belmebex.Map
 		internal void SetArmiesManual(int q)
 		{
 			_armiesManual = q;
-			MapObjectContainer.NotifyChanged(this);
+			MapObjectContainer.ModifyMo(this);
 		}
 
 		public string FullName
@@ -116,6 +122,11 @@ namespace Belmebex.Map
 		internal void RemoveTerritory(Territory q)
 		{
 			_territories.Remove(q.Index);
+			Invalidate();
+		}
+
+		internal void ResetClosedCurves()
+		{
 			Invalidate();
 		}
 

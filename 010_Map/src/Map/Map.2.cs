@@ -40,7 +40,7 @@ namespace Belmebex.Map
                 {
                     if (!excludeList.Contains(lijnstuk))
                     {
-                        Point intersection = UtilGraphics.CalcSlopeEquationsIntersection(lijnstuk.GetSlopeEquation(), slopeEquation);
+                        Point intersection = UtilGraphics.CalcSlopeEquationsIntersection(lijnstuk.SlopeEquation, slopeEquation);
                         if (intersection != UtilConstants.EmptyPoint && intersection != q && intersection != r)
                             return false;
                     }
@@ -142,7 +142,7 @@ namespace Belmebex.Map
                     {
                         if (!lijnstukken.ContainsKey(lijnstuk2.Index) && !neighbors.Contains(lijnstuk2))
                         {
-                            Point intersection = UtilGraphics.CalcSlopeEquationsIntersection(lijnstuk2.GetSlopeEquation(), lijnstuk.GetSlopeEquation());
+                            Point intersection = UtilGraphics.CalcSlopeEquationsIntersection(lijnstuk2.SlopeEquation, lijnstuk.SlopeEquation);
                             if (intersection != UtilConstants.EmptyPoint)
                                 return false;
                         }
@@ -196,22 +196,22 @@ namespace Belmebex.Map
                                 Int32 index0 = _mapObjectContainer.IndexGenerator.RequestIndex(typeof(Lijnstuk));
                                 Int32 index1 = _mapObjectContainer.IndexGenerator.RequestIndex(typeof(Lijnstuk));
 
-                                MoveAtom moveAtom2 = LijnstukMoveAtom(index0, hinge, oldLijnstuk.GetPointManual(0), oldLijnstuk.OpenCurve == null ? Int32.MinValue : oldLijnstuk.OpenCurve.Index);
-                                MoveAtom moveAtom3 = LijnstukMoveAtom(index1, hinge, oldLijnstuk.GetPointManual(1), oldLijnstuk.OpenCurve == null ? Int32.MinValue : oldLijnstuk.OpenCurve.Index);
+                                MoveAtom moveAtom2 = Lijnstuk_CreateMoveAtom(index0, hinge, oldLijnstuk.GetPointManual(0), oldLijnstuk.OpenCurve == null ? Int32.MinValue : oldLijnstuk.OpenCurve.Index);
+                                MoveAtom moveAtom3 = Lijnstuk_CreateMoveAtom(index1, hinge, oldLijnstuk.GetPointManual(1), oldLijnstuk.OpenCurve == null ? Int32.MinValue : oldLijnstuk.OpenCurve.Index);
 
-                                moveAtom = LijnstukNeutral(oldLijnstuk.Index);
+                                moveAtom = Lijnstuk_RemoveMoveAtom(oldLijnstuk.Index);
 
                                 newMoveAtoms.Add(moveAtom);
                                 newMoveAtoms.Add(moveAtom2);
                                 newMoveAtoms.Add(moveAtom3);
 
-                                newMapObjects.Insert(0, LijnstukMoveAtom(oldLijnstuk));
-                                newMapObjects.Insert(0, LijnstukNeutral(index0));
-                                newMapObjects.Insert(0, LijnstukNeutral(index1));
+                                newMapObjects.Insert(0, Lijnstuk_CreateMoveAtom(oldLijnstuk));
+                                newMapObjects.Insert(0, Lijnstuk_RemoveMoveAtom(index0));
+                                newMapObjects.Insert(0, Lijnstuk_RemoveMoveAtom(index1));
 
-                                ReverseMoveAtom(moveAtom);
-                                ReverseMoveAtom(moveAtom2);
-                                ReverseMoveAtom(moveAtom3);
+                                DoMoveAtom(moveAtom);
+                                DoMoveAtom(moveAtom2);
+                                DoMoveAtom(moveAtom3);
 
                                 newLijnstukIndices.Add(index0);
                                 newLijnstukIndices.Add(index1);
@@ -224,10 +224,10 @@ namespace Belmebex.Map
             }
 
             Int32 newIndex = _mapObjectContainer.IndexGenerator.RequestIndex(typeof(Lijnstuk));
-            moveAtom = LijnstukMoveAtom(newIndex, q, r, Int32.MinValue);
+            moveAtom = Lijnstuk_CreateMoveAtom(newIndex, q, r, Int32.MinValue);
             newMoveAtoms.Add(moveAtom);
-            newMapObjects.Insert(0, LijnstukNeutral(newIndex));
-            ReverseMoveAtom(moveAtom);
+            newMapObjects.Insert(0, Lijnstuk_RemoveMoveAtom(newIndex));
+            DoMoveAtom(moveAtom);
             ArrayList openCurves = new ArrayList();
             for (Int32 l = 0; l < 2; l++)
             {
@@ -281,7 +281,7 @@ namespace Belmebex.Map
 
                             Int32 newIndex2 = _mapObjectContainer.IndexGenerator.RequestIndex(typeof(OpenCurve));
 
-                            ArrayList partition = openCurve.GetPartition(startIndex, endIndex);
+                            ArrayList partition = openCurve.GetLijnstukken(startIndex, endIndex);
                             m += partition.Count;
                             if (partition.Count == 0)
                                 throw new Exception("CreateLijnstuk_Move error");
@@ -297,7 +297,7 @@ namespace Belmebex.Map
                         pointIndex = 0;
                 }
                 for (Int32 k = 0; k < openCurveMoveAtoms.Count; k++)
-                    ReverseMoveAtom((MoveAtom)openCurveMoveAtoms[k]);
+                    DoMoveAtom((MoveAtom)openCurveMoveAtoms[k]);
                 newMoveAtoms.AddRange(openCurveMoveAtoms);
             }
 
@@ -317,7 +317,7 @@ namespace Belmebex.Map
 
                         newMoveAtoms.Add(moveAtom4);
                         newMapObjects.Insert(0, OpenCurveNeutral(openCurveIndex));
-                        ReverseMoveAtom(moveAtom4);
+                        DoMoveAtom(moveAtom4);
                     }
                 }
             }
@@ -326,7 +326,7 @@ namespace Belmebex.Map
             {
                 List<ClosedCurveCreation> closedCurveCreations =
                     ClosedCurveCreation.Create(_mapObjectContainer, (OpenCurve)_mapObjectContainer.GetLijnstuk(newIndex).OpenCurve, typeof(ClosedCurve));
-                List<ClosedCurve> closedCurves = CreateClosedCurvesFromClosedCurveCreation(closedCurveCreations);
+                List<ClosedCurve> closedCurves = GetClosedCurvesToModify(closedCurveCreations);
 
                 // Determine whether all the closed curves belong to the same territory.
                 Boolean createSelected = true;
@@ -349,7 +349,7 @@ namespace Belmebex.Map
                     MoveAtom moveAtom3 = ClosedCurveNeutral(closedCurve.Index);
                     newMoveAtoms.Add(moveAtom3);
                     newMapObjects.Insert(0, ClosedCurveMoveAtom(closedCurve));
-                    ReverseMoveAtom(moveAtom3);
+                    DoMoveAtom(moveAtom3);
                 }
 
                 foreach (ClosedCurveCreation closedCurveCreation2 in closedCurveCreations)
@@ -365,15 +365,15 @@ namespace Belmebex.Map
 
                     newMoveAtoms.Add(moveAtom4);
                     newMapObjects.Insert(0, ClosedCurveNeutral(newIndex2));
-                    ReverseMoveAtom(moveAtom4);
+                    DoMoveAtom(moveAtom4);
                     closedCurveCreation2.Remove();
                 }
             }
 
             for (Int32 n = 0; n < newMapObjects.Count; n++)
-                ReverseMoveAtom((MoveAtom)newMapObjects[n]);
+                DoMoveAtom((MoveAtom)newMapObjects[n]);
 
-            return new Move(MoveType.CreateLijnstuk, newMoveAtoms, newMapObjects, IndexSelectedAdd(), false, true, newIndex);
+            return new Move(MoveType.CreateLijnstuk, newMoveAtoms, newMapObjects, NextUniqueID(), false, true, newIndex);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -426,31 +426,31 @@ namespace Belmebex.Map
 
             foreach (RectangleImage.Base rectangleImage in u)
             {
-                moveAtomLast = RectangleImageMoveAtom(rectangleImage.Index);
+                moveAtomLast = RectangleImage_RemoveMoveAtom(rectangleImage.Index);
                 newMoveAtoms.Add(moveAtomLast);
-                newMapObjects.Insert(0, RectangleImageMapObjectCopy(rectangleImage));
-                ReverseMoveAtom(moveAtomLast);
+                newMapObjects.Insert(0, RectangleImage_CreateMoveAtom(rectangleImage));
+                DoMoveAtom(moveAtomLast);
             }
             foreach (Editor.Road editorObject in r)
             {
-                moveAtomLast = EditorRoadMoveAtom(editorObject.Index);
+                moveAtomLast = EditorRoad_RemoveMoveAtom(editorObject.Index);
                 newMoveAtoms.Add(moveAtomLast);
-                newMapObjects.Insert(0, EditorRoadMapObjectCopy(editorObject));
-                ReverseMoveAtom(moveAtomLast);
+                newMapObjects.Insert(0, EditorRoad_CreateMoveAtom(editorObject));
+                DoMoveAtom(moveAtomLast);
             }
             foreach (Editor.Harbor editorObject in s)
             {
-                moveAtomLast = EditorHarborMoveAtom(editorObject.Index);
+                moveAtomLast = EditorHarbor_RemoveMoveAtom(editorObject.Index);
                 newMoveAtoms.Add(moveAtomLast);
-                newMapObjects.Insert(0, EditorHarborMapObjectCopy(editorObject));
-                ReverseMoveAtom(moveAtomLast);
+                newMapObjects.Insert(0, EditorHarbor_CreateMoveAtom(editorObject));
+                DoMoveAtom(moveAtomLast);
             }
             foreach (Editor.CC_GeCenter editorObject in t)
             {
-                moveAtomLast = EditorCC_GeCenterMoveAtom(editorObject.Index);
+                moveAtomLast = EditorCC_GeCenter_RemoveMoveAtom(editorObject.Index);
                 newMoveAtoms.Add(moveAtomLast);
-                newMapObjects.Insert(0, EditorCC_GeCenterMapObjectCopy(editorObject));
-                ReverseMoveAtom(moveAtomLast);
+                newMapObjects.Insert(0, EditorCC_GeCenter_CreateMoveAtom(editorObject));
+                DoMoveAtom(moveAtomLast);
             }
             foreach (Lijnstuk lijnstuk in lijnstukken)
             {
@@ -491,19 +491,19 @@ namespace Belmebex.Map
                         moveAtomLast = ClosedCurveNeutral(closedCurve.Index);
                         newMoveAtoms.Add(moveAtomLast);
                         newMapObjects.Insert(0, ClosedCurveMoveAtom(closedCurve));
-                        ReverseMoveAtom(moveAtomLast);
+                        DoMoveAtom(moveAtomLast);
                     }
 
                     moveAtomLast = OpenCurveNeutral(lijnstuk.OpenCurve.Index);
                     newMoveAtoms.Add(moveAtomLast);
                     newMapObjects.Insert(0, OpenCurveMoveAtom((OpenCurve)lijnstuk.OpenCurve));
-                    ReverseMoveAtom(moveAtomLast);
+                    DoMoveAtom(moveAtomLast);
                 }
 
-                moveAtomLast = LijnstukNeutral(lijnstuk.Index);
+                moveAtomLast = Lijnstuk_RemoveMoveAtom(lijnstuk.Index);
                 newMoveAtoms.Add(moveAtomLast);
-                newMapObjects.Insert(0, LijnstukMoveAtom(lijnstuk));
-                ReverseMoveAtom(moveAtomLast);
+                newMapObjects.Insert(0, Lijnstuk_CreateMoveAtom(lijnstuk));
+                DoMoveAtom(moveAtomLast);
 
                 for (Int32 j = 0; j < lijnstuk.PointsManualLength(); j++)
                 {
@@ -533,13 +533,13 @@ namespace Belmebex.Map
                                         moveAtomLast = OpenCurveNeutral(lijnstuk2.OpenCurve.Index);
                                         newMoveAtoms.Add(moveAtomLast);
                                         newMapObjects.Insert(0, OpenCurveMoveAtom((OpenCurve)lijnstuk2.OpenCurve));
-                                        ReverseMoveAtom(moveAtomLast);
+                                        DoMoveAtom(moveAtomLast);
                                     }
 
-                                    moveAtomLast = LijnstukNeutral(lijnstuk2.Index);
+                                    moveAtomLast = Lijnstuk_RemoveMoveAtom(lijnstuk2.Index);
                                     newMoveAtoms.Add(moveAtomLast);
-                                    newMapObjects.Insert(0, LijnstukMoveAtom(lijnstuk2));
-                                    ReverseMoveAtom(moveAtomLast);
+                                    newMapObjects.Insert(0, Lijnstuk_CreateMoveAtom(lijnstuk2));
+                                    DoMoveAtom(moveAtomLast);
                                 }
 
                                 // Add a new Lijnstuk between the far ends of the two removed Lijnstukken
@@ -548,10 +548,10 @@ namespace Belmebex.Map
                                 Point pointA = ((Lijnstuk)hinges[0]).GetPointManual(0) == point ? ((Lijnstuk)hinges[0]).GetPointManual(1) : ((Lijnstuk)hinges[0]).GetPointManual(0);
                                 Point pointB = ((Lijnstuk)hinges[1]).GetPointManual(0) == point ? ((Lijnstuk)hinges[1]).GetPointManual(1) : ((Lijnstuk)hinges[1]).GetPointManual(0);
 
-                                moveAtomLast = LijnstukMoveAtom(newIndex, pointA, pointB, Int32.MinValue);
+                                moveAtomLast = Lijnstuk_CreateMoveAtom(newIndex, pointA, pointB, Int32.MinValue);
                                 newMoveAtoms.Add(moveAtomLast);
-                                newMapObjects.Insert(0, LijnstukNeutral(newIndex));
-                                ReverseMoveAtom(moveAtomLast);
+                                newMapObjects.Insert(0, Lijnstuk_RemoveMoveAtom(newIndex));
+                                DoMoveAtom(moveAtomLast);
 
                                 Lijnstuk lijnstuk1 = _mapObjectContainer.GetLijnstuk(newIndex);
                                 OpenCurveCreation openCurveCreation = OpenCurveCreation.Create(_mapObjectContainer, lijnstuk1);
@@ -562,7 +562,7 @@ namespace Belmebex.Map
                                     moveAtomLast = OpenCurveMoveAtom(newIndex2, MapObject.MapObjectsToInts(openCurveCreation.Lijnstukken), MapObject.MapObjectsToInts(closedCurves), 0);
                                     newMoveAtoms.Add(moveAtomLast);
                                     newMapObjects.Insert(0, OpenCurveNeutral(newIndex2));
-                                    ReverseMoveAtom(moveAtomLast);
+                                    DoMoveAtom(moveAtomLast);
 
                                     OpenCurve openCurve3 = _mapObjectContainer.GetOpenCurve(newIndex2);
                                     neighborClosedCurves?.Add(openCurve3);
@@ -585,7 +585,7 @@ namespace Belmebex.Map
                             MapObject.MapObjectsToInts(unregisteredClosedCurves), enclosingClosedCurveIndex);
                         newMoveAtoms.Add(moveAtomLast);
                         newMapObjects.Insert(0, ClosedCurveNeutral(newIndex2));
-                        ReverseMoveAtom(moveAtomLast);
+                        DoMoveAtom(moveAtomLast);
 
                         closedCurveCreation.Remove();
                     }
@@ -593,9 +593,9 @@ namespace Belmebex.Map
             }
 
             for (Int32 k = 0; k < newMapObjects.Count; k++)
-                ReverseMoveAtom((MoveAtom)newMapObjects[k]);
+                DoMoveAtom((MoveAtom)newMapObjects[k]);
 
-            return new Move(MoveType.RemoveMapObjects, newMoveAtoms, newMapObjects, IndexSelectedAdd(), false, true);
+            return new Move(MoveType.RemoveMapObjects, newMoveAtoms, newMapObjects, NextUniqueID(), false, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -65,7 +65,7 @@ namespace Belmebex.Map
             //dient dat object in die omsluiting overgenomen te worden
 
             while ((closedCurve.EnclosingClosedCurve != null) &&
-                (ECMIMENDOBIJFAHHMHGFMDOGFPDLEMIBOLNJ(closedCurve.EnclosingClosedCurve)))
+                (Overlaps(closedCurve.EnclosingClosedCurve)))
             {
                 closedCurve = closedCurve.EnclosingClosedCurve;
             }
@@ -77,7 +77,7 @@ namespace Belmebex.Map
         {
             foreach (ClosedCurveBase enclosed in closedCurve.EnclosedClosedCurves)
             {
-                if (enclosed.ECMIMENDOBIJFAHHMHGFMDOGFPDLEMIBOLNJ(this))
+                if (enclosed.Overlaps(this))
                 {
                     SetEnclosingClosedCurveInnermost(enclosed);
                     return;
@@ -96,7 +96,7 @@ namespace Belmebex.Map
             {
                 foreach (ClosedCurveBase closedCurve in intersected[type].Values)
                 {
-                    if (closedCurve.ECMIMENDOBIJFAHHMHGFMDOGFPDLEMIBOLNJ(this))
+                    if (closedCurve.Overlaps(this))
                     {
                         //overeenkomstig de omsluiting waartussen de hinge ligt,
                         //dient dat object in die omsluiting overgenomen te worden
@@ -106,7 +106,7 @@ namespace Belmebex.Map
 
                     //kijken of er reeds een object in deze omsluiting ligt waardoor we in de omsluiting zouden vallen
 
-                    if (ECMIMENDOBIJFAHHMHGFMDOGFPDLEMIBOLNJ(closedCurve))
+                    if (Overlaps(closedCurve))
                     {
                         AddEnclosedClosedCurveOutermost(closedCurve);
                     }
@@ -281,7 +281,7 @@ namespace Belmebex.Map
                 }
             }
 
-            for (i = 0; i < pending.Count; i++)
+            for (int i = 0; i < pending.Count; i++)
             {
                 creation = pending[i];
                 creation.Remove();

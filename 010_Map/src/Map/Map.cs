@@ -65,7 +65,7 @@ namespace Belmebex.Map
         public static Map CreateMap(NewMapSettings settings)
         {
             Map map = new Map(new Point(settings.GridGrootte, settings.GridGrootte), settings.PixelGrootte, settings.CrossMapBoundary, settings);
-            new MapMaker(map, settings.SeedOutput, settings.PercKristTovCond, settings.PercTerritory, settings.PercHarbors, settings.PercRoads, settings.CountTerritories, settings.CountContinents);
+            new MapCreation.MapGenerator(map, settings.SeedOutput, settings.PercKristTovCond, settings.PercTerritory, settings.PercHarbors, settings.PercRoads, settings.CountTerritories, settings.CountContinents);
 
             map.Creator = "Belmebex";
 
@@ -108,7 +108,7 @@ namespace Belmebex.Map
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private UniqueID GetMoveUniqueID()
+        private UniqueID NextUniqueID()
         {
             if (this._lastMove == -1) return null;
 
@@ -208,11 +208,11 @@ namespace Belmebex.Map
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MapModified(MapObjectModifiedType modifiedType, MapModificationType modificationType)
+        private void OnMapModified(MapObjectModifiedType modifiedType, MapModificationType modificationType)
         {
-            if (k != null)
+            if (MapModified != null)
             {
-                k(modifiedType, modificationType);
+                MapModified(modifiedType, modificationType);
             }
         }
 
@@ -243,13 +243,13 @@ namespace Belmebex.Map
         #region Lijnstuk
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove(Lijnstuk lijnstuk)
+        private MoveAtom Lijnstuk_CreateMoveAtom(Lijnstuk lijnstuk)
         {
-            return CreateMove(lijnstuk.Index, lijnstuk.GetPointManual(0), lijnstuk.GetPointManual(1), lijnstuk.OpenCurve == null ? int.MinValue : lijnstuk.OpenCurve.Index);
+            return Lijnstuk_CreateMoveAtom(lijnstuk.Index, lijnstuk.GetPointManual(0), lijnstuk.GetPointManual(1), lijnstuk.OpenCurve == null ? int.MinValue : lijnstuk.OpenCurve.Index);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove(int index, Point punt1, Point punt2, int openCurveIndex)
+        private MoveAtom Lijnstuk_CreateMoveAtom(int index, Point punt1, Point punt2, int openCurveIndex)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -267,7 +267,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove_RemoveLijnstuk(int index)
+        private MoveAtom Lijnstuk_RemoveMoveAtom(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -283,13 +283,13 @@ namespace Belmebex.Map
         #region OpenCurve
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove(OpenCurve openCurve)
+        private MoveAtom OpenCurveMoveAtom(OpenCurve openCurve)
         {
-            return CreateMove(openCurve.Index, MapObject.MapObjectsToInts(openCurve.Lijnstukken), MapObject.MapObjectsToInts(openCurve.ClosedCurves), (int)openCurve.CreatedBy);
+            return OpenCurveMoveAtom(openCurve.Index, MapObject.MapObjectsToInts(openCurve.Lijnstukken), MapObject.MapObjectsToInts(openCurve.ClosedCurves), (int)openCurve.CreatedBy);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove(int index, int[] lijnstukIndexen, int[] closedCurveIndexen, int creator)
+        private MoveAtom OpenCurveMoveAtom(int index, int[] lijnstukIndexen, int[] closedCurveIndexen, int creator)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -307,7 +307,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove_RemoveOpenCurve(int index)
+        private MoveAtom OpenCurveNeutral(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -323,13 +323,13 @@ namespace Belmebex.Map
         #region ClosedCurve
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove(ClosedCurve closedCurve)
+        private MoveAtom ClosedCurveMoveAtom(ClosedCurve closedCurve)
         {
-            return CreateMove(closedCurve.Index, MapObject.MapObjectsToInts(closedCurve.OpenCurves), closedCurve.Territory == null ? int.MinValue : closedCurve.Territory.Index, MapObject.MapObjectsToInts(closedCurve.EnclosedClosedCurves), closedCurve.EnclosingClosedCurve == null ? int.MinValue : closedCurve.EnclosingClosedCurve.Index);
+            return ClosedCurveMoveAtom(closedCurve.Index, MapObject.MapObjectsToInts(closedCurve.OpenCurves), closedCurve.Territory == null ? int.MinValue : closedCurve.Territory.Index, MapObject.MapObjectsToInts(closedCurve.EnclosedClosedCurves), closedCurve.EnclosingClosedCurve == null ? int.MinValue : closedCurve.EnclosingClosedCurve.Index);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove(int index, int[] openCurveIndexen, int territoryIndex, int[] enclosedClosedCurves, int enclosingClosedCurve)
+        private MoveAtom ClosedCurveMoveAtom(int index, int[] openCurveIndexen, int territoryIndex, int[] enclosedClosedCurves, int enclosingClosedCurve)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -348,7 +348,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMoveClosedCurveTerritory(int closedCurveIndex, int territoryIndex)
+        private MoveAtom ClosedCurve_SetTerritoryMoveAtom(int closedCurveIndex, int territoryIndex)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -363,7 +363,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMoveClosedCurveLandscape(int closedCurveIndex, Landscape landscape)
+        private MoveAtom ClosedCurve_SetLandscapeMoveAtom(int closedCurveIndex, Landscape landscape)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -378,7 +378,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove_RemoveClosedCurve(int index)
+        private MoveAtom ClosedCurveNeutral(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -396,13 +396,13 @@ namespace Belmebex.Map
         #region Road
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_Editor(Editor.Road road)
+        private MoveAtom EditorRoad_CreateMoveAtom(Editor.Road road)
         {
-            return Create_Move_Editor(road.Index, road.GetPointManual(0), road.GetPointManual(1));
+            return EditorRoad_CreateMoveAtom(road.Index, road.GetPointManual(0), road.GetPointManual(1));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_Editor(int index, Point punt1, Point punt2)
+        private MoveAtom EditorRoad_CreateMoveAtom(int index, Point punt1, Point punt2)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -419,7 +419,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_EditorRoadRemove(int index)
+        private MoveAtom EditorRoad_RemoveMoveAtom(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -435,13 +435,13 @@ namespace Belmebex.Map
         #region Harbor
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_Editor(Editor.Harbor harbor)
+        private MoveAtom EditorHarbor_CreateMoveAtom(Editor.Harbor harbor)
         {
-            return Create_Move_Editor(harbor.Index, harbor.PGE);
+            return EditorHarbor_CreateMoveAtom(harbor.Index, harbor.PGE);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_Editor(int index, Point punt)
+        private MoveAtom EditorHarbor_CreateMoveAtom(int index, Point punt)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -457,7 +457,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_EditorHarborRemove(int index)
+        private MoveAtom EditorHarbor_RemoveMoveAtom(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -473,13 +473,13 @@ namespace Belmebex.Map
         #region CC_GeCenter
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_EditorCC_GeCenter(CC_GeCenter cc_geCenter)
+        private MoveAtom EditorCC_GeCenter_CreateMoveAtom(CC_GeCenter cc_geCenter)
         {
-            return Create_Move_EditorCC_GeCenter(cc_geCenter.Index, cc_geCenter.PGE);
+            return EditorCC_GeCenter_CreateMoveAtom(cc_geCenter.Index, cc_geCenter.PGE);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_EditorCC_GeCenter(int index, Point punt)
+        private MoveAtom EditorCC_GeCenter_CreateMoveAtom(int index, Point punt)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -495,7 +495,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move_EditorCC_GeCenterRemove(int index)
+        private MoveAtom EditorCC_GeCenter_RemoveMoveAtom(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -511,7 +511,7 @@ namespace Belmebex.Map
         #region Surface
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom Create_Move(Point punt, int surface)
+        private MoveAtom Surface_MoveAtom(Point punt, int surface)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -530,7 +530,7 @@ namespace Belmebex.Map
         #region Territory
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateTerritory(Territory territory)
+        private MoveAtom Territory_CreateMoveAtom(Territory territory)
         {
             int[] closedCurveIndexen = new int[territory.ClosedCurves.Count];
 
@@ -541,11 +541,11 @@ namespace Belmebex.Map
                 ctr++;
             }
 
-            return CreateTerritory(territory.Index, territory.Continent == null ? int.MinValue : territory.Continent.Index, closedCurveIndexen, territory.FullName, territory.ShortName);
+            return Territory_CreateMoveAtom(territory.Index, territory.Continent == null ? int.MinValue : territory.Continent.Index, closedCurveIndexen, territory.FullName, territory.ShortName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateTerritory(int index, int continentIndex, int[] closedCurveIndexen, string fullName, string shortName)
+        private MoveAtom Territory_CreateMoveAtom(int index, int continentIndex, int[] closedCurveIndexen, string fullName, string shortName)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -563,7 +563,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom SetTerritoryProps(int index, int continentIndex, string fullName, string shortName)
+        private MoveAtom Territory_ChangePropsMoveAtom(int index, int continentIndex, string fullName, string shortName)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -580,7 +580,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom RemoveTerritory(int index)
+        private MoveAtom Territory_RemoveMoveAtom(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -596,7 +596,7 @@ namespace Belmebex.Map
         #region Continent
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateContinent(Continent continent)
+        private MoveAtom Continent_CreateMoveAtom(Continent continent)
         {
             int[] territoryIndexen = new int[continent.Territories.Count];
 
@@ -607,11 +607,11 @@ namespace Belmebex.Map
                 ctr++;
             }
 
-            return CreateContinent(continent.Index, continent.ArmiesManual, territoryIndexen, continent.FullName, continent.Texture, continent.Color, continent.Transparency);
+            return Continent_CreateMoveAtom(continent.Index, continent.ArmiesManual, territoryIndexen, continent.FullName, continent.Texture, continent.Color, continent.Transparency);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateContinent(int index, int tonnen, int[] territoryIndexen, string fullName, string texture, Color color, int transparency)
+        private MoveAtom Continent_CreateMoveAtom(int index, int tonnen, int[] territoryIndexen, string fullName, string texture, Color color, int transparency)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -629,7 +629,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom SetContinentProps(int index, int tonnen, string fullName, string texture, Color color, int transparency)
+        private MoveAtom Continent_ChangePropsMoveAtom(int index, int tonnen, string fullName, string texture, Color color, int transparency)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -646,7 +646,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom RemoveContinent(int index)
+        private MoveAtom Continent_RemoveMoveAtom(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -662,7 +662,7 @@ namespace Belmebex.Map
         #region Hinge
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMoveChangeHinge(int territoryIndex, Point newHinge, Point oldHinge)
+        private MoveAtom OpenCurve_MoveAtom(int territoryIndex, Point newHinge, Point oldHinge)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -683,13 +683,13 @@ namespace Belmebex.Map
         #region RectangleImage
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove(Base rectangleImage)
+        private MoveAtom RectangleImage_CreateMoveAtom(Base rectangleImage)
         {
-            return CreateMove(rectangleImage.Index, rectangleImage.ImageType, rectangleImage.PixelCenter);
+            return RectangleImage_CreateMoveAtom(rectangleImage.Index, rectangleImage.ImageType, rectangleImage.PixelCenter);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom CreateMove(int index, ImageType imageType, Point center)
+        private MoveAtom RectangleImage_CreateMoveAtom(int index, ImageType imageType, Point center)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -704,7 +704,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom SetRectangleImageProps(int index, ImageType imageType, Point center)
+        private MoveAtom RectangleImage_MoveAtom(int index, ImageType imageType, Point center)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]
@@ -719,7 +719,7 @@ namespace Belmebex.Map
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MoveAtom RemoveRectangleImage(int index)
+        private MoveAtom RectangleImage_RemoveMoveAtom(int index)
         {
             //Encode string samenstellen
             int[][] _encode = new int[][]

@@ -320,7 +320,7 @@ namespace Belmebex.Map
 			ArrayList relPointDrawingRectangle = (ArrayList)moAddedToDrawingRectangles[mo];
 			for(int i = 0; i < relPointDrawingRectangle.Count; i++)
 			{
-                ((DrawingRectangle)relPointDrawingRectangle[i]).RemoveMapObject(mo);
+                ((DrawingRectangle)relPointDrawingRectangle[i]).RemoveObject(mo);
 			}
 			relPointDrawingRectangle.Clear();
 			/*
@@ -330,7 +330,7 @@ namespace Belmebex.Map
 
 			for(int i = 0; i < relPointDrawingRectangle.Count; i++)
 			{
-                ((DrawingRectangle)relPointDrawingRectangle[i]).AddMapObject(mo);
+                ((DrawingRectangle)relPointDrawingRectangle[i]).AddObject(mo);
 			}
 			Invalidate(bounds);
 		}
@@ -412,7 +412,7 @@ namespace Belmebex.Map
                     ArrayList relPointDrawingRectangle = (ArrayList)moAddedToDrawingRectangles[mo];
                     for(int i = 0; i < relPointDrawingRectangle.Count; i++)
                     {
-                        ((DrawingRectangle)relPointDrawingRectangle[i]).RemoveMapObject(mo);
+                        ((DrawingRectangle)relPointDrawingRectangle[i]).RemoveObject(mo);
                     }
                     moAddedToDrawingRectangles.Remove(mo);
                 }
@@ -498,7 +498,7 @@ namespace Belmebex.Map
             for(int i = 0; i < iCount; i++)
             {
             	DrawingRectangle drawingRectangle = drawingRectangles[i];
-            	Hashtable addedMapObjects = drawingRectangle.MapObjectsByType;
+            	Hashtable addedMapObjects = drawingRectangle.GetObjects();
                 
                 foreach(Type t in addedMapObjects.Keys)
                 {
@@ -757,7 +757,7 @@ namespace Belmebex.Map
 					ArrayList relPointDrawingRectangle = (ArrayList)moPointRelationship[mo];
 					for(int i = 0; i < relPointDrawingRectangle.Count; i++)
 					{
-                        ((DrawingRectangle)relPointDrawingRectangle[i]).RemoveMapObject(mo);
+                        ((DrawingRectangle)relPointDrawingRectangle[i]).RemoveObject(mo);
 					}
 				}
 				_relMoDrawingRectangles.Remove(type);

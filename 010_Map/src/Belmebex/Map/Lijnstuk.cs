@@ -51,7 +51,7 @@ namespace Belmebex.Map
 			return rect;
 		}
 
-		internal bool DoesIntersectExtendedChecked()
+		internal bool HandleOpenCurveTouchEachOther()
 		{
 			ArrayList hinges = new ArrayList();
 			hinges.AddRange(MapObjectContainer.GetLijnstukHinges(this.GetPointManual(0), typeof(Lijnstuk), false));

@@ -22,7 +22,7 @@ namespace Belmebex.Map
 			: base(objectId, mapObjectContainer)
 		{
 			_pointsManual = new Point[] { point0, point1 };
-			MapObjectContainer.AddIndexByPoints(this);
+			MapObjectContainer.AddLijnstuk(this);
 		}
 		
 		public int SortCode
@@ -43,6 +43,18 @@ namespace Belmebex.Map
 					_slopeEquation = new SlopeEquation(_pointsManual[0], _pointsManual[1]);
 				return _slopeEquation;
 			}
+		}
+
+		internal SlopeEquation SlopeEquationInfinite()
+		{
+			SlopeEquation q = SlopeEquation.Clone();
+			q.RotateAndMakeInfinite(0, _pointsManual[0]);
+			return q;
+		}
+
+		internal bool LengthIsZero()
+		{
+			return _pointsManual[0] == _pointsManual[1];
 		}
 
 		public ArrayList Neighbors
@@ -69,9 +81,9 @@ namespace Belmebex.Map
 
 		internal void ChangePointManual(int pointIndex, Point newPosition)
 		{
-			MapObjectContainer.RemoveIndexByPoints(this);
+			MapObjectContainer.LijnstukBaseRemoved(this);
 			_pointsManual[pointIndex] = newPosition;
-			MapObjectContainer.AddIndexByPoints(this);
+			MapObjectContainer.AddLijnstuk(this);
 			this.Invalidate();
 		}
 

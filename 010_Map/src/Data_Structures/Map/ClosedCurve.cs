@@ -25,6 +25,19 @@ public class ClosedCurve : ClosedCurveBase
 
 	private int[] _plainType_CountGES;
 
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public ClosedCurve(int index, Map map)
+		: base(index, map.MapObjectContainer)
+	{
+		_map = map;
+		_coordinatenGridTerritory = new FastArrayList_Point(8, map.GridGrootte.X - 1, map.GridGrootte.Y - 1, true);
+		_coordinatenGridCoastWater = new FastArrayList_Point(8, map.GridGrootte.X - 1, map.GridGrootte.Y - 1, true);
+		_coordinatenGridSeaFOW = new FastArrayList_Point(8, map.GridGrootte.X - 1, map.GridGrootte.Y - 1, true);
+		_geCenter = UtilConstants.EmptyPoint;
+		_territory = null;
+		_landscape = Landscape.Water;
+	}
+
 	public FastArrayList_Point_ReadOnly CoordinatenGridTerritory
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -52,7 +65,7 @@ public class ClosedCurve : ClosedCurveBase
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	[SpecialName]
-	internal FastArrayList_Point GetCoordinatenGridCoastWater()
+	internal FastArrayList_Point GetCoastalPoints()
 	{
 		return _coordinatenGridCoastWater;
 	}
@@ -68,7 +81,7 @@ public class ClosedCurve : ClosedCurveBase
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	[SpecialName]
-	internal void SetCoordinatenGridSeaFOW(FastArrayList_Point coordinatenGridSeaFOW)
+	internal void UpdateFow(FastArrayList_Point coordinatenGridSeaFOW)
 	{
 		_coordinatenGridSeaFOW.Clear();
 		if (coordinatenGridSeaFOW != null)
@@ -226,14 +239,14 @@ public class ClosedCurve : ClosedCurveBase
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	internal void CalculateCoordinatenGridTerritory()
+	internal void DetermineCoordinatenGrid()
 	{
 		_coordinatenGridTerritory.Clear();
 		if (_landscape == Landscape.Water)
 		{
 			return;
 		}
-		FastArrayList_Point coordinatenGrid = _map.GECalculator.GetCoordinatenGrid(UtilGraphics.RectangleFToRectangle(GraphicsPathLines.GetBounds()), isInterior: true);
+		FastArrayList_Point coordinatenGrid = _map.GECalculator.GetCoordinatenGrid(UtilGraphics.RectangleFToRectangle(GraphicsPathLines.GetBounds()), clearTemp: true);
 		int count = coordinatenGrid.Count;
 		for (int num = 0; num < count; num++)
 		{
@@ -247,7 +260,7 @@ public class ClosedCurve : ClosedCurveBase
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	internal void CalculateGECenter(ClosedCurve renamed_closed_curve, bool high)
+	internal void NoEmptySpaceFound_ProceedAnyway(ClosedCurve renamed_closed_curve, bool high)
 	{
 		Hashtable neighbors = GetNeighbors();
 		if (_landscape == Landscape.Water)
@@ -450,7 +463,7 @@ public class ClosedCurve : ClosedCurveBase
 			{
 				num6++;
 			}
-			else if (_map.GetPlainType(point.Y) == Plains.PlainType.Arctic)
+			else if (_map.GetPlainType(point.Y) == Plains.PlainType.Polar)
 			{
 				num7++;
 			}
@@ -469,7 +482,7 @@ public class ClosedCurve : ClosedCurveBase
 			{
 				fastArrayList_Point2.RemoveAt(num9);
 			}
-			else if (flag3 && _map.GetPlainType(point.Y) == Plains.PlainType.Arctic)
+			else if (flag3 && _map.GetPlainType(point.Y) == Plains.PlainType.Polar)
 			{
 				fastArrayList_Point2.RemoveAt(num9);
 			}
@@ -550,7 +563,7 @@ public class ClosedCurve : ClosedCurveBase
 				while (!flag4)
 				{
 					num22++;
-					FastArrayList_Point surroundingLineGrid = _map.GECalculator.GetSurroundingLineGrid(point3, num22, isInclusive: false, isRectangle: false, getEver: true);
+					FastArrayList_Point surroundingLineGrid = _map.GECalculator.GetSurroundingLineGrid(point3, num22, tempPolarity: false, tempResultaat: false, clearTemp: true);
 					int count4 = surroundingLineGrid.Count;
 					for (int num23 = 0; num23 < count4; num23++)
 					{

@@ -107,13 +107,13 @@ namespace Belmebex.Map
         /// <returns></returns>
         private Point TryGetClosestValidHarbor(Point p, int radius)
         {
-            if (IsValidHarbor(p, false)) { return p; }
+            if (IsPossibleHarbor(p, false)) { return p; }
             for (int r = 1; r <= radius; r++)
             {
                 FastArrayList_Point l = _geCalculator.GetSurroundingLineGrid(p, r, false, false, false);
                 for (int i = 0; i < l.Count; i++)
                 {
-                    if (IsValidHarbor(l[i], false)) { return l[i]; }
+                    if (IsPossibleHarbor(l[i], false)) { return l[i]; }
                 }
             }
             return UtilConstants.EmptyPoint;
@@ -273,7 +273,7 @@ namespace Belmebex.Map
 
         internal Harbor CreateHarbor(Point p, bool geneXleftY)
         {
-            if (!IsValidHarbor(p, geneXleftY)) { return null; }
+            if (!IsPossibleHarbor(p, geneXleftY)) { return null; }
             _harbors = null;
             Point center = _ges[p.X, p.Y]._closedCurve.Territory.GECenter;  // this one is the PROPER center
             GridElement geCenter = _ges[center.X, center.Y];
@@ -395,7 +395,7 @@ namespace Belmebex.Map
                     Territory t2 = Territories[sdc._dest];
                     la.RemoveAt(la.Count - 1, false, true);
 
-                    if (!CCS_ExistsRoadBetween(t1.GECenter, t2.GECenter, true, false, true, true))
+                    if (!IsConnectedByRoad(t1.GECenter, t2.GECenter, true, false, true, true))
                     {
                         Road r = CreateRoad(t1, t2);
                         if (r != null) { ht.Clear(); CreateNetworkedTerr(ht, list[0]); }

@@ -13,6 +13,13 @@ namespace Belmebex.Map.Editor
 		private Map _map;
 		private Point _pGe;
 
+		public CC_GeCenter(int index, Map map, Point pGe)
+			: base(index, map.MapObjectContainer)
+		{
+			_map = map;
+			_pGe = pGe;
+		}
+
 		public Point PGE
 		{
 			get { return _pGe; }

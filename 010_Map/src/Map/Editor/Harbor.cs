@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
 using Belmebex.GlobalUtil;
-using Belmebex.Map.CreateCurves;
 using Belmebex.Map.Plains;
 
 namespace Belmebex.Map.Editor
@@ -13,6 +12,13 @@ namespace Belmebex.Map.Editor
 	{
 		private Map _map;
 		private Point _pGe;
+
+		public Harbor(int index, Map map, Point pGe)
+			: base(index, map.MapObjectContainer)
+		{
+			_map = map;
+			_pGe = pGe;
+		}
 
 		public Point PGE
 		{

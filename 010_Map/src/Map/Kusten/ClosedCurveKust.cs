@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
 using Belmebex.GlobalUtil;
-using Belmebex.Map.GUI;
 using Belmebex.Map.Plains;
 
 namespace Belmebex.Map

@@ -156,7 +156,7 @@ namespace Belmebex.Map
             }
         }
 
-        internal int[][] ParamsInt
+        internal int[][] ObjectIds
         {
             get
             {
@@ -164,7 +164,7 @@ namespace Belmebex.Map
             }
         }
 
-        internal object[][] ParamsObject
+        internal object[][] Properties
         {
             get
             {

@@ -14,15 +14,15 @@ namespace Belmebex.Map
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnDeserialization(object _dummy)
         {
-            _mapObjectContainer.OnDeserialization(this);
+            _mapObjectContainer.ResubmitDrawingRectangles(this);
             _temp_GES_CalcExtraPathCost = new FastArrayList_Point(6, -1, -1, false);
             _lastMove = -1;
             _movesHistory = new FastArrayList<Move>(true);
 
             if (UtilEnvironment.GetEnvironmentType() is EnvironmentType.MapEditor) // Fix for the MapEditor when the headers of version 1.03 serialized data are read (old version).
-                if (_mapObjectContainer.GetLijnstukken().Count == 0) // But the Pipes are available (_mapObject.OpenCurves.Count > 0).
+                if (_mapObjectContainer.GetAllLijnstukken().Count == 0) // But the Pipes are available (_mapObject.OpenCurves.Count > 0).
                 { // Create Lijnstukken and  add them to the OpenCurves, so the pipes work in the MapEditor version 1.0.
-                    foreach (OpenCurve _openCurve in _mapObjectContainer.GetOpenCurves())
+                    foreach (OpenCurve _openCurve in _mapObjectContainer.GetAllOpenCurves())
                     {
                         var _points = _openCurve.PointsManual;
                         for (int i = 0; i < _points.Count - 1; i++)
@@ -59,7 +59,7 @@ namespace Belmebex.Map
             _bounds = Rectangle.Empty;
             _removed = false;
             _boundsInvalid = true;
-            _mapObjectContainer.AddMapObject(this);
+            _mapObjectContainer.AddMo(this);
         }
 
         public Rectangle Bounds
@@ -74,7 +74,7 @@ namespace Belmebex.Map
                     _bounds = CalculateBounds();
                     if (_oldBounds != _bounds)
                     {
-                        _mapObjectContainer.MapObject_SetBounds(this, _bounds);
+                        _mapObjectContainer.AddBounds(this, _bounds);
                     }
                 }
                 return _bounds;
@@ -112,8 +112,8 @@ namespace Belmebex.Map
         protected internal virtual void Invalidate()
         {
             _boundsInvalid = true;
-            _mapObjectContainer.MapObject_RemoveFromBoundsInvalid(this, _bounds);
-            _mapObjectContainer.MapObject_SetModified(this);
+            _mapObjectContainer.Invalidate(this, _bounds);
+            _mapObjectContainer.ModifyMo(this);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected internal virtual void Remove()
@@ -122,8 +122,8 @@ namespace Belmebex.Map
             if (_removed) { throw new Exception("MapObject.Remove(): Already removed"); }
 #endif
             _removed = true;
-            _mapObjectContainer.MapObject_SetModified(this);
-            _mapObjectContainer.MapObject_RemoveAllowed(this);
+            _mapObjectContainer.ModifyMo(this);
+            _mapObjectContainer.RemoveMapObject(this);
         }
 
         [OnDeserialized()]

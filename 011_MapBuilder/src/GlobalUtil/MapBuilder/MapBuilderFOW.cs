@@ -36,7 +36,7 @@ namespace Belmebex.MapBuilder
             {
                 for (gy = 0; gy < height; gy++)
                 {
-                    if ((gEs[gx, gy].Landscape == Landscape.LAND) && ((gEs[gx, gy].Location & Location.SURFACE) != Location.SURFACE))
+                    if ((gEs[gx, gy].Landscape == Landscape.Territory) && ((gEs[gx, gy].Location & GELocationType.Coast_Land) != GELocationType.Coast_Land))
                     {
                         this._inland[gx, gy] = true;
                     }
@@ -65,12 +65,12 @@ namespace Belmebex.MapBuilder
                         {
                             int index;
                             ClosedCurve baseReference;
-                            FastArrayList_Point surroundingLineGrid = this._map.GECalculator.GetSurroundingLineGrid(pointA, radius, false, false, true);
+                            FastArrayList_Point surroundingLineGrid = this._map.GECalculator.GetSurroundingLineGrid(pointA, radius, this._map.CrossMapBoundary, false, true);
                             int count = surroundingLineGrid.Count;
                             for (index = 0; index < count; index++)
                             {
                                 empty = surroundingLineGrid[index];
-                                if (gEs[empty.X, empty.Y].Landscape == Landscape.SEA)
+                                if (gEs[empty.X, empty.Y].Landscape == Landscape.Water)
                                 {
                                     baseReference = gEs[empty.X, empty.Y].ClosedCurve;
                                     if (((baseReference != null) && (baseReference.Territory != null)) && (baseReference.Territory.Continent != null))
@@ -83,7 +83,7 @@ namespace Belmebex.MapBuilder
                         }
                         if (b != null)
                         {
-                            bool flag = false;
+                            bool flag = this._map.CrossMapBoundary && (System.Math.Abs(pointA.X - empty.X) > (width / 2));
                             if (flag)
                             {
                                 Point[] pointArray;

@@ -5,6 +5,7 @@ using Belmebex.GlobalUtil;
 using Belmebex.Map.Roads;
 using Belmebex.Map.Surfaces;
 using Belmebex.Map;
+using Belmebex.Map.MapCreation;
 
 namespace Belmebex.Map
 {

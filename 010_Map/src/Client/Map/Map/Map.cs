@@ -11,6 +11,7 @@ using Belmebex.Map.Roads;
 using Belmebex.Map.Surfaces;
 using SizeF = System.Drawing.SizeF;
 using Point = System.Drawing.Point;
+using Container_Adjustment_Source_Dynamic = KKCECEKAFLBKJMHCONCDPDCGAOHEIIPBFEFG.DynamicSourceCache;
 
 namespace Belmebex.Map {
   [Serializable()]
@@ -156,10 +157,10 @@ namespace Belmebex.Map {
     #region STATIC CONSTRUCTORS
 
     static Map() {
-      string pad_ObjectsConfig = AppDomain.CurrentDomain.BaseDirectory +
-        UtilConstants.DirectorySurface + "\\objects\\config";
-      string pad_GenerationConfig = AppDomain.CurrentDomain.BaseDirectory +
-        UtilConstants.DirectorySurface + "\\generation\\config";
+      string pad_ObjectsConfig = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+        Path.Combine(UtilConstants.DirectorySurface, Path.Combine("objects", "config")));
+      string pad_GenerationConfig = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+        Path.Combine(UtilConstants.DirectorySurface, Path.Combine("generation", "config")));
 
       //surfaces
       string[] bestandenSurfaces = Directory.GetFiles(pad_ObjectsConfig);
@@ -245,7 +246,7 @@ namespace Belmebex.Map {
       _finalizeNeeded = false;
       _lock = new ReaderWriterLock();
 
-      _movesHistory = new FastArrayList<Move>();
+      _movesHistory = new FastArrayList<Move>(true);
       _lastMove = -1;
 
       _usedInRankingGame = false;
@@ -269,6 +270,7 @@ namespace Belmebex.Map {
       _drawLatitudeType = LongitudeLatitudeDrawType.Straight;
 
       RoadCalculation_InitializeFields();
+      Calc_GESUitval();
     }
 
     #endregion CONSTRUCTORS

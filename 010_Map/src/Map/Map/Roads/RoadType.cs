@@ -8,5 +8,6 @@ namespace Belmebex.Map.Roads
         WaterToWater,
         TerritoryToTerritory,
         TerritoryToWater,
+        undefined = -1,
     }
 }

@@ -46,6 +46,27 @@ namespace Belmebex.Map.MapStructures.OCS
             return true;
         }
 
+        /// <summary>The manual x bounds of a window of stretches (LSS): from stretch leftX (from 0 when noLeft), rightX stretches wide.</summary>
+        internal bool GetManualBounds(int leftX, bool noLeft, int rightX, int widthFull, out int xManualLeft, out int xManualRight)
+        {
+            int count = _adjustmentOC.GetCount();
+            int first = noLeft ? 0 : leftX;
+            int units = rightX < 1 ? 1 : rightX;
+            if (first < 0 || units > count)
+            {
+                xManualLeft = int.MinValue;
+                xManualRight = int.MinValue;
+                return false;
+            }
+            if (first + units > count)
+            {
+                first = count - units;
+            }
+            xManualLeft = _adjustmentOC.Rects_LSS[first].Left;
+            xManualRight = _adjustmentOC.Rects_LSS[first + units - 1].Right;
+            return true;
+        }
+
         protected override Point[] CalculatePoints(Point[] points)
         {
             if (points[0].X < points[points.Length - 1].X)
@@ -66,7 +87,7 @@ namespace Belmebex.Map.MapStructures.OCS
         {
             for (atIndex_l = startIndex; atIndex_l >= 0; atIndex_l--)
             {
-                atIndex_u = (((atIndex_l + step) < _adjustmentOC.CountPoints_ADJ) ? (atIndex_l + step) : (_adjustmentOC.CountPoints_ADJ - 1));
+                atIndex_u = (((atIndex_l + step) < _adjustmentOC.GetCount()) ? (atIndex_l + step) : (_adjustmentOC.GetCount() - 1));
 
                 while (atIndex_u >= atIndex_l)
                 {
@@ -80,9 +101,9 @@ namespace Belmebex.Map.MapStructures.OCS
                 }
             }
 
-            for (atIndex_l = (startIndex + 1); atIndex_l < _adjustmentOC.CountPoints_ADJ; atIndex_l++)
+            for (atIndex_l = (startIndex + 1); atIndex_l < _adjustmentOC.GetCount(); atIndex_l++)
             {
-                atIndex_u = (((atIndex_l + step) < _adjustmentOC.CountPoints_ADJ) ? (atIndex_l + step) : (_adjustmentOC.CountPoints_ADJ - 1));
+                atIndex_u = (((atIndex_l + step) < _adjustmentOC.GetCount()) ? (atIndex_l + step) : (_adjustmentOC.GetCount() - 1));
 
                 while (atIndex_u >= atIndex_l)
                 {

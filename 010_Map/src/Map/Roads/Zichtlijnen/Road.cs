@@ -6,6 +6,7 @@ using System.Linq;
 using Belmebex.GlobalUtil;
 using System.Runtime.CompilerServices;
 using Belmebex.Map.MapStructures.OCS;
+using Trapezoide = Belmebex.GlobalUtil.Trapezoide;
 
 namespace Belmebex.Map.Roads
 {
@@ -33,6 +34,29 @@ namespace Belmebex.Map.Roads
         //Territories waar deze weg 1 van de 2 uiteindes in ligt
         [NonSerialized]
         private FastArrayList_Int32 _territories;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Road(int index, Map map, FastArrayList_Point ges, FastArrayList_Int32 indexen_GES_StartCrossMapBoundary)
+            : base(index, map.MapObjectContainer)
+        {
+            this._map = map;
+            this._ges = ges;
+            this._indexen_GES_StartCrossMapBoundary = indexen_GES_StartCrossMapBoundary;
+            this._percArmiesLeft = 1f;
+            this._armiesLost = 0f;
+            this._isActivated = false;
+            this._indexGameState = -1;
+
+            //het type volgt uit het landschap van begin en eind van de weg
+            Landscape first = map.GES[ges[0].X, ges[0].Y].Landscape;
+            Landscape last = map.GES[ges[ges.Count - 1].X, ges[ges.Count - 1].Y].Landscape;
+            if (first == Landscape.Water && last == Landscape.Water)
+                this._type = RoadType.WaterToWater;
+            else if (first == Landscape.Water || last == Landscape.Water)
+                this._type = RoadType.TerritoryToWater;
+            else
+                this._type = RoadType.TerritoryToTerritory;
+        }
 
         #endregion
 
@@ -229,7 +253,7 @@ namespace Belmebex.Map.Roads
 
             int g2tpCount = puntenszs_RwBtw.Count;
 
-            if (type == RoadType.Land && g2tpCount == 1)
+            if (type == RoadType.TerritoryToTerritory && g2tpCount == 1)
             {
                 AddPoint(puntenszs_RwAftr, map.GECalculator.GetMiddelpuntMap(puntenszs_RwBtw[0]));                    
             }
@@ -389,13 +413,13 @@ namespace Belmebex.Map.Roads
             #endregion
 
             //Bereken punten per individueel (bolvan op elk) wegstukje (trapezium)
-            int units_index = adj.Shape_OC.GetUnitsStartIndexes()[index];// trapezums == middle center, left, right
+            int units_index = adj.Shape_OC.GetIndexFirstEntrance_LSS()[index];// trapezums == middle center, left, right
 
             //foreach trapezium
             for (int j = 0; j <= result.GetUpperBound(0); j++)
             {
                 #region Trapeziums pasvorm maken
-                List<Point> puntenszq_shaperoad = adj.Shape_OC.GetShapePoints(units_index, false, false, false, false, out units_index);
+                List<Point> puntenszq_shaperoad = adj.Shape_OC.GetScaledPoints(units_index, false, false, false, false, out units_index);
                 Rectangle rect = adj.Rects_LSS[index];
 
                 graphicsPath.Reset();

@@ -453,11 +453,11 @@ namespace Belmebex.Map
             {
                 if (openCurvesReverse[i])
                 {
-                    graphicsPath.AddPath(openCurves[i].GraphicsPathCurvesFlattened_Internal_Reverse, true);
+                    graphicsPath.AddPath(openCurves[i].GetGraphicsPathCurvesReverseFlattened(), true);
                 }
                 else
                 {
-                    graphicsPath.AddPath(openCurves[i].GraphicsPathCurvesFlattened_Internal, true);
+                    graphicsPath.AddPath(openCurves[i].GetGraphicsPathCurvesFlattened(), true);
                 }
             }
             graphicsPath.CloseFigure();

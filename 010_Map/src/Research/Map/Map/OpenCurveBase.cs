@@ -28,7 +28,7 @@ namespace Belmebex.Map
         // Methods
         protected OpenCurveBase(int _index, MapObjectContainer _mapObjectContainer) : base(_index, _mapObjectContainer)
         {
-            ModuleInitializer.Instance.Initialize();
+            ModuleSupport.ModuleInitializer.Initialize();
             this._closedCurves = new Hashtable(1);
             this._lijnstukken = new Hashtable(4);
         }
@@ -36,7 +36,7 @@ namespace Belmebex.Map
         protected internal void AddClosedCurve(ClosedCurveBase cc)
         {
             this._closedCurves.Add(cc.Index, cc);
-            base.MapObjectContainer.NotifyOpenCurveChanged(this);
+            base.MapObjectContainer.ModifyMo(this);
         }
 
         protected internal void AddLijnstuk(LijnstukOpenCurve lijnstuk)
@@ -147,7 +147,7 @@ namespace Belmebex.Map
         internal void RemoveClosedCurve(ClosedCurveBase cc)
         {
             this._closedCurves.Remove(cc.Index);
-            base.MapObjectContainer.NotifyOpenCurveChanged(this);
+            base.MapObjectContainer.ModifyMo(this);
         }
 
         protected internal override void Invalidate()

@@ -9,7 +9,7 @@ namespace Belmebex.Map
         // Methods
         public OpenCurveCreation(int _index, MapObjectContainer _mapObjectContainer) : base(_index, _mapObjectContainer)
         {
-            ModuleInitializer.Instance.Initialize();
+            ModuleSupport.ModuleInitializer.Initialize();
             base.Remove();
         }
 

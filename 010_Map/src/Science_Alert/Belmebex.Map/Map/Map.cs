@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using Belmebex.GlobalUtil;
 using Belmebex.Map.Plains;
-using Belmebex.Map.Point3Ds;
 using Belmebex.Map.Roads;
 
 namespace Belmebex.Map
@@ -123,9 +122,9 @@ namespace Belmebex.Map
         {
             foreach (Editor.Harbor harbor in _mapObjectContainer.GetAllMapObjects(typeof(Editor.Harbor)))
             {
-                Point ge = this.GetMapHarborEntrance(harbor.PGE, 0);
+                Point ge = this.TryGetClosestValidHarbor(harbor.PGE, 0);
                 if (ge != UtilConstants.EmptyPoint)
-                    SetHarborElement(ge, true);
+                    CreateHarbor(ge, true);
             }
         }
 
@@ -231,7 +230,7 @@ namespace Belmebex.Map
 					if (doContinue)
 					{
 						GridElement geCalc = _ges[p_Calc.X, p_Calc.Y];
-						Reorder_And_MergeRoads(geCalc._roads[0], geCalc._roads[1]);
+						MergeRoad(geCalc._roads[0], geCalc._roads[1]);
 					}
 				}
 			}
@@ -300,7 +299,7 @@ namespace Belmebex.Map
 			#endregion
 
 			Point p = terlist[0].GECenter;
-			List<Road> roles = Create_NaarRoles(_ges[p.X, p.Y]._roads[0], true, false, true, false);
+			List<Road> roles = GetConnectingRoads(_ges[p.X, p.Y]._roads[0], true, false, true, false);
 
 			RolesListComparer rolesComparer = new RolesListComparer();
 			int iCntResetRoadComparer = (int)((roles.Count / 2) * _percRoads);
@@ -360,7 +359,7 @@ namespace Belmebex.Map
 							continue;
 						else
 						{
-							if (AreTwoPointsInTheSameRoad(p1, p2, true, true, true, true))
+							if (IsConnectedByRoad(p1, p2, true, true, true, true))
 								continue;
 							else
 							{

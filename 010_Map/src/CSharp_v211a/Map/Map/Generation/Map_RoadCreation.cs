@@ -587,7 +587,7 @@ namespace Belmebex.Map
    [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
    private bool IsConnectedByRoad(Point q, Point r, bool includeEmptyRoads, bool useRotationI, bool includeTerrCenter_NoCoastLand, bool skipCountingSameRoadInNeighbors)
    {
-    List<Road> roads = this.GetRoads(q, includeEmptyRoads, useRotationI, includeTerrCenter_NoCoastLand, skipCountingSameRoadInNeighbors);
+    List<Road> roads = this.GetConnectingRoads(q, includeEmptyRoads, useRotationI, includeTerrCenter_NoCoastLand, skipCountingSameRoadInNeighbors);
     for (int i = 0; i < roads.Count; i++)
     {
      if (roads[i].GES.Contains(r))
@@ -614,7 +614,7 @@ namespace Belmebex.Map
     int i = 0; while (i < this._ges[territory.GECenter.X, territory.GECenter.Y]._roads.Count)
     {
      Road road = this._ges[territory.GECenter.X, territory.GECenter.Y]._roads[i];
-     List<Territory> territoriesConnectedByRoad = this.GetTerritoriesConnectedByRoad(road, addTerritoryWithoutBorders, addEmptyRoads, useRotationI, skipCountingSameRoadInNeighbors);
+     List<Territory> territoriesConnectedByRoad = this.GetConnectingTerritories(road, addTerritoryWithoutBorders, addEmptyRoads, useRotationI, skipCountingSameRoadInNeighbors);
      int pp = 0; int ppCount = territoriesConnectedByRoad.Count; while (pp < ppCount)
      {
       Territory terr = territoriesConnectedByRoad[pp];

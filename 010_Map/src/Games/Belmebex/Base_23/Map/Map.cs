@@ -82,7 +82,7 @@ namespace Belmebex.Map
 				int j;
 				for (j = 0; j < moveAtoms.Count; j++)
 				{
-					MoveMapObjects_Execute((MoveAtom)moveAtoms[j]);
+					DoMoveAtom((MoveAtom)moveAtoms[j]);
 				}
 
 				if (allow)
@@ -100,7 +100,7 @@ namespace Belmebex.Map
 
 				for (j = 0; j < moveBackAtoms.Count; j++)
 				{
-					MoveMapObjects_Execute((MoveAtom)moveBackAtoms[j]);
+					DoMoveAtom((MoveAtom)moveBackAtoms[j]);
 				}
 
 
@@ -621,13 +621,13 @@ namespace Belmebex.Map
 		public void RemoveLSS()
 		{
 			this._lock.AcquireWriterLock(Timeout.Infinite);
-			foreach (OpenCurve openCurve in this._mapObjectContainer.GetOpenCurves())
+			foreach (OpenCurve openCurve in this._mapObjectContainer.GetAllOpenCurves())
 			{
 				foreach (Lijnstuk lijnstuk in openCurve.Lijnstukken)
 				{
 					lijnstuk.Remove();
 				}
-				openCurve.ClearOpenCurveTouchEachOtherHandling();
+				openCurve.DetachLijnstukken();
 			}
 			this._lock.ReleaseWriterLock();
 		}
@@ -643,7 +643,7 @@ namespace Belmebex.Map
 			}
 
 			this._lock.AcquireWriterLock(Timeout.Infinite);
-			foreach (ClosedCurve closedCurve in this._mapObjectContainer.GetClosedCurves())
+			foreach (ClosedCurve closedCurve in this._mapObjectContainer.GetAllClosedCurves())
 			{
 				closedCurve.UpdateFow(null);
 			}
@@ -663,9 +663,9 @@ namespace Belmebex.Map
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
 		public bool ExecuteMove(Move move, MoveDirectionType dirType)
 		{
-			if (this.i != null)
+			if (this.MoveExecutionStarted != null)
 			{
-				this.i(move, dirType);
+				this.MoveExecutionStarted(move, dirType);
 			}
 
 			try
@@ -726,14 +726,14 @@ namespace Belmebex.Map
 				{
 					for (int i = 0; i < move.AtomsForwardLength; i++)
 					{
-						this.MoveMapObjects_Execute(move.AtomsForward(i));
+						this.DoMoveAtom(move.AtomsForward(i));
 					}
 				}
 				else
 				{
 					for (int i = 0; i < move.AtomsBackwardLength; i++)
 					{
-						this.MoveMapObjects_Execute(move.AtomsBackward(i));
+						this.DoMoveAtom(move.AtomsBackward(i));
 					}
 				}
 				this.MoveMapObjects_ExecuteCompleted();
@@ -743,9 +743,9 @@ namespace Belmebex.Map
 			{
 				this._lock.ReleaseWriterLock();
 
-				if (this.j != null)
+				if (this.MoveExecutionEnded != null)
 				{
-					this.j(move, dirType);
+					this.MoveExecutionEnded(move, dirType);
 				}
 			}
 		}

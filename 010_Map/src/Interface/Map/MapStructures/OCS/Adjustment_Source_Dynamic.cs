@@ -34,6 +34,39 @@ namespace Belmebex.Map.MapStructures.OCS
             _defaultCount = 101;
         }
 
+        /// <summary>One stretch (LSS) per unit, each with its own count of points and kind of curving (roads).</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal Adjustment_Source_Dynamic(Random random, SubGroupType[] subGroups, int[] counts)
+            : base(subGroups.Length, subGroups.Length * _defaultCount, 0, _defaultCount - 1)
+        {
+            _random = random;
+            _width = subGroups.Length * _defaultCount;
+            _subGroups_LSS = subGroups;
+            _counts_LSS = new int[_count_LSS];
+            for (int c = 0; c < _count_LSS; c++)
+            {
+                _counts_LSS[c] = counts[c] < 1 ? 1 : counts[c];
+            }
+            Shape_OC = new Shape_Source_OC(this, GetPoints());
+        }
+
+        /// <summary>The default count of stretches, all of one kind, each with count points (int.MinValue: 2).</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal Adjustment_Source_Dynamic(Random random, MainGroupType mainGroup, SubGroupType subGroup, int count)
+            : base(_defaultCount, _defaultCount * _defaultCount, 0, _defaultCount - 1)
+        {
+            _random = random;
+            _width = _defaultCount * _defaultCount;
+            _subGroups_LSS = new SubGroupType[_count_LSS];
+            _counts_LSS = new int[_count_LSS];
+            for (int c = 0; c < _count_LSS; c++)
+            {
+                _subGroups_LSS[c] = subGroup;
+                _counts_LSS[c] = count == int.MinValue ? 2 : (count < 1 ? 1 : count);
+            }
+            Shape_OC = new Shape_Source_OC(this, GetPoints());
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Point[] GetPoints()
         {

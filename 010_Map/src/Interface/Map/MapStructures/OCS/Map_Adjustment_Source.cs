@@ -37,7 +37,7 @@ namespace Belmebex.Map.MapStructures.OCS
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RemoveOpenCurvesWithoutClosedCurve()
         {
-            ArrayList list = new ArrayList(MapObjectContainer.GetOpenCurves());
+            ArrayList list = new ArrayList(MapObjectContainer.GetAllOpenCurves());
             foreach (OpenCurve oc in list)
             {
                 if (oc.ClosedCurves.Count <= 0)
@@ -68,7 +68,7 @@ namespace Belmebex.Map.MapStructures.OCS
         private OpenCurveCreation CreateOpenCurveCreation()
         {
             Lijnstuk startLijnstuk = null;
-            foreach (Lijnstuk ls in MapObjectContainer.GetLijnstukken())
+            foreach (Lijnstuk ls in MapObjectContainer.GetAllLijnstukken())
             {
                 if (ls.OpenCurve == null)
                 {
@@ -132,7 +132,7 @@ namespace Belmebex.Map.MapStructures.OCS
         [MethodImpl(MethodImplOptions.NoInlining)]
         private OpenCurve GetOpenCurveWithoutClosedCurve()
         {
-            foreach (OpenCurve oc in MapObjectContainer.GetOpenCurves())
+            foreach (OpenCurve oc in MapObjectContainer.GetAllOpenCurves())
             {
                 if (oc.ClosedCurves.Count == 0) return oc;
             }
@@ -149,7 +149,7 @@ namespace Belmebex.Map.MapStructures.OCS
                 _adjustment_Source.Shape_OC = new Shape_Source_OC(_adjustment_Source, ((GlobalUtil.FastArrayList_Point_ReadOnly)GetOpenCurveWithoutClosedCurve().PointsManual).ToArray(false));
                 _adjustment_Source.Shapes_CCS.Clear();
                 ClosedCurve cc;
-                foreach (var ccTmp in MapObjectContainer.GetClosedCurves())
+                foreach (var ccTmp in MapObjectContainer.GetAllClosedCurves())
                 {
                     cc = (ClosedCurve)ccTmp;
                     if (cc.OpenCurves.Count == 1)

@@ -98,9 +98,9 @@ namespace Belmebex.Map
 		internal Adjustment_Source_Dynamic GetAdjustmentSource(Adjustment_Source_Dynamic.MainGroupType q, Adjustment_Source_Dynamic.SubGroupType r)
 		{
 			if (_container_Adjustment_Source_Dynamic == null)
-				_container_Adjustment_Source_Dynamic = new global::AdjustmentSources.Container_Adjustment_Source_Dynamic(this);
+				_container_Adjustment_Source_Dynamic = new KKCECEKAFLBKJMHCONCDPDCGAOHEIIPBFEFG.DynamicSourceCache(this);
 
-			return _container_Adjustment_Source_Dynamic.GetAdjustmentSource(q, r);
+			return _container_Adjustment_Source_Dynamic.GetSource(q, r);
 		}
 
 		#endregion
@@ -127,7 +127,7 @@ namespace Belmebex.Map
 						v._index_LandMassa = int.MinValue;
 						v._landscape = Landscape.Water;
 						v._location = GELocationType.None;
-						v.ClearMapObjects();
+						v.RemoveRoads();
 						v._harbor = null;
 					}
 				}
@@ -173,7 +173,7 @@ namespace Belmebex.Map
 				Finalize_Plains();
 
 				foreach (OpenCurve ad in _mapObjectContainer.GetAllOpenCurves())
-					ad.FinalizeCurve();
+					ad.UpdateOpenCurveType();
 			}
 
 
@@ -710,18 +710,18 @@ namespace Belmebex.Map
 				}
 				foreach (ClosedCurveContinent l_ClosedCurveChild in l_ClosedCurveCreation.EnclosedClosedCurves)
 				{
-					if (l_ClosedCurveChild.GetEnclosingClosedCurve() != null)
+					if (l_ClosedCurveChild.ClosedCurveContinent_Internal != null)
 					{
-						l_ClosedCurveChild.GetEnclosingClosedCurve().RemoveEnclosedClosedCurve(l_ClosedCurveChild);
+						l_ClosedCurveChild.ClosedCurveContinent_Internal.RemoveEnclosedClosedCurve(l_ClosedCurveChild);
 					}
-					l_ClosedCurveChild.SetEnclosingClosedCurve(l_ClosedCurve);
+					l_ClosedCurveChild.ClosedCurveContinent_Internal = l_ClosedCurve;
 					l_ClosedCurve.AddEnclosedClosedCurve(l_ClosedCurveChild);
 				}
 				if (l_ClosedCurveCreation.EnclosingClosedCurve != null)
 				{
 					ClosedCurveContinent closedCurveParent = (ClosedCurveContinent)l_ClosedCurveCreation.EnclosingClosedCurve;
 					closedCurveParent.AddEnclosedClosedCurve(l_ClosedCurve);
-					l_ClosedCurve.SetEnclosingClosedCurve(closedCurveParent);
+					l_ClosedCurve.ClosedCurveContinent_Internal = closedCurveParent;
 				}
 				l_ClosedCurveCreation.Remove();
 			}
@@ -760,11 +760,11 @@ namespace Belmebex.Map
 
 				foreach (ClosedCurveKust l_ClosedCurveChild in l_ClosedCurveCreation.EnclosedClosedCurves)
 				{
-					if (l_ClosedCurveChild.GetEnclosingClosedCurve() != null)
+					if (l_ClosedCurveChild.GetEnclosingClosedCurveKust() != null)
 					{
-						l_ClosedCurveChild.GetEnclosingClosedCurve().RemoveEnclosedClosedCurve(l_ClosedCurveChild);
+						l_ClosedCurveChild.GetEnclosingClosedCurveKust().RemoveEnclosedClosedCurve(l_ClosedCurveChild);
 					}
-					l_ClosedCurveChild.SetEnclosingClosedCurve(l_ClosedCurve);
+					l_ClosedCurveChild.SetEnclosingClosedCurveKust(l_ClosedCurve);
 					l_ClosedCurve.AddEnclosedClosedCurve(l_ClosedCurveChild);
 				}
 
@@ -772,7 +772,7 @@ namespace Belmebex.Map
 				{
 					ClosedCurveKust closedCurveParent = (ClosedCurveKust)l_ClosedCurveCreation.EnclosingClosedCurve;
 					closedCurveParent.AddEnclosedClosedCurve(l_ClosedCurve);
-					l_ClosedCurve.SetEnclosingClosedCurve(closedCurveParent);
+					l_ClosedCurve.SetEnclosingClosedCurveKust(closedCurveParent);
 				}
 
 				l_ClosedCurveCreation.Remove();

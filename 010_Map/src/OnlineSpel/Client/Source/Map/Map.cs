@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
-using GlobalUtil;
+using Belmebex.GlobalUtil;
 using Belmebex.Map.RectangleImage;
 using Belmebex.Map.Surfaces;
 
@@ -324,7 +324,7 @@ namespace Belmebex.Map
         ge._surface = SurfacesAvailable[surfaceIndex];
       }
 
-      _mapObjectContainer.InvalidateDrawArea(_geCalculator.GetBounds(pos));
+      _mapObjectContainer.Invalidate(_geCalculator.GetBounds(pos));
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -341,7 +341,7 @@ namespace Belmebex.Map
       if (continentId != Int32.MinValue)
       {
         Continent continent = _mapObjectContainer.GetContinent(continentId);
-        continent.AddTerritoryDuringCreation(territory);
+        continent.AddTerritory(territory);
         territory.SetContinent(continent);
       }
 
@@ -378,7 +378,7 @@ namespace Belmebex.Map
 
         if (territory.Continent != null)
         {
-          territory.Continent.AddTerritoryDuringCreation(territory);
+          territory.Continent.AddTerritory(territory);
         }
       }
 
@@ -413,10 +413,10 @@ namespace Belmebex.Map
         Territory territory = _mapObjectContainer.GetTerritory(territoryIds[i]);
         if (territory.Continent != null) { throw new Exception("CreateContinent error"); }
         territory.SetContinent(continent);
-        continent.AddTerritoryDuringCreation(territory);
+        continent.AddTerritory(territory);
       }
-      continent.SetMapId(mapId);
-      continent.SetName(name);
+      continent.SetArmiesManual(mapId);
+      continent.SetFullName(name);
       continent.Texture = comment;
       continent.Color = color;
       continent.Transparency = transparency;
@@ -426,8 +426,8 @@ namespace Belmebex.Map
     void SetContinentProps(Int32 id, Int32 mapId, String name, String comment, Color color, Int32 transparency)
     {
       Continent continent = _mapObjectContainer.GetContinent(id);
-      continent.SetMapId(mapId);
-      continent.SetName(name);
+      continent.SetArmiesManual(mapId);
+      continent.SetFullName(name);
       continent.Texture = comment;
       continent.Color = color;
       continent.Transparency = transparency;
@@ -451,7 +451,7 @@ namespace Belmebex.Map
     {
       Point pp = new Point(hinge.X + hingeChange.X, hinge.Y + hingeChange.Y);
       Lijnstuk lj = _mapObjectContainer.GetLijnstuk(lijnstukId);
-      lj.ChangeHinge(hinge, pp);
+      lj.ChangePointManual(hinge, pp);
 
       if (lj.OpenCurve != null) 
       { 

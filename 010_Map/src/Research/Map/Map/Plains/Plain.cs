@@ -16,7 +16,7 @@ namespace Belmebex.Map.Plains
         // Methods
         public Plain(PlainType _type, int _countGES_MinHeight)
         {
-            ModuleInitializer.Instance.Initialize();
+            ModuleSupport.ModuleInitializer.Initialize();
             this._type = _type;
             this._countGES_MinHeight = _countGES_MinHeight;
             this._geYLow = -2147483648;
@@ -25,13 +25,13 @@ namespace Belmebex.Map.Plains
             this._pYHigh = -2147483648;
         }
 
-        internal void SetHigh(int geYHigh, int pYHigh)
+        internal void SetHighValues(int geYHigh, int pYHigh)
         {
             this._geYHigh = geYHigh;
             this._pYHigh = pYHigh;
         }
 
-        internal void SetLow(int geYLow, int pYLow)
+        internal void SetLowValues(int geYLow, int pYLow)
         {
             this._geYLow = geYLow;
             this._pYLow = pYLow;

@@ -18,7 +18,7 @@ namespace Belmebex.Map.RectangleImage
         // Methods
         internal Base(int _index, MapObjectContainer _mapObjectContainer) : base(_index, _mapObjectContainer)
         {
-            ModuleInitializer.Instance.Initialize();
+            ModuleSupport.ModuleInitializer.Initialize();
             this.Location = LocationType.None;
             this.ImageType = Belmebex.Map.RectangleImage.ImageType.None;
             this.Direction_GEDistanceToTerr = new int[Enum.GetValues(typeof(LocationType)).Length];

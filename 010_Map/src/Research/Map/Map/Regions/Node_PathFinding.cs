@@ -17,7 +17,7 @@ namespace Belmebex.Map.Roads
         // Methods
         private Node_PathFinding()
         {
-            ModuleInitializer.Instance.Initialize();
+            ModuleSupport.ModuleInitializer.Initialize();
         }
 
         public static Node_PathFinding CreateOrGetFromCache()

@@ -13,6 +13,14 @@ namespace Belmebex.Map.Roads
         private int _indexGameState;
 
         // Methods
+        public Harbor(int index, Belmebex.Map.Map map, Point pGe)
+            : base(index, map.MapObjectContainer)
+        {
+            this._map = map;
+            this._pGe = pGe;
+            this._indexGameState = -1;
+        }
+
         protected override System.Drawing.Rectangle CalculateBounds() => 
             this._map.GECalculator.GetBounds(this._pGe);
 

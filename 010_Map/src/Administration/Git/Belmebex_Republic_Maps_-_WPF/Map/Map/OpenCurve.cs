@@ -387,7 +387,7 @@ namespace Belmebex.Map
 				{
 					verschillendeTerritories_Parent = closedCurve.EnclosingClosedCurve;
 				}
-				if (closedCurve.Landscape == GlobalUtil.Landscape.Territory)
+				if (closedCurve.Landscape == Landscape.Territory)
 				{
 					Territory plaats = closedCurve.Territory;
 					if (pl_Territorium.Contains(plaats) == false)

@@ -43,7 +43,7 @@ namespace KKCECEKAFLBKJMHCONCDPDCGAOHEIIPBFEFG {
 						default:
 							break;
 					}
-					_sources[(int)mainGroup, (int)subGroup] = new Adjustment_Source_Dynamic(random, Adjustment_Source_Dynamic.MainGroupType.Housing, subGroup, value);
+					_sources[(int)mainGroup, (int)subGroup] = new Adjustment_Source_Dynamic(random, Adjustment_Source_Dynamic.MainGroupType.OpenCurves, subGroup, value);
 				} else if (mainGroup == Adjustment_Source_Dynamic.MainGroupType.Roads) {
 					roadLowerBound = (int)Math.Round(3f * _heightScale);
 					roadUpperBound = (int)Math.Round(6f * _heightScale);
@@ -60,7 +60,7 @@ namespace KKCECEKAFLBKJMHCONCDPDCGAOHEIIPBFEFG {
 						default:
 							break;
 					}
-					_sources[(int)mainGroup, (int)subGroup] = new Adjustment_Source_Dynamic(random, Adjustment_Source_Dynamic.MainGroupType.Housing, subGroup, roadValue);
+					_sources[(int)mainGroup, (int)subGroup] = new Adjustment_Source_Dynamic(random, Adjustment_Source_Dynamic.MainGroupType.Roads, subGroup, roadValue);
 				}
 			}
 			return _sources[(int)mainGroup, (int)subGroup];
