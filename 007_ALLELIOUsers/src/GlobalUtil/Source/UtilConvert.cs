@@ -7,7 +7,7 @@ namespace Belmebex.GlobalUtil
 		static UtilConvert() {}
 		private static int CombineXY(int x, int y)
 		{
-			return (x << 16) + y;
+			return (x << 16) + (y & 0xFFFF);
 		}
 		private static void GetXY(int combinationXY, out int x, out int y)
 		{

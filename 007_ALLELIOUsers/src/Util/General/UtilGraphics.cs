@@ -257,11 +257,11 @@ namespace Belmebex.GlobalUtil
 			BitmapData bmpData=img.LockBits(rectBitmap,ImageLockMode.ReadOnly,img.PixelFormat);
 			IntPtr ptr=bmpData.Scan0;
 			//Copy block of memory per line
-			int ptrInteger=ptr.ToInt32();
+			long ptrInteger=ptr.ToInt64();
 			int backupIndex=0;
 			for(int i=0;i<bmpData.Height;i++)
 			{
-				ptr=new IntPtr(ptrInteger+img.Width*i*byteCount);
+				ptr=new IntPtr(ptrInteger+(long)bmpData.Stride*i);
 				Marshal.Copy(ptr,backup,backupIndex,rectBitmap.Width*byteCount);
 				backupIndex+=rectBitmap.Width*byteCount;
 			}
@@ -276,11 +276,11 @@ namespace Belmebex.GlobalUtil
 			BitmapData bmpData=img.LockBits(rectBitmap,ImageLockMode.WriteOnly,img.PixelFormat);
 			IntPtr ptr=bmpData.Scan0;
 			//Copy block of memory per line
-			int ptrInteger=ptr.ToInt32();
+			long ptrInteger=ptr.ToInt64();
 			int backupIndex=0;
 			for(int i=0;i<bmpData.Height;i++)
 			{
-				ptr=new IntPtr(ptrInteger+img.Width*i*byteCount);
+				ptr=new IntPtr(ptrInteger+(long)bmpData.Stride*i);
 				Marshal.Copy(backup,backupIndex,ptr,rectBitmap.Width*byteCount);
 				backupIndex+=rectBitmap.Width*byteCount;
 			}
