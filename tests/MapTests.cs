@@ -123,11 +123,21 @@ namespace Belmebex.Tests
 			Hashtable fow = new MapBuilderFOW().BuildFOWInfo(map);
 
 			Assert.NotEmpty(fow);
+			int inland = 0;
+			foreach (GridElement ge in map.GES)
+			{
+				if (ge.Landscape == Landscape.Territory && (ge.Location & GELocationType.Coast_Land) == GELocationType.None)
+				{
+					inland++;
+				}
+			}
+			int assigned = 0;
 			foreach (DictionaryEntry entry in fow)
 			{
 				ClosedCurve closedCurve = (ClosedCurve)entry.Key;
 				Assert.NotNull(closedCurve.Territory.Continent);
 				FastArrayList_Point points = (FastArrayList_Point)entry.Value;
+				assigned += points.Count;
 				for (int i = 0; i < points.Count; i++)
 				{
 					GridElement ge = map.GES[points[i].X, points[i].Y];
@@ -135,6 +145,8 @@ namespace Belmebex.Tests
 					Assert.Equal(GELocationType.None, ge.Location & GELocationType.Coast_Land);
 				}
 			}
+			// every inland grid element is given to one coastal closed curve
+			Assert.Equal(inland, assigned);
 			map.UpdateFOW(fow);
 			Assert.True(map.UpdateFOWCompleted);
 			Assert.Null(new MapBuilderFOW().BuildFOWInfo(map));
