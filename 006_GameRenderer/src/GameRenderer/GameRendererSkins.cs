@@ -9,7 +9,7 @@ using Belmebex.Game;
 using Belmebex.GameRenderer.Animation;
 using Belmebex.GameRenderer.Skins;
 using Belmebex.GlobalUtil;
-using Belmebex.GlobalUtil.YCalculator;
+using YCalculator = Belmebex.GlobalUtil.YCalculator;
 using Belmebex.GuiReusable;
 using Belmebex.GuiTemplates.Forms;
 using Belmebex.Map;
@@ -74,7 +74,7 @@ namespace Belmebex.GameRenderer
 								_skins[(Int32)_skinType] = new Skins.SkinBlack(this);
 								break;
 
-							case (SkinType.Three_D):
+							case (SkinType.ThreeD):
 								_skins[(Int32)_skinType] = new Skins.Skin3D(this);
 								if(Math.Abs(base.ScaleFactorFont - 1) > Single.Epsilon)
 								{
@@ -234,7 +234,7 @@ namespace Belmebex.GameRenderer
 			RectangleF bounds_TerrPlayer = img_TerrPlayerImage.GetBounds(ref gu);
 
 			Rectangle b = Rectangle.Empty;
-			RectangleCornerType rectangleCornerType = RectangleCornerType.None;
+			RectangleCornerType rectangleCornerType = RectangleCornerType.LeftTop;
 
 			Single x = middle.X;
 			Single y = middle.Y - _sizeBoundsMax_TerrPlayerImage.Height + (Single)Math.Round((gp_ArmyIndicator.GetBounds().Height / 2));
@@ -248,7 +248,7 @@ namespace Belmebex.GameRenderer
 				{
 					x -= (mapMap.GECalculator.BreedteBovenkant / 2) + mapMap.GECalculator.BreedteZijkant;
 				}
-				rectangleCornerType = RectangleCornerType.BottomRight;
+				rectangleCornerType = RectangleCornerType.RightBottom;
 			}
 			else
 			{
@@ -260,7 +260,7 @@ namespace Belmebex.GameRenderer
 				{
 					x -= (mapMap.GECalculator.BreedteBovenkant / 2);
 				}
-				rectangleCornerType = RectangleCornerType.BottomLeft;
+				rectangleCornerType = RectangleCornerType.LeftBottom;
 			}
 			b = new Rectangle((Int32)Math.Round(x), (Int32)Math.Round(y), _sizeBoundsMax_TerrPlayerImage.Width, _sizeBoundsMax_TerrPlayerImage.Height);
 			b = CalcBoundsMaxImage(b, bounds_TerrPlayer, rectangleCornerType, keepAspectRatio);
@@ -289,7 +289,7 @@ namespace Belmebex.GameRenderer
 					for(Int32 i = 0;i < roads.Length;i++)
 					{
 						Game.Road g_Road = (Game.Road)roads[i];
-						if(g_Road.Type == RoadType.Road && g_Road.IsActivated && g_Road.GES_NotInherited != null)
+						if(g_Road.Type == RoadType.TerritoryToTerritory && g_Road.IsActivated && g_Road.GES_NotInherited != null)
 						{
 							Road map_Road = _map.Roads[i];
 
@@ -327,8 +327,8 @@ namespace Belmebex.GameRenderer
 				Game.Road _road = (Game.Road)obj;
 				switch((RoadModificationType)modificationType)
 				{
-					case RoadModificationType.ActivationState:
-						if(_road.Type == RoadType.Road && _road_GP.ContainsKey(_road.Index))
+					case RoadModificationType.IsActivated:
+						if(_road.Type == RoadType.TerritoryToTerritory && _road_GP.ContainsKey(_road.Index))
 						{
 							_road_GP.Remove(_road.Index);
 						}
@@ -382,7 +382,7 @@ namespace Belmebex.GameRenderer
 			if(mo is Road)
 			{
 				Road r = (Road)mo;
-				if(r.Type == RoadType.Road)
+				if(r.Type == RoadType.TerritoryToTerritory)
 				{
 					Game.Road rg = _gsGui.GetRoad(r.IndexGameState);
 					InvalidateMap(rg.Bounds);
@@ -395,7 +395,7 @@ namespace Belmebex.GameRenderer
 			if(mo is Road)
 			{
 				Road r = (Road)mo;
-				if(r.Type == RoadType.Road)
+				if(r.Type == RoadType.TerritoryToTerritory)
 				{
 					Game.Road rg = _gsGui.GetRoad(r.IndexGameState);
 					InvalidateMap(rg.Bounds);

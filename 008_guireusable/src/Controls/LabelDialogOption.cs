@@ -5,6 +5,7 @@ using Belmebex.GlobalUtil;
 using Belmebex.GuiTemplates.Controls;
 
 using EventHandler = Belmebex.GlobalUtil.EventHandler;
+using EventArgs = System.EventArgs;
 
 #endregion
 

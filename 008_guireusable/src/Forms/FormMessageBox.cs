@@ -9,11 +9,11 @@ using Belmebex.GuiTemplates;
 using Belmebex.GuiTemplates.Forms;
 using Belmebex.GuiTemplates.Controls;
 using Belmebex.Resources;
-using Belmebex.Server;
 using Belmebex.Game;
 
 
 using EventHandler = Belmebex.GlobalUtil.EventHandler;
+using EventArgs = System.EventArgs;
 
 #endregion
 

@@ -32,7 +32,7 @@ namespace Belmebex.GuiReusable
                         for (int i = 0; i < _gsGui.ContinentsCount; i++)
                         {
                             Belmebex.Game.ContinentStateFOW cs = (Belmebex.Game.ContinentStateFOW)_gsGui.GetContinentState(i);
-                            if (cs.FOWStatusDisplay == Belmebex.Game.FOWStatusType.SubjectToPreviousVisibility)
+                            if (cs.FOWStatusDisplay == Belmebex.Game.FOWStatusType.CurrentlyExplored)
                                 AddContinentState(cs);
                         }
                     }
@@ -173,6 +173,7 @@ namespace Belmebex.GuiReusable
                 if (((Belmebex.Game.ContinentState)item.Tag).Index == continentState.Index)
                 {
                     ((Belmebex.GuiTemplates.Controls.PictureBoxTemplate)item.SubItems[1].Control).Image = CreateImage(continentState);
+                    item.SubItems[2].Text = continentState.Armies.ToString();
                     GlacialList.Invalidate();
                 }
             }
@@ -191,12 +192,12 @@ namespace Belmebex.GuiReusable
                         break;
                     case Belmebex.Game.ContinentStateModificationType.FOWStatusDisplay:
                         Belmebex.Game.ContinentStateFOW csFOW = (Belmebex.Game.ContinentStateFOW)obj;
-                        if (csFOW.FOWStatusDisplay == Belmebex.Game.FOWStatusType.SubjectToPreviousVisibility)
+                        if (csFOW.FOWStatusDisplay == Belmebex.Game.FOWStatusType.CurrentlyExplored)
                         {
                             AddContinentState(csFOW);
                             GlacialList.SortItems(_comparer, GlacialComponents.Controls.SortDirections.Ascending);
                         }
-                        else if (csFOW.FOWStatusDisplay == Belmebex.Game.FOWStatusType.Unknown)
+                        else if (csFOW.FOWStatusDisplay == Belmebex.Game.FOWStatusType.NeverExplored)
                         {
                             RemoveContinentState(csFOW);
                         }
@@ -215,12 +216,12 @@ namespace Belmebex.GuiReusable
                     for (int i = 0; i < _gsGui.ContinentsCount; i++)
                     {
                         Belmebex.Game.ContinentStateFOW cs = (Belmebex.Game.ContinentStateFOW)_gsGui.GetContinentState(i);
-                        if (cs.FOWStatusDisplay == Belmebex.Game.FOWStatusType.SubjectToPreviousVisibility && !_csAdded[cs.Index])
+                        if (cs.FOWStatusDisplay == Belmebex.Game.FOWStatusType.CurrentlyExplored && !_csAdded[cs.Index])
                         {
                             AddContinentState(cs);
                             added = true;
                         }
-                        else if (cs.FOWStatusDisplay == Belmebex.Game.FOWStatusType.Unknown && _csAdded[cs.Index])
+                        else if (cs.FOWStatusDisplay == Belmebex.Game.FOWStatusType.NeverExplored && _csAdded[cs.Index])
                             RemoveContinentState(cs);
                         else if (_csAdded[cs.Index])
                             ModifyContinentState(cs);

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Belmebex.GlobalUtil;
 using Belmebex.Map;
 using Belmebex.MapRenderer;
+using EventHandler = System.EventHandler;
 
 namespace Belmebex.GameRenderer.Animation
 {

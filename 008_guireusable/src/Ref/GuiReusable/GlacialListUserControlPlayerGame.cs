@@ -45,7 +45,7 @@ namespace Belmebex.GuiReusable {
 					if (_gsGui.IsFOWGame && !_gsGui.Replay) {
 						for (int i=0; i<_gsGui.PlayersCount; i++) {
 							PlayerStateFOW playerStateFOW = (PlayerStateFOW) _gsGui.GetPlayerState(i);
-							if (playerStateFOW.FOWStatusDisplay == FOWStatusType.VISIBLE) {
+							if (playerStateFOW.FOWStatusDisplay == FOWStatusType.CurrentlyExplored) {
 								AddPlayerState(playerStateFOW);
 							}
 						}
@@ -132,12 +132,12 @@ namespace Belmebex.GuiReusable {
 		}
 		private int GetImageListIndex(PlayerState playerState, PlayerDescription playerDescription) {
 			switch (playerDescription.PlayerType) {			
-			    case PlayerType.COMPUTER:
+			    case PlayerType.AI:
 					if (playerState.Territories.Count > 0)
 						return UtilResource.GetImageListIndex("icons/belmebex/players/ai.ico");					
 					else
 						return UtilResource.GetImageListIndex("icons/belmebex/players/aidead.ico");
-			    case PlayerType.HUMAN :
+			    case PlayerType.Human :
 					if (playerState.Territories.Count > 0)
 						return UtilResource.GetImageListIndex("icons/belmebex/players/human.ico");
 					else
@@ -245,27 +245,24 @@ namespace Belmebex.GuiReusable {
 				PlayerState playerState = (PlayerState) obj;
 
 				switch ((PlayerStateModificationType) modificationType) {
-						case PlayerStateModificationType.FLAG_ERRORS:
-						case PlayerStateModificationType.CONNECTION_STATE :
-							break;
-						case PlayerStateModificationType.SCORE :
+						case PlayerStateModificationType.RemoveCards :
 							ModifyPlayerState(playerState);
 							break;
-						case PlayerStateModificationType.COUNTCARDS :
+						case PlayerStateModificationType.AddCards :
 							ModifyPlayerState(playerState);
 							break;
-						case PlayerStateModificationType.FOW :
+						case PlayerStateModificationType.FOWStatusDisplay :
 							PlayerStateFOW playerStateFOW = (PlayerStateFOW) obj;
 
-							if (playerStateFOW.FOWStatusDisplay == FOWStatusType.VISIBLE) {
+							if (playerStateFOW.FOWStatusDisplay == FOWStatusType.CurrentlyExplored) {
 								AddPlayerState(playerStateFOW);
 								GlacialList.SortItems(_comparer, SortDirections.Unsorted);
 							}
-							else if (playerStateFOW.FOWStatusDisplay == FOWStatusType.INVISIBLE) {
+							else if (playerStateFOW.FOWStatusDisplay == FOWStatusType.NeverExplored) {
 								RemovePlayerState(playerStateFOW);
 							}
 							break;
-						case PlayerStateModificationType.COUNTTERRITORIES :
+						case PlayerStateModificationType.Territories :
 							if (playerState.Territories.Count == 0) {
 								ModifyPlayerState(playerState);
 							}
@@ -277,7 +274,7 @@ namespace Belmebex.GuiReusable {
 			else if (obj is PlayerTurn) {
 				PlayerTurn playerTurn = (PlayerTurn) obj;
 				switch ((PlayerTurnModificationType) modificationType) {
-						case PlayerTurnModificationType.CHANGE_CURPLAYER :
+						case PlayerTurnModificationType.Player :
 							ModifyPlayerState(_gsGui.GetPlayerState(_gsGui.PlayerTurn.Player));
 							break;
 						default :
@@ -292,11 +289,11 @@ namespace Belmebex.GuiReusable {
 					bool listChanged = false;
 					for (int i=0; i<_gsGui.PlayersCount; i++) {
 						PlayerStateFOW playerStateFOW = (PlayerStateFOW) _gsGui.GetPlayerState(i);
-						if (playerStateFOW.FOWStatusDisplay == FOWStatusType.VISIBLE && !_psAdded[playerStateFOW.Index]) {
+						if (playerStateFOW.FOWStatusDisplay == FOWStatusType.CurrentlyExplored && !_psAdded[playerStateFOW.Index]) {
 							AddPlayerState(playerStateFOW);
 							listChanged = true;
 						}
-						else if (playerStateFOW.FOWStatusDisplay == FOWStatusType.INVISIBLE && _psAdded[playerStateFOW.Index]) {
+						else if (playerStateFOW.FOWStatusDisplay == FOWStatusType.NeverExplored && _psAdded[playerStateFOW.Index]) {
 							RemovePlayerState(playerStateFOW);
 						}
 						else if (_psAdded[playerStateFOW.Index]) {

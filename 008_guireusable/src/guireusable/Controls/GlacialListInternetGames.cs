@@ -6,8 +6,6 @@ using Belmebex.GuiTemplates.Controls;
 using GlacialComponents.Controls;
 using Belmebex.Resources;
 using Belmebex.Network.GameServer;
-using Belmebex.AI.Public.AI;
-using Belmebex.AI;
 
 using Belmebex.GlobalUtil;
 

@@ -140,7 +140,7 @@ namespace Belmebex.GuiReusable
 			if (mo is Territory)
 			{
 				Territory terr = (Territory) mo;
-				if ((type & MapObjectModifiedType.Added) == MapObjectModifiedType.Added)
+				if ((type & MapObjectModifiedType.Created) == MapObjectModifiedType.Created)
 				{
 					this.AddTerritory(terr);
 					this.GlacialList.SortItems(this._comparer, GlacialComponents.Controls.SortDirections.Ascending);

@@ -16,7 +16,7 @@ namespace Belmebex.GuiReusable
 		{
 			if (_singleInstance == null)
 			{
-				_serializePath = UtilConstants.Dir_MyDocuments_Belmebex_Absolute + @"\" + UtilConstants.DirectorySettings + @"\guireusablesettings.bin";
+				_serializePath = System.IO.Path.Combine(UtilConstants.Dir_MyDocuments_Belmebex_Absolute, UtilConstants.DirectorySettings, "guireusablesettings.bin");
 				object obj = UtilFile.DeSerializeObject(_serializePath, true);
 				if (obj is GuiReusableSettings)
 				{

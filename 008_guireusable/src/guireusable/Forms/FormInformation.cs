@@ -8,6 +8,8 @@ using Belmebex.Resources;
 using Belmebex.GuiTemplates;
 using Belmebex.GuiTemplates.Controls;
 using Belmebex.GuiTemplates.Forms;
+using EventArgs = System.EventArgs;
+using EventHandler = System.EventHandler;
 
 namespace Belmebex.GuiReusable.Forms
 {
@@ -238,13 +240,13 @@ namespace Belmebex.GuiReusable.Forms
             // Text:
             switch (kc.ResourceType)
             {
-                case ResourceType.Arm:
+                case ResourceType.ArmiesToAdd:
                     this.labelResourceCount.Text = kc.ResourceCount + " " + this._utilResource.GetResourceStringFast("armies");
                     break;
-                case ResourceType.Mov:
+                case ResourceType.ArmiesToMove:
                     this.labelResourceCount.Text = kc.ResourceCount + " " + this._utilResource.GetResourceStringFast("movements");
                     break;
-                case ResourceType.Pas:
+                case ResourceType.ActivationRoad:
                     if (kc.ResourceCount == 1)
                     {
                         this.labelResourceCount.Text = UtilString.ConvertString(this._utilResource.GetResourceStringFast("ChangeActivationRoad_1"), true);
@@ -254,7 +256,7 @@ namespace Belmebex.GuiReusable.Forms
                         this.labelResourceCount.Text = UtilString.ConvertString(this._utilResource.GetResourceString("ChangeActivationRoad_Multiple", new string[] { kc.ResourceCount.ToString() }), true);
                     }
                     break;
-                case ResourceType.Sea:
+                case ResourceType.ActivationSeaBelmebex:
                     if (kc.ResourceCount == 1)
                     {
                         this.labelResourceCount.Text = UtilString.ConvertString(this._utilResource.GetResourceStringFast("ChangeActivationSeaBelmebex_1"), true);
@@ -269,7 +271,7 @@ namespace Belmebex.GuiReusable.Forms
             Image img = null;
             switch (kc.ResourceType)
             {
-                case ResourceType.Arm:
+                case ResourceType.ArmiesToAdd:
                     img = this._utilResource.GetImage("icons/belmebex/army.ico");
                     // Further control:
                     PictureBoxGroupTemplate pbgT = new PictureBoxGroupTemplate();
@@ -299,20 +301,20 @@ namespace Belmebex.GuiReusable.Forms
                     // Set position image:
                     pbgT.Top = this.labelResourceCount.Top + (this.labelResourceCount.Height - pbgT.Height) / 2;
                     break;
-                case ResourceType.Mov:
+                case ResourceType.ArmiesToMove:
                     img = this._utilResource.GetImage("images/belmebex/resourcetypes/movearmies.png");
                     break;
-                case ResourceType.Pas:
+                case ResourceType.ActivationRoad:
                     img = this._utilResource.GetImage("images/belmebex/resourcetypes/roads.png");
                     break;
-                case ResourceType.Sea:
+                case ResourceType.ActivationSeaBelmebex:
                     img = this._utilResource.GetImage("images/belmebex/resourcetypes/belmebexs.png");
                     break;
                 default:
                     break;
             }
             // Image for PictureBox:
-            if (kc.ResourceType == ResourceType.Mov || kc.ResourceType == ResourceType.Pas || kc.ResourceType == ResourceType.Sea)
+            if (kc.ResourceType == ResourceType.ArmiesToMove || kc.ResourceType == ResourceType.ActivationRoad || kc.ResourceType == ResourceType.ActivationSeaBelmebex)
             {
                 PictureBoxTemplate pbt = new PictureBoxTemplate();
                 pbt.BackColor = Color.Transparent;

@@ -8,6 +8,7 @@ using Belmebex.GuiTemplates.Controls;
 using Belmebex.Resources;
 using Belmebex.GlobalUtil;
 using Belmebex.Game;
+using EventArgs = System.EventArgs;
 
 namespace Belmebex.GuiReusable
 {
@@ -60,7 +61,7 @@ namespace Belmebex.GuiReusable
 			{
 				if (_playerEntry == null)
 				{
-					if (this.PlayerType == PlayerType.Closed)
+					if (this.PlayerType == PlayerType.None)
 						this._playerEntry = null;
 					else
 						this._playerEntry = new PlayerEntry(this.PlayerType, this.PersonalityAITimeBased, this.Color);
@@ -71,7 +72,7 @@ namespace Belmebex.GuiReusable
 			{
 				if (value == null)
 				{
-					comboBoxPlayerType.SelectedValue = PlayerType.Closed;
+					comboBoxPlayerType.SelectedValue = PlayerType.None;
 				}
 				else
 				{
@@ -124,7 +125,7 @@ namespace Belmebex.GuiReusable
 			}
 			this.comboBoxPlayerType.DataSource = arrayList;
 			this.comboBoxPlayerType.SelectedIndexChanged += new System.EventHandler(comboBoxPlayerType_SelectedIndexChanged);
-			this.comboBoxPlayerType.SelectedValue = PlayerType.Closed;
+			this.comboBoxPlayerType.SelectedValue = PlayerType.None;
 
 			//personalityAI combobox
 			this.comboBoxPersonalityAI.ValueMember = "Object";
@@ -323,7 +324,7 @@ namespace Belmebex.GuiReusable
 
 		private void ColorComboVisible()
 		{
-			if (this.PlayerType == PlayerType.Closed)
+			if (this.PlayerType == PlayerType.None)
 			{
 				this.comboBoxColor.Visible = false;
 				this.textBoxDummy.Visible = false;
@@ -339,16 +340,16 @@ namespace Belmebex.GuiReusable
 		{
 			switch (this.PlayerType)
 			{
-				case PlayerType.Terminal:
+				case PlayerType.Human:
 					this.comboBoxPersonalityAI.Visible = false;
 					break;
 				case PlayerType.AI:
 					this.comboBoxPersonalityAI.Visible = true;
 					break;
-				case PlayerType.BackServer:
+				case PlayerType.Network:
 					this.comboBoxPersonalityAI.Visible = false;
 					break;
-				case PlayerType.Closed:
+				case PlayerType.None:
 					this.comboBoxPersonalityAI.Visible = false;
 					break;
 				default:

@@ -37,7 +37,7 @@ namespace Belmebex.GameRenderer.Animation.Atomic
 
 		internal override void Render(RenderMapStageType renderMapStageType, Graphics g)
 		{
-			if (renderMapStageType != RenderMapStageType.OnTop)
+			if (renderMapStageType != RenderMapStageType.MapExtras_BeforeVisitedCache)
 				return;
 
 			base.Render(renderMapStageType, g);

@@ -172,9 +172,9 @@ namespace Belmebex.GameRenderer.Animation.Atomic
 
 					for (int i = 0; i < indexRoadsUsed.Length; i++)
 					{
-						Road road = m.Roads[indexRoadsUsed[i]];
+						Belmebex.Map.Roads.Road road = m.Roads[indexRoadsUsed[i]];
 
-						if (road.Type != RoadType.Virtual)
+						if (road.Type != RoadType.WaterToWater)
 							GameRendererSkins.SelectMapObject(road);
 					}
 				}
@@ -210,9 +210,9 @@ namespace Belmebex.GameRenderer.Animation.Atomic
 
 				for (int i = 0; i < indexRoadsUsed.Length; i++)
 				{
-					Road road = m.Roads[indexRoadsUsed[i]];
+					Belmebex.Map.Roads.Road road = m.Roads[indexRoadsUsed[i]];
 
-					if (road.Type != RoadType.Virtual)
+					if (road.Type != RoadType.WaterToWater)
 						GameRendererSkins.DeSelectMapObject(road);
 				}
 			}

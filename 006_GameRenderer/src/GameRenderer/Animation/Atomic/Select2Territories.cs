@@ -50,9 +50,9 @@ namespace Belmebex.GameRenderer.Animation.Atomic
 			int[] roadsUsed = terr_SourceDest_RoadsUsed[_terrSource, _terrDest];
 			for (int i = 0; i < roadsUsed.Length; i++)
 			{
-				Road road = map.Roads[roadsUsed[i]];
+				Belmebex.Map.Roads.Road road = map.Roads[roadsUsed[i]];
 
-				if (road.Type != RoadType.Virtual)
+				if (road.Type != RoadType.WaterToWater)
 					GameRendererSkins.SelectMapObject(road);
 			}
 		}
@@ -95,9 +95,9 @@ namespace Belmebex.GameRenderer.Animation.Atomic
 			int[] roadsUsed = terr_SourceDest_RoadsUsed[_terrSource, _terrDest];
 			for (int i = 0; i < roadsUsed.Length; i++)
 			{
-				Road road = map.Roads[roadsUsed[i]];
+				Belmebex.Map.Roads.Road road = map.Roads[roadsUsed[i]];
 
-				if (road.Type != RoadType.Virtual)
+				if (road.Type != RoadType.WaterToWater)
 					GameRendererSkins.DeSelectMapObject(road);
 			}
 		}

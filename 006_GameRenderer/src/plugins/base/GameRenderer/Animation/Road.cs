@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using Belmebex.Game;
-using Belmebex.Game.GameObjects;
 using Belmebex.GameRenderer.Skins;
 using Belmebex.GlobalUtil;
 using Belmebex.Map;
@@ -104,7 +103,8 @@ namespace Belmebex.GameRenderer.Animation.Atomic
                         if (road.StartsOrEndsIn(pStart))
                         {
                             visited[ir] = true;
-                            FastArrayList_Point gesRoad = roadState.GES;
+                            FastArrayList_Point gesRoad = new FastArrayList_Point(roadState.GES.Count, -1, -1, true);
+                            gesRoad.Add(roadState.GES);
                             FastArrayList_Point[] pointsDisplayRoad = roadState.GetPointsDisplay();
 
                             bool startsIn = roadState.GES[roadState.GES.Count - 1] == pStart;

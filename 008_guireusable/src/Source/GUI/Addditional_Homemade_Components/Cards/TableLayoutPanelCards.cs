@@ -7,6 +7,8 @@ using Belmebex.Game;
 using Belmebex.GlobalUtil;
 using Belmebex.GuiTemplates.Controls;
 using Belmebex.Resources;
+using EventArgs = System.EventArgs;
+using EventHandler = System.EventHandler;
 
 namespace Belmebex.GuiReusable
 {
@@ -106,7 +108,7 @@ namespace Belmebex.GuiReusable
 			Image image = null;
 			switch (kc.ResourceType)
 			{
-				case Belmebex.Game.ResourceType.Army:
+				case Belmebex.Game.ResourceType.ArmiesToAdd:
 					{
 						image = _utilResource.GetImage("icons/belmebex/army.ico");
 
@@ -122,30 +124,30 @@ namespace Belmebex.GuiReusable
 
 						break;
 					}
-				case Belmebex.Game.ResourceType.Move:
+				case Belmebex.Game.ResourceType.ArmiesToMove:
 					{
 						image = _utilResource.GetImage("images/belmebex/resourcetypes/movearmies.png");
 						break;
 					}
-				case Belmebex.Game.ResourceType.RoadActivation:
+				case Belmebex.Game.ResourceType.ActivationRoad:
 					{
 						image = _utilResource.GetImage("images/belmebex/resourcetypes/roads.png");
 						break;
 					}
-				case Belmebex.Game.ResourceType.SeaBelmebexActivation:
+				case Belmebex.Game.ResourceType.ActivationSeaBelmebex:
 					{
 						image = _utilResource.GetImage("images/belmebex/resourcetypes/belmebexs.png");
 						break;
 					}
-				case Belmebex.Game.ResourceType.Additive:
+				case Belmebex.Game.ResourceType.None:
 					break;
 			}
 
 			switch (kc.ResourceType)
 			{
-				case Belmebex.Game.ResourceType.Move:
-				case Belmebex.Game.ResourceType.RoadActivation:
-				case Belmebex.Game.ResourceType.SeaBelmebexActivation:
+				case Belmebex.Game.ResourceType.ArmiesToMove:
+				case Belmebex.Game.ResourceType.ActivationRoad:
+				case Belmebex.Game.ResourceType.ActivationSeaBelmebex:
 					{
 						PictureBoxTemplate pictureBox = new PictureBoxTemplate();
 						pictureBox.BackColor = Color.Transparent;
@@ -164,11 +166,11 @@ namespace Belmebex.GuiReusable
 
 			switch (kc.ResourceType)
 			{
-				case Belmebex.Game.ResourceType.Army: label.Text += kc.ResourceCount + " " + _utilResource.GetResourceStringFast("armies"); break;
-				case Belmebex.Game.ResourceType.Move: label.Text += kc.ResourceCount + " " + _utilResource.GetResourceStringFast("movements"); break;
-				case Belmebex.Game.ResourceType.RoadActivation: if (kc.ResourceCount == 1) label.Text += _utilResource.GetResourceStringFast("ChangeActivationRoad_1"); else label.Text += _utilResource.GetResourceString("ChangeActivationRoad_Multiple", kc.ResourceCount.ToString()); break;
-				case Belmebex.Game.ResourceType.SeaBelmebexActivation: if (kc.ResourceCount == 1) label.Text += _utilResource.GetResourceStringFast("ChangeActivationSeaBelmebex_1"); else label.Text += _utilResource.GetResourceString("ChangeActivationSeaBelmebex_Multiple", kc.ResourceCount.ToString()); break;
-				case Belmebex.Game.ResourceType.Additive: break;
+				case Belmebex.Game.ResourceType.ArmiesToAdd: label.Text += kc.ResourceCount + " " + _utilResource.GetResourceStringFast("armies"); break;
+				case Belmebex.Game.ResourceType.ArmiesToMove: label.Text += kc.ResourceCount + " " + _utilResource.GetResourceStringFast("movements"); break;
+				case Belmebex.Game.ResourceType.ActivationRoad: if (kc.ResourceCount == 1) label.Text += _utilResource.GetResourceStringFast("ChangeActivationRoad_1"); else label.Text += _utilResource.GetResourceString("ChangeActivationRoad_Multiple", kc.ResourceCount.ToString()); break;
+				case Belmebex.Game.ResourceType.ActivationSeaBelmebex: if (kc.ResourceCount == 1) label.Text += _utilResource.GetResourceStringFast("ChangeActivationSeaBelmebex_1"); else label.Text += _utilResource.GetResourceString("ChangeActivationSeaBelmebex_Multiple", kc.ResourceCount.ToString()); break;
+				case Belmebex.Game.ResourceType.None: break;
 			}
 
 			controls[2] = label;

@@ -11,6 +11,8 @@ using Belmebex.GlobalUtil;
 using Belmebex.GuiTemplates.Controls;
 using Belmebex.Resources;
 using GlacialComponents.Controls;
+using EventArgs = System.EventArgs;
+using EventHandler = System.EventHandler;
 
 namespace Belmebex.GuiReusable
 {

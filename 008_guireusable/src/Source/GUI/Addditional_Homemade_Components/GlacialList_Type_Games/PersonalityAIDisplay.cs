@@ -19,7 +19,7 @@ namespace Belmebex.GuiReusable
 				{
 					case PlayerType.AI: return _utilResource.GetImageListIndex("icons/belmebex/players/ai.ico");
 					case PlayerType.Human: return _utilResource.GetImageListIndex("icons/belmebex/players/human.ico");
-					case PlayerType.Remote: return _utilResource.GetImageListIndex("icons/belmebex/players/network.ico");
+					case PlayerType.Network: return _utilResource.GetImageListIndex("icons/belmebex/players/network.ico");
 					case PlayerType.None: return -1;
 					default: return -1;
 				}
@@ -50,7 +50,7 @@ namespace Belmebex.GuiReusable
 				{
 					case PlayerType.AI: return _utilResource.GetResourceStringFast("computer");
 					case PlayerType.Human: return _utilResource.GetResourceStringFast("human") + " (" + _utilResource.GetResourceStringFast("local") + ")";
-					case PlayerType.Remote: return _utilResource.GetResourceStringFast("human") + " (" + _utilResource.GetResourceStringFast("network") + ")";
+					case PlayerType.Network: return _utilResource.GetResourceStringFast("human") + " (" + _utilResource.GetResourceStringFast("network") + ")";
 					case PlayerType.None: return "<" + _utilResource.GetResourceStringFast("empty") + ">";
 					default: return "computer";
 				}
@@ -90,7 +90,7 @@ namespace Belmebex.GuiReusable
 		{
 			get
 			{
-				return _utilResource.GetImageFromFile(@"ai\" + _personalityAI.TypeNameBMC.ToLower() + ".png");
+				return _utilResource.GetImageFromFile(System.IO.Path.Combine("ai", _personalityAI.TypeNameBMC.ToLower() + ".png"));
 			}
 		}
 

@@ -11,6 +11,7 @@ using Belmebex.GlobalUtil;
 using Belmebex.Resources;
 using Belmebex.Game;
 using Belmebex.GuiTemplates.Controls;
+using EventArgs = System.EventArgs;
 
 namespace Belmebex.GuiReusable
 {
@@ -65,7 +66,7 @@ namespace Belmebex.GuiReusable
 				for (Int32 i = 0; i < prePlayerEntries.Count; i++)
 				{
 					PlayerEntry player = (PlayerEntry)prePlayerEntries[i];
-					if (player.PlayerType == PlayerType.Client)
+					if (player.PlayerType == PlayerType.Network)
 					{	return true; }
 				}
 
@@ -105,7 +106,7 @@ namespace Belmebex.GuiReusable
 					persAI.AgressionLevel = this.colorSliderAgression.Value;
 					persAI.MilliSecondsPerMove = this.colorSliderTime.Value * 1000;
 
-					if (playerEntry.PlayerType == PlayerType.Computer) { computers.Add(playerEntry); }
+					if (playerEntry.PlayerType == PlayerType.AI) { computers.Add(playerEntry); }
 					else                                               { humans.Add(playerEntry); }
 				}
 
@@ -135,7 +136,7 @@ namespace Belmebex.GuiReusable
 						{
 							PersonalityAITimeBased persAITB = persAIs_TB_Loaded[rand.Next(0,persAIs_TB_Loaded.Count)];
 							Color color = (Color)remainingColors[rand.Next(0, remainingColors.Count)];
-							PlayerEntry playerEntry = new PlayerEntry(PlayerType.Computer, persAITB, color);
+							PlayerEntry playerEntry = new PlayerEntry(PlayerType.AI, persAITB, color);
 							playerEntries.Add(playerEntry);
 							remainingColors.Remove(playerEntry.Color);
 						}
@@ -157,7 +158,7 @@ namespace Belmebex.GuiReusable
 					
 					this._playerEntryControls[i].PlayerEntry = playerEntry;
 
-					if (isFirstComputer == false)
+					if (isFirstComputer == false && playerEntry.PlayerType == PlayerType.AI)
 					{
 						PersonalityAITimeBased persAI = (PersonalityAITimeBased)playerEntry.PersonalityAI;
 						this.colorSliderAgression.Value = persAI.AgressionLevel;
@@ -191,10 +192,10 @@ namespace Belmebex.GuiReusable
 			{
 				PlayerEntry playerEntry = (PlayerEntry)playerEntries[i];
 
-				if (playerEntry.PlayerType == PlayerType.Computer)
+				if (playerEntry.PlayerType == PlayerType.AI)
 				{	containsAIPlayers = true;}
 
-				if (playerEntry.PlayerType == PlayerType.Client)
+				if (playerEntry.PlayerType == PlayerType.Network)
 				{	containsNetworkGame = true; }
 			}
 
@@ -208,8 +209,8 @@ namespace Belmebex.GuiReusable
 			{
 				for (Int32 i = 0; i < this._playerEntryControls.Length; i++)
 				{
-					if (this._playerEntryControls[i].PlayerType == PlayerType.Computer ||
-						this._playerEntryControls[i].PlayerType == PlayerType.Nuke)
+					if (this._playerEntryControls[i].PlayerType == PlayerType.AI ||
+						this._playerEntryControls[i].PlayerType == PlayerType.AI)
 					{
 						this._playerEntryControls[i].Visible = false;
 					}
@@ -548,7 +549,7 @@ namespace Belmebex.GuiReusable
 		protected override void OnVisibleChanged(EventArgs e)
 		{
 			base.OnVisibleChanged (e);
-			if (this.Visible == true)
+			if (this.Visible == true && this._playerEntryControls != null)
 			{
 				this.UpdateVisibilityGroupBoxen();
 				this.UpdateVisibilityPlayerEntryControls();

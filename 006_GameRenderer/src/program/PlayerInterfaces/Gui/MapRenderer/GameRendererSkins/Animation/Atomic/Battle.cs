@@ -5,7 +5,6 @@ using Belmebex.Game;
 using Belmebex.Map;
 using Belmebex.Map.Roads;
 using Belmebex.MapRenderer;
-using Belmebex.Map.Graphics;
 using Belmebex.Sound;
 
 namespace Belmebex.GameRenderer.Animation.Atomic
@@ -241,7 +240,7 @@ namespace Belmebex.GameRenderer.Animation.Atomic
                     for (int i = 0; i < roads.Length; i++)
                     {
                         road = map.Roads[roads[i]];
-                        if (road.Type != RoadType.Normal)
+                        if (road.Type != RoadType.WaterToWater)
                         {
                             this.GameRendererSkins.SelectMapObject(road);
                         }
@@ -274,7 +273,7 @@ namespace Belmebex.GameRenderer.Animation.Atomic
                 for (int i = 0; i < roads.Length; i++)
                 {
                     road = map.Roads[roads[i]];
-                    if (road.Type != RoadType.Normal)
+                    if (road.Type != RoadType.WaterToWater)
                     {
                         this.GameRendererSkins.DeSelectMapObject(road);
                     }
