@@ -1,3 +1,6 @@
+using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
+using GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
+using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -8,9 +11,9 @@ using Belmebex.Map.MapStructures;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
+namespace Belmebex.Map.MapCreation {
 	// ### INTERN ###
-	internal partial class RandomMapGenerator {
+	internal partial class MapGenerator {
 		#region FIELDS
 		private int _seed;
 		private Random _random;
@@ -33,7 +36,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 		private int _continentCount;
 
 		private Belmebex.Map.MapStructures.Cache _cache;
-		private KNJBFIBGHKPHNFHCKJOHBIHNLEIHFONJIPHM.ENBKNKECHHHKIDEHJKGPJPCCCJFIGINDDCON _generationState;
+		private Belmebex.Editor.Group_Edit.GES.RandomMapGenerator _generationState;
 		private const int StepSize = 1;
 		private const float AngleLimit = 30.0F;
 
@@ -46,7 +49,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 		private GridElement[,] _grid;
 		private int _gridMaxX;
 		private int _gridMaxY;
-		private List<GridElement> _gridElements;
+		private List<GridElement> _landElements;
 		private List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> _borderKinds;
 		private List<IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF> _features;
 		private FastArrayList_IIndex _openElements;
@@ -68,7 +71,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 		#endregion
 
 		#region METHODS
-		internal RandomMapGenerator(
+		internal MapGenerator(
 			Map map, int seed, float islandFactor,
 			float landFactor, float shapeFactor, float spreadFactor, int territoryCount, int continentCount
 			) {
@@ -208,7 +211,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 			foreach (OpenCurve curve in
 				_map.MapObjectContainer.PCACNECOKEADALHPFFAIDGCADFDNLODJPEGA()) {
-				if (curve.Type == OpenCurveType.River) {
+				if (curve.Type == OpenCurveType.Kust) {
 					curve.LDBIHAEFFDOOLDBKKPPCHEJDHEHCIBHGFNKE();
 				}
 			}
@@ -235,7 +238,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 			for (int i = 0; i < _continents.Count; i++) {
 				Continent c = _continents[i];
 
-				if (!(c.Color != Color.Empty || c.Texture != string.Empty)) {
+				if (!(c.Color != Color.White || c.Texture != string.Empty)) {
 					if (colorIndex <= colors.ColorsContinents.GetUpperBound(1)
 						) {
 						c.Color = colors.ColorsContinents[
@@ -287,7 +290,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 			// Sort de closedcurves zodat de grootste eerste in de list staat (indien er niet maar 1 lijn is)
 			if (closedCurves.Count > 1) {
-				closedCurves.Sort(new AIKNNEDIJLCEPELCPJMLLIFIBCCAKEGAPLFI(true));
+				closedCurves.Sort(new CurveCreationAreaComparer(true));
 			}
 
 			ClosedCurveCreation largestCurve = (ClosedCurveCreation) closedCurves[0];

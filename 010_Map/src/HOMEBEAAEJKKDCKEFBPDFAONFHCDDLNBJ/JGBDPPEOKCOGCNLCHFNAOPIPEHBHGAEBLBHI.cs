@@ -11,7 +11,7 @@ namespace Belmebex.Map.Generation;
 
 internal class SurfaceAreaGenerator
 {
-	private EGIEPKBNMODKKAPJNDJJBFNENHDOMBGFCHPB _targetSorter;
+	private Sort_GES_Distance_ASC _targetSorter;
 	private Sort_GES_Distance_ASC _distanceSorter;
 	private Random _random;
 	private Map _map;
@@ -43,7 +43,7 @@ internal class SurfaceAreaGenerator
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal SurfaceAreaGenerator(Random random, Map map, float minimumFraction)
 	{
-		_targetSorter = new EGIEPKBNMODKKAPJNDJJBFNENHDOMBGFCHPB();
+		_targetSorter = new Sort_GES_Distance_ASC();
 		_distanceSorter = new Sort_GES_Distance_ASC();
 		_neighbours = new FastArrayList_Point(6, -1, -1, false);
 		_matrix = new System.Drawing.Drawing2D.Matrix();
@@ -220,7 +220,7 @@ internal class SurfaceAreaGenerator
 			}
 			if (usable != 0)
 			{
-				_distanceSorter.NGJNIGBINMEIGINOCHGDAJNABCOLJHOHPFHH = new Point(sumX / count, sumY / count);
+				_distanceSorter.GE = new Point(sumX / count, sumY / count);
 				area.Sort(_distanceSorter);
 				for (int k = 0; k < count; k++)
 				{
@@ -406,7 +406,7 @@ internal class SurfaceAreaGenerator
 			int turns = 0;
 			while (_selected.Count < size && _candidates.Count > 0)
 			{
-				_targetSorter.NGJNIGBINMEIGINOCHGDAJNABCOLJHOHPFHH = NextTarget(_targetSorter.NGJNIGBINMEIGINOCHGDAJNABCOLJHOHPFHH, _selected.Count, size, ref turns, 2);
+				_targetSorter.GE = NextTarget(_targetSorter.GE, _selected.Count, size, ref turns, 2);
 				_candidates.Sort(_targetSorter);
 				int index = (int)Math.Round((float)(_candidates.Count - 1) * surface.PercStretched);
 				GridElement element = (GridElement)_candidates[index];
@@ -422,7 +422,7 @@ internal class SurfaceAreaGenerator
 					break;
 				}
 				_neighbours.Clear();
-				_calculator.FillWithSurroundingLineGrid(element._coordinaatGrid, 1, scheefRandomized: false, legeOnderKanten: false, _neighbours);
+				_calculator.FillWithSurroundingLineGrid(element._coordinaatGrid, 1, false, false, _neighbours);
 				int count = _neighbours.Count;
 				Point[] array = _neighbours.Array;
 				for (int i = 0; i < count; i++)
@@ -494,7 +494,7 @@ internal class SurfaceAreaGenerator
 			{
 				GridElement selectedElement = (GridElement)_selected[j];
 				_neighbours.Clear();
-				_calculator.FillWithSurroundingLineGrid(selectedElement._coordinaatGrid, 1, scheefRandomized: false, legeOnderKanten: false, _neighbours);
+				_calculator.FillWithSurroundingLineGrid(selectedElement._coordinaatGrid, 1, false, false, _neighbours);
 				int neighbourCount = _neighbours.Count;
 				Point[] array = _neighbours.Array;
 				for (int k = 0; k < neighbourCount; k++)

@@ -1,3 +1,4 @@
+using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,8 +8,8 @@ using System.Drawing.Drawing2D;
 using Belmebex.GlobalUtil;
 using Belmebex.Map;
 
-namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
-	partial class NPCPHCBNBDLLLCGPPEAIOIIKEJKGCKLBPFDB {
+namespace Belmebex.Map.MapCreation {
+	partial class MapGenerator {
 
 		private bool HasRoadOnInnerPoints(FastArrayList_Point_ReadOnly points) {
 	        for (int index = 1; index < points.Count - 1; index++) {

@@ -1,3 +1,5 @@
+using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
+using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,9 +11,9 @@ using Belmebex;
 using Belmebex.GlobalUtil;
 using Belmebex.Map;
 
-namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
+namespace Belmebex.Map.MapCreation
 {
-    partial class NPCPHCBNBDLLLCGPPEAIOIIKEJKGCKLBPFDB
+    partial class MapGenerator
     {
         [MethodImpl(MethodImplOptions.NoInlining)] 
 		private void CreateContinents(IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF source)
@@ -368,7 +370,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 					}
 				}
 				
-				DGKAPJCPLPOJDMGJIBOOPEBFEOJOCMKDEKOG.AGGHMFHHJCCJOFDPDLELJHMAKJMFJIPNODAC = false;
+				DGKAPJCPLPOJDMGJIBOOPEBFEOJOCMKDEKOG.Descending = false;
 				allPossibleCombis.Sort(DGKAPJCPLPOJDMGJIBOOPEBFEOJOCMKDEKOG);
 				
 				ClosedCurve bestSource = null;
@@ -485,7 +487,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
                 }
             }
 
-            DGKAPJCPLPOJDMGJIBOOPEBFEOJOCMKDEKOG.AGGHMFHHJCCJOFDPDLELJHMAKJMFJIPNODAC = true;
+            DGKAPJCPLPOJDMGJIBOOPEBFEOJOCMKDEKOG.Descending = true;
             allPossibleCombis.Sort (DGKAPJCPLPOJDMGJIBOOPEBFEOJOCMKDEKOG);
 
             while (closedCurveAmount > 0)

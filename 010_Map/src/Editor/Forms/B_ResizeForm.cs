@@ -1,3 +1,4 @@
+using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
 using Belmebex.Map;
 using System;
 using System.Collections.Generic;
@@ -6,9 +7,9 @@ using Belmebex.GlobalUtil;
 using Belmebex.Map.Surfaces;
 using System.Runtime.CompilerServices;
 
-namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
+namespace Belmebex.Map.MapCreation
 {
-	partial class NPCPHCBNBDLLLCGPPEAIOIIKEJKGCKLBPFDB
+	partial class MapGenerator
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void GenerateSurfaces()
@@ -19,7 +20,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 
 			FastArrayList_IIndex candidates = new FastArrayList_IIndex(gridSize, gridSize - 1, false);
 			Belmebex.Map.Surfaces.ContinentGenerateSurfaces continentSurfaces = Map.GetContinentGenerateSurfaces("default");
-			IABHOMEBEAAEJKKDCKEFBPDFAONFHCDDLNBJ.JGBDPPEOKCOGCNLCHFNAOPIPEHBHGAEBLBHI generator = new IABHOMEBEAAEJKKDCKEFBPDFAONFHCDDLNBJ.JGBDPPEOKCOGCNLCHFNAOPIPEHBHGAEBLBHI(random, EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF, 0.01f);
+			Belmebex.Map.Generation.SurfaceAreaGenerator generator = new Belmebex.Map.Generation.SurfaceAreaGenerator(random, EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF, 0.01f);
 			_ = Map.SurfacesAvailable;
 			List<GenerateSurface> surfaces = new List<GenerateSurface>();
 			float percMin = 0.5f;
@@ -52,7 +53,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 					for (int y = 0; y <= GKKAMEKKFLLKNEDLHBFGCLKAPKJDCGMANGGA; y++)
 					{
 						GridElement element = JMEDIBDFACEPIEINEFAMNGBNOFJGLMAOFMAM[x, y];
-						if (generator.EFIMAIOGJHMGJCCACILGFAEAHKFOLKLPECAE(element, surface))
+						if (generator.CanPlace(element, surface))
 						{
 							candidates.Add(element);
 						}
@@ -64,7 +65,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 					}
 				}
 
-				int remaining = gridSize - reserved - surfaceCount - generator.KGAENFHECAJOOLPLMPDCMNOAFBOHNHPBNMHN.Count;
+				int remaining = gridSize - reserved - surfaceCount - generator.RejectedElements.Count;
 				if (remaining <= 0)
 				{
 					break;
@@ -81,11 +82,11 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 				bool condense = random.Next(0, 100) < (int)(Math.Round(surface.PercCondensation * 100f));
 				if (condense)
 				{
-					generator.HOAPMDBHNCNFOJMOFEKPBMPBGOCPNPNNDMDL(candidates, surface, terrs);
+					generator.GrowCluster(candidates, surface, terrs);
 				}
 				else
 				{
-					generator.FFBAFGBJLBLPMNPDALHJPAFBILOLIBOHFFKJ(candidates, surface, terrs);
+					generator.GrowAlongOutline(candidates, surface, terrs);
 				}
 			}
 
@@ -159,7 +160,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 			int count = EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.Roads.Length;
 			for (int index = 0; index < count; index++)
 			{
-				if (EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.Roads[index].Type == RoadType.River)
+				if (EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.Roads[index].Type == Belmebex.Map.Roads.RoadType.TerritoryToTerritory)
 				{
 					if (EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.Roads[index].IsActivated)
 					{
@@ -248,9 +249,9 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 			neighborRatios = new Dictionary<ClosedCurve, float>();
 
 			plainOrder = new int[Enum.GetValues(typeof(Belmebex.Map.Plains.PlainType)).Length];
-			plainOrder[(int)Belmebex.Map.Plains.PlainType.Mountains] = 0;
-			plainOrder[(int)Belmebex.Map.Plains.PlainType.Hills] = 1;
-			plainOrder[(int)Belmebex.Map.Plains.PlainType.Plains] = 2;
+			plainOrder[(int)Belmebex.Map.Plains.PlainType.Polar] = 0;
+			plainOrder[(int)Belmebex.Map.Plains.PlainType.Moderate] = 1;
+			plainOrder[(int)Belmebex.Map.Plains.PlainType.Desert] = 2;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -310,7 +311,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 			GridElement firstElement = (GridElement)first;
 			GridElement secondElement = (GridElement)second;
 
-			return 0;
+			return firstElement._sortVal - secondElement._sortVal;
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,9 +11,9 @@ using Belmebex.Map;
 using Belmebex.Map.MapStructures.OCS;
 using KKCECEKAFLBKJMHCONCDPDCGAOHEIIPBFEFG;
 
-namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
+namespace Belmebex.Map.MapCreation
 {
-    internal partial class NPCPHCBNBDLLLCGPPEAIOIIKEJKGCKLBPFDB
+    internal partial class MapGenerator
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ADKLMCDHGBLKBCNJPGEEHENIODBABJHDDPOB[] BuildSegments(OpenCurve curve, FastArrayList_Point points, int start, int end, int step)

@@ -3,7 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using Belmebex.GlobalUtil;
+using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
 using Belmebex.Map.Roads;
+using ContinentInfo = KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP.FGFCCHGILCNAIEGHCNDACCEINCJGOBJBDOAK;
+using TerritoryInfo = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
+using TerritoryGroup = KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP.IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF;
+using TerritorySubGroup = KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP.BAMJGMKADJINFPGFHDCMIOIJCOJPDHKMHCOH;
+using TerritoryLink = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
 
 namespace Belmebex.Map.MapCreation
 {
@@ -274,7 +280,7 @@ namespace Belmebex.Map.MapCreation
 						}
 					}
 
-					_sourceDestComparer.Reverse = false;
+					_sourceDestComparer.Descending = false;
 					candidates.Sort(_sourceDestComparer);
 
 					ClosedCurve bestSource = null;

@@ -1,11 +1,14 @@
-namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
+namespace Belmebex.Map.MapCreation
 {
     using global::System;
+    using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
+    using GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
+    using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
     using global::System.Collections.Generic;
     using global::System.Drawing;
     using global::System.Runtime.CompilerServices;
 
-    internal partial class NPCPHCBNBDLLLCGPPEAIOIIKEJKGCKLBPFDB
+    internal partial class MapGenerator
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void INNBDJKBJILNNGIKLNKJNNEDGILFOAODGGOJ(

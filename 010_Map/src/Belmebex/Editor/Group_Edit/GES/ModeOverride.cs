@@ -1,3 +1,4 @@
+using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -212,7 +213,7 @@ namespace Belmebex.Editor.Group_Edit.GES
 
         private void Apply(Belmebex.Map.MapStructures.GES.GuiCreated structure, Landscape landscape, bool switchLandscape)
         {
-            Point[] points = (Point[])structure.NMKHOODEKABBKEHJPACGIONALDHHIEIJIHHO(landscape).Clone();
+            Point[] points = (Point[])structure.GetGEsOfType(landscape).Clone();
             if (switchLandscape)
                 landscape = landscape == Landscape.Water ? Belmebex.Map.Landscape.Territory : Belmebex.Map.Landscape.Water;
 
@@ -581,10 +582,10 @@ namespace Belmebex.Editor.Group_Edit.GES
             int[] imageCount = new int[System.Enum.GetValues(typeof(Belmebex.Map.RectangleImage.ImageType)).Length];
 
             int count = this._rectangleImages.Count;
-            imageCount[(int)Belmebex.Map.RectangleImage.ImageType.Vestige] = 0;
+            imageCount[(int)Belmebex.Map.RectangleImage.ImageType.Loxodrome] = 0;
             imageCount[(int)Belmebex.Map.RectangleImage.ImageType.CompassRose] = 1;
             count--;
-            imageCount[(int)Belmebex.Map.RectangleImage.ImageType.Cartouche] = 0;
+            imageCount[(int)Belmebex.Map.RectangleImage.ImageType.None] = 0;
             imageCount[(int)Belmebex.Map.RectangleImage.ImageType.SeaCreature] = (int)System.Math.Round((float)count / 3);
             imageCount[(int)Belmebex.Map.RectangleImage.ImageType.SeaShip] = int.MaxValue;
 

@@ -2,25 +2,25 @@ namespace KKCECEKAFLBKJMHCONCDPDCGAOHEIIPBFEFG {
 	using System.Drawing;
 	using System.Runtime.CompilerServices;
 
-	internal class CurvePoints {
-		internal PointF[] Points;
-		internal bool TouchesLeft;
-		internal bool TouchesTop;
-		internal bool TouchesRight;
-		internal bool TouchesBottom;
-		internal bool IsMarked;
-		internal Point StartPoint;
-		internal Point EndPoint;
+	internal class ADKLMCDHGBLKBCNJPGEEHENIODBABJHDDPOB {
+		internal PointF[] ACFPLIDCDFBNOCJEHGKPFNEAHIMHPNCHGIKC;
+		internal bool HMPBDCPDKHCMNKBLCPIMKFKCDAEBHMDPABKA;
+		internal bool AFEIPLLALKELMOCMIAONGDHGLHHBJKCOANML;
+		internal bool HOOCODOOIINOCALEIJDACNFMLAEGLMHLGOMJ;
+		internal bool DOKEOCMOMHMJMGHMGCEMCIAJLHPFFBIINCKA;
+		internal bool NFDPEEADJDAAHFGMEMKINCFJOHKMNGJOHPGE;
+		internal Point FJHPIFDAAJDIBAFKHKCFHBEHPLEGHDMPCDOD;
+		internal Point GOEDNEMANGLHLIBBDEFHNAOGEIFNEMFGJNDI;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal CurvePoints() {
+		internal ADKLMCDHGBLKBCNJPGEEHENIODBABJHDDPOB() {
 			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		internal bool TouchesAnyEdge() {
-			return TouchesLeft || TouchesTop || TouchesRight || TouchesBottom;
+		internal bool AALODOFFMCHICDBHDKDBAFJDGDFOPIAMEIEH() {
+			return HMPBDCPDKHCMNKBLCPIMKFKCDAEBHMDPABKA || AFEIPLLALKELMOCMIAONGDHGLHHBJKCOANML || HOOCODOOIINOCALEIJDACNFMLAEGLMHLGOMJ || DOKEOCMOMHMJMGHMGCEMCIAJLHPFFBIINCKA;
 		}
 	}
 }

@@ -1,15 +1,16 @@
 namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 	using System.Collections.Generic;
+	using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
 	using System.Runtime.CompilerServices;
 
-	internal class GesMassaGroup {
+	internal class BAMJGMKADJINFPGFHDCMIOIJCOJPDHKMHCOH {
 		private GesMassaCollection _collection;
 		private IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF _reference;
 		private int _number;
 		private List<GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB> _items;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal GesMassaGroup() {
+		internal BAMJGMKADJINFPGFHDCMIOIJCOJPDHKMHCOH() {
 			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 			_collection = new GesMassaCollection();
 			_items = new List<GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB>();
@@ -17,37 +18,37 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		internal GesMassaCollection GetCollection() {
+		internal GesMassaCollection GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI() {
 			return _collection;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF GetReference() {
+		internal IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF AFMBMCGLAOKFFNOOIANHIAEGIBLBFLMKJLOC() {
 			return _reference;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void SetReference(IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF reference) {
+		internal void HDFBHIMJDAOGMAHGAFEBHJLHNEGEPPNGMNPD(IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF reference) {
 			_reference = reference;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal int GetNumber() {
+		internal int LMAHOCCFPBANDOBNOMLHKNKPHDGOKANICBEM() {
 			return _number;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void SetNumber(int number) {
+		internal void HOEMOLDDHBKPGFAFCDGLKHFPEKKCJNENLNLK(int number) {
 			_number = number;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal List<GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB> GetItems() {
+		internal List<GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB> HIPHOIFGIKLKIPONPLKPBFJJKFOLGMJMMNBO() {
 			return _items;
 		}
 	}

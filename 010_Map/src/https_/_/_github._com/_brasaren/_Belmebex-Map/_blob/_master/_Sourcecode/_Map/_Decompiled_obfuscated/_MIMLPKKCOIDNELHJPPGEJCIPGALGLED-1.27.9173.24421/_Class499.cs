@@ -1,6 +1,7 @@
 namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 	using System;
 	using System.Collections.Generic;
+	using GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
 	using System.Runtime.CompilerServices;
 		
 	internal class GesMassaCollection {
@@ -20,7 +21,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		internal List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> GetMasses() {
+		internal List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI() {
 			return _masses;
 		}
 
@@ -38,12 +39,12 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal int GetSecondSum() {
+		internal int FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG() {
 			return _secondSum;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void Add(GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass) {
+		internal void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass) {
 			if (_masses.Count > 0) {
 				throw new Exception("GESMassaCollection.Add error");
 			}
@@ -53,7 +54,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void Add(NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK link) {
+		internal void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK link) {
 			byte count = 0;
 			GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG other = null;
 			if (_masses.Contains(link.MLJEPCHLFLACDMJMAFELFAEFLCEJBNCGGDPE()._gesMassa)) {
@@ -81,8 +82,8 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void Add(GesMassaCollection collection, NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK link) {
-			List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> masses = collection.GetMasses();
+		internal void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(GesMassaCollection collection, NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK link) {
+			List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> masses = collection.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI();
 			List<NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK> links = collection.GetLinks();
 			for (int i = 0; i < masses.Count; i++) {
 				GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass = masses[i];

@@ -1,0 +1,12 @@
+// Stand-in for the second form of the obfuscator's module-initialisation call
+// (EPIJIOIJBLAPBOJPBMHIAAPEIOEFABCLDJEK.LEILFLGJHMIKHJHKJGNPONIEKHDMPALOLGAP.DBLJKJJCBDPJANEPEFIPBOCCGGDPMBCNNJAF()).
+// The source holds nothing to set up.
+namespace EPIJIOIJBLAPBOJPBMHIAAPEIOEFABCLDJEK
+{
+	public static class LEILFLGJHMIKHJHKJGNPONIEKHDMPALOLGAP
+	{
+		public static void DBLJKJJCBDPJANEPEFIPBOCCGGDPMBCNNJAF()
+		{
+		}
+	}
+}

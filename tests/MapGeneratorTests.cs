@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using Belmebex.GlobalUtil;
+using Belmebex.Map;
+using Xunit;
+
+namespace Belmebex.Tests
+{
+	public class MapGeneratorTests
+	{
+		static MapGeneratorTests()
+		{
+			// the test host has no entry assembly to tell the environment by: run as the game does
+			typeof(UtilEnvironment).GetField("_environmentType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, EnvironmentType.Belmebex);
+		}
+
+		private static NewMapSettings Settings(int gridSize, int territories, int continents, float percHarbors, float percRoads, bool crossMapBoundary, int seed)
+		{
+			NewMapSettings settings = new NewMapSettings();
+			settings.GridGrootte = gridSize;
+			settings.PixelGrootte = new Point(1024, 768);
+			settings.CountTerritories = territories;
+			settings.CountContinents = continents;
+			settings.PercKristTovCond = 0.012f;
+			settings.PercTerritory = 0.4f;
+			settings.PercHarbors = percHarbors;
+			settings.PercRoads = percRoads;
+			settings.CrossMapBoundary = crossMapBoundary;
+			settings.SeedInput = seed;
+			return settings;
+		}
+
+		// What a generated map holds, in a form two maps can be compared by.
+		private static List<string> Describe(Map.Map map)
+		{
+			List<string> lines = new List<string>();
+			foreach (Territory territory in map.Territories)
+			{
+				List<int> neighbors = new List<int>();
+				foreach (Territory neighbor in territory.Neighbors)
+				{
+					neighbors.Add(neighbor.Index);
+				}
+				neighbors.Sort();
+				lines.Add(territory.Index + " " + territory.FullName + " " + territory.GECenter + " " + territory.Continent.Index + " " + string.Join(",", neighbors));
+			}
+			foreach (Continent continent in map.Continents)
+			{
+				lines.Add(continent.Index + " " + continent.FullName + " " + continent.Territories.Count);
+			}
+			lines.Add("roads " + map.Roads.Length + " harbors " + map.Harbors.Length);
+			return lines;
+		}
+
+		private static void AssertConsistent(Map.Map map, NewMapSettings settings)
+		{
+			Assert.NotEmpty(map.Territories);
+			Assert.NotEmpty(map.Continents);
+			Assert.InRange(map.Continents.Length, 1, map.Territories.Length);
+
+			int inContinents = 0;
+			foreach (Continent continent in map.Continents)
+			{
+				Assert.NotEmpty(continent.Territories);
+				foreach (Territory territory in continent.Territories)
+				{
+					Assert.Same(continent, territory.Continent);
+					inContinents++;
+				}
+			}
+			Assert.Equal(map.Territories.Length, inContinents);
+
+			foreach (Territory territory in map.Territories)
+			{
+				Assert.NotNull(territory.Continent);
+				Assert.NotEqual(UtilConstants.EmptyPoint, territory.GECenter);
+				Assert.Equal(Landscape.Territory, map.GES[territory.GECenter.X, territory.GECenter.Y].Landscape);
+				Assert.NotEmpty(territory.Neighbors);
+				foreach (Territory neighbor in territory.Neighbors)
+				{
+					Assert.NotSame(territory, neighbor);
+					Assert.True(neighbor.NeighborsContains(territory), territory.FullName + " -> " + neighbor.FullName + " is one-sided");
+				}
+			}
+
+			foreach (Belmebex.Map.Roads.Harbor harbor in map.Harbors)
+			{
+				Assert.Same(harbor, map.GES[harbor.PGe.X, harbor.PGe.Y].Harbor);
+			}
+		}
+
+		[Theory]
+		[InlineData(24, 30, 6, 0.5f, 0.5f, true, 17)]
+		[InlineData(16, 18, 4, 0.2f, 0.8f, false, 4242)]
+		public void CreateMapGivesAConsistentMapAndTheSameMapForTheSameSeed(int gridSize, int territories, int continents, float percHarbors, float percRoads, bool crossMapBoundary, int seed)
+		{
+			NewMapSettings settings = Settings(gridSize, territories, continents, percHarbors, percRoads, crossMapBoundary, seed);
+
+			Map.Map map = Map.Map.CreateMap(settings);
+
+			AssertConsistent(map, settings);
+			Assert.Equal(Describe(map), Describe(Map.Map.CreateMap(Settings(gridSize, territories, continents, percHarbors, percRoads, crossMapBoundary, seed))));
+		}
+
+		[Fact]
+		public void CreateMapOnTooFewPixelsForTheGridGivesTheGridError()
+		{
+			NewMapSettings settings = Settings(24, 30, 6, 0.5f, 0.5f, true, 17);
+			settings.PixelGrootte = new Point(5, 5);
+
+			Exception error = Assert.Throws<Exception>(() => Map.Map.CreateMap(settings));
+			Assert.Equal("invalid _gridGrootte", error.Message);
+		}
+	}
+}
