@@ -112,6 +112,39 @@ namespace Belmebex.Tests
 		}
 
 		[Fact]
+		public void FinalizingTwoBorderingTerritoriesForTheEditorJoinsThemByARoad()
+		{
+			Map map = Map.CreateMap(new Point(30, 30), new Point(900, 900), false);
+			map.ExecuteMove(map.CreateContinent_Move(5, "Europe", "", Color.Red, 100), MoveDirectionType.New);
+			map.ExecuteMove(map.CreateTerritory_Move(map.Continents[0], "France", "FR"), MoveDirectionType.New);
+			map.ExecuteMove(map.CreateTerritory_Move(map.Continents[0], "Spain", "ES"), MoveDirectionType.New);
+			// a rectangle split in two by a middle line
+			Point[] corners = { new Point(100, 100), new Point(450, 100), new Point(800, 100), new Point(800, 700), new Point(450, 700), new Point(100, 700) };
+			for (int i = 0; i < corners.Length; i++)
+			{
+				map.ExecuteMove(map.CreateLijnstuk_Move(corners[i], corners[(i + 1) % corners.Length]), MoveDirectionType.New);
+			}
+			map.ExecuteMove(map.CreateLijnstuk_Move(corners[1], corners[4]), MoveDirectionType.New);
+			ArrayList closedCurves = new ArrayList(map.MapObjectContainer.GetAllMapObjects(typeof(ClosedCurve)));
+			Assert.Equal(2, closedCurves.Count);
+			for (int i = 0; i < 2; i++)
+			{
+				map.ExecuteMove(map.SetClosedCurveTerritory_Move((ClosedCurve)closedCurves[i], map.Territories[i]), MoveDirectionType.New);
+			}
+
+			map.FinalizeMap(true);
+
+			Territory first = map.Territories[0];
+			Territory second = map.Territories[1];
+			Assert.NotEqual(UtilConstants.EmptyPoint, first.GECenter);
+			Assert.NotEqual(first.GECenter, second.GECenter);
+			Assert.Equal(new[] { second }, first.Neighbors_CCS.ToArray());
+			Assert.True(first.NeighborsContains(second) && second.NeighborsContains(first));
+			Assert.NotEmpty(map.Roads);
+			Assert.True(map.AreAllTerritoriesConnected);
+		}
+
+		[Fact]
 		public void FogOfWarInfoOfAGeneratedMapGivesInlandToCoastalTerritories()
 		{
 			NewMapSettings settings = new NewMapSettings();
