@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using Belmebex.GlobalUtil;
 using Belmebex.GuiTemplates.Forms;
@@ -32,9 +33,14 @@ namespace Belmebex.Tests
 
 		private static MapRendererSkins CreateRenderer(Belmebex.Map.Map map, SkinType skinType)
 		{
+			return CreateRenderer(map, skinType, false);
+		}
+
+		private static MapRendererSkins CreateRenderer(Belmebex.Map.Map map, SkinType skinType, bool generateContinentNames)
+		{
 			FormTemplate form = new FormTemplate();
 			form.ClientSize = map.PixelBounds.Size;
-			MapRendererSkins renderer = new MapRendererSkins(form, false, false);
+			MapRendererSkins renderer = new MapRendererSkins(form, generateContinentNames, false);
 			renderer.SkinType = skinType;
 			renderer.Map = map;
 			return renderer;
@@ -101,6 +107,15 @@ namespace Belmebex.Tests
 				}
 			}
 			Assert.NotEqual(seaColors[0], seaColors[1]);
+		}
+
+		[Fact]
+		public void AMapShownWithContinentNamesCanStillBeSaved()
+		{
+			Belmebex.Map.Map map = GeneratedMap();
+			Render(CreateRenderer(map, SkinType.ThreeD, true)).Dispose();
+
+			Assert.True(UtilFile.SerializeObject(map, Path.Combine(Path.GetTempPath(), "belmebex-tests", "shownmap.bin")).Succes);
 		}
 
 		[Fact]
