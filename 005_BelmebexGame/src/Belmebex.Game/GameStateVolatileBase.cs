@@ -1941,6 +1941,15 @@ namespace Belmebex.Game
 				}
 			}
 
+			if (nodeEnd == null) // no route over these roads
+			{
+				for (Int32 i = 0, j = _nodes_ReturnToCache_RoadCalc.Count; i < j; i++)
+				{
+					_nodes_ReturnToCache_RoadCalc[i].ReturnToCache();
+				}
+				return Int32.MaxValue;
+			}
+
 			Int32 count = 0;
 			Node_PathFinding n = nodeEnd;
 			while (n != null)

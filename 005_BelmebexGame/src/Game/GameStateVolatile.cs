@@ -83,6 +83,7 @@ namespace Belmebex.Game
             {
                 PlayerEntry entry = (PlayerEntry)entries[i];
                 _playerDescriptions[i] = new PlayerDescription("Player " + (i + 1), entry.PlayerType, entry.PersonalityAI);
+                _playerDescriptions[i].Color = entry.Color;
             }
 
             _territories = new TerritoryStateBase[map.Territories.Length];

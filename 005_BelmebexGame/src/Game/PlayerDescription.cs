@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 
 namespace Belmebex.Game
 {
@@ -11,6 +12,7 @@ namespace Belmebex.Game
         public string Name;
         public PlayerType PlayerType;
         public PersonalityAI PersonalityAI;
+        public Color Color;
 
         public PlayerDescription(string name, PlayerType playerType, PersonalityAI personalityAI)
         {
