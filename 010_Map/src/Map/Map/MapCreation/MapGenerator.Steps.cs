@@ -112,13 +112,13 @@ namespace Belmebex.Map.MapCreation
 		private void PBHKKAODPDKGMEAAMMBKBPHCNBAOMCKKLMKF() { SetContinentCounts(); }
 		private void BCGANBPFMJKOOKDNKCIIHGIAAIGCNICBNHPN() { CreateRegions(); }
 		private void INNBDJKBJILNNGIKLNKJNNEDGILFOAODGGOJ() { SplitContinents(); }
-		private void OEDAGNHOCJFGNJNDIPFJLOBMMCJHNJBHPNJG() { PlaceHarbors(); }
+		private void OEDAGNHOCJFGNJNDIPFJLOBMMCJHNJBHPNJG() { ConnectSeparatedTerritories(); }
 		private void NAKOCJIKJENKJJBCGNMCKLBPFIGCBLHFBHGG() { RecountContinentTerritories(); }
 		private void LGINBLBEDAPLJEBBPBELBLIKCBIPHJKCKOIK(IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF source) { CreateContinents(source); }
 		private void PCDKEKMIOBFOBOKKGEOPJDFJFGOOLAAIMKLH() { ConnectContinents(); }
 		private void ALKIFHGHGJFGFBCAJJOIGBKOGDIOPNEHMPFI() { AssignContinentNames(); }
 		private void CNECKMEJPCDKFPMEECJFJHCMNEDFHAFAKOOB() { AssignTerritoryNames(); }
-		private void BPFNLLBGPLLLGNDPLHLOIAAOEDFCGKAEGPKB() { ConnectSeparatedTerritories(); }
+		private void BPFNLLBGPLLLGNDPLHLOIAAOEDFCGKAEGPKB() { PlaceHarbors(); }
 		private void OMFIJEMPHOJAKCIKGEGKMLNKBOPOEMANLDPF() { DistortCoastlines(); }
 		private void PGMOIBNCIKDBDKFCCNFEGIIBLHCNNBEIDJLL() { GenerateSurfaces(); }
 		private void BGOIJJJGOLMMBLLDODJMAMLDCOGHOLCEAOKL() { CreateRiverRoads(); }
