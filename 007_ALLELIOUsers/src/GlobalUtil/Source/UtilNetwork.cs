@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using Belikov.GenuineChannels.GenuineTcp;
 
 namespace Belmebex.GlobalUtil
 {
@@ -65,6 +66,26 @@ namespace Belmebex.GlobalUtil
 			{
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// A GenuineTcpChannel on the first free port from portFirst to portLast; else the error (an ErrorResult).
+		/// </summary>
+		public static object CreateGenuineTcpChannel(int portFirst, int portLast)
+		{
+			Exception lastException = null;
+			for (int port = portFirst; port <= portLast; port++)
+			{
+				try
+				{
+					return new GenuineTcpChannel(port);
+				}
+				catch (Exception ex)
+				{
+					lastException = ex;
+				}
+			}
+			return new ErrorResult("tcpchannelcreateerror", lastException);
 		}
 	}
 }
