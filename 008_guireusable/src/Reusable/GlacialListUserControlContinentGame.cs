@@ -115,7 +115,7 @@ namespace Belmebex.GuiReusable
             }
             else
             {
-                Brush b = new SolidBrush(((Belmebex.Game.PlayerEntry)_gsGui.GetPlayerDescription(continentState.Player)).Color);
+                Brush b = new SolidBrush(_gsGui.GetPlayerDescription(continentState.Player).Color);
                 g.FillRectangle(b, 0, 0, imageWidth, imageHeight);
                 g.FillRectangle(colorBrush, 2, 2, imageWidth - 4, imageHeight - 4);
             }
@@ -186,7 +186,7 @@ namespace Belmebex.GuiReusable
                 Belmebex.Game.ContinentState cs = (Belmebex.Game.ContinentState)obj;
                 switch ((Belmebex.Game.ContinentStateModificationType)modificationType)
                 {
-                    case Belmebex.Game.ContinentStateModificationType.Armies:
+                    case Belmebex.Game.ContinentStateModificationType.Player:
                         if (_csAdded[cs.Index])
                             ModifyContinentState(cs);
                         break;
