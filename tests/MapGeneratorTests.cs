@@ -58,7 +58,7 @@ namespace Belmebex.Tests
 		{
 			Assert.NotEmpty(map.Territories);
 			Assert.NotEmpty(map.Continents);
-			Assert.InRange(map.Continents.Length, 1, map.Territories.Length);
+			Assert.Equal(settings.CountContinents, map.Continents.Length);
 
 			int inContinents = 0;
 			foreach (Continent continent in map.Continents)
@@ -82,6 +82,14 @@ namespace Belmebex.Tests
 				{
 					Assert.NotSame(territory, neighbor);
 					Assert.True(neighbor.NeighborsContains(territory), territory.FullName + " -> " + neighbor.FullName + " is one-sided");
+				}
+			}
+
+			foreach (Belmebex.Map.Roads.Road road in map.Roads)
+			{
+				for (int i = 0; i < road.GES.Count; i++)
+				{
+					Assert.Contains(road, map.GES[road.GES[i].X, road.GES[i].Y].Roads);
 				}
 			}
 
