@@ -460,6 +460,12 @@ namespace Belmebex.Game
             return new PlayerTurn(parameters, this);
         }
 
+        protected override void ChangeTurn(int[] pt)
+        {
+            base.ChangeTurn(pt);
+            On_PlayerTurn_ValueChanged((PlayerTurn)_playerTurn, (int)PlayerTurnParamNames.Player, _playerTurn.Player);
+        }
+
         #endregion
 
         #region Battle and road
