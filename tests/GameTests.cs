@@ -538,6 +538,27 @@ namespace Belmebex.Tests
 		}
 
 		[Fact]
+		public void TheAiCopyPlaysAndTakesBackAMoveWithoutTouchingTheGame()
+		{
+			GameStateVolatile game = NewGame(true);
+			int territory = game.GetPlayerState(game.PlayerTurn.Player).Territories[0];
+			GameStateVolatileAI ai = new GameStateVolatileAI(game);
+			Assert.Equal(game.HashCode, ai.HashCode);
+			MoveAI move = new MoveAI();
+
+			ai.Create_Move(MoveType.AddArmies, Parameters(territory, 2), move, 0);
+			ai.ExecuteMove(move, MoveDirectionType.New);
+			Assert.Equal(3, ai.GetTerritoryState(territory).Armies);
+			Assert.Equal(1, game.GetTerritoryState(territory).Armies);
+			Assert.NotEqual(game.HashCode, ai.HashCode);
+			ai.ExecuteMove(move, MoveDirectionType.TakeBack);
+			Assert.Equal(game.HashCode, ai.HashCode);
+
+			GameStateVolatileAIFOW aiFOW = new GameStateVolatileAIFOW(game.GSSFOW[game.PlayerTurn.Player]);
+			Assert.Equal(1, aiFOW.GetTerritoryState(territory).Armies);
+		}
+
+		[Fact]
 		public void IllegalMovesAreRefused()
 		{
 			GameStateVolatile game = NewGame();
