@@ -1,0 +1,169 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Belmebex.Game;
+using Belmebex.GlobalUtil;
+using Belmebex.GuiReusable;
+using GlacialComponents.Controls;
+using Xunit;
+
+namespace Belmebex.Tests
+{
+	public class GuiTests
+	{
+		private static Belmebex.Map.Map _map;
+
+		static GuiTests()
+		{
+			// the test host has no entry assembly to tell the environment by: run as the game does
+			typeof(UtilEnvironment).GetField("_environmentType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, EnvironmentType.Belmebex);
+		}
+
+		// A started game of computer players on a generated map.
+		private static GameStateVolatile NewGame(int players, int seed)
+		{
+			if (_map == null)
+			{
+				NewMapSettings mapSettings = new NewMapSettings();
+				mapSettings.SeedInput = 5;
+				_map = Belmebex.Map.Map.CreateMap(mapSettings);
+			}
+			NewGameSettings settings = new NewGameSettings(NewGameSettingsProfileType.Normal);
+			settings.Map = _map;
+			settings.Seed = seed;
+			settings.BattleType = BattleType.Exact;
+			ArrayList entries = new ArrayList();
+			for (int i = 0; i < players; i++)
+			{
+				entries.Add(new PlayerEntry(PlayerType.AI, new PersonalityAITimeBased("Barbarian", "barbarian", 5), UtilColors.GetInstance().ColorsPlayers[i]));
+			}
+			settings.SetPlayerEntriesProfile(settings.CurrentPlayerEntriesProfileType, entries);
+			GameStateVolatile gs = new GameStateVolatile(settings);
+			gs.Started = true;
+			return gs;
+		}
+
+		private static void Execute(GameStateVolatile gs, Move move)
+		{
+			Assert.True(gs.CanExecuteMove(move, MoveDirectionType.New));
+			gs.ExecuteMove(move, MoveDirectionType.New);
+		}
+
+		// The player to move puts its armies to add on its territories, the given one first.
+		private static void PlaceArmies(GameStateVolatile gs, int first)
+		{
+			FastArrayList_Int32_ReadOnly own = gs.GetPlayerState(gs.PlayerTurn.Player).Territories;
+			for (int i = -1; i < own.Count && gs.PlayerTurn.ArmiesToAdd > 0; i++)
+			{
+				int t = i < 0 ? first : own[i];
+				int armies = Math.Min(gs.CalcArmiesMaxToAdd(t), gs.PlayerTurn.ArmiesToAdd);
+				if (armies > 0)
+					Execute(gs, gs.Create_Move_AddArmies(t, armies));
+			}
+		}
+
+		// A territory of the player to move next to one whose taking changes the owner of its continent.
+		private static bool FindAttack(GameStateVolatile gs, out int source, out int dest)
+		{
+			int attacker = gs.PlayerTurn.Player;
+			source = -1;
+			dest = -1;
+			FastArrayList_Int32_ReadOnly own = gs.GetPlayerState(attacker).Territories;
+			for (int i = 0; i < own.Count; i++)
+			{
+				int t = own[i];
+				for (int j = 0; j < gs.GetTerritoryState(t).Neighbors.Count; j++)
+				{
+					int n = gs.GetTerritoryState(t).Neighbors[j];
+					TerritoryState ts = gs.GetTerritoryState(n);
+					ContinentState cs = gs.GetContinentState(ts.Continent);
+					bool completes = true;
+					for (int k = 0; k < cs.Territories.Count; k++)
+						completes &= cs.Territories[k] == n || gs.GetTerritoryState(cs.Territories[k]).Player == attacker;
+					if (ts.Player != attacker && (cs.Player == ts.Player || completes) && source < 0)
+					{
+						source = t;
+						dest = n;
+					}
+				}
+			}
+			return source >= 0;
+		}
+
+		private static int SelectedPlayer(GlacialListUserControlPlayerGame panel)
+		{
+			int selected = -1;
+			foreach (GLItem row in panel.GlacialList.Items)
+			{
+				if (row.Selected)
+				{
+					Assert.Equal(-1, selected);
+					selected = ((PlayerState)row.Tag).Index;
+				}
+			}
+			return selected;
+		}
+
+		private static Color OwnerFrame(GlacialListUserControlContinentGame panel, int continent)
+		{
+			foreach (GLItem row in panel.GlacialList.Items)
+			{
+				if (((ContinentState)row.Tag).Index == continent)
+					return ((Bitmap)((PictureBox)row.SubItems[1].Control).Image).GetPixel(0, 0);
+			}
+			throw new ArgumentException("no row for continent " + continent);
+		}
+
+		[Fact]
+		public void ThePanelsFollowTheTurnsAndTheContinentOwnersOfAGame()
+		{
+			// a game where the first player, after placing, can take a continent from its owner or take a whole continent
+			GameStateVolatile gs = null;
+			GlacialListUserControlPlayerGame players = null;
+			GlacialListUserControlContinentGame continents = null;
+			int source = -1, dest = -1, continent = -1, ownerBefore = 0, armies = 0, arriving = 0, attackersLeft = 0, roadLeft, defendersLeft = 1;
+			for (int seed = 1; defendersLeft > 0; seed++)
+			{
+				gs = NewGame(2, seed);
+				int attacker = gs.PlayerTurn.Player;
+				if (!FindAttack(gs, out source, out dest))
+					continue;
+				players = new GlacialListUserControlPlayerGame();
+				continents = new GlacialListUserControlContinentGame();
+				players.GSGui = gs;
+				continents.GSGui = gs;
+				Assert.Equal(gs.PlayerTurn.Player, SelectedPlayer(players));
+
+				// placing: each player puts its armies on its territories and ends its turn
+				for (int i = 0; i < gs.PlayersCount; i++)
+				{
+					int player = gs.PlayerTurn.Player;
+					PlaceArmies(gs, player == attacker ? source : gs.GetPlayerState(player).Territories[0]);
+					Execute(gs, gs.Create_Move_EndTurn());
+					Assert.NotEqual(player, gs.PlayerTurn.Player);
+					Assert.Equal(gs.PlayerTurn.Player, SelectedPlayer(players));
+				}
+				Assert.Equal(GameStatusType.Playing, gs.GameStatus);
+				Assert.Equal(attacker, gs.PlayerTurn.Player);
+
+				continent = gs.GetTerritoryState(dest).Continent;
+				ownerBefore = gs.GetContinentState(continent).Player;
+				Color before = ownerBefore == Int32.MinValue ? gs.GetContinentState(continent).Continent.Color : gs.GetPlayerDescription(ownerBefore).Color;
+				Assert.Equal(before.ToArgb(), OwnerFrame(continents, continent).ToArgb());
+
+				PlaceArmies(gs, source);
+				armies = gs.GetTerritoryState(source).Armies - 1;
+				gs.AttackCalculation_Road_Battle(source, armies, out arriving, out attackersLeft, dest, out roadLeft, out defendersLeft);
+			}
+			Execute(gs, gs.Create_Move_Attack_Succes(source, dest, armies, arriving, attackersLeft));
+
+			int owner = gs.GetContinentState(continent).Player;
+			Assert.NotEqual(ownerBefore, owner);
+			Color expected = owner == Int32.MinValue ? gs.GetContinentState(continent).Continent.Color : gs.GetPlayerDescription(owner).Color;
+			Assert.Equal(expected.ToArgb(), OwnerFrame(continents, continent).ToArgb());
+		}
+	}
+}
