@@ -3,6 +3,7 @@
 // .NET remoting's TcpChannel, registered for this application domain, so two programs talk over the network.
 using System;
 using System.Collections;
+using System.Net;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Serialization.Formatters;
@@ -21,16 +22,19 @@ namespace Belikov.GenuineChannels.GenuineTcp
 		/// </summary>
 		public GenuineTcpChannel(int port)
 		{
-			BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-			serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+			_transportContext = new TransportContextTcp();
+			BinaryServerFormatterSinkProvider formatterServer = new BinaryServerFormatterSinkProvider();
+			formatterServer.TypeFilterLevel = TypeFilterLevel.Full;
+			RemoteHostServerSinkProvider serverProvider = new RemoteHostServerSinkProvider(_transportContext.KnownHosts);
+			serverProvider.Next = formatterServer;
 			BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
+			clientProvider.Next = new RemoteHostClientSinkProvider("tcp://" + Dns.GetHostName() + ":" + port);
 			IDictionary properties = new Hashtable();
 			properties["name"] = "gtcp" + port;
 			properties["port"] = port;
 			_channel = new TcpChannel(properties, clientProvider, serverProvider);
 			ChannelServices.RegisterChannel(_channel, false);
 			_localPort = port;
-			_transportContext = new TransportContextTcp();
 			GenuineUtility.RegisterTransportContext(_transportContext);
 		}
 

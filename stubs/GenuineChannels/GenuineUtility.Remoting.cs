@@ -10,6 +10,17 @@ namespace Belikov.GenuineChannels
 	public static partial class GenuineUtility
 	{
 		private static ArrayList _transportContexts = new ArrayList();
+		[ThreadStatic]
+		private static HostInformation _currentRemoteHost;
+
+		/// <summary>
+		/// The host the call being served on this thread came from; null for a call within this program.
+		/// </summary>
+		public static HostInformation CurrentRemoteHost
+		{
+			get { return _currentRemoteHost; }
+			internal set { _currentRemoteHost = value; }
+		}
 
 		internal static void RegisterTransportContext(ITransportContext context)
 		{

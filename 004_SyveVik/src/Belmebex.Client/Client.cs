@@ -10,11 +10,12 @@ using Belmebex.Server;
 using Belmebex.Resources;
 using Belmebex.Game;
 using Belikov.GenuineChannels.DotNetRemotingLayer;
-using Belikov.GenuineChannels.Security;
 using Belikov.GenuineChannels.GenuineTcp;
 using Belikov.GenuineChannels.TransportContext;
 using Belikov.GenuineChannels.Connection;
 using Belikov.GenuineChannels;
+using EventHandler = System.EventHandler;
+using EventArgs = System.EventArgs;
 
 namespace Belmebex.Client
 {
@@ -874,7 +875,7 @@ namespace Belmebex.Client
             return;
          }
 
-         StateChange sc = new StateChange(StateChangeType.ReplayGameAfterEnded, gsReal.GameStateConstant.UniqueID);
+         StateChange sc = new StateChange(StateChangeType.ReplayGame, gsReal.GameStateConstant.UniqueID);
          _gsManager.ExecuteStateChange(sc);
       }
       #endregion IClient
@@ -1063,9 +1064,9 @@ namespace Belmebex.Client
 
          if (_gsManager.GSReal != null && _gsManager.GSReal.GameStateConstant.UniqueID == uniqueIDGSConst)
          {
-            if (_gsManager.GSReal.CanExecuteMove(move, MoveDirectionType.Forward))
+            if (_gsManager.GSReal.CanExecuteMove(move, MoveDirectionType.New))
             {
-               ExecuteMove(move, MoveDirectionType.Forward, uniqueIDGSConst);
+               ExecuteMove(move, MoveDirectionType.New, uniqueIDGSConst);
             }
          }
       }

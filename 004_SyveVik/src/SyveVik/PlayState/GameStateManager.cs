@@ -145,7 +145,7 @@ namespace Belmebex.Client
             float factorAvailableSecsPerMove = 1f;
             MoveAI moveAI = null;
 
-            while(moveAI == null)
+            while(moveAI == null && bmcb != null && factorAvailableSecsPerMove > 0.001f)
             {
                 try
                 {
@@ -168,12 +168,12 @@ namespace Belmebex.Client
         private Move CalcMoveGUIFromAI(BestMoveCalculatorBase bmcb)
         {
             MoveAI moveAI = this.CalcMoveAI(bmcb);
-            object objTmp = this._gsReal.Create_Move(moveAI.Type, moveAI.ParametersOriginal);
+            object objTmp = moveAI == null ? null : this._gsReal.Create_Move(moveAI.Type, moveAI.ParametersOriginal);
             if (objTmp is Move)
             {
                 Move move = (Move)objTmp;
-                if(moveAI.Type == MoveType.MoveChangeSlot
-                    || moveAI.Type == MoveType.MoveQueen)
+                if(moveAI.Type == MoveType.AttackFailure
+                    || moveAI.Type == MoveType.AttackSucces)
                 {
                     int player = moveAI.ParametersOriginal[0];
                     int slot = moveAI.ParametersOriginal[1];
@@ -209,7 +209,7 @@ namespace Belmebex.Client
                             maxComboStepsOffenseNew);
                     }
                 }
-                else if(moveAI.Type == MoveType.MoveMove)
+                else if(moveAI.Type == MoveType.Move)
                 {
                     int player = moveAI.ParametersOriginal[0];
                     int slot = moveAI.ParametersOriginal[1];
@@ -231,7 +231,7 @@ namespace Belmebex.Client
             }
             else
             {
-                return this.CalcMoveGUIFromAI(this._bmc_Default);
+                return bmcb == this._bmc_Default ? null : this.CalcMoveGUIFromAI(this._bmc_Default);
             }
         }
 
@@ -240,7 +240,8 @@ namespace Belmebex.Client
             int player = this._gsReal.PlayerTurn.Player;
             BestMoveCalculatorBase bmcb = this._bmcb_Players[player];
             Move move = this.CalcMoveGUIFromAI(bmcb);
-            this.MoveCalculatedAI(move, this._gsReal.GameStateConstant.UniqueID);
+            if (move != null)
+                this.MoveCalculatedAI(move, this._gsReal.GameStateConstant.UniqueID);
             this._switchAI.Set();
         }
 
@@ -251,7 +252,7 @@ namespace Belmebex.Client
                 && this._gsReal != null
                 && this._gsReal.Started
                 && !this._gsReal.Replay
-                && this.GSReal.GameStatus != GameStatusType.GameStateEndedRegular)
+                && this.GSReal.GameStatus != GameStatusType.Ended)
             {
                 int player = this._gsReal.PlayerTurn.Player;
 
@@ -382,14 +383,16 @@ namespace Belmebex.Client
 
             switch (sc.Type)
             {
-                case StateChangeType.Move:
-                case StateChangeType.Player:
+                case StateChangeType.ExecuteMove:
+                case StateChangeType.ModifyPlayerDescription:
                     this.ExecuteStateChangeGSS(sc, true);
                     break;
-                case StateChangeType.Chat:
-                    this.ExecuteStateChangeGSS(sc, false);
+                case StateChangeType.StartNetworkGame:
+                case StateChangeType.ResumeGame:
+                    if (this._gsReal.ExecuteStateChange(sc))
+                        this.SetGSReal(this._gsReal);
                     break;
-                case StateChangeType.PlaybackPositionRequired:
+                case StateChangeType.GotoMove:
                     if (this._gsReal.Replay)
                     {
                         //Use onetime existing _gsReal as localstates of playback are only copies of _gsReal
@@ -397,8 +400,10 @@ namespace Belmebex.Client
                         this._gsReal.ExecuteStateChange(sc);
                         this.SetGSReal(this._gsReal);
                     }
+                    else
+                        this.ExecuteStateChangeGSS(sc, true);
                     break;
-                case StateChangeType.PlaybackStarted:
+                case StateChangeType.ReplayGame:
                     if (!this._gsReal.Replay)
                     {
                         //Use onetime existing _gsReal as localstates of playback are only copies of _gsReal

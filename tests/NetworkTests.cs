@@ -1,0 +1,107 @@
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Drawing;
+using System.Reflection;
+using Belikov.GenuineChannels.GenuineTcp;
+using Belmebex.Game;
+using Belmebex.GlobalUtil;
+using Belmebex.Network;
+using Xunit;
+
+namespace Belmebex.Tests
+{
+	/// <summary>
+	/// Two channels of one process talk over loopback as two programs would: a game server on one, a client on the other.
+	/// </summary>
+	public class NetworkTests
+	{
+		private static GameStateVolatile NewGameOfTwoHumans()
+		{
+			typeof(UtilEnvironment).GetField("_environmentType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, EnvironmentType.Belmebex);
+			NewMapSettings mapSettings = new NewMapSettings();
+			mapSettings.CountTerritories = 20;
+			mapSettings.CountContinents = 4;
+			mapSettings.SeedInput = 5;
+			NewGameSettings settings = new NewGameSettings(NewGameSettingsProfileType.Normal);
+			settings.Map = Belmebex.Map.Map.CreateMap(mapSettings);
+			settings.Seed = 3;
+			ArrayList entries = new ArrayList();
+			entries.Add(new PlayerEntry(PlayerType.Human, null, Color.Red));
+			entries.Add(new PlayerEntry(PlayerType.Network, null, Color.Green));
+			settings.SetPlayerEntriesProfile(settings.CurrentPlayerEntriesProfileType, entries);
+			return new GameStateVolatile(settings);
+		}
+
+		private static T Next<T>(BlockingCollection<MessageP2P> queue, MessageSTCType type) where T : MessageP2P
+		{
+			MessageP2P msg;
+			while (queue.TryTake(out msg, 10000))
+			{
+				if (msg.TypeSTC == type)
+					return (T)msg;
+			}
+			throw new TimeoutException("no " + type + " message");
+		}
+
+		[Fact]
+		public void ChatAndStateChangeFromTheRemoteClientReachTheLocalOne()
+		{
+			GenuineTcpChannel channelA = (GenuineTcpChannel)UtilNetwork.CreateGenuineTcpChannel(28737, 28740);
+			GenuineTcpChannel channelB = (GenuineTcpChannel)UtilNetwork.CreateGenuineTcpChannel(28741, 28744);
+			Belmebex.Server.Server server = new Belmebex.Server.Server(channelA);
+			try
+			{
+				BlockingCollection<MessageP2P> atA = new BlockingCollection<MessageP2P>();
+				BlockingCollection<MessageP2P> atB = new BlockingCollection<MessageP2P>();
+				ClientReceiver receiverA = new ClientReceiver();
+				receiverA.ProcessMessage += delegate(MessageP2P msg) { atA.Add(msg); };
+				ClientReceiver receiverB = new ClientReceiver();
+				receiverB.ProcessMessage += delegate(MessageP2P msg) { atB.Add(msg); };
+				Assert.True(server.Connect(string.Empty, receiverA, "pw", Guid.NewGuid(), "A", null, 1f).Succes);
+
+				string url = channelA.UrlPrefix + "://" + UtilNetwork.GetIPAddress() + ":" + channelA.LocalPort + "/" + Belmebex.Server.Server.ServerURI;
+				Belmebex.Server.Server remote = (Belmebex.Server.Server)Activator.GetObject(typeof(Belmebex.Server.Server), url);
+				Assert.False(remote.Connect(string.Empty, receiverB, "wrong", Guid.NewGuid(), "B", null, 1f).Succes);
+				Assert.False(remote.Connect(string.Empty, receiverB, "pw", Guid.NewGuid(), "A", null, 1f).Succes);
+				Assert.True(remote.Connect(string.Empty, receiverB, "pw", Guid.NewGuid(), "B", null, 1f).Succes);
+				Assert.Equal("A", ((Belmebex.Server.ClientState)Next<MessageClientState>(atA, MessageSTCType.CLIENTSTATE).ClientStateModified).NetworkAlias);
+				Assert.Equal("B", ((Belmebex.Server.ClientState)Next<MessageClientState>(atA, MessageSTCType.CLIENTSTATE).ClientStateModified).NetworkAlias);
+
+				Assert.True(remote.SendMessageCTS(new MessageChat("hello", null, string.Empty)).Succes);
+				MessageChat chat = Next<MessageChat>(atA, MessageSTCType.CHAT);
+				Assert.Equal("hello", chat.MessageText);
+				Assert.Equal("B", chat.Sender);
+				Assert.Null(chat.Message);
+
+				GameStateVolatile gsA = NewGameOfTwoHumans();
+				MessageGameState load = new MessageGameState();
+				load.GameState = gsA;
+				load.TypeCTS = MessageCTSType.LOAD_GAMESTATE;
+				Assert.True(server.SendMessageCTS(load).Succes);
+				MessageGameState loaded = Next<MessageGameState>(atB, MessageSTCType.LOAD_GAMESTATE);
+				Assert.Equal(UtilNetwork.GetIPAddress() + ":" + channelA.LocalPort, loaded.Message.Sender.PhysicalAddress.ToString());
+				gsA = Next<MessageGameState>(atA, MessageSTCType.LOAD_GAMESTATE).GameState;
+
+				GameStateVolatile gsB = loaded.GameState;
+				int territory = gsB.GetPlayerState(gsB.PlayerTurn.Player).Territories[0];
+				Move move = gsB.Create_Move_AddArmies(territory, 1);
+				MessageGameStateChange change = new MessageGameStateChange(new StateChangeExecuteMove(move, MoveDirectionType.New, gsB.GameStateConstant.UniqueID));
+				change.TypeCTS = MessageCTSType.GAMESTATE_CHANGE;
+				Assert.True(remote.SendMessageCTS(change).Succes);
+				MessageGameStateChange changed = Next<MessageGameStateChange>(atA, MessageSTCType.GAMESTATE_CHANGE);
+				Assert.Equal(change.UniqueID, changed.UniqueID);
+				int armiesBefore = gsA.GetTerritoryState(territory).Armies;
+				Assert.True(gsA.ExecuteStateChange(changed.StateChange));
+				Assert.Equal(armiesBefore + 1, gsA.GetTerritoryState(territory).Armies);
+
+				remote.Disconnect();
+				Assert.Equal(ModificationType.Removal, Next<MessageClientState>(atA, MessageSTCType.CLIENTSTATE).ModificationType);
+			}
+			finally
+			{
+				server.Dispose();
+			}
+		}
+	}
+}
