@@ -165,5 +165,24 @@ namespace Belmebex.Tests
 			Color expected = owner == Int32.MinValue ? gs.GetContinentState(continent).Continent.Color : gs.GetPlayerDescription(owner).Color;
 			Assert.Equal(expected.ToArgb(), OwnerFrame(continents, continent).ToArgb());
 		}
+
+		[Fact]
+		public void TheCardTableOrdersTheTradeInsOfAHandAsTheRuleProfileValuesThem()
+		{
+			GameStateVolatile gs = NewGame(2, 1);
+			// two soldiers, a sailor, an engineer and a joker
+			gs.PlayerTurn.PlayerState.Cards.AddCards(new int[] { (int)CardType.Soldier, (int)CardType.Soldier, (int)CardType.Sailor, (int)CardType.Engineer, (int)CardType.Joker });
+			TableLayoutPanelCards table = new TableLayoutPanelCards();
+			table.AddRows(gs, false, 1000);
+
+			List<string> rows = new List<string>();
+			for (int row = 0; row < table.RowCount; row++)
+			{
+				CardCollectionResource kc = (CardCollectionResource)table.GetControlFromPosition(0, row).Tag;
+				rows.Add(kc.ResourceType + " " + kc.ResourceCount + " " + kc.CardsCount);
+			}
+			// by resource type, then most resources first, then fewest cards
+			Assert.Equal(new string[] { "ArmiesToAdd 14 3", "ArmiesToAdd 7 2", "ArmiesToAdd 5 2", "ArmiesToAdd 3 2", "ArmiesToMove 14 2", "ActivationRoad 1 2", "ActivationSeaBelmebex 1 2" }, rows.ToArray());
+		}
 	}
 }
