@@ -870,7 +870,7 @@ namespace Belmebex.Client
             return;
          }
 
-         if (gsReal != _gsManager.GSReal)
+         if (_gsManager.GSReal == null || gsReal.GameStateConstant.UniqueID != _gsManager.GSReal.GameStateConstant.UniqueID)
          {
             return;
          }
