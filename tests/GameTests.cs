@@ -236,10 +236,18 @@ namespace Belmebex.Tests
 		{
 			GameStateVolatile game = NewGame();
 			PlaceUntilPlaying(game);
-			PlaceArmies(game);
-			int player = game.PlayerTurn.Player;
-			int[] attack = FindAttack(game, true);
+			int[] attack = null;
+			for (int turn = 0; turn < 30 && attack == null; turn++)
+			{
+				PlaceArmies(game);
+				HandInWhenMust(game);
+				attack = game.PlayerTurn.CanAttack() ? FindAttack(game, true) : null;
+				if (attack == null)
+					PlayTurn(game);
+			}
 			Assert.NotNull(attack);
+			int player = game.PlayerTurn.Player;
+			int cards = game.GetPlayerState(player).Cards.CardsCount;
 			int armies = game.GetTerritoryState(attack[0]).Armies - 1;
 			int defender = game.GetTerritoryState(attack[1]).Player;
 			int arriving, attackersLeft, roadLeft, defendersLeft;
@@ -251,8 +259,8 @@ namespace Belmebex.Tests
 			Assert.Equal(attackersLeft, game.GetTerritoryState(attack[1]).Armies);
 			Assert.Equal(1, game.GetTerritoryState(attack[0]).Armies);
 			Assert.False(game.GetPlayerState(defender).Territories.Contains(attack[1]));
-			Assert.Equal(1, game.GetPlayerState(player).Cards.CardsCount);
-			Assert.Equal(CardType.Joker, game.GetPlayerState(player).Cards[0]);
+			Assert.Equal(cards + 1, game.GetPlayerState(player).Cards.CardsCount);
+			Assert.Equal(CardType.Joker, game.GetPlayerState(player).Cards[cards]);
 			Assert.True(game.PlayerTurn.HasAttacked);
 		}
 
@@ -562,6 +570,7 @@ namespace Belmebex.Tests
 		{
 			GameStateVolatile game = NewGame();
 			PlaceUntilPlaying(game);
+			PlaceArmies(game);
 			int player = game.PlayerTurn.Player;
 			int lastMove = game.LastMove;
 			int[] attack = FindAttack(game, false);
@@ -575,6 +584,9 @@ namespace Belmebex.Tests
 			Assert.False(game.CanExecuteMove(game.Create_Move_Attack_Failure(attack[0], attack[1], tooMany, tooMany, 1), MoveDirectionType.New));
 			Assert.True(game.Create_Move(MoveType.AddArmies, Parameters(notOwned, 1)) is FunctionResult);
 			Assert.False(game.ExecuteStateChange(new StateChangeExecuteMove(game.Create_Move_Reinforce(), MoveDirectionType.New, new UniqueID())));
+			Assert.True(Execute(game, game.Create_Move_Reinforce()));
+			lastMove = game.LastMove;
+			Assert.False(Execute(game, Attack(game, attack[0], attack[1]))); // no attack after reinforcing
 			Assert.Equal(lastMove, game.LastMove);
 			Assert.Equal(player, game.PlayerTurn.Player);
 		}

@@ -612,10 +612,14 @@ namespace Belmebex.Game
                 case MoveType.AddArmies:
                     return IsAddArmiesAllowed(p[0], p[1]);
                 case MoveType.AttackFailure:
+                    if (!_playerTurn.CanAttack())
+                        return new FunctionResult(false);
                     if (p.Count == 5)
                         return IsAttack_FailureAllowed(p[0], p[1], p[2], p[3], p[4]);
                     return IsAttackAllowed(p[0], p[1]);
                 case MoveType.AttackSucces:
+                    if (!_playerTurn.CanAttack())
+                        return new FunctionResult(false);
                     if (p.Count == 5)
                         return IsAttack_SuccesAllowed(p[0], p[1], p[2], p[3], p[4]);
                     return IsAttackAllowed(p[0], p[1]);
