@@ -42,7 +42,7 @@ namespace Belmebex.AI_lib
         private void LoadBMCB() {
             _relTypeNameBMCB = new Hashtable();
 
-            string aiFolder = System.AppDomain.CurrentDomain.BaseDirectory + UtilConstants.DirectoryAI;
+            string aiFolder = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, UtilConstants.DirectoryAI);
             if (!Directory.Exists(aiFolder)) {
                 UtilDirectory.CreateDirectory(aiFolder);
             }

@@ -179,22 +179,30 @@ namespace Belmebex.AI_Shared.Engines.EngineControl
 			}
 		}
 
+		/// <summary>One attack node per outcome that the biases of the settings estimate (expected, pessimistic, optimistic dice).</summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void GenerateAttack(SearchTree.NodeList list, int source, int dest, int armies)
 		{
-			int arrived, armiesLeft;
-			bool conquered = settings.territoryAttackCost.CalcAttack(gameState, source, dest, armies, out arrived, out armiesLeft);
-			if (arrived <= 0)
-				return;
-			moveParameters.Clear();
-			moveParameters.Add(source, dest, armies, arrived, armiesLeft);
-			if (conquered)
+			int lastLeft = int.MinValue;
+			bool lastConquered = false;
+			for (int i = 0; i < settings.biases.Length; i++)
 			{
-				if (gameState.IsAttack_SuccesAllowed(source, dest, armies, arrived, armiesLeft).Succes)
-					AddNode(list, MoveType.AttackSucces);
+				int arrived, armiesLeft;
+				bool conquered = settings.territoryAttackCost.CalcAttack(gameState, source, dest, armies, settings.biases[i], out arrived, out armiesLeft);
+				if (arrived <= 0 || (armiesLeft == lastLeft && conquered == lastConquered))
+					continue;
+				lastLeft = armiesLeft;
+				lastConquered = conquered;
+				moveParameters.Clear();
+				moveParameters.Add(source, dest, armies, arrived, armiesLeft);
+				if (conquered)
+				{
+					if (gameState.IsAttack_SuccesAllowed(source, dest, armies, arrived, armiesLeft).Succes)
+						AddNode(list, MoveType.AttackSucces);
+				}
+				else if (gameState.IsAttack_FailureAllowed(source, dest, armies, arrived, armiesLeft).Succes)
+					AddNode(list, MoveType.AttackFailure);
 			}
-			else if (gameState.IsAttack_FailureAllowed(source, dest, armies, arrived, armiesLeft).Succes)
-				AddNode(list, MoveType.AttackFailure);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -227,18 +235,25 @@ namespace Belmebex.AI_Shared.Engines.EngineControl
 
 		/// <summary>
 		/// Scores the current state into node.Evaluation and returns its value for player:
-		/// the own score against the strongest opponent, less the lead of the opponents' leader.
+		/// the own score against the opponents' mean and their strongest, less the lead of the opponents' leader.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal float Evaluate(SearchTree.Node node, int player)
 		{
 			settings.influenceAnalyzer.CalculateScores(gameState, node.Evaluation);
 			var scores = node.Evaluation.PlayerScores;
-			float best = 0;
+			float best = 0, sum = 0;
+			int count = 0;
 			for (int p = 0; p < scores.Length; p++)
-				if (p != player && scores[p] > best)
+			{
+				if (p == player || gameState.GetPlayerState(p).Territories.Count == 0)
+					continue;
+				sum += scores[p];
+				count++;
+				if (scores[p] > best)
 					best = scores[p];
-			float value = settings.influenceWeight * (scores[player] - best) + scores[player];
+			}
+			float value = settings.influenceWeight * (scores[player] - best) + scores[player] - (count == 0 ? 0 : sum / count);
 			if (gameState.GameStatus == GameStatusType.Ended && gameState.GetPlayerState(player).Territories.Count > 0)
 				value = float.MaxValue / 2;
 			value -= settings.cooperationWeight * settings.cooperationAnalyzer.CalculateLeaderLead(gameState, node.Evaluation, player);

@@ -23,7 +23,7 @@ namespace Belmebex.AI_Shared.Engines.EngineOptions
 		internal bool moveHalfArmies;		// also try moves with half of the armies
 		internal float pruneThreshold;		// children worse than the best by this share are not searched deeper
 		internal float lookAheadDiscount;	// share of a deeper score that counts for its first move
-		internal float[] beamWeights;		// one entry per child searched deeper; the value orders the moves of a level
+		internal float[] biases;			// the attacker's chances to win the dice the attack estimates assume; also the number of children searched deeper
 
 		#endregion --- Members ---
 
@@ -31,7 +31,7 @@ namespace Belmebex.AI_Shared.Engines.EngineOptions
 		internal Settings(TurnInfluenceAnalyzer.Calculator influenceAnalyzer, CooperationAnalyzer.Calculator cooperationAnalyzer,
 			TerritoryBonus.Calculator territoryBonus, TerritoryAttacksMovement.Calculator territoryAttacksMovement,
 			TerritoryAttackCost.Calculator territoryAttackCost, float influenceWeight, float cooperationWeight,
-			bool attackHalfArmies, bool moveHalfArmies, float pruneThreshold, float lookAheadDiscount, float[] beamWeights)
+			bool attackHalfArmies, bool moveHalfArmies, float pruneThreshold, float lookAheadDiscount, float[] biases)
 		{
 			this.influenceAnalyzer = influenceAnalyzer;
 			this.cooperationAnalyzer = cooperationAnalyzer;
@@ -44,7 +44,7 @@ namespace Belmebex.AI_Shared.Engines.EngineOptions
 			this.moveHalfArmies = moveHalfArmies;
 			this.pruneThreshold = pruneThreshold;
 			this.lookAheadDiscount = lookAheadDiscount;
-			this.beamWeights = beamWeights;
+			this.biases = biases;
 		}
 	}
 }

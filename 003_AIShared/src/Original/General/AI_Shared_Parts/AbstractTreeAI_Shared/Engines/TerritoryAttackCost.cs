@@ -33,14 +33,20 @@ namespace Belmebex.AI_Shared.Engines.TerritoryAttackCost
 			return arrived;
 		}
 
-		/// <summary>Returns true when the attack conquers dest; armiesLeft is then the attacker's, else the defender's.</summary>
+		/// <summary>
+		/// Returns true when the attack conquers dest; armiesLeft is then the attacker's, else the defender's.
+		/// bias is the chance of the attacker to win the dice that the estimate assumes (0.5: the exact outcome).
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal bool CalcAttack(GameStateVolatileAI gameState, int source, int dest, int armies, out int arrived, out int armiesLeft)
+		internal bool CalcAttack(GameStateVolatileAI gameState, int source, int dest, int armies, float bias, out int arrived, out int armiesLeft)
 		{
 			arrived = CalcArrived(gameState, source, dest, armies);
 			int defenders = gameState.GetTerritoryState(dest).Armies;
 			int attackersLeft, defendersLeft;
-			BattleCalculation.BattleCalculation_Exact(arrived, out attackersLeft, defenders, out defendersLeft);
+			if (bias == 0.5f)
+				BattleCalculation.BattleCalculation_Exact(arrived, out attackersLeft, defenders, out defendersLeft);
+			else
+				BattleCalculation.BattleCalculation_Random_AI(arrived, bias, 10, out attackersLeft, defenders, out defendersLeft);
 			if (defendersLeft == 0 && attackersLeft > 0)
 			{
 				armiesLeft = attackersLeft;

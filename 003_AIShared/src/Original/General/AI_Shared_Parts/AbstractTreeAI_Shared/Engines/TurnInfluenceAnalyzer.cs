@@ -9,8 +9,8 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 {
 	/// <summary>
 	/// Scores a game state per player with the Config whose AI_Implementation is the current game status
-	/// (the first Config when none matches): land, armies, continents held or nearly held,
-	/// reinforcements and cards, less the armies missing on threatened borders.
+	/// (the first Config when none matches): armies on the board and in hand, land, the income of the coming
+	/// turns (territories, continents held or nearly held) and cards, less the armies missing on threatened borders.
 	/// </summary>
 	internal class Calculator
 	{
@@ -19,6 +19,7 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 		private readonly TerritoryAttacksMovement.Calculator territoryAttacksMovement;
 		private readonly TerritoryAttackCost.Calculator territoryAttackCost;
 		private int[] continentTerritories;
+		private float[] income;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Calculator(Config[] configs, TerritoryBonus.Calculator territoryBonus,
@@ -50,6 +51,9 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 			if (continentTerritories == null || continentTerritories.Length != continentsCount * playersCount)
 				continentTerritories = new int[continentsCount * playersCount];
 			Array.Clear(continentTerritories, 0, continentTerritories.Length);
+			if (income == null || income.Length != playersCount)
+				income = new float[playersCount];
+			Array.Clear(income, 0, playersCount);
 
 			for (int t = 0; t < gameState.TerritoriesCount; t++)
 			{
@@ -60,6 +64,7 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 				continentTerritories[ts.Continent * playersCount + p]++;
 				float bonus = territoryBonus.GetBonus(gameState, t);
 				scores[p] += ts.Armies + config.mult_ArmiesToAdd_Land * bonus;
+				income[p] += 1f / gameState.GameStateConstant.RuleProfile.ReinforceTerritoriesPerArmy;
 
 				int threat = territoryAttacksMovement.GetThreat(gameState, t);
 				if (threat > 0)
@@ -83,14 +88,14 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 				{
 					int owned = continentTerritories[c * playersCount + p];
 					if (owned == count)
-						scores[p] += cs.Armies * config.mult_ArmiesToAdd_ContBonus + config.mult_ArmiesToAdd_ContCount;
+						income[p] += cs.Armies * config.mult_ArmiesToAdd_ContBonus + config.mult_ArmiesToAdd_ContCount;
 					else if (owned > 0)
 					{
 						float perc = (float)owned / count;
 						if ((config.ContinentNotOccupiedScoreType & ContinentNotOccupiedScoreType.PercTerrOccupied) != 0)
-							scores[p] += perc * cs.Armies * config.BonusArmiesPerc_Input_Use * config.mult_ArmiesToAdd_ContBonus;
+							income[p] += perc * cs.Armies * config.BonusArmiesPerc_Input_Use * config.mult_ArmiesToAdd_ContBonus;
 						if ((config.ContinentNotOccupiedScoreType & ContinentNotOccupiedScoreType.Conquer) != 0)
-							scores[p] += perc * perc * cs.Armies * config.BonusArmiesPerc_Input_Use;
+							income[p] += perc * perc * cs.Armies * config.BonusArmiesPerc_Input_Use;
 					}
 				}
 			}
@@ -104,7 +109,10 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 					continue;
 				}
 				if ((config.godPlayerArmyTypes & PlayerArmiesType.ArmiesToAddReinforce_Estimate) != 0)
-					scores[p] += gameState.CalcArmiesToAddReinforce(p, false) * config.mult_ArmiesToAdd_Reinforce;
+					income[p] *= config.mult_ArmiesToAdd_Reinforce;
+				scores[p] += income[p] * config.mult_ArmiesToAdd_DifflvlEndturnBonus;
+				if (p == gameState.PlayerTurn.Player)
+					scores[p] += gameState.PlayerTurn.ArmiesToAdd;
 				if ((config.godPlayerArmyTypes & PlayerArmiesType.ArmiesToAddCards) != 0)
 				{
 					int cards = ps.Cards.CardsCount;

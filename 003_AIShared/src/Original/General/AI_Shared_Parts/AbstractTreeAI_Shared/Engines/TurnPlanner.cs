@@ -8,7 +8,7 @@ namespace Belmebex.AI_Shared.Engines.TurnPlanner
 {
 	/// <summary>
 	/// Plans the rest of the own turn: scores every move the player can make now, then searches the best ones
-	/// deeper (a beam of settings.beamWeights.Length children per level) while the time or evaluation budget lasts,
+	/// deeper (a beam of settings.biases.Length children per level) while the time or evaluation budget lasts,
 	/// and leaves the move that leads to the best reachable state in root.BestNode.
 	/// </summary>
 	internal class Engine : Base
@@ -73,7 +73,7 @@ namespace Belmebex.AI_Shared.Engines.TurnPlanner
 			list.Sort(comparer);
 			float best = float.MinValue;
 			int searched = 0;
-			for (int i = 0; i < list.Count && searched < settings.beamWeights.Length; i++)
+			for (int i = 0; i < list.Count && searched < settings.biases.Length; i++)
 			{
 				var node = list[i];
 				if (node.Score <= float.MinValue)
