@@ -85,9 +85,9 @@ namespace Belmebex.Game
             if (_singleInstance == null)
             {
                 // Determine serialisation filepath
-                _serializePath = UtilConstants.Dir_MyDocuments_Belmebex_Absolute + "\\"
-                    + UtilConstants.DirectorySettings
-                    + "\\newgamesettingsprofiles.bin";
+                _serializePath = System.IO.Path.Combine(UtilConstants.Dir_MyDocuments_Belmebex_Absolute,
+                    UtilConstants.DirectorySettings,
+                    "newgamesettingsprofiles.bin");
                 // Get serialized
                 object deserialized = GlobalUtil.UtilFile.DeSerializeObject(_serializePath, true);
                 if (deserialized is NewGameSettingsProfiles)

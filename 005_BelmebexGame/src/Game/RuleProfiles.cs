@@ -52,7 +52,7 @@ namespace Belmebex.Game
 
         private void LoadRulesProfiles()
         {
-            string dirRulesProfiles = UtilConstants.Dir_MyDocuments_Belmebex_Absolute + @"\" + UtilConstants.DirectorySettings + @"\ruleprofiles";
+            string dirRulesProfiles = System.IO.Path.Combine(UtilConstants.Dir_MyDocuments_Belmebex_Absolute, UtilConstants.DirectorySettings, "ruleprofiles");
             if (!System.IO.Directory.Exists(dirRulesProfiles))
             {
                 UtilDirectory.CreateDirectory(dirRulesProfiles);
@@ -79,7 +79,7 @@ namespace Belmebex.Game
         public void Serialize()
         {
             #region directory aanmaken
-            string dirRulesProfiles = UtilConstants.Dir_MyDocuments_Belmebex_Absolute + @"\" + UtilConstants.DirectorySettings + @"\ruleprofiles";
+            string dirRulesProfiles = System.IO.Path.Combine(UtilConstants.Dir_MyDocuments_Belmebex_Absolute, UtilConstants.DirectorySettings, "ruleprofiles");
             if (!System.IO.Directory.Exists(dirRulesProfiles))
             {
                 UtilDirectory.CreateDirectory(dirRulesProfiles);
