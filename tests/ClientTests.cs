@@ -1,0 +1,142 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Reflection;
+using System.Threading;
+using Belmebex.AI_lib;
+using Belmebex.Game;
+using Belmebex.GlobalUtil;
+using Xunit;
+
+namespace Belmebex.Tests
+{
+	/// <summary>
+	/// Games loaded into the Client (the program's game session), as the main window does it.
+	/// </summary>
+	public class ClientTests
+	{
+		static ClientTests()
+		{
+			// the test host has no entry assembly to tell the environment by: run as the game does
+			typeof(UtilEnvironment).GetField("_environmentType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, EnvironmentType.Belmebex);
+		}
+
+		private static GameStateVolatile NewGame(int seed, params PlayerType[] playerTypes)
+		{
+			NewMapSettings mapSettings = new NewMapSettings();
+			mapSettings.SeedInput = seed;
+			mapSettings.GridGrootte = 24;
+			mapSettings.CountTerritories = 16;
+			mapSettings.CountContinents = 4;
+			NewGameSettings settings = new NewGameSettings(NewGameSettingsProfileType.Normal);
+			settings.Seed = seed;
+			settings.Map = Belmebex.Map.Map.CreateMap(mapSettings);
+			ArrayList entries = new ArrayList();
+			FactoryBMC factory = FactoryBMC.GetInstance();
+			for (int i = 0; i < playerTypes.Length; i++)
+			{
+				// the quick computer: the default barbarian that evaluates few moves
+				PersonalityAIMaxEvalBased pers = (PersonalityAIMaxEvalBased)factory.PersAI_MEB_Loaded[0].Clone();
+				pers.MovesEvaluatedPerMove = 5;
+				entries.Add(new PlayerEntry(playerTypes[i], pers, Color.Red));
+			}
+			settings.SetPlayerEntriesProfile(settings.CurrentPlayerEntriesProfileType, entries);
+			GameStateVolatile gs = new GameStateVolatile(settings);
+			gs.Started = true;
+			return gs;
+		}
+
+		[Fact]
+		public void ALocalGameOfComputersIsPlayedByTheAIUntilAPlayerHasWon()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			GameStateVolatile gsGui = null;
+			ManualResetEvent shown = new ManualResetEvent(false);
+			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { gsGui = gs; shown.Set(); };
+			client.GameStateChangedGUI += handler;
+			try
+			{
+				GameStateVolatile game = NewGame(11, PlayerType.AI, PlayerType.AI, PlayerType.AI);
+				client.LoadGameState(game);
+				Assert.True(shown.WaitOne(10000));
+				Assert.NotSame(game, gsGui);
+
+				const int MoveCap = 3000;
+				DateTime end = DateTime.Now.AddSeconds(240);
+				while (gsGui.GameStatus != GameStatusType.Ended && gsGui.LastMove < MoveCap && DateTime.Now < end)
+				{
+					Thread.Sleep(100);
+				}
+				Assert.True(gsGui.LastMove > 50, "moves: " + gsGui.LastMove);
+				Assert.True(gsGui.GameStatus == GameStatusType.Ended || gsGui.LastMove >= MoveCap, "status " + gsGui.GameStatus + " after " + gsGui.LastMove + " moves");
+				if (gsGui.GameStatus == GameStatusType.Ended)
+				{
+					int winners = 0;
+					for (int p = 0; p < gsGui.PlayersCount; p++)
+					{
+						if (gsGui.GetPlayerState(p).Territories.Count > 0)
+							winners++;
+					}
+					Assert.Equal(1, winners);
+				}
+			}
+			finally
+			{
+				client.StopAI();
+				client.GameStateChangedGUI -= handler;
+				client.LoadGameState(null);
+			}
+		}
+	
+		private class IllegalStateChangeRecorder
+		{
+			public UniqueID Reported;
+			public ManualResetEvent ReportedEvent = new ManualResetEvent(false);
+
+			public void Report(UniqueID uniqueIDGSConst)
+			{
+				Reported = uniqueIDGSConst;
+				ReportedEvent.Set();
+			}
+		}
+
+		[Fact]
+		public void AnIllegalStateChangeIsReportedThroughIllegalStateChangeReceived()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			ManualResetEvent shown = new ManualResetEvent(false);
+			GameStateVolatile gsGui = null;
+			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { gsGui = gs; shown.Set(); };
+			// the Client's game state manager and its internal event, as the Client subscribes to it
+			object manager = typeof(Belmebex.Client.Client).GetField("_gsManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
+			EventInfo illegalStateChangeReceived = manager.GetType().GetEvent("IllegalStateChangeReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+			IllegalStateChangeRecorder recorder = new IllegalStateChangeRecorder();
+			Delegate report = Delegate.CreateDelegate(illegalStateChangeReceived.EventHandlerType, recorder, typeof(IllegalStateChangeRecorder).GetMethod("Report"));
+			illegalStateChangeReceived.GetAddMethod(true).Invoke(manager, new object[] { report });
+			client.GameStateChangedGUI += handler;
+			try
+			{
+				GameStateVolatile game = NewGame(12, PlayerType.Human, PlayerType.Human);
+				client.LoadGameState(game);
+				Assert.True(shown.WaitOne(10000));
+
+				int player = gsGui.PlayerTurn.Player;
+				int notOwned = 0;
+				while (gsGui.GetTerritoryState(notOwned).Player == player)
+					notOwned++;
+				int armiesBefore = gsGui.GetTerritoryState(notOwned).Armies;
+				client.ExecuteMoveLocally(gsGui.Create_Move_AddArmies(notOwned, 1), MoveDirectionType.New, gsGui.GameStateConstant.UniqueID);
+
+				Assert.True(recorder.ReportedEvent.WaitOne(10000), "the illegal change was not reported");
+				Assert.Equal(game.GameStateConstant.UniqueID, recorder.Reported);
+				Assert.Equal(armiesBefore, gsGui.GetTerritoryState(notOwned).Armies);
+			}
+			finally
+			{
+				illegalStateChangeReceived.GetRemoveMethod(true).Invoke(manager, new object[] { report });
+				client.GameStateChangedGUI -= handler;
+				client.LoadGameState(null);
+			}
+		}
+	}
+}
