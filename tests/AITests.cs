@@ -25,6 +25,11 @@ namespace Belmebex.Tests
 		// A new game from settings: a generated map and three AI players.
 		private static GameStateVolatile NewGame(int seed)
 		{
+			return NewGame(seed, null);
+		}
+
+		private static GameStateVolatile NewGame(int seed, FOWSettings fow)
+		{
 			NewMapSettings mapSettings = new NewMapSettings();
 			mapSettings.SeedInput = seed;
 			mapSettings.GridGrootte = 24;
@@ -33,6 +38,7 @@ namespace Belmebex.Tests
 			NewGameSettings settings = new NewGameSettings(NewGameSettingsProfileType.Normal);
 			settings.Seed = seed;
 			settings.Map = Belmebex.Map.Map.CreateMap(mapSettings);
+			settings.FOWSettings = fow;
 			ArrayList entries = new ArrayList();
 			FactoryBMC factory = FactoryBMC.GetInstance();
 			for (int i = 0; i < 3; i++)
@@ -114,6 +120,23 @@ namespace Belmebex.Tests
 				Execute(gs, moveAI, "player " + gs.PlayerTurn.Player);
 			}
 			Assert.True(gs.TurnCount > 10, "turns: " + gs.TurnCount);
+			Assert.True(conquered > 10, "conquests: " + conquered);
+		}
+
+		[Fact]
+		public void InAFogOfWarGameTheEngineMovesLegallyFromWhatItsPlayerSees()
+		{
+			GameStateVolatile gs = NewGame(11, new FOWSettings());
+			Assert.True(gs.IsFOWGame);
+			BestMoveCalculatorBase barbarian = MaxEvalBarbarian(300);
+			int conquered = 0;
+			for (int moves = 0; moves < 600 && gs.GameStatus != GameStatusType.Ended; moves++)
+			{
+				MoveAI moveAI = barbarian.CalculateBestMove(new GameStateVolatileAIFOW(gs.GSSFOW[gs.PlayerTurn.Player]), 1f);
+				if (moveAI.Type == MoveType.AttackSucces)
+					conquered++;
+				Execute(gs, moveAI, "player " + gs.PlayerTurn.Player);
+			}
 			Assert.True(conquered > 10, "conquests: " + conquered);
 		}
 
