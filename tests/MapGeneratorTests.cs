@@ -112,6 +112,103 @@ namespace Belmebex.Tests
 			Assert.Equal(Describe(map), Describe(Map.Map.CreateMap(Settings(gridSize, territories, continents, percHarbors, percRoads, crossMapBoundary, seed))));
 		}
 
+		private static Map.Map _defaultMap;
+
+		// the default settings on seed 5 give land that reaches the top edge of the map
+		private static Map.Map DefaultMap()
+		{
+			if (_defaultMap == null)
+			{
+				NewMapSettings settings = new NewMapSettings();
+				settings.SeedInput = 5;
+				_defaultMap = Map.Map.CreateMap(settings);
+			}
+			return _defaultMap;
+		}
+
+		[Fact]
+		public void CreateMapGivesEveryActivatedRoadTheArmiesItsGridElementsCost()
+		{
+			Map.Map map = DefaultMap();
+
+			int activated = 0;
+			foreach (Belmebex.Map.Roads.Road road in map.Roads)
+			{
+				if (!road.IsActivated)
+					continue;
+				activated++;
+				float cost = 0;
+				for (int i = 0; i < road.GES.Count; i++)
+				{
+					cost += map.GES[road.GES[i].X, road.GES[i].Y].GetArmiesLost();
+				}
+				Assert.True(road.ArmiesLost > 0);
+				Assert.Equal(cost, road.ArmiesLost, 3);
+			}
+			Assert.NotEqual(0, activated);
+		}
+
+		[Fact]
+		public void RoadsOfAGeneratedMapJoinOnlyAtTheirEnds()
+		{
+			Map.Map map = DefaultMap();
+
+			foreach (Belmebex.Map.Roads.Road road in map.Roads)
+			{
+				foreach (Point end in new Point[] { road.GES[0], road.GES[road.GES.Count - 1] })
+				{
+					foreach (Belmebex.Map.Roads.Road other in map.GES[end.X, end.Y].Roads)
+					{
+						Assert.True(other.StartsOrEndsIn(end), "road " + road.Index + " ends in the middle of road " + other.Index + " at " + end);
+					}
+				}
+			}
+		}
+
+		[Fact]
+		public void TheDisplayPointsOfEveryRoadRunAlongItsGridElements()
+		{
+			Map.Map map = DefaultMap();
+			int reach = Math.Max(map.GECalculator.Breedte, map.GECalculator.Hoogte);
+
+			foreach (Belmebex.Map.Roads.Road road in map.Roads)
+			{
+				if (road.Indexen_GES_StartCrossMapBoundary != null && road.Indexen_GES_StartCrossMapBoundary.Count > 0)
+					continue;
+				FastArrayList_Point[] parts = road.GetPointsDisplay();
+				Assert.NotEmpty(parts);
+				foreach (FastArrayList_Point part in parts)
+				{
+					for (int i = 0; i < part.Count; i++)
+					{
+						double nearest = double.MaxValue;
+						for (int g = 0; g < road.GES.Count; g++)
+						{
+							nearest = Math.Min(nearest, UtilGraphics.CalcDistance(part[i], map.GECalculator.GetMiddelpuntMap(road.GES[g])));
+						}
+						Assert.True(nearest <= reach, road.Type + " road " + road.Index + " has display point " + part[i] + " away from its grid elements");
+					}
+				}
+			}
+		}
+
+		[Fact]
+		public void TheCoastsOfAGeneratedMapStayOnTheMap()
+		{
+			Map.Map map = DefaultMap();
+			Rectangle bounds = map.PixelBounds;
+
+			foreach (OpenCurve curve in map.MapObjectContainer.GetAllMapObjects(typeof(OpenCurve)))
+			{
+				if (curve.Type != OpenCurveType.Kust)
+					continue;
+				foreach (Point point in curve.PointsManual.ToArray())
+				{
+					Assert.True(bounds.Contains(point), "coast point " + point + " off the map " + bounds);
+				}
+			}
+		}
+
 		[Fact]
 		public void CreateMapOnTooFewPixelsForTheGridGivesTheGridError()
 		{

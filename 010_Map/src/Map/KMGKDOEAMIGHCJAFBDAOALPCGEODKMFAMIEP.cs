@@ -287,6 +287,8 @@ namespace Belmebex.Map.MapCreation {
 		    int count = points.Count;
 		    for (int index = 1; index < count - 1; index++) {
 		        Point point = points[index];
+		        // a point on the map edge stays there, as the warped coast keeps its edge segments (AdjustCurve)
+		        if (EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.MapObjectContainer.IsOnEdge(point)) continue;
 		        int offsetX = UtilPerlinNoise.PerlinNoiseCalcNoise2(point.X + EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.PerlinNoiseOffset.X, point.Y + EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.PerlinNoiseOffset.Y, -range, range, 1, 10000.0);
 		        int offsetY = UtilPerlinNoise.PerlinNoiseCalcNoise2(point.X, point.Y, -range, range, 1, 10000.0);
 		        points[index] = new Point(point.X + offsetX, point.Y + offsetY);

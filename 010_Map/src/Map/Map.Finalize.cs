@@ -65,6 +65,18 @@ namespace Belmebex.Map
 
         private void AddRoadToGEsAndMap(Road road)
         {
+            //a road that starts or ends in the middle of another splits it there, as PerformRoadCreation does
+            foreach (Point end in new Point[] { road.GES[0], road.GES[road.GES.Count - 1] })
+            {
+                GridElement ge = _ges[end.X, end.Y];
+                for (int j = ge._roads.Count - 1; ge._landscape == Landscape.Territory && j >= 0; j--)
+                {
+                    if (!ge._roads[j].StartsOrEndsIn(end))
+                    {
+                        SplitRoad(ge._roads[j], end);
+                    }
+                }
+            }
             for (int i = 0, li = road.GES.Count; i < li; i++)
             {
                 _ges[road.GES[i].X, road.GES[i].Y].AddRoad(road);

@@ -426,7 +426,7 @@ namespace Belmebex.Map.Roads
                 graphicsPath.AddLines(puntenszq_shaperoad.ToArray());
                 matrix.Reset();
 
-                graphicsPath.Warp(result[j], new RectangleF(rect.X, rect.Y, rect.Width, rect.Height), matrix, WarpMode.Bilinear, 0.5f);
+                PathWarp.Warp(graphicsPath, result[j], new RectangleF(rect.X, rect.Y, rect.Width, rect.Height), matrix);
                 #endregion
 
                 #region Filteren en toevoegen wegpunten

@@ -210,6 +210,10 @@ namespace Belmebex.Map
 				RemoveLSS();
 			}
 
+			// what a road costs the armies that move over it
+			Calc_All_Roads();
+			Calc_All_Roads_ArmiesLost();
+
 			_finalizeNeeded = false;
 		}
 
