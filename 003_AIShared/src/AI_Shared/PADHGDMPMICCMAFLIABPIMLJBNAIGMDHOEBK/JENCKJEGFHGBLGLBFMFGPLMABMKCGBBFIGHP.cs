@@ -46,7 +46,7 @@ namespace AI_Shared.Calculators
         internal virtual void InitAtStartCalculateBestMove(GameStateVolatileBase gs, bool perPlayer)
         {
             var rebuildObjects = false;
-            HOJKDJDNDADLHJPEKHNOHEGLLEMLOLMPDGHL.LELDOBEKKOFPBAFICKGCBHDHHLNGKKFGIKFH.DNMEOKMOBDONDKDNIMAFLHGNGNFEBONOCPJN(gameState, hashCode, instanceCounter, gs, out rebuildObjects, out var instanceChanged);
+            Utilities.GameStateChangeChecker.Check(gameState, hashCode, instanceCounter, gs, out rebuildObjects, out var instanceChanged);
             if (instanceChanged)
             {
                 gameState = gs;
