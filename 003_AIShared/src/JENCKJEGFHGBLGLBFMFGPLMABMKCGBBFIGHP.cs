@@ -2,7 +2,7 @@ using System;
 
 namespace DistanceInfluence
 {
-    internal abstract class CalculatorBase: PADHGDMPMICCMAFLIABPIMLJBNAIGMDHOEBK.JENCKJEGFHGBLGLBFMFGPLMABMKCGBBFIGHP
+    internal abstract class CalculatorBase: AI_Shared.Calculators.CalculatorBase
     {
 		private Belmebex.Game.GameStateVolatileBase lastGameState;
 		private int lastInstanceCounter;

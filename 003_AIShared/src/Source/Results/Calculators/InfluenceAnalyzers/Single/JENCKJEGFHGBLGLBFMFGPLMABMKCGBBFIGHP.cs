@@ -5,7 +5,7 @@ using Belmebex.Map;
 
 namespace AttackInfluence;
 
-internal abstract class Calculator : InfluenceBase.Calculator
+internal abstract class Calculator : AI_Shared.Calculators.CalculatorBase
 {
     private Belmebex.Game.GameStateVolatileBase lastState;
     private int lastInstanceCounter;
@@ -24,7 +24,7 @@ internal abstract class Calculator : InfluenceBase.Calculator
         bool recreate;
         bool changed;
 
-        StateTracking.StateChecker.Check(lastState, lastHashCode, lastInstanceCounter, state, out recreate, out changed);
+        Utilities.GameStateChangeChecker.Check(lastState, lastHashCode, lastInstanceCounter, state, out recreate, out changed);
 
         base.InitAtStartCalculateBestMove(state, force);
 
