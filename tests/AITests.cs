@@ -85,6 +85,16 @@ namespace Belmebex.Tests
 				Assert.True(watch.ElapsedMilliseconds < 1500, bmcb.Description + " took " + watch.ElapsedMilliseconds + " ms");
 				Assert.True(ToLegalMove(gs, moveAI) != null, bmcb.Description + " chose an illegal " + moveAI.Type + " in " + gs.GameStatus);
 			}
+			// the plug-in has a max-eval class for Barbarian only: the other engines counted the same way, straight from their factories
+			Func<Base>[] engines = { Base.Create_Indian, Base.Create_Knight, Base.Create_Robot, Base.Create_Guard,
+				Base.Create_Barbarian, Base.Create_Caveman, Base.Create_Dinosaur, Base.Create_Monkey };
+			foreach (Func<Base> create in engines)
+			{
+				int budget = 300;
+				MoveAI moveAI = create().CalculateBestMove(new GameStateVolatileAI(gs), ref budget, int.MinValue);
+				Assert.True(budget >= -1, create.Method.Name + " evaluated past its budget");
+				Assert.True(ToLegalMove(gs, moveAI) != null, create.Method.Name + " chose an illegal " + moveAI.Type + " in " + gs.GameStatus);
+			}
 		}
 
 		[Fact]
