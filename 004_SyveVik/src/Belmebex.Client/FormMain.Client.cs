@@ -51,6 +51,7 @@ namespace Belmebex.Client
 			menuGame.DropDownItems.Insert(5, new ToolStripSeparator());
 
 			InitializeGameView();
+			InitializeNetwork();
 			FormClosed += delegate { _client.Dispose(); };
 		}
 
@@ -88,6 +89,10 @@ namespace Belmebex.Client
 				if (formNewGame.ShowDialog(this) == DialogResult.OK)
 				{
 					_client.LoadGameState(formNewGame.GameState);
+					if (formNewGame.GameState.IsNetworkGame && NetworkSettings.GetInstance().PostToGameServer)
+					{
+						_client.RegisterAtGameServer();
+					}
 				}
 			}
 		}

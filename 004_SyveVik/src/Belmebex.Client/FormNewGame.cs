@@ -56,7 +56,7 @@ namespace Belmebex.Client
 			entries.Add(new PlayerEntry(PlayerType.Human, personalities.Length > 0 ? personalities[0] : null, colors.ColorsPlayers[0]));
 			for (int i = 1; i <= 2 && personalities.Length > 0; i++)
 			{
-				entries.Add(new PlayerEntry(PlayerType.AI, (PersonalityAI)personalities[(personalities.Length - i) % personalities.Length].Clone(), colors.ColorsPlayers[i]));
+				entries.Add(new PlayerEntry(PlayerType.AI, personalities[(personalities.Length - i) % personalities.Length], colors.ColorsPlayers[i]));
 			}
 			_playerEntriesControl.PlayerEntries = entries;
 
@@ -132,6 +132,12 @@ namespace Belmebex.Client
 				settings.SetPlayerEntriesProfile(settings.CurrentPlayerEntriesProfileType, entries);
 				_gameState = new GameStateVolatile(settings);
 				_gameState.Started = !settings.IsNetworkGame;
+				if (settings.IsNetworkGame)
+				{
+					NetworkSettings networkSettings = NetworkSettings.GetInstance();
+					networkSettings.LocalPassword = _playerEntriesControl.LocalPassword;
+					networkSettings.PostToGameServer = _playerEntriesControl.PostToGameServer;
+				}
 			}
 			finally
 			{

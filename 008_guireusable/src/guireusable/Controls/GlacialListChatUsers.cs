@@ -70,7 +70,7 @@ namespace Belmebex.GuiReusable
 			for (int i = 0; i < this.Items.Count; ++i)
 			{	
 				GLItem item = this.Items[i];
-				if (item.SubItems[1].Text == cs.NetworkAlias && item.Tag != null)
+				if (item.Tag != null && ((ClientState)item.Tag).NetworkAlias == cs.NetworkAlias)
 				{
 					return i;
 				}
