@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Belmebex.Game;
-using Belmebex.Game.Fog;
+using CalculatorBase = DistanceInfluence.CalculatorBase;
 using Belmebex.Game.Influence.Distance;
 using Belmebex.GlobalUtil;
 
@@ -96,18 +96,18 @@ namespace Belmebex.Game.Influence.Distance
 			{
 				this._cont_Cont_MinVecsAreValid = true;
 
-				for(int i = 0; i < this._contCount; i++)
+				for(int i = 0; i < this.continentCount; i++)
 				{
 					this._cont_Cont_MinDistanceTerrs[i, i] = 0;
 					
-					eContinent ec1 = this._contIdsToContinentObjs[i];
+					ContinentStateBase ec1 = this.continents[i];
 					FastArrayList_Int32_ReadOnly list1 = ec1.Territories;
 					int[] list1Items = list1.Array;
 					int list1Count = list1.Count;
 
-					for (int j = i + 1; j < this._contCount; j++)
+					for (int j = i + 1; j < this.continentCount; j++)
 					{
-						eContinent ec2 = this._contIdsToContinentObjs[j];
+						ContinentStateBase ec2 = this.continents[j];
 
 						FastArrayList_Int32_ReadOnly list2 = ec2.Territories;
 						int[] list2Items = list2.Array;
@@ -122,13 +122,13 @@ namespace Belmebex.Game.Influence.Distance
 							{
 								int terr2 = list2Items[m2];
 
-								int dist = this._influenceMinPaths[terr1, terr2].Distance;
+								int dist = this.Influences[terr1, terr2].Distance;
 								if(dist < min)
 								{
 									min = dist;
 								}
 
-								int lost = this._influenceMinPaths[terr1, terr2].ArmiesLost;
+								int lost = this.Influences[terr1, terr2].ArmiesLost;
 								if (lost < minLost)
 								{
 									minLost = lost;
@@ -151,11 +151,11 @@ namespace Belmebex.Game.Influence.Distance
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override void Reset()
 		{
-			for (int i = 0; i < this._territoryCount; i++)
+			for (int i = 0; i < this.territoryCount; i++)
 			{
-				for (int j = 0; j < this._territoryCount; j++)
+				for (int j = 0; j < this.territoryCount; j++)
 				{
-					this._influenceMinPaths[i, j].ReUse();
+					this.Influences[i, j].ReUse();
 				}
 			}
 		}
@@ -163,10 +163,10 @@ namespace Belmebex.Game.Influence.Distance
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override void Rebuild()
 		{
-			for(int x = 0; x < this._territoryCount; x++)
+			for(int x = 0; x < this.territoryCount; x++)
 			{
-				this._influenceMinPaths[x, x].Distance = 0;
-				this._influenceMinPaths[x, x].ArmiesLost = 0;
+				this.Influences[x, x].Distance = 0;
+				this.Influences[x, x].ArmiesLost = 0;
 				this.BFSCalculate(x, x);
 			}
 		}
@@ -177,10 +177,10 @@ namespace Belmebex.Game.Influence.Distance
 			Influence[,] map;
 			if (obj == null)
 			{
-				map = new Influence[this._territoryCount, this._territoryCount];
-				for(int i = 0; i < this._territoryCount; i++)
+				map = new Influence[this.territoryCount, this.territoryCount];
+				for(int i = 0; i < this.territoryCount; i++)
 				{
-					for(int j = 0; j < this._territoryCount; j++)
+					for(int j = 0; j < this.territoryCount; j++)
 					{
 						map[i, j] = new Influence(i,j);
 					}
@@ -189,11 +189,11 @@ namespace Belmebex.Game.Influence.Distance
 			}
 			Influence[,] toFill = (Influence[,]) obj;
 
-			for (int i = 0; i < this._territoryCount; i++)
+			for (int i = 0; i < this.territoryCount; i++)
 			{
-				for (int j = 0; j < this._territoryCount; j++)
+				for (int j = 0; j < this.territoryCount; j++)
 				{
-					toFill[i, j].CopyFrom(this._influenceMinPaths[i, j]);
+					toFill[i, j].CopyFrom(this.Influences[i, j]);
 				}
 			}
 		}
@@ -202,11 +202,11 @@ namespace Belmebex.Game.Influence.Distance
 		internal void PasteMap(Object obj)
 		{
 			Influence[,] map = (Influence[,])obj;
-			for (int i = 0; i < this._territoryCount; i++)
+			for (int i = 0; i < this.territoryCount; i++)
 			{
-				for (int j = 0; j < this._territoryCount; j++)
+				for (int j = 0; j < this.territoryCount; j++)
 				{
-					this._influenceMinPaths[i, j].CopyFrom(map[i, j]);
+					this.Influences[i, j].CopyFrom(map[i, j]);
 				}
 			}
 		}
@@ -214,14 +214,14 @@ namespace Belmebex.Game.Influence.Distance
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void BFSCalculate(int src, int dest)
 		{
-			Influence other = this._influenceMinPaths[src, dest];
+			Influence other = this.Influences[src, dest];
 			this.BFSCalculate(src, dest, other.Distance, other.ArmiesLost, other.Previous, true);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SplitAndPrepareMapBranchForNewCalculations(int src, int dest)
 		{
-			Influence other = this._influenceMinPaths[src, dest];
+			Influence other = this.Influences[src, dest];
 			while (other.Next.Count > 0)
 			{
 				this.InvalidateMapBranch(src, other.Next[other.Next.Count - 1]);
@@ -236,7 +236,7 @@ namespace Belmebex.Game.Influence.Distance
 			for (int m = changedLinkDestinations.Count, j1 = 0; j1 < m; j1++)
 			{
 				int j2 = changedLinkDestinationsItems[j1];
-				Influence other = this._influenceMinPaths[src, j2];
+				Influence other = this.Influences[src, j2];
 				int k = 0;
 				while (k < other.Next.Count)
 				{
@@ -273,8 +273,8 @@ namespace Belmebex.Game.Influence.Distance
 			this.comp2.Clear();
 			for (int m = this.comp1.Count, j1 = 0; j1 < m; j1++)
 			{
-				int[] other2 = this._map[this.comp1[j1]].Neighbors.Array;
-				for (int k = this._map[this.comp1[j1]].Neighbors.Count, it = 0; it < k; it++)
+				int[] other2 = this.territories[this.comp1[j1]].Neighbors.Array;
+				for (int k = this.territories[this.comp1[j1]].Neighbors.Count, it = 0; it < k; it++)
 				{
 					int i = other2[it];
 					if(!this.comp1.Contains(i) && !this.comp2.Contains(i))
@@ -289,7 +289,7 @@ namespace Belmebex.Game.Influence.Distance
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void BFSCalculate(int src, int dest, int otherDistance, int otherLost, int otherParent, bool checkCloser)
 		{
-			Influence dest_src = this._influenceMinPaths[src, dest];
+			Influence dest_src = this.Influences[src, dest];
 
 			if (src == dest)
 			{
@@ -317,31 +317,31 @@ namespace Belmebex.Game.Influence.Distance
 			{
 				if (dest_src.Previous != int.MinValue)
 				{
-					this._influenceMinPaths[src, dest_src.Previous].Next.Remove(dest);
+					this.Influences[src, dest_src.Previous].Next.Remove(dest);
 				}
 				dest_src.Previous = otherParent;
 				if (dest_src.Previous != int.MinValue)
 				{
-					this._influenceMinPaths[src, dest_src.Previous].Next.Add(dest);
+					this.Influences[src, dest_src.Previous].Next.Add(dest);
 				}
 			}
 
 			// If Other is being updated then dest is the New Parent Target, and Other Gets +1
 			otherDistance++;
-			Territory.Territory dest2 = this._map[dest];
+			TerritoryStateBase dest2 = this.territories[dest];
 			FastArrayList_Int32_ReadOnly neighborsDest = dest2.Neighbors;
 			int[] neighborsDestItems = neighborsDest.Array;
 			for (int m = neighborsDest.Count, j1 = 0; j1 < m; j1++)
 			{
 				int j2 = neighborsDestItems[j1];
-				this.BFSCalculate(src, j2, otherDistance, otherLost + this._roadArmiesLost[dest, j2], dest, false);
+				this.BFSCalculate(src, j2, otherDistance, otherLost + this.armiesLost[dest, j2], dest, false);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InvalidateMapBranch(int src, int dest)
 		{
-			Influence other = this._influenceMinPaths[src, dest];
+			Influence other = this.Influences[src, dest];
 			if (!this.comp1.Contains(dest))
 			{
 				this.comp1.Add(dest);
@@ -354,7 +354,7 @@ namespace Belmebex.Game.Influence.Distance
 			other.ArmiesLost = int.MaxValue;
 			if (other.Previous != int.MinValue)
 			{
-				this._influenceMinPaths[src, other.Previous].Next.Remove(dest);
+				this.Influences[src, other.Previous].Next.Remove(dest);
 				other.Previous = int.MinValue;
 			}
 		}
@@ -366,7 +366,7 @@ namespace Belmebex.Game.Influence.Distance
 		{
 			bool reinitializeMatrices;
 			bool gameStateObjectHasChanged;
-			CalculatorCacheHelper.Instance.UpdateCache_InitialValues_Calc_Influence_Distance(
+			Utilities.GameStateChangeChecker.Check(
 				_lastGameState, _lastHashCode, _lastInstanceCounter,
 				gameState,
 				out reinitializeMatrices, out gameStateObjectHasChanged);
@@ -383,18 +383,18 @@ namespace Belmebex.Game.Influence.Distance
 
 				if (reinitializeMatrices)
 				{
-					_cont_Cont_MinDistanceTerrs = new int[this._contCount, this._contCount];
-					_cont_Cont_MinArmiesLostTerrs = new int[this._contCount, this._contCount];
+					_cont_Cont_MinDistanceTerrs = new int[this.continentCount, this.continentCount];
+					_cont_Cont_MinArmiesLostTerrs = new int[this.continentCount, this.continentCount];
 
-					this._maxPathLength = this._territoryCount;
-					this.updatedUnits = new bool[this._territoryCount];
+					this._maxPathLength = this.territoryCount;
+					this.updatedUnits = new bool[this.territoryCount];
 				}
 			}
 
 			if(gameStateObjectHasChanged || forceRebuild)
 			{
-				this._distanceComparer.GlobalCosts = this._influenceMinPaths;
-				this._roadStateChanges.RoadArmiesLost = this._roadArmiesLost;
+				this._distanceComparer.GlobalCosts = this.Influences;
+				this._roadStateChanges.RoadArmiesLost = this.armiesLost;
 				Array.Clear(updatedUnits, 0, this.updatedUnits.Length);
 				this.Reset();
 				this.Rebuild();
@@ -417,12 +417,12 @@ namespace Belmebex.Game.Influence.Distance
 			{
 				track1 = null;
 			}
-			effectedGameState.FillConnectingTerritories(track0, track1, null, 0, this._connectingTerritories);
+			effectedGameState.FillConnectingTerritories(track0, track1, null, 0, this.reusableList);
 			if (newIsActivated)
 			{
-				int[] connectedItems = this._connectingTerritories.Array;
-				int connectedCount = this._connectingTerritories.Count;
-				for (int source = 0; source < this._territoryCount; source++)
+				int[] connectedItems = this.reusableList.Array;
+				int connectedCount = this.reusableList.Count;
+				for (int source = 0; source < this.territoryCount; source++)
 				{
 					for (int m = 0; m < connectedCount; m++)
 					{
@@ -433,9 +433,9 @@ namespace Belmebex.Game.Influence.Distance
 			}
 			else
 			{
-				for (int i = 0; i < this._territoryCount; i++)
+				for (int i = 0; i < this.territoryCount; i++)
 				{
-					this.SplitAndPrepareMapBranchForNewCalculations(i, this._connectingTerritories);
+					this.SplitAndPrepareMapBranchForNewCalculations(i, this.reusableList);
 				}
 			}
 			this._cont_Cont_MinVecsAreValid = false;
@@ -458,13 +458,13 @@ namespace Belmebex.Game.Influence.Distance
 
 			this._lastGameState.InfluenceDistanceCalculator = this;
 			bool mapsAreTheSame = true;
-			for (int x = 0; x < this._territoryCount; x++)
+			for (int x = 0; x < this.territoryCount; x++)
 			{
-				for (int y = 0; y < this._territoryCount; y++)
+				for (int y = 0; y < this.territoryCount; y++)
 				{
 					bool wasteEffort = false;
-					Influence thisInfluence = this._influenceMinPaths[x, y];
-					Influence childInfluence = this._childCalculatorToUpdateChildGameState._influenceMinPaths[x, y];
+					Influence thisInfluence = this.Influences[x, y];
+					Influence childInfluence = this._childCalculatorToUpdateChildGameState.Influences[x, y];
 					if(thisInfluence.ArmiesLost != childInfluence.ArmiesLost)
 					{
 						mapsAreTheSame = false;

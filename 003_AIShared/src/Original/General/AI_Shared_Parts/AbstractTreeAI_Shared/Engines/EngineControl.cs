@@ -35,6 +35,7 @@ namespace Belmebex.AI_Shared.Engines.EngineControl
 		{
 			this.gameState = gameState;
 			this.processorTimeRemaining = processorTimeRemaining;
+			settings.territoryAttackCost.InitAtStartCalculateBestMove(gameState, false);
 		}
 
 		#region --- Moves ---

@@ -7,15 +7,17 @@ using Belmebex.Game.Util;
 namespace Belmebex.AI_Shared.Engines.TerritoryAttackCost
 {
 	/// <summary>
-	/// Expected outcome of an attack or a move over the road between two neighbours (exact calculation, no dice).
+	/// Expected outcome of an attack or a move over the road between two neighbours (exact calculation, no dice);
+	/// as the distance influence calculator it knows the distance and the armies lost between any two territories.
 	/// </summary>
-	internal class Calculator
+	internal class Calculator : Belmebex.Game.Influence.Distance.Calculator
 	{
 		private readonly int playersCountMax;
 		private readonly bool isMultiPlayer;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Calculator(int playersCountMax, bool isMultiPlayer)
+			: base(playersCountMax, isMultiPlayer)
 		{
 			this.playersCountMax = playersCountMax;
 			this.isMultiPlayer = isMultiPlayer;

@@ -40,6 +40,25 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 			return configs[0];
 		}
 
+		/// <summary>Steps from territory to the nearest territory of another player (the distance influence), 1 for a border.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal int MinDistance_HostileTerr(GameStateVolatileAI gameState, int territory)
+		{
+			int player = gameState.GetTerritoryState(territory).Player;
+			int count = gameState.TerritoriesCount;
+			int min = count;
+			for (int u = 0; u < count; u++)
+			{
+				int owner = gameState.GetTerritoryState(u).Player;
+				if (owner == player || owner == int.MinValue)
+					continue;
+				int distance = territoryAttackCost.Influences[territory, u].Distance;
+				if (distance < min)
+					min = distance;
+			}
+			return min < 1 ? 1 : min;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void CalculateScores(GameStateVolatileAI gameState, PlayerValueArray result)
 		{
@@ -63,7 +82,10 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 					continue;
 				continentTerritories[ts.Continent * playersCount + p]++;
 				float bonus = territoryBonus.GetBonus(gameState, t);
-				scores[p] += ts.Armies + config.mult_ArmiesToAdd_Land * bonus;
+				float armies = ts.Armies;
+				if ((config.TerrReinf_score_ForChance & TerritoryReinforceScoreType.MinDistance_HostileTerr) != 0)
+					armies /= 1f + config.score_DestinationTerr_VertexDistanceMult * (MinDistance_HostileTerr(gameState, t) - 1);
+				scores[p] += armies + config.mult_ArmiesToAdd_Land * bonus;
 				income[p] += 1f / gameState.GameStateConstant.RuleProfile.ReinforceTerritoriesPerArmy;
 
 				int threat = territoryAttacksMovement.GetThreat(gameState, t);
