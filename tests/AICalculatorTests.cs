@@ -152,5 +152,59 @@ namespace Belmebex.Tests
 				}
 			}
 		}
+
+		// Armies each territory can bring onto every other, as the engine's attack influence calculator holds them.
+		private static int[,] AttackCounts(object calculator, int count)
+		{
+			Array influences = (Array)Get(calculator, "Influences");
+			int[,] counts = new int[count, count];
+			for (int s = 0; s < count; s++)
+				for (int t = 0; t < count; t++)
+				{
+					var influence = (Belmebex.Game.Influence.Attack.Influence)influences.GetValue(s, t);
+					counts[s, t] = influence.Count;
+				}
+			return counts;
+		}
+
+		[Fact]
+		public void AttackInfluenceFollowsTheSearchAsAFreshCalculationFindsIt()
+		{
+			GameStateVolatile gs = PlayedGame(5, state => state.TurnCount > 3);
+			Base engine = Base.Create_Dinosaur();
+			GameStateVolatileAI ai = new GameStateVolatileAI(gs);
+			Think(engine, ai);
+			object attack = Get(Get(Get(engine, "engineControl"), "settings"), "territoryBonus");
+			Assert.Same(attack, ai.InfluenceAttackCalculator);
+			int count = ai.TerritoriesCount;
+			int[,] followed = AttackCounts(attack, count);
+
+			// a hostile neighbour gets the armies that leave a territory, less the road's losses
+			int[] countMin = (int[])Get(attack, "countMinPerPlayer");
+			int checkedNeighbors = 0;
+			for (int s = 0; s < count; s++)
+			{
+				var source = ai.GetTerritoryState(s);
+				for (int k = 0; k < source.Neighbors.Count; k++)
+				{
+					int t = source.Neighbors[k];
+					int player = ai.GetTerritoryState(t).Player;
+					if (player == source.Player || player == int.MinValue)
+						continue;
+					int arriving = source.Armies - 1 - ai.Terr_SourceDest_ArmiesLost[s, t];
+					if (arriving >= (countMin == null ? 0 : countMin[source.Player]))
+					{
+						Assert.Equal(arriving, followed[s, t]);
+						checkedNeighbors++;
+					}
+				}
+			}
+			Assert.True(checkedNeighbors > 0);
+
+			// the moves tried and taken back in the search leave it as a calculation from scratch
+			object fresh = Activator.CreateInstance(attack.GetType(), Any, null, new object[] { false, true }, null);
+			Call(fresh, "InitAtStartCalculateBestMove", ai, true);
+			Assert.Equal(AttackCounts(fresh, count), followed);
+		}
 	}
 }

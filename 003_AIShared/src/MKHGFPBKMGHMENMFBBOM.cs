@@ -17,7 +17,7 @@ namespace AI_Shared
 			{
 				return 0;
 			}
-			if (influence.IsOtherCloser(influence2))
+			if (influence.IsOtherCloser(influence2.Count, influence2.Previous))
 			{
 				return 1;
 			}

@@ -2,7 +2,7 @@ using System;
 
 namespace AttackInfluence
 {
-    class AttackInfluenceCalculator : InfluenceBase.InfluenceCalculatorBase
+    class AttackInfluenceCalculator : AttackInfluence.Calculator
     {
         private Belmebex.Game.GameStateVolatileBase gameState;
         private int gameStateInstanceCounter;
@@ -14,7 +14,7 @@ namespace AttackInfluence
         internal int[] territoryPlayers;
         private Belmebex.Game.RuleProfile ruleProfile;
         private Belmebex.Game.CardChanceCalculator cardChanceCalculator;
-        private InfluenceComparer comparer;
+        private AI_Shared.InfluenceIndexComparer comparer;
         private ArmiesLookup armiesLookup;
         private Belmebex.GlobalUtil.FastArrayList_Int32 changedTerritories;
         private Belmebex.GlobalUtil.FastArrayList_Int32 borderTerritories;
@@ -26,8 +26,8 @@ namespace AttackInfluence
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal AttackInfluenceCalculator(Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType minType)
         {
-            Diagnostics.CallTracker.Register();
-            comparer = new InfluenceComparer();
+            CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
+            comparer = new AI_Shared.InfluenceIndexComparer();
             armiesLookup = new ArmiesLookup();
             countMinType = minType;
             changedTerritories = new Belmebex.GlobalUtil.FastArrayList_Int32(100, 63, false);
@@ -39,7 +39,7 @@ namespace AttackInfluence
         internal AttackInfluenceCalculator(Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType minType, bool withVerification)
             : this(minType)
         {
-            Diagnostics.CallTracker.Register();
+            CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 
             if (withVerification)
                 verificationCalculator = new AttackInfluenceCalculator(minType, false);
@@ -54,9 +54,9 @@ namespace AttackInfluence
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal override void Reset()
         {
-            for (int a = 0; a < TerritoryCount; a++)
+            for (int a = 0; a < territoryCount; a++)
             {
-                for (int b = 0; b < TerritoryCount; b++)
+                for (int b = 0; b < territoryCount; b++)
                     Influences[a, b].ReUse();
             }
         }
@@ -65,7 +65,7 @@ namespace AttackInfluence
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal override void Rebuild()
         {
-            for (int i = 0; i < TerritoryCount; i++)
+            for (int i = 0; i < territoryCount; i++)
                 Propagate(i, i);
         }
 
@@ -88,17 +88,17 @@ namespace AttackInfluence
 
 
             int playerCountMin = 0;
-            for (int i = 0; i < Players[player].Continents.Count; i++)
-                playerCountMin -= Continents[Players[player].Continents[i]].Armies;
+            for (int i = 0; i < players[player].Continents.Count; i++)
+                playerCountMin -= continents[players[player].Continents[i]].Armies;
 
 
 
-            int cardCount = Players[player].Cards.CardsCount;             
+            int cardCount = players[player].Cards.CardsCount;             
             if (countMinType == Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType.CardsCardsMaxPerTurnContPlayer)
                 cardCount += ruleProfile.CardsMaxPerTurn;
 
 
-            playerCountMin -= cardChanceCalculator.EstimateMaxResourceCount(Belmebex.Game.ResourceType.Armies, cardCount);
+            playerCountMin -= cardChanceCalculator.EstimateMaxResourceCount(Belmebex.Game.ResourceType.ArmiesToAdd, cardCount);
 
 
 
@@ -118,20 +118,20 @@ namespace AttackInfluence
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal void RebuildPlayerTerritories(int player)
         {
-            for (int i = 0; i < Players[player].Territories.Count; i++)
+            for (int i = 0; i < players[player].Territories.Count; i++)
             {
-                int source = Players[player].Territories.Array[i];
-                comparer.SourceTerritory = source;
+                int source = players[player].Territories.Array[i];
+                comparer.Row = source;
                 borderTerritories.Clear();
 
 
-                for (int dest = 0; dest < TerritoryCount; dest++)
+                for (int dest = 0; dest < territoryCount; dest++)
                 {
                     if (Influences[source, dest].Count == int.MinValue)
                     {
-                        for (int a = 0; a < Territories[dest].Neighbors.Count; a++)
+                        for (int a = 0; a < territories[dest].Neighbors.Count; a++)
                         {
-                            int neighbor = Territories[dest].Neighbors.Array[a];
+                            int neighbor = territories[dest].Neighbors.Array[a];
                             if (Influences[source, neighbor].Count != int.MinValue && 
                                 !(borderTerritories.Contains(neighbor)))
                                 borderTerritories.Add(neighbor);
@@ -224,7 +224,7 @@ namespace AttackInfluence
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PropagateBorders(int source)
         {
-            comparer.SourceTerritory = source;
+            comparer.Row = source;
             borderTerritories.Sort(comparer);
 
             for (int i = 0; i < borderTerritories.Count; i++)
@@ -238,7 +238,7 @@ namespace AttackInfluence
 
             for (int i = 0; i < changedTerritories.Count; i++)
             {
-                Belmebex.GlobalUtil.FastArrayList_Int32_ReadOnly neighbors = Territories[changedTerritories[i]].Neighbors;
+                Belmebex.GlobalUtil.FastArrayList_Int32_ReadOnly neighbors = territories[changedTerritories[i]].Neighbors;
                 int[] neighborArray = neighbors.Array;
 
                 for (int a = 0; a < neighbors.Count; a++)
@@ -311,10 +311,10 @@ namespace AttackInfluence
 
 
 
-            for (int i = 0; i < Territories[dest].Neighbors.Count; i++)
+            for (int i = 0; i < territories[dest].Neighbors.Count; i++)
             {
-                int j = Territories[dest].Neighbors.Array[i];
-                int neighborCount = count - ConnectionCosts[dest, j];
+                int j = territories[dest].Neighbors.Array[i];
+                int neighborCount = count - armiesLost[dest, j];
 
                 Propagate(source, j, neighborCount, dest, false);
             }            
@@ -411,7 +411,7 @@ namespace AttackInfluence
         internal override void InitAtStartCalculateBestMove(Belmebex.Game.GameStateVolatileBase state, bool forceRebuild)
         {
             bool structureChanged = false, stateChanged = false;
-            GameStateTracking.ChangeDetector.Detect(gameState, gameStateHashCode, gameStateInstanceCounter, state, out structureChanged, out stateChanged);
+            Utilities.GameStateChangeChecker.Check(gameState, gameStateHashCode, gameStateInstanceCounter, state, out structureChanged, out stateChanged);
 
             base.InitAtStartCalculateBestMove(state, forceRebuild);
             if(stateChanged)
@@ -427,8 +427,8 @@ namespace AttackInfluence
                 {
                     comparer.Influences = Influences;
 
-                    territoryArmies = new int[TerritoryCount];
-                    territoryPlayers = new int[TerritoryCount];
+                    territoryArmies = new int[territoryCount];
+                    territoryPlayers = new int[territoryCount];
 
                     armiesLookup.Armies = territoryArmies;
                 }
@@ -437,20 +437,20 @@ namespace AttackInfluence
 
             if(stateChanged || forceRebuild)
             {
-                for (int i = 0; i < TerritoryCount; i++)
-                    territoryArmies[i] = Territories[i].Armies;
+                for (int i = 0; i < territoryCount; i++)
+                    territoryArmies[i] = territories[i].Armies;
 
-                for (int i = 0; i < TerritoryCount; i++)
-                    territoryPlayers[i] = Territories[i].Player;
+                for (int i = 0; i < territoryCount; i++)
+                    territoryPlayers[i] = territories[i].Player;
 
                 switch (countMinType)
                 {
                     case Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType.MaxMax_1Player_EndTurn:
                     case Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType.CardsContPlayer:
                     case Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType.CardsCardsMaxPerTurnContPlayer:
-                        countMinPerPlayer = new int[PlayerCount];
+                        countMinPerPlayer = new int[playerCount];
 
-                        for (int i = 0; i < PlayerCount; i++)
+                        for (int i = 0; i < playerCount; i++)
                             UpdatePlayerCountMin(i, false);
 
 
@@ -458,7 +458,7 @@ namespace AttackInfluence
 
                     case Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType.CardsMaxContMax:
                         countMinPerPlayer = null;
-                        countMin = (-cardChanceCalculator.EstimateMaxResourceCount(Belmebex.Game.ResourceType.Armies, ruleProfile.CardsMax) - gameState.CalcTheoreticalMaxArmiesToAddContinents());
+                        countMin = (-cardChanceCalculator.EstimateMaxResourceCount(Belmebex.Game.ResourceType.ArmiesToAdd, ruleProfile.CardsMax) - gameState.CalcTheoreticalMaxArmiesToAddContinents());
                         break;
 
                     case Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType.Zero:
@@ -494,7 +494,7 @@ namespace AttackInfluence
 
 
 
-            for (int i = 0; i < TerritoryCount; i++)
+            for (int i = 0; i < territoryCount; i++)
             {
                 if (AreEnemies(i, territory))
                 {
@@ -514,8 +514,8 @@ namespace AttackInfluence
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void UpdateInfluenceOccupyTerritory(int territory, int previousArmies, int previousPlayer, int fromTerritory)
         {
-            territoryArmies[territory] = Territories[territory].Armies;
-            territoryPlayers[territory] = Territories[territory].Player;
+            territoryArmies[territory] = territories[territory].Armies;
+            territoryPlayers[territory] = territories[territory].Player;
 
             int armiesDelta = territoryArmies[territory] - previousArmies;
             RemoveInfluence(territory, territory);
@@ -523,7 +523,7 @@ namespace AttackInfluence
 
 
 
-            for (int i = 0; i < TerritoryCount; i++)
+            for (int i = 0; i < territoryCount; i++)
             {
                 // Bypass self occupying
                 if (i == territory)
@@ -555,7 +555,7 @@ namespace AttackInfluence
 
             // Update continent
             int player = gameState.PlayerTurn.Player;
-            if (Continents[Territories[territory].Continent].Player == player)
+            if (continents[territories[territory].Continent].Player == player)
                 UpdatePlayerCountMin(player, true);
         }
 
@@ -576,12 +576,12 @@ namespace AttackInfluence
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void UpdateInfluenceChangeRoadIsActivated(int territory, bool isActivated)
         {
-            gameState.FillConnectingTerritories(territory, (!isActivated ? new int[] { territory } : null), null, 0, ConnectingTerritories);
+            gameState.FillConnectingTerritories(territory, (!isActivated ? new int[] { territory } : null), null, 0, reusableList);
             if (isActivated)
             {
-                int[] connected = ConnectingTerritories.Array;
-                int connectedCount = ConnectingTerritories.Count;
-                for (int i = 0; i < TerritoryCount; i++)
+                int[] connected = reusableList.Array;
+                int connectedCount = reusableList.Count;
+                for (int i = 0; i < territoryCount; i++)
                 {
                     for (int j = 0; j < connectedCount; j++)
                     {
@@ -591,9 +591,9 @@ namespace AttackInfluence
                 }
                 return;
             }
-            for (int i = 0; i < TerritoryCount; i++)
+            for (int i = 0; i < territoryCount; i++)
             {
-                RemoveInfluenceWithin(i, ConnectingTerritories);
+                RemoveInfluenceWithin(i, reusableList);
             }
         }
 
@@ -617,9 +617,9 @@ namespace AttackInfluence
 
             // Compare
             bool hasDifference = false;
-            for (int i = 0; i < TerritoryCount; i++)
+            for (int i = 0; i < territoryCount; i++)
             {
-                for (int j = 0; j < TerritoryCount; j++)
+                for (int j = 0; j < territoryCount; j++)
                 {
                     Belmebex.Game.Influence.Attack.Influence influence = Influences[i, j],
                                                              expected = verificationCalculator.Influences[i, j];
@@ -660,7 +660,7 @@ namespace AttackInfluence
         private void InitFrom(Belmebex.Game.GameStateVolatileBase state, int minCount, int[] minCountPerPlayer)
         {
             bool structureChanged = false, stateChanged = false;
-            GameStateTracking.ChangeDetector.Detect(gameState, gameStateHashCode, gameStateInstanceCounter, state, out structureChanged, out stateChanged);
+            Utilities.GameStateChangeChecker.Check(gameState, gameStateHashCode, gameStateInstanceCounter, state, out structureChanged, out stateChanged);
 
             base.InitAtStartCalculateBestMove(state, true);
             if (stateChanged)
@@ -670,32 +670,32 @@ namespace AttackInfluence
                 gameStateInstanceCounter = gameState.InstanceCounter;
 
 
-                gameState.GetAllObjects(out Territories, out Continents, out Players);
+                gameState.GetAllObjects(out territories, out continents, out players);
                 ruleProfile = gameState.GameStateConstant.RuleProfile;
                 cardChanceCalculator = ruleProfile.CardChanceCalculator;
                 if (structureChanged)
                 {
-                    TerritoryCount = Territories.Length;
-                    ContinentCount = Continents.Length;
-                    PlayerCount = Players.Length;
+                    territoryCount = territories.Length;
+                    continentCount = continents.Length;
+                    playerCount = players.Length;
                 }
 
                 comparer.Influences = Influences;
 
 
-                territoryArmies = new int[TerritoryCount];
-                territoryPlayers = new int[TerritoryCount];
+                territoryArmies = new int[territoryCount];
+                territoryPlayers = new int[territoryCount];
 
 
                 armiesLookup.Armies = territoryArmies;
             }
 
 
-            for (int i = 0; i < TerritoryCount; i++)
-                territoryArmies[i] = Territories[i].Armies;
+            for (int i = 0; i < territoryCount; i++)
+                territoryArmies[i] = territories[i].Armies;
 
-            for (int i = 0; i < TerritoryCount; i++)
-                territoryPlayers[i] = Territories[i].Player;
+            for (int i = 0; i < territoryCount; i++)
+                territoryPlayers[i] = territories[i].Player;
 
 
             countMin = minCount;

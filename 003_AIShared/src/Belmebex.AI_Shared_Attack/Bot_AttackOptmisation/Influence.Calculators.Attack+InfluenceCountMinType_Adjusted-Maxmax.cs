@@ -7,7 +7,7 @@ using Belmebex.AI_Shared.Influence.Calculators.Attack;
 
 namespace Belmebex.Game.Influence.Calculators.Attack
 {
-	internal class InfluenceCountMinType_Adjusted : Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType_Adjusted
+	internal class InfluenceCountMinType_Adjusted : AttackInfluence.AttackInfluenceCalculator
     {
         bool _maxMax;
         GameStateVolatileBase _gameState_Restore;
@@ -25,9 +25,9 @@ namespace Belmebex.Game.Influence.Calculators.Attack
             _maxMax = maxMax;
         }
 
-        internal override void CalculateMaxInfInfo(int instanceNumber, bool firstTime)
+        internal override void UpdatePlayerCountMin(int instanceNumber, bool firstTime)
         {
-            if (_maxInfInfo == null)
+            if (countMinPerPlayer == null)
                 return;
 
             if (instanceNumber != _playerTurn)
@@ -35,7 +35,7 @@ namespace Belmebex.Game.Influence.Calculators.Attack
 
             //Man kann eigentlich nicht jeden Zug neue Karten bekommen!
 
-            if (_playerInfoArr[_playerTurn].Continents.Count == 0)
+            if (players[_playerTurn].Continents.Count == 0)
                 return;
 
             if (_alreadyCalculated)
@@ -43,7 +43,7 @@ namespace Belmebex.Game.Influence.Calculators.Attack
 
             _alreadyCalculated = true;
 
-            for (int otherPlayer = 0; otherPlayer < _numberOfPlayers; otherPlayer++)
+            for (int otherPlayer = 0; otherPlayer < playerCount; otherPlayer++)
             {
                 if (otherPlayer != _playerTurn)
                 {
@@ -51,24 +51,24 @@ namespace Belmebex.Game.Influence.Calculators.Attack
 
                     int avContinentArmies = 0;
 
-                    for (int i = 0; i < _playerInfoArr[otherPlayer].Continents.Count; i++)
+                    for (int i = 0; i < players[otherPlayer].Continents.Count; i++)
                     {
-                        avContinentArmies -= _continentInfArr[_playerInfoArr[otherPlayer].Continents[i]].Armies;
+                        avContinentArmies -= continents[players[otherPlayer].Continents[i]].Armies;
                     }
 
-                    int cardCount = _playerInfoArr[otherPlayer].Cards.CardsCount + _predefinedCards;
+                    int cardCount = players[otherPlayer].Cards.CardsCount + _predefinedCards;
 
                     if (_maxMax)
-                        avContinentArmies -= _avCardCalc.EstimateMaxResourceCount(ResourceType.ContinentResource, cardCount);
+                        avContinentArmies -= _avCardCalc.EstimateMaxResourceCount(ResourceType.ArmiesToAdd, cardCount);
                     else
-                        avContinentArmies -= (int)Math.Round(_avCardCalc.EstimateAvgResourceCount(ResourceType.ContinentResource, cardCount));
+                        avContinentArmies -= (int)Math.Round(_avCardCalc.EstimateAvgResourceCount(ResourceType.ArmiesToAdd, cardCount));
 
-                    if (avContinentArmies < _maxInfInfo[otherPlayer])
+                    if (avContinentArmies < countMinPerPlayer[otherPlayer])
                     {
-                        _maxInfInfo[otherPlayer] = avContinentArmies;
+                        countMinPerPlayer[otherPlayer] = avContinentArmies;
 
                         if (firstTime)
-                            CalcNewGermanCardLimit(otherPlayer);
+                            RebuildPlayerTerritories(otherPlayer);
                     }
                 }
             }
@@ -79,7 +79,7 @@ namespace Belmebex.Game.Influence.Calculators.Attack
             bool transferGameState;
             bool restore;
 
-            GameStateRestoreHelper.CheckRestore(_gameState_Restore, _hashCode_Restore, _instanceCounter_Restore, gameState, out transferGameState, out restore);
+            Utilities.GameStateChangeChecker.Check(_gameState_Restore, _hashCode_Restore, _instanceCounter_Restore, gameState, out transferGameState, out restore);
 
             _alreadyCalculated = false;
 

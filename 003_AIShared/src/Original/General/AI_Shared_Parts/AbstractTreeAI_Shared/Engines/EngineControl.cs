@@ -36,6 +36,7 @@ namespace Belmebex.AI_Shared.Engines.EngineControl
 			this.gameState = gameState;
 			this.processorTimeRemaining = processorTimeRemaining;
 			settings.territoryAttackCost.InitAtStartCalculateBestMove(gameState, false);
+			settings.territoryBonus.InitAtStartCalculateBestMove(gameState, false);
 		}
 
 		#region --- Moves ---

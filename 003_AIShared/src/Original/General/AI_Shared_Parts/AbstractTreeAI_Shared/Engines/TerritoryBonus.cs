@@ -6,15 +6,17 @@ using Belmebex.Game;
 namespace Belmebex.AI_Shared.Engines.TerritoryBonus
 {
 	/// <summary>
-	/// Value of holding a territory: one for the land, plus its share of the bonus armies of its continent.
+	/// Value of holding a territory: one for the land, plus its share of the bonus armies of its continent;
+	/// as the attack influence calculator it knows the armies each territory can bring onto any other.
 	/// </summary>
-	internal class Calculator
+	internal class Calculator : Belmebex.Game.Influence.Calculators.Attack.InfluenceCountMinType_Adjusted
 	{
 		private readonly bool isMultiPlayer;
 		private readonly bool useContinentBonus;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Calculator(bool isMultiPlayer, bool useContinentBonus)
+			: base(isMultiPlayer, useContinentBonus)
 		{
 			this.isMultiPlayer = isMultiPlayer;
 			this.useContinentBonus = useContinentBonus;

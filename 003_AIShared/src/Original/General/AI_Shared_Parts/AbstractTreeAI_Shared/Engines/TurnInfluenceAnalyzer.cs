@@ -59,6 +59,24 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 			return min < 1 ? 1 : min;
 		}
 
+		/// <summary>The most armies a territory of another player can bring onto territory (the attack influence), 0 when none can.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal int StrongestOpponentInfluence(GameStateVolatileAI gameState, int territory)
+		{
+			int player = gameState.GetTerritoryState(territory).Player;
+			int strongest = 0;
+			for (int s = 0; s < gameState.TerritoriesCount; s++)
+			{
+				int owner = gameState.GetTerritoryState(s).Player;
+				if (owner == player || owner == int.MinValue)
+					continue;
+				int count = territoryBonus.Influences[s, territory].Count;
+				if (count != int.MinValue && count > strongest)
+					strongest = count;
+			}
+			return strongest;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void CalculateScores(GameStateVolatileAI gameState, PlayerValueArray result)
 		{
@@ -89,6 +107,9 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 				income[p] += 1f / gameState.GameStateConstant.RuleProfile.ReinforceTerritoriesPerArmy;
 
 				int threat = territoryAttacksMovement.GetThreat(gameState, t);
+				if ((config.TerrCOcc_score_ForChance & TerritoryContinentOccupiedScoreType.NetInfluenceFirstLineStrongestOpponent) != 0
+					&& gameState.GetContinentState(ts.Continent).Player == p)
+					threat = Math.Max(threat, StrongestOpponentInfluence(gameState, t));
 				if (threat > 0)
 				{
 					float needed = threat * config.percArmiesInTerrNeeded_ForDefense;
