@@ -127,13 +127,16 @@ namespace Belmebex.Client
 			}
 			_gsGui = gsGui;
 			_terrSelected = -1;
-			GameState = gsGui;
+			//a network game that has not started yet is not drawn: the renderer's skins make their army indicators only
+			//for started games (SkinBase.GSGui) and the renderer fails without them
+			GameState = gsGui != null && gsGui.IsNetworkGame && !gsGui.Started ? null : gsGui;
 			if (_gsGui != null)
 			{
 				_gsGui.MoveExecutionEnded += new GameStateVolatile.EventHandlerMoveExecuted(_gsGui_MoveExecutionEnded);
 				_gsGui.GotoMoveEnded += new GameStateVolatile.EventHandlerGotoMove(_gsGui_GotoMoveEnded);
 			}
 			UpdateTurnView();
+			TakeNetworkPlayer(gsGui);
 		}
 
 		private void _gsGui_MoveExecutionEnded(Move move, MoveDirectionType direction)

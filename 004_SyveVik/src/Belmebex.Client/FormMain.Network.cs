@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using Belmebex.Game;
 using Belmebex.GlobalUtil;
 using Belmebex.GuiReusable;
 using Belmebex.GuiReusable.Forms;
@@ -53,6 +54,29 @@ namespace Belmebex.Client
 			_client.ClientStatesCleared += new EventHandlerGUI(_client_ClientStatesCleared);
 			_client.ClientStateAdded += new EventHandlerGUI(_client_ClientStateAdded);
 			_client.ClientStateRemoved += new EventHandlerGUI(_client_ClientStateRemoved);
+		}
+
+		/// <summary>
+		/// A network game that waits for its players and has none of this program: take its first free network player.
+		/// </summary>
+		private void TakeNetworkPlayer(GameStateVolatile gs)
+		{
+			if (gs == null || !gs.IsNetworkGame || gs.Started || gs.LocalPlayersHuman.Count > 0 || gs.LocalPlayersAI.Count > 0)
+			{
+				return;
+			}
+			for (int i = 0; i < gs.PlayersCount; i++)
+			{
+				PlayerDescription pd = gs.GetPlayerDescription(i);
+				if (pd.PlayerType == PlayerType.Network && pd.ApplicationID == Guid.Empty)
+				{
+					PlayerDescription taken = new PlayerDescription(pd.Name, pd.PlayerType, pd.PersonalityAI);
+					taken.Color = pd.Color;
+					taken.ApplicationID = UtilMemory.ApplicationID;
+					_client.ModifyPlayerDescription(taken, gs.GameStateConstant.UniqueID);
+					return;
+				}
+			}
 		}
 
 		private void ConnectToRemoteServer()

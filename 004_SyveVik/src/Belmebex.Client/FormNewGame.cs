@@ -137,6 +137,14 @@ namespace Belmebex.Client
 					NetworkSettings networkSettings = NetworkSettings.GetInstance();
 					networkSettings.LocalPassword = _playerEntriesControl.LocalPassword;
 					networkSettings.PostToGameServer = _playerEntriesControl.PostToGameServer;
+					//the players made here belong to this program; the network players to those that take them
+					for (int i = 0; i < _gameState.PlayersCount; i++)
+					{
+						if (_gameState.GetPlayerDescription(i).PlayerType != PlayerType.Network)
+						{
+							_gameState.GetPlayerDescription(i).ApplicationID = UtilMemory.ApplicationID;
+						}
+					}
 				}
 			}
 			finally

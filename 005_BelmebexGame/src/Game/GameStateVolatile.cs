@@ -352,12 +352,12 @@ namespace Belmebex.Game
 
         public FastArrayList_Int32_ReadOnly LocalPlayersAI
         {
-            get { return PlayersOfType(PlayerType.AI, PlayerType.AI); }
+            get { return LocalPlayersOfType(PlayerType.AI); }
         }
 
         public FastArrayList_Int32_ReadOnly LocalPlayersHuman
         {
-            get { return PlayersOfType(PlayerType.Human, PlayerType.Human); }
+            get { return LocalPlayersOfType(PlayerType.Human); }
         }
 
         public FastArrayList_Int32_ReadOnly PlayersHuman
@@ -386,6 +386,21 @@ namespace Belmebex.Game
         public FastArrayList<Move> MovesHistory
         {
             get { return _movesHistory; }
+        }
+
+        /// <summary>
+        /// The players of this program (whose ApplicationID is this state's): of the type, and network players it has taken.
+        /// </summary>
+        private FastArrayList_Int32 LocalPlayersOfType(PlayerType type)
+        {
+            FastArrayList_Int32 players = new FastArrayList_Int32(_playerDescriptions.Length, false);
+            for (int i = 0; i < _playerDescriptions.Length; i++)
+            {
+                PlayerDescription pd = _playerDescriptions[i];
+                if (pd.ApplicationID == _applicationID && (pd.PlayerType == type || (type == PlayerType.Human && pd.PlayerType == PlayerType.Network && pd.ApplicationID != Guid.Empty)))
+                    players.Add(i);
+            }
+            return players;
         }
 
         private FastArrayList_Int32 PlayersOfType(PlayerType type1, PlayerType type2)

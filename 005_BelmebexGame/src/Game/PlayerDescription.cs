@@ -13,6 +13,8 @@ namespace Belmebex.Game
         public PlayerType PlayerType;
         public PersonalityAI PersonalityAI;
         public Color Color;
+        /// <summary>The program whose player sits here (network games); Guid.Empty: the program that made the game.</summary>
+        public Guid ApplicationID;
 
         public PlayerDescription(string name, PlayerType playerType, PersonalityAI personalityAI)
         {
