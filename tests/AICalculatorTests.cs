@@ -206,5 +206,44 @@ namespace Belmebex.Tests
 			Call(fresh, "InitAtStartCalculateBestMove", ai, true);
 			Assert.Equal(AttackCounts(fresh, count), followed);
 		}
+
+		// Steps of the move influence of every territory on every other.
+		private static int[,] MoveDistances(object calculator, int count)
+		{
+			Array influences = (Array)Get(calculator, "InfluenceMap");
+			int[,] d = new int[count, count];
+			for (int s = 0; s < count; s++)
+				for (int t = 0; t < count; t++)
+					d[s, t] = ((Belmebex.Game.Influence.Move.Influence)influences.GetValue(s, t)).Distance;
+			return d;
+		}
+
+		[Fact]
+		public void MoveInfluenceStaysOnOwnLandAndFollowsTheSearchAsAFreshCalculationFindsIt()
+		{
+			GameStateVolatile gs = PlayedGame(5, state => state.TurnCount > 3);
+			Base engine = Base.Create_Guard();
+			GameStateVolatileAI ai = new GameStateVolatileAI(gs);
+			Think(engine, ai);
+			object move = Get(Get(Get(engine, "engineControl"), "settings"), "territoryAttacksMovement");
+			Assert.Same(move, ai.InfluenceMoveCalculator);
+			int count = ai.TerritoriesCount;
+			int[,] followed = MoveDistances(move, count);
+			int reached = 0;
+			for (int s = 0; s < count; s++)
+				for (int t = 0; t < count; t++)
+				{
+					if (followed[s, t] == int.MaxValue)
+						continue;
+					Assert.Equal(ai.GetTerritoryState(s).Player, ai.GetTerritoryState(t).Player);
+					if (s != t)
+						reached++;
+				}
+			Assert.True(reached > 0);
+
+			object fresh = Activator.CreateInstance(move.GetType(), Any, null, new object[] { false }, null);
+			Call(fresh, "InitAtStartCalculateBestMove", ai, true);
+			Assert.Equal(MoveDistances(fresh, count), followed);
+		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Belmebex.AI_Shared.Influence.Calculators;
-using Belmebex.AI_Shared.Logging;
+using InfluenceDistanceComparer = DJGLDHACNIAIEHPKDBGCOJDAPPGCNMEEFIMI.HCPBPANJGLENPAKFMFOPKNBOJNJNDKCMHDNM;
 using Belmebex.Game;
 using Belmebex.Game.Influence;
 using Belmebex.Game.Influence.Move;
@@ -30,14 +30,14 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 		#region Constructors
 			internal MoveImprovedCalculator()
 			{
-				LogUsage.Count();
+				CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 				distanceComparer = new InfluenceDistanceComparer();
 				processedTerritories = new FastArrayList_Int32(100, 63, false);
 				borderTerritories = new FastArrayList_Int32(100, 63, false);
 			}
 			internal MoveImprovedCalculator(bool isNormal) : this()
 			{
-				LogUsage.Count();
+				CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 				if(isNormal)
 					verificationCalculator = new MoveImprovedCalculator(false);
 			}
@@ -75,13 +75,13 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 
 			internal override void Reset()
 			{
-				for(int i = 0; i < TerritoryCount; i++)
-					for(int j = 0; j < TerritoryCount; j++)
+				for(int i = 0; i < territoryCount; i++)
+					for(int j = 0; j < territoryCount; j++)
 						InfluenceMap[i, j].ReUse();
 			}
 			internal override void Rebuild()
 			{
-				for(int i = 0; i < TerritoryCount; i++)
+				for(int i = 0; i < territoryCount; i++)
 				{
 					if(territoryOwners[i] != int.MinValue)
 					{
@@ -98,23 +98,23 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 				MoveInfluence[,] inf;
 				if(clone == null)
 				{
-					inf = new MoveInfluence[TerritoryCount, TerritoryCount];
-					for(int i = 0; i < TerritoryCount; i++)
-						for(int j = 0; j < TerritoryCount; j++)
+					inf = new MoveInfluence[territoryCount, territoryCount];
+					for(int i = 0; i < territoryCount; i++)
+						for(int j = 0; j < territoryCount; j++)
 							inf[i, j] = new MoveInfluence(i, j);
 					clone = inf;
 				}
 				inf = (MoveInfluence[,])clone;
 
-				for(int i = 0; i < TerritoryCount; i++)
-					for(int j = 0; j < TerritoryCount; j++)
+				for(int i = 0; i < territoryCount; i++)
+					for(int j = 0; j < territoryCount; j++)
 						inf[i, j].CopyFrom(InfluenceMap[i, j]);
 			}
 			internal void CopyInfluenceFrom(object clone)
 			{
 				MoveInfluence[,] inf = (MoveInfluence[,])clone;
-				for(int i = 0; i < TerritoryCount; i++)
-					for(int j = 0; j < TerritoryCount; j++)
+				for(int i = 0; i < territoryCount; i++)
+					for(int j = 0; j < territoryCount; j++)
 						InfluenceMap[i, j].CopyFrom(inf[i, j]);
 			}
 
@@ -163,7 +163,7 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 			}
 			private void PropagateFromBorder(int source)
 			{
-				distanceComparer.SourceTerritory = source;
+				distanceComparer.LKJKIFMOFKKGFBFMBPALAKGEKEOJDLJCHJED = source;
 				borderTerritories.Sort(distanceComparer);
 				int N = borderTerritories.Count;
 				for(int i = 0; i < N; i++)
@@ -175,7 +175,7 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 				int processedCount = processedTerritories.Count;
 				for(int i = 0; i < processedCount; i++)
 				{
-					FastArrayList_Int32_ReadOnly neighbors = Territories[processedTerritories[i]].Neighbors;
+					FastArrayList_Int32_ReadOnly neighbors = territories[processedTerritories[i]].Neighbors;
 					int[] neighborArray = neighbors.Array;
 					int neighborCount = neighbors.Count;
 					for(int j = 0; j < neighborCount; j++)
@@ -241,14 +241,14 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 				Cost++;
 
 				//Test all connections from current territory
-				FastArrayList_Int32_ReadOnly n = Territories[target].Neighbors;
+				FastArrayList_Int32_ReadOnly n = territories[target].Neighbors;
 				int[] neighborArray = n.Array;
 				int neighborCount = n.Count;
 				for(int k = 0; k < neighborCount; k++)
 				{
 					int j = neighborArray[k];
-					int nextMovements = extraMovements + ConnectionArmyCost[target, j] * (Cost);
-					int nextArmies = extraArmies + ConnectionArmyCost[target, j];
+					int nextMovements = extraMovements + armiesLost[target, j] * (Cost);
+					int nextArmies = extraArmies + armiesLost[target, j];
 					Propagate(source, j, Cost, nextMovements, nextArmies, target, false);
 				}
 			}
@@ -281,7 +281,7 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 				{
 					bool isNewGame;
 					bool isChanged;
-					CalculatorStateCheck.Check(lastGameState, lastHashCode, lastInstanceCounter, gameState, out isNewGame, out isChanged);
+					Utilities.GameStateChangeChecker.Check(lastGameState, lastHashCode, lastInstanceCounter, gameState, out isNewGame, out isChanged);
 					base.InitAtStartCalculateBestMove(gameState, force);
 
 					if(isChanged)
@@ -293,33 +293,33 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 						if(isNewGame)
 						{
 							armiesMovementMax = lastGameState.GameStateConstant.RuleProfile.ArmiesMovementMax;
-							if((lastGameState.GameStateConstant.RuleProfile.AllowedResourceTypes & ResourceType.Troops) == ResourceType.Troops)
+							if((lastGameState.GameStateConstant.RuleProfile.AllowedResourceTypes & ResourceType.ArmiesToMove) == ResourceType.ArmiesToMove)
 							{
 								ArrayList l = lastGameState.GameStateConstant.RuleProfile.CardCollectionsRuleProfileAllowed;
 								int E = Int32.MaxValue;
 								foreach(CardCollectionResource collectionResource in l)
-									if(collectionResource.ResourceType == ResourceType.Troops && collectionResource.ResourceCount < E)
+									if(collectionResource.ResourceType == ResourceType.ArmiesToMove && collectionResource.ResourceCount < E)
 										E = collectionResource.ResourceCount;
 								if(armiesMovementMax < E)
 									armiesMovementMax = E;
 							}
-							territoryOwners = new int[TerritoryCount];
+							territoryOwners = new int[territoryCount];
 						}
 					}
 
 					if(isChanged || force)
 					{
-						for(int i = 0; i < TerritoryCount; i++)
-							territoryOwners[i] = Territories[i].Player;
+						for(int i = 0; i < territoryCount; i++)
+							territoryOwners[i] = territories[i].Player;
 
 						Reset();
 						Rebuild();
-						distanceComparer.InfluenceMap = InfluenceMap;
+						distanceComparer.AFMCLFKGFNKLABKBFNFMJPHAEIMBDLDIJINE = InfluenceMap;
 					}
 				}
 				public override void UpdateInfluenceOccupyTerritory(int territory, int fromTerritory, int previousOwner, int armies)
 				{
-					territoryOwners[territory] = Territories[territory].Player;
+					territoryOwners[territory] = territories[territory].Player;
 
 					//Clear the influence rooted at the territory
 					ClearAndPropagate(territory, territory);
@@ -332,7 +332,7 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 						Propagate(territory, territory);
 					}
 
-					for(int i = 0; i < TerritoryCount; i++)
+					for(int i = 0; i < territoryCount; i++)
 					{
 						if(i != territory)
 						{
@@ -369,7 +369,7 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 									{
 										if(newType == InfluenceType.Empty)
 										{
-											FastArrayList_Int32_ReadOnly k = Territories[territory].Neighbors;
+											FastArrayList_Int32_ReadOnly k = territories[territory].Neighbors;
 											int[] neighborArray = k.Array;
 											int neighborCount = k.Count;
 											for(int index = 0; index < neighborCount; index++)
@@ -380,7 +380,7 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 										}
 										else if(newType == InfluenceType.Friendly)
 										{
-											FastArrayList_Int32_ReadOnly k = Territories[territory].Neighbors;
+											FastArrayList_Int32_ReadOnly k = territories[territory].Neighbors;
 											int[] neighborArray = k.Array;
 											int neighborCount = k.Count;
 											for(int index = 0; index < neighborCount; index++)
@@ -401,20 +401,20 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 					GameStateVolatileBase gameState = lastGameState;
 					int startTerritory = territory;
 					int[] l;
-					gameState.FillConnectingTerritories(startTerritory, isActivated ? null : new int[] { territory }, null, 0, ConnectingTerritories);
+					gameState.FillConnectingTerritories(startTerritory, isActivated ? null : new int[] { territory }, null, 0, reusableList);
 
 					if(isActivated) //Route is building...
 					{
-						l = ConnectingTerritories.Array;
-						int count = ConnectingTerritories.Count;
-						for(int i = 0; i < TerritoryCount; i++)
+						l = reusableList.Array;
+						int count = reusableList.Count;
+						for(int i = 0; i < territoryCount; i++)
 							for(int j = 0; j < count; j++)
 								Propagate(i, l[j]);
 					}
 					else //Route killing
 					{
-						for(int i = 0; i < TerritoryCount; i++)
-							ClearSuccessors(i, ConnectingTerritories);
+						for(int i = 0; i < territoryCount; i++)
+							ClearSuccessors(i, reusableList);
 					}
 				}
 

@@ -37,6 +37,7 @@ namespace Belmebex.AI_Shared.Engines.EngineControl
 			this.processorTimeRemaining = processorTimeRemaining;
 			settings.territoryAttackCost.InitAtStartCalculateBestMove(gameState, false);
 			settings.territoryBonus.InitAtStartCalculateBestMove(gameState, false);
+			settings.territoryAttacksMovement.InitAtStartCalculateBestMove(gameState, false);
 		}
 
 		#region --- Moves ---

@@ -6,14 +6,16 @@ using Belmebex.Game;
 namespace Belmebex.AI_Shared.Engines.TerritoryAttacksMovement
 {
 	/// <summary>
-	/// Threat on a territory: the armies that hostile neighbours can bring into an attack on it, after the road losses.
+	/// Threat on a territory: the armies that hostile neighbours can bring into an attack on it, after the road losses;
+	/// as the move influence calculator it knows where the armies of each territory can move to.
 	/// </summary>
-	internal class Calculator
+	internal class Calculator : Belmebex.AI_Shared.Influence.Calculators.Move.MoveImprovedCalculator
 	{
 		private readonly bool isMultiPlayer;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Calculator(bool isMultiPlayer)
+			: base(isMultiPlayer)
 		{
 			this.isMultiPlayer = isMultiPlayer;
 		}

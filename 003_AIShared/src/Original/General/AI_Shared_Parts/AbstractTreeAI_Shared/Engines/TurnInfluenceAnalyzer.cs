@@ -77,6 +77,21 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 			return strongest;
 		}
 
+		/// <summary>Whether the armies of territory can move (the move influence) onto a continent its player holds.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal bool IsConnectedTo_OccCont(GameStateVolatileAI gameState, int territory)
+		{
+			var continents = gameState.GetPlayerState(gameState.GetTerritoryState(territory).Player).Continents;
+			for (int i = 0; i < continents.Count; i++)
+			{
+				var territories = gameState.GetContinentState(continents[i]).Territories;
+				for (int k = 0; k < territories.Count; k++)
+					if (territoryAttacksMovement.InfluenceMap[territory, territories[k]].Distance != int.MaxValue)
+						return true;
+			}
+			return false;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void CalculateScores(GameStateVolatileAI gameState, PlayerValueArray result)
 		{
@@ -103,6 +118,9 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 				float armies = ts.Armies;
 				if ((config.TerrReinf_score_ForChance & TerritoryReinforceScoreType.MinDistance_HostileTerr) != 0)
 					armies /= 1f + config.score_DestinationTerr_VertexDistanceMult * (MinDistance_HostileTerr(gameState, t) - 1);
+				if ((config.godPlayerArmyTypes & PlayerArmiesType.ArmiesPresent_Real_ConnectedTo_OccCont) != 0
+					&& gameState.GetPlayerState(p).Continents.Count > 0 && !IsConnectedTo_OccCont(gameState, t))
+					armies *= config.percArmies_Continents_ConnectedLands_ReinfMovesPerc / 100f;
 				scores[p] += armies + config.mult_ArmiesToAdd_Land * bonus;
 				income[p] += 1f / gameState.GameStateConstant.RuleProfile.ReinforceTerritoriesPerArmy;
 
