@@ -177,6 +177,7 @@ namespace Belmebex.GameRenderer
 
 					ActiveSkin.GSGui = _gsGui;
 				}
+				CreateFOWCurves();
 			}
 		}
 		internal bool Use_TerrPlayerImage_FacingLeft(int terr)
@@ -322,6 +323,11 @@ namespace Belmebex.GameRenderer
 		private PlayerTypeDisplay[] _playerTypeDisplays;
 		protected virtual void _gsGui_GSVolObjModifiedIntValue_MT(Object obj, Int32 modificationType, Int32 modificationValue)
 		{
+			if(obj is TerritoryStateFOW && modificationType == (Int32)TerritoryStateModificationType.FOWStatusDisplay)
+			{
+				CreateFOWCurves();
+				MapForm.Invalidate_MT();
+			}
 			if(obj is Game.Road)
 			{
 				Game.Road _road = (Game.Road)obj;
@@ -410,7 +416,59 @@ namespace Belmebex.GameRenderer
 		protected override void RenderMap(Graphics g, Rectangle clipRectMap)
 		{
 			base.RenderMap(g, clipRectMap);
+			for(Int32 i = 0;i < _fowCurves.Count;i++)
+			{
+				_fowCurves[i].Render(g);
+			}
 		}
+		#region FOW
+		private static Brush[] _fowBrushes = new Brush[] { new SolidBrush(Color.FromArgb(170, 40, 40, 40)) };
+		private static Pen[] _fowPens = new Pen[] { new Pen(Color.FromArgb(120, 20, 20, 20), 3) };
+		private List<ClosedCurveFOW> _fowCurves = new List<ClosedCurveFOW>();
+		//The fog of a FOW game: a closed FOW curve over each closed curve of the territories its viewer does not see,
+		//each in a container of its own (bordering territories share their border points)
+		private void CreateFOWCurves()
+		{
+			_fowCurves.Clear();
+			if(_gsGui == null || !_gsGui.IsFOWGame)
+			{
+				return;
+			}
+			Map.Map map = _gsGui.GameStateConstant.Map;
+			for(Int32 t = 0;t < _gsGui.TerritoriesCount;t++)
+			{
+				TerritoryStateFOW ts = _gsGui.GetTerritoryState(t) as TerritoryStateFOW;
+				if(ts == null || ts.FOWStatusDisplay == FOWStatusType.CurrentlyExplored)
+				{
+					continue;
+				}
+				foreach(ClosedCurveBase cc in map.Territories[t].ClosedCurves)
+				{
+					FastArrayList_Point points = cc.PointsManual;
+					MapObjectContainer fowContainer = new MapObjectContainer(map.PixelBounds.Width, map.PixelBounds);
+					LijnstukFOW first = null;
+					//the points of a closed curve end with its first point
+					for(Int32 i = 0;i + 1 < points.Count;i++)
+					{
+						LijnstukFOW ls = new LijnstukFOW(fowContainer.IndexGenerator.RequestIndex(typeof(LijnstukFOW)), points[i], points[i + 1], points[i], fowContainer);
+						if(first == null)
+						{
+							first = ls;
+						}
+					}
+					if(first == null)
+					{
+						continue;
+					}
+					OpenCurveCreationFOW creation = OpenCurveCreationFOW.Create(fowContainer, first);
+					OpenCurveFOW oc = new OpenCurveFOW(fowContainer.IndexGenerator.RequestIndex(typeof(OpenCurveFOW)), fowContainer, creation.PointsManual);
+					ClosedCurveFOW fog = new ClosedCurveFOW(fowContainer.IndexGenerator.RequestIndex(typeof(ClosedCurveFOW)), fowContainer, _fowBrushes, _fowPens);
+					fog.AddOpenCurve(oc);
+					_fowCurves.Add(fog);
+				}
+			}
+		}
+		#endregion
 		public Boolean ShouldRender_Territory(Int32 territory)
 		{
 			return true;
