@@ -79,6 +79,24 @@ namespace Belmebex.Tests
 		}
 
 		[Fact]
+		public void EachPersonalitysEngineThinksWithItsOwnInfluenceCalculators()
+		{
+			GameStateVolatile gs = PlayedGame(3, state => true);
+			Func<Base>[] engines = { Base.Create_Indian, Base.Create_Knight, Base.Create_Robot, Base.Create_Guard,
+				Base.Create_Barbarian, Base.Create_Caveman, Base.Create_Dinosaur, Base.Create_Monkey };
+			foreach (Func<Base> create in engines)
+			{
+				Base engine = create();
+				GameStateVolatileAI ai = new GameStateVolatileAI(gs);
+				Think(engine, ai);
+				object settings = Get(Get(engine, "engineControl"), "settings");
+				Assert.Same(Get(settings, "territoryAttackCost"), ai.InfluenceDistanceCalculator);
+				Assert.Same(Get(settings, "territoryBonus"), ai.InfluenceAttackCalculator);
+				Assert.Same(Get(settings, "territoryAttacksMovement"), ai.InfluenceMoveCalculator);
+			}
+		}
+
+		[Fact]
 		public void TheEngineScoresArmiesByTheirDistanceToTheEnemyAsItsConfigSays()
 		{
 			// a player with armies away from the front
