@@ -103,5 +103,27 @@ namespace Belmebex.Tests
 				server.Dispose();
 			}
 		}
+	
+		[Fact]
+		public void EachProgramHasOnlyItsOwnPlayersAndTakesAFreeNetworkPlayer()
+		{
+			Guid host = Guid.NewGuid(), guest = Guid.NewGuid();
+			GameStateVolatile gs = NewGameOfTwoHumans();
+			gs.GetPlayerDescription(0).ApplicationID = host;
+
+			gs.ApplicationID = host;
+			Assert.Equal(new int[] { 0 }, gs.LocalPlayersHuman.ToArray(false));
+			gs.ApplicationID = guest;
+			Assert.Equal(0, gs.LocalPlayersHuman.Count);
+
+			PlayerDescription free = gs.GetPlayerDescription(1);
+			PlayerDescription taken = new PlayerDescription(free.Name, free.PlayerType, free.PersonalityAI);
+			taken.ApplicationID = guest;
+			Assert.True(gs.ExecuteStateChange(new StateChangeModifyPlayerDescription(taken, gs.GameStateConstant.UniqueID)));
+			Assert.Equal(new int[] { 1 }, gs.LocalPlayersHuman.ToArray(false));
+			gs.ApplicationID = host;
+			Assert.Equal(new int[] { 0 }, gs.LocalPlayersHuman.ToArray(false));
+			Assert.Equal(2, gs.PlayersHuman.Count);
+		}
 	}
 }
