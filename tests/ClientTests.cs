@@ -138,5 +138,49 @@ namespace Belmebex.Tests
 				client.LoadGameState(null);
 			}
 		}
+	
+		[Fact]
+		public void AMoveIsTakenBackAndForwardAndTheGameIsReplayedFromItsStart()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			AutoResetEvent shown = new AutoResetEvent(false);
+			GameStateVolatile gsGui = null;
+			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { gsGui = gs; shown.Set(); };
+			client.GameStateChangedGUI += handler;
+			try
+			{
+				GameStateVolatile game = NewGame(13, PlayerType.Human, PlayerType.Human);
+				client.LoadGameState(game);
+				Assert.True(shown.WaitOne(10000));
+				int lastMove = gsGui.LastMove;
+				int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
+				int armies = gsGui.GetTerritoryState(territory).Armies;
+				ManualResetEvent moved = new ManualResetEvent(false);
+				gsGui.MoveExecutionEnded += delegate { moved.Set(); };
+
+				client.ExecuteMove(gsGui.Create_Move_AddArmies(territory, 1), MoveDirectionType.New, gsGui.GameStateConstant.UniqueID);
+				Assert.True(moved.WaitOne(10000));
+				Assert.Equal(lastMove + 1, gsGui.LastMove);
+				moved.Reset();
+				client.GotoMove(lastMove, true, gsGui.GameStateConstant.UniqueID);
+				Assert.True(moved.WaitOne(10000));
+				Assert.Equal(lastMove, gsGui.LastMove);
+				Assert.Equal(armies, gsGui.GetTerritoryState(territory).Armies);
+				moved.Reset();
+				client.GotoMove(lastMove + 1, true, gsGui.GameStateConstant.UniqueID);
+				Assert.True(moved.WaitOne(10000));
+				Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
+
+				client.ReplayGameAfterEnded(gsGui);
+				Assert.True(shown.WaitOne(10000));
+				Assert.True(gsGui.Replay);
+				Assert.Equal(-1, gsGui.LastMove);
+			}
+			finally
+			{
+				client.GameStateChangedGUI -= handler;
+				client.LoadGameState(null);
+			}
+		}
 	}
 }
