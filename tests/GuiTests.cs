@@ -6,7 +6,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using Belmebex.Game;
 using Belmebex.GlobalUtil;
+using Belmebex.GameRenderer;
 using Belmebex.GuiReusable;
+using Belmebex.GuiReusable.Forms;
+using Belmebex.GuiTemplates.Forms;
 using GlacialComponents.Controls;
 using Xunit;
 
@@ -183,6 +186,119 @@ namespace Belmebex.Tests
 			}
 			// by resource type, then most resources first, then fewest cards
 			Assert.Equal(new string[] { "ArmiesToAdd 14 3", "ArmiesToAdd 7 2", "ArmiesToAdd 5 2", "ArmiesToAdd 3 2", "ArmiesToMove 14 2", "ActivationRoad 1 2", "ActivationSeaBelmebex 1 2" }, rows.ToArray());
+		}
+
+		[Fact]
+		public void AFogOfWarViewIsDrawnWithFogOverTheTerritoriesItsPlayerDoesNotSee()
+		{
+			if (_map == null)
+				NewGame(2, 1);
+			NewGameSettings settings = new NewGameSettings(NewGameSettingsProfileType.Normal);
+			settings.Map = _map;
+			settings.Seed = 3;
+			settings.FOWSettings = new FOWSettings();
+			ArrayList entries = new ArrayList();
+			for (int i = 0; i < 3; i++)
+			{
+				entries.Add(new PlayerEntry(PlayerType.AI, new PersonalityAITimeBased("Barbarian", "barbarian", 5), UtilColors.GetInstance().ColorsPlayers[i]));
+			}
+			settings.SetPlayerEntriesProfile(settings.CurrentPlayerEntriesProfileType, entries);
+			GameStateVolatile real = new GameStateVolatile(settings);
+			real.Started = true;
+			GameStateVolatile view = real.GSSFOW[0];
+			view.Started = true;
+
+			int unseen = -1;
+			for (int t = 0; t < view.TerritoriesCount && unseen < 0; t++)
+			{
+				if (((TerritoryStateFOW)view.GetTerritoryState(t)).FOWStatusDisplay != FOWStatusType.CurrentlyExplored)
+					unseen = t;
+			}
+			Assert.True(unseen >= 0);
+			// a point of the unseen territory away from its centre (army indicator) and its flag
+			Belmebex.Map.ClosedCurveBase curve = null;
+			foreach (Belmebex.Map.ClosedCurveBase cc in _map.Territories[unseen].ClosedCurves)
+				curve = cc;
+			Point inside = Point.Empty;
+			Rectangle bounds = curve.Bounds;
+			for (int x = bounds.Left; x < bounds.Right && inside == Point.Empty; x += 2)
+			{
+				for (int y = bounds.Top; y < bounds.Bottom && inside == Point.Empty; y += 2)
+				{
+					if (curve.Region_GraphicsPathLines.IsVisible(x, y) && Math.Abs(x - _map.Territories[unseen].Center.X) + Math.Abs(y - _map.Territories[unseen].Center.Y) > 30)
+						inside = new Point(x, y);
+				}
+			}
+
+			Color withoutFog = Render(real).GetPixel(inside.X, inside.Y);
+			Color withFog = Render(view).GetPixel(inside.X, inside.Y);
+			Assert.True(withFog.GetBrightness() < withoutFog.GetBrightness() - 0.1f);
+		}
+
+		private static Bitmap Render(GameStateVolatile gs)
+		{
+			FormTemplate form = new FormTemplate();
+			form.ClientSize = _map.PixelBounds.Size;
+			GameRendererSkins renderer = new GameRendererSkins(form, false);
+			renderer.GSGui = gs;
+			Bitmap bitmap = new Bitmap(form.ClientSize.Width, form.ClientSize.Height);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				renderer.Render(g, new Rectangle(Point.Empty, form.ClientSize));
+			}
+			return bitmap;
+		}
+
+		[Fact]
+		public void ThePlayerSetupTakesItsSlidersFromTheFirstComputerAndCanBeShownBeforeItsSeats()
+		{
+			PersonalityAITimeBased weak = new PersonalityAITimeBased("Monkey", "monkey", 2);
+			PersonalityAITimeBased strong = new PersonalityAITimeBased("Knight", "knight", 8);
+			weak.AgressionLevel = -4;
+			weak.MilliSecondsPerMove = 7000;
+			strong.AgressionLevel = 5;
+			strong.MilliSecondsPerMove = 3000;
+			PlayerTypeDisplay[] types = { new PlayerTypeDisplay(PlayerType.None), new PlayerTypeDisplay(PlayerType.Human), new PlayerTypeDisplay(PlayerType.AI) };
+			PersonalityAIDisplay[] personalities = { new PersonalityAIDisplay(weak), new PersonalityAIDisplay(strong) };
+
+			using (Form form = new Form())
+			{
+				PlayerEntriesControl setup = new PlayerEntriesControl();
+				form.Controls.Add(setup);
+				form.Show();
+				setup.Initialize(4, types, personalities, false);
+				Color[] colors = UtilColors.GetInstance().ColorsPlayers;
+				// entries as saved settings hold them: copies of the personalities
+				setup.PlayerEntries = new ArrayList { new PlayerEntry(PlayerType.Human, (PersonalityAI)weak.Clone(), colors[0]),
+					new PlayerEntry(PlayerType.AI, (PersonalityAI)strong.Clone(), colors[1]), new PlayerEntry(PlayerType.AI, (PersonalityAI)weak.Clone(), colors[2]) };
+
+				ArrayList entries = setup.PlayerEntries;
+				Assert.Equal(3, entries.Count);
+				Assert.Equal(PlayerType.Human, ((PlayerEntry)entries[0]).PlayerType);
+				PlayerEntry computer = (PlayerEntry)entries[1];
+				Assert.Equal(PlayerType.AI, computer.PlayerType);
+				Assert.Equal(5, computer.PersonalityAI.AgressionLevel);
+				Assert.Equal(3000, ((PersonalityAITimeBased)computer.PersonalityAI).MilliSecondsPerMove);
+			}
+		}
+
+		[Fact]
+		public void TheMessageBoxReturnsTheValueOfTheButtonChosen()
+		{
+			FormMessageBox box = FormMessageBox.GetInstance();
+			Timer timer = new Timer();
+			timer.Interval = 300;
+			timer.Tick += delegate
+			{
+				timer.Stop();
+				foreach (Control control in box.Controls)
+				{
+					if (control is Button && control.Text == "no")
+						((Button)control).PerformClick();
+				}
+			};
+			timer.Start();
+			Assert.Equal("no", box.ShowDialog(null, "Belmebex", "Stop the current game?", "yes", "no", "", "cancel", "yes"));
 		}
 	}
 }

@@ -75,6 +75,8 @@ namespace Belmebex.GameRenderer
 								break;
 
 							case (SkinType.ThreeD):
+							case (SkinType.Demo):
+							case (SkinType.None):
 								_skins[(Int32)_skinType] = new Skins.Skin3D(this);
 								if(Math.Abs(base.ScaleFactorFont - 1) > Single.Epsilon)
 								{
