@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
+using Thread = System.Threading.Thread;
+using ApartmentState = System.Threading.ApartmentState;
 using System.Windows.Forms;
 using Belmebex.Game;
 using Belmebex.GlobalUtil;
@@ -299,6 +301,56 @@ namespace Belmebex.Tests
 			};
 			timer.Start();
 			Assert.Equal("no", box.ShowDialog(null, "Belmebex", "Stop the current game?", "yes", "no", "", "cancel", "yes"));
+		}
+
+		[Fact]
+		public void AnAttackAndARoadsDestructionAreAnimatedToTheirEndOnAShownMap()
+		{
+			GameStateVolatile gs = NewGame(2, 1);
+			int source = -1, dest = -1;
+			for (int t = 0; t < gs.TerritoriesCount && source < 0; t++)
+			{
+				TerritoryState ts = gs.GetTerritoryState(t);
+				for (int j = 0; j < ts.Neighbors.Count && source < 0; j++)
+				{
+					if (gs.GetTerritoryState(ts.Neighbors[j]).Player != ts.Player)
+					{
+						source = t;
+						dest = ts.Neighbors[j];
+					}
+				}
+			}
+			int road = -1;
+			for (int r = 0; r < _map.Roads.Length && road < 0; r++)
+			{
+				if (gs.GetRoad(r).Type == Belmebex.Map.Roads.RoadType.TerritoryToTerritory && gs.GetRoad(r).GetPointsDisplay().Length > 0)
+					road = r;
+			}
+			Assert.True(source >= 0 && road >= 0);
+
+			// the animations run a frame loop on the UI thread until they are drawn to their end
+			int played = 0;
+			Thread ui = new Thread(() =>
+			{
+				FormTemplate form = new FormTemplate();
+				form.ClientSize = _map.PixelBounds.Size;
+				GameRendererSkins renderer = new GameRendererSkins(form, false);
+				renderer.GSGui = gs;
+				form.Shown += delegate
+				{
+					renderer.PlayAnimation(new Belmebex.GameRenderer.Animation.Composite.Attack(renderer, source, dest, 1, 1, 0, 1, 1f));
+					played++;
+					renderer.PlayAnimation(new Belmebex.GameRenderer.Animation.Composite.Destroy_TtT_TtW(renderer, road, 1f));
+					played++;
+					form.Close();
+				};
+				Application.Run(form);
+			});
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.IsBackground = true;
+			ui.Start();
+			Assert.True(ui.Join(60000));
+			Assert.Equal(2, played);
 		}
 	}
 }
