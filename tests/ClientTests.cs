@@ -52,7 +52,8 @@ namespace Belmebex.Tests
 			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
 			GameStateVolatile gsGui = null;
 			ManualResetEvent shown = new ManualResetEvent(false);
-			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { gsGui = gs; shown.Set(); };
+			// the null state of the game a test before unloaded may still come: wait for this test's game
+			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
 			client.GameStateChangedGUI += handler;
 			try
 			{
@@ -106,7 +107,7 @@ namespace Belmebex.Tests
 			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
 			ManualResetEvent shown = new ManualResetEvent(false);
 			GameStateVolatile gsGui = null;
-			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { gsGui = gs; shown.Set(); };
+			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
 			// the Client's game state manager and its internal event, as the Client subscribes to it
 			object manager = typeof(Belmebex.Client.Client).GetField("_gsManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
 			EventInfo illegalStateChangeReceived = manager.GetType().GetEvent("IllegalStateChangeReceived", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -145,7 +146,7 @@ namespace Belmebex.Tests
 			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
 			AutoResetEvent shown = new AutoResetEvent(false);
 			GameStateVolatile gsGui = null;
-			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { gsGui = gs; shown.Set(); };
+			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
 			client.GameStateChangedGUI += handler;
 			try
 			{
