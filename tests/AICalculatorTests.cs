@@ -39,7 +39,7 @@ namespace Belmebex.Tests
 
 		private static object Call(object o, string name, params object[] args)
 		{
-			return o.GetType().GetMethod(name, Any).Invoke(o, args);
+			return o.GetType().GetMethod(name, Any | BindingFlags.Static).Invoke(o, args);
 		}
 
 		// A game of three AI players on a generated map, played by the Barbarian until the state found holds.
@@ -129,7 +129,7 @@ namespace Belmebex.Tests
 			int player = ai.GetTerritoryState(territory).Player;
 			Assert.True((int)Call(analyzer, "MinDistance_HostileTerr", ai, territory) > 1);
 
-			object config = Call(analyzer, "GetConfig", ai.GameStatus);
+			object config = Call(analyzer, "GetConfig", Get(analyzer, "configs"), ai.GameStatus);
 			object scores = Activator.CreateInstance(typeof(Base).Assembly.GetType("Belmebex.GlobalUtil.PlayerValueArray"), Any, null, new object[] { null }, null);
 			Func<float> score = () =>
 			{

@@ -15,27 +15,18 @@ namespace Belmebex.AI_Shared.Engines.CooperationAnalyzer
 	internal class Calculator
 	{
 		private readonly Config[] configs;
-		private readonly TerritoryBonus.Calculator territoryBonus;
-		private readonly TerritoryAttacksMovement.Calculator territoryAttacksMovement;
-		private readonly TerritoryAttackCost.Calculator territoryAttackCost;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Calculator(Config[] configs, TerritoryBonus.Calculator territoryBonus,
 			TerritoryAttacksMovement.Calculator territoryAttacksMovement, TerritoryAttackCost.Calculator territoryAttackCost)
 		{
 			this.configs = configs;
-			this.territoryBonus = territoryBonus;
-			this.territoryAttacksMovement = territoryAttacksMovement;
-			this.territoryAttackCost = territoryAttackCost;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal float CalculateLeaderLead(GameStateVolatileAI gameState, PlayerValueArray scores, int player)
 		{
-			Config config = configs[0];
-			for (int i = 0; i < configs.Length; i++)
-				if (configs[i].AI_Implementation == gameState.GameStatus)
-					config = configs[i];
+			Config config = TurnInfluenceAnalyzer.Calculator.GetConfig(configs, gameState.GameStatus);
 			int leader = int.MinValue;
 			float sum = 0;
 			int count = 0;

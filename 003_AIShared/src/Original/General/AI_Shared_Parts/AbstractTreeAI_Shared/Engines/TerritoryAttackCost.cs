@@ -12,15 +12,10 @@ namespace Belmebex.AI_Shared.Engines.TerritoryAttackCost
 	/// </summary>
 	internal class Calculator : Belmebex.Game.Influence.Distance.Calculator
 	{
-		private readonly int playersCountMax;
-		private readonly bool isMultiPlayer;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Calculator(int playersCountMax, bool isMultiPlayer)
 			: base(playersCountMax, isMultiPlayer)
 		{
-			this.playersCountMax = playersCountMax;
-			this.isMultiPlayer = isMultiPlayer;
 		}
 
 		/// <summary>Armies that arrive at dest when armies leave source.</summary>

@@ -11,13 +11,10 @@ namespace Belmebex.AI_Shared.Engines.TerritoryAttacksMovement
 	/// </summary>
 	internal class Calculator : Belmebex.AI_Shared.Influence.Calculators.Move.MoveImprovedCalculator
 	{
-		private readonly bool isMultiPlayer;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Calculator(bool isMultiPlayer)
 			: base(isMultiPlayer)
 		{
-			this.isMultiPlayer = isMultiPlayer;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

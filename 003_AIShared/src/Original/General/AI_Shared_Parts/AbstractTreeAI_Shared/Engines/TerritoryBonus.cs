@@ -11,14 +11,12 @@ namespace Belmebex.AI_Shared.Engines.TerritoryBonus
 	/// </summary>
 	internal class Calculator : Belmebex.Game.Influence.Calculators.Attack.InfluenceCountMinType_Adjusted
 	{
-		private readonly bool isMultiPlayer;
 		private readonly bool useContinentBonus;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Calculator(bool isMultiPlayer, bool useContinentBonus)
 			: base(isMultiPlayer, useContinentBonus)
 		{
-			this.isMultiPlayer = isMultiPlayer;
 			this.useContinentBonus = useContinentBonus;
 		}
 

@@ -32,7 +32,7 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal Config GetConfig(GameStatusType gameStatus)
+		internal static Config GetConfig(Config[] configs, GameStatusType gameStatus)
 		{
 			for (int i = 0; i < configs.Length; i++)
 				if (configs[i].AI_Implementation == gameStatus)
@@ -95,7 +95,7 @@ namespace Belmebex.AI_Shared.Engines.TurnInfluenceAnalyzer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void CalculateScores(GameStateVolatileAI gameState, PlayerValueArray result)
 		{
-			var config = GetConfig(gameState.GameStatus);
+			var config = GetConfig(configs, gameState.GameStatus);
 			int playersCount = gameState.PlayersCount;
 			int continentsCount = gameState.ContinentsCount;
 			result.ReUse_And_InitEmpty(playersCount);
