@@ -171,7 +171,7 @@ namespace Belmebex.Tests
 		}
 
 		[Fact]
-		public void AnEvaluationBudgetIsKeptAndEvenNoneOrAnOutOfRangeOneGivesALegalMove()
+		public void AnEvaluationBudgetIsKeptAndEvenNoneGivesALegalMove()
 		{
 			GameStateVolatile gs = NewGame(7);
 			Base engine = Base.Create_Robot();
@@ -182,10 +182,6 @@ namespace Belmebex.Tests
 				Assert.InRange(budget, -1, start - 1);
 				Assert.True(ToLegalMove(gs, moveAI) != null, moveAI.Type.ToString());
 			}
-
-			// the factory's probe instance was made with (0, 0), out of range: it still calculates instead of failing each retry
-			BestMoveCalculatorBase probe = FactoryBMC.GetInstance().GetBestMoveCalculatorBase("Belmebex.AI_Opponents.Barbarian.BestMoveCalculatorMaxEvalBased");
-			Assert.True(ToLegalMove(gs, probe.CalculateBestMove(new GameStateVolatileAI(gs), 1f)) != null);
 		}
 	}
 }

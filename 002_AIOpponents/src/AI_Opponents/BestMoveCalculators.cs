@@ -27,7 +27,6 @@ namespace Belmebex.AI_Opponents
 			// recalculate parameters based on speedFactor
 			int movesEvaluatedPerMove = (int)Math.Round(_movesEvaluatedPerMove * speedFactor);
 			int dummy = Int32.MinValue;
-			if (engine == null) engine = CreateEngine();
 
 			return engine.CalculateBestMove(gameState, ref movesEvaluatedPerMove, dummy);
 		}
@@ -59,7 +58,6 @@ namespace Belmebex.AI_Opponents
 			// recalculate parameters based on speedFactor
 			int movesEvaluatedPerMove = Int32.MaxValue;
 			int milliSecondsPerMove = (int)Math.Round(_milliSecondsPerMove * speedFactor);
-			if (engine == null) engine = CreateEngine();
 
 			return engine.CalculateBestMove(gameState, ref movesEvaluatedPerMove, milliSecondsPerMove);
 		}
