@@ -2,14 +2,6 @@ namespace Belmebex.Map
 {
 	public partial class Map
 	{
-		/// <summary>
-		/// Gives a new map its plains before the generator weighs the territory grid elements per plain.
-		/// </summary>
-		internal void CreatePlains()
-		{
-			Finalize_Plains();
-		}
-
 		// The map steps of the random map generator (MapGenerator.Generate), under the names it calls them by.
 
 		// forget what was worked out of the map objects: the map is finalized anew

@@ -98,11 +98,7 @@ namespace Belmebex.Map.MapCreation
 
 		private void JNMOOFNKNEFPIDNJGAIMOHLPKGAOLAMHJHDP()
 		{
-			// the territory weights are read per plain, so the plains come first
-			if (_map.Plains == null)
-			{
-				_map.CreatePlains();
-			}
+			// the territory weights are read per plain (the map made its plains when it was built)
 			GeneratePlainsSizes(true);
 			PrepareTerritoryGrid();
 		}
