@@ -209,8 +209,7 @@ namespace Belmebex.GuiReusable
 			{
 				for (Int32 i = 0; i < this._playerEntryControls.Length; i++)
 				{
-					if (this._playerEntryControls[i].PlayerType == PlayerType.AI ||
-						this._playerEntryControls[i].PlayerType == PlayerType.AI)
+					if (this._playerEntryControls[i].PlayerType == PlayerType.AI)
 					{
 						this._playerEntryControls[i].Visible = false;
 					}
