@@ -179,7 +179,7 @@ namespace Belmebex.GameRenderer
 
 					ActiveSkin.GSGui = _gsGui;
 				}
-				CreateFOWCurves();
+				_fowChanged = true;
 			}
 		}
 		internal bool Use_TerrPlayerImage_FacingLeft(int terr)
@@ -327,7 +327,7 @@ namespace Belmebex.GameRenderer
 		{
 			if(obj is TerritoryStateFOW && modificationType == (Int32)TerritoryStateModificationType.FOWStatusDisplay)
 			{
-				CreateFOWCurves();
+				_fowChanged = true;
 				MapForm.Invalidate_MT();
 			}
 			if(obj is Game.Road)
@@ -418,6 +418,11 @@ namespace Belmebex.GameRenderer
 		protected override void RenderMap(Graphics g, Rectangle clipRectMap)
 		{
 			base.RenderMap(g, clipRectMap);
+			if(_fowChanged)
+			{
+				_fowChanged = false;
+				CreateFOWCurves();
+			}
 			for(Int32 i = 0;i < _fowCurves.Count;i++)
 			{
 				_fowCurves[i].Render(g);
@@ -427,6 +432,8 @@ namespace Belmebex.GameRenderer
 		private static Brush[] _fowBrushes = new Brush[] { new SolidBrush(Color.FromArgb(170, 40, 40, 40)) };
 		private static Pen[] _fowPens = new Pen[] { new Pen(Color.FromArgb(120, 20, 20, 20), 3) };
 		private List<ClosedCurveFOW> _fowCurves = new List<ClosedCurveFOW>();
+		//the fog changed since the last draw: its curves are made anew once when the map is drawn, not for each territory whose fog status a move changes
+		private volatile Boolean _fowChanged;
 		//The fog of a FOW game: a closed FOW curve over each closed curve of the territories its viewer does not see,
 		//each in a container of its own (bordering territories share their border points)
 		private void CreateFOWCurves()
