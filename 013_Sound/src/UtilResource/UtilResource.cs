@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using Belikov.GenuineChannels.Messaging;
+using Belmebex.GlobalUtil;
 
 namespace Belmebex.Resources
 {
@@ -101,7 +102,7 @@ namespace Belmebex.Resources
 
         private string GetPath(string relPath)
         {
-            return Path.Combine(_dirResources, relPath.Replace('\\', '/').Replace('/', Path.DirectorySeparatorChar));
+            return UtilPath.Combine(_dirResources, relPath);
         }
 
         private static Image LoadImage(string file)
@@ -218,7 +219,7 @@ namespace Belmebex.Resources
         /// </summary>
         public Image GetImageFromFile(string relPath)
         {
-            return LoadImage(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, relPath.Replace('\\', '/').Replace('/', Path.DirectorySeparatorChar)));
+            return LoadImage(UtilPath.Combine(AppDomain.CurrentDomain.BaseDirectory, relPath));
         }
 
         /// <summary>
