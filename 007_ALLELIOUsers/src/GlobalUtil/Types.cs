@@ -15,7 +15,7 @@ namespace Belmebex.GlobalUtil
     public enum LongitudeType { West,East};
     public enum LatitudeType {North, South};
     public enum ModificationType { Added, Modified, Removed, Addition = Added, Update = Modified, Removal = Removed }; 
-    public enum RectangleCornerType { LeftTop, RightTop, LeftBottom, RightBottom, CenterBottom, None = -1, BottomLeft = LeftBottom, BottomRight = RightBottom }
+    public enum RectangleCornerType { LeftTop, RightTop, LeftBottom, RightBottom, CenterBottom }
     /// <summary>
     /// This indicates the result status of an update operation. 
     /// </summary>
