@@ -8,17 +8,3 @@ namespace AttackInfluence
         internal int[] Armies;
     }
 }
-
-namespace AttackInfluence
-{
-    internal static class InfluenceReUse
-    {
-        /// <summary>Makes an attack influence as new: not reached (Count int.MinValue), no previous territory, no next ones.</summary>
-        internal static void ReUse(this Belmebex.Game.Influence.Attack.Influence influence)
-        {
-            influence.Count = int.MinValue;
-            influence.Previous = int.MinValue;
-            influence.Next.Clear();
-        }
-    }
-}

@@ -28,5 +28,13 @@ namespace Belmebex.Game.Influence.Attack
                 return count > _count;
             return previous < _previous;
         }
+
+        /// <summary>Makes the influence as new: not reached (Count Int32.MinValue), no previous territory, no next ones.</summary>
+        public void ReUse()
+        {
+            _count = Int32.MinValue;
+            _previous = Int32.MinValue;
+            _next.Clear();
+        }
     }
 }

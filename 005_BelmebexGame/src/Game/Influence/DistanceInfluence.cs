@@ -50,5 +50,14 @@ namespace Belmebex.Game.Influence.Distance
             _armiesLost = other.ArmiesLost;
             _previous = other.Previous;
         }
+
+        /// <summary>Makes the influence as new: not reached, no previous territory, no next ones.</summary>
+        public void ReUse()
+        {
+            _distance = Int32.MaxValue;
+            _armiesLost = Int32.MaxValue;
+            _previous = Int32.MinValue;
+            _next.Clear();
+        }
     }
 }

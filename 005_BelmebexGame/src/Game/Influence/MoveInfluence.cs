@@ -62,5 +62,15 @@ namespace Belmebex.Game.Influence.Move
             _extraArmies1stArmy = other.ExtraArmies1stArmy;
             _previous = other.Previous;
         }
+
+        /// <summary>Makes the influence as new: not reached, no previous territory, no next ones.</summary>
+        public void ReUse()
+        {
+            _distance = Int32.MaxValue;
+            _extraMovements1stArmy = Int32.MaxValue;
+            _extraArmies1stArmy = Int32.MaxValue;
+            _previous = Int32.MinValue;
+            _next.Clear();
+        }
     }
 }

@@ -45,17 +45,4 @@ namespace Belmebex.AI_Shared.Influence.Calculators
 			return InfluenceMap[from, to];
 		}
 	}
-
-	internal static class MoveInfluenceReUse
-	{
-		/// <summary>Makes a move influence as new: not reached, no previous territory, no next ones.</summary>
-		internal static void ReUse(this Belmebex.Game.Influence.Move.Influence influence)
-		{
-			influence.Distance = int.MaxValue;
-			influence.ExtraMovements1stArmy = int.MaxValue;
-			influence.ExtraArmies1stArmy = int.MaxValue;
-			influence.Previous = int.MinValue;
-			influence.Next.Clear();
-		}
-	}
 }
