@@ -28,6 +28,6 @@ namespace Belmebex.Server
 		/// <summary>The client runs in the server's program.</summary>
 		public bool IsLocal { get { return _isLocal; } }
 
-		public bool Connected { get { return _connected; } set { _connected = value; } }
+		public bool Connected { get { return _connected; } }
 	}
 }

@@ -6,14 +6,9 @@ using Belikov.GenuineChannels.TransportContext;
 
 namespace Belikov.GenuineChannels.Connection
 {
-	[Flags]
+	//the caller passes (GenuineConnectionType)255: the connections of every kind
 	public enum GenuineConnectionType
 	{
-		None = 0,
-		Persistent = 1,
-		Named = 2,
-		Invocation = 4,
-		All = 255
 	}
 
 	public class ConnectionManager

@@ -21,22 +21,5 @@ namespace Belmebex.Network.GameServer
 		public int[] CountPlayersHuman;
 		public int[] CountPlayersAIAlive;
 		public int[] CountPlayersHumanAlive;
-
-		public ArrayOfGame(int count)
-		{
-			NameAdmin = new string[count];
-			NameMap = new string[count];
-			Version = new float[count];
-			RuleProfile = new string[count];
-			URL = new string[count];
-			Started = new bool[count];
-			Public = new bool[count];
-			FOW = new bool[count];
-			CountPlayers = new int[count];
-			CountPlayersAI = new int[count];
-			CountPlayersHuman = new int[count];
-			CountPlayersAIAlive = new int[count];
-			CountPlayersHumanAlive = new int[count];
-		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the internet game server (a web service, not part of this source) that game servers register their
-// games at (CLIENT_REGISTRATION) and that the internet-game list of 008 shows (ArrayOfGame). It keeps what is
-// registered in this program and lists it back.
+// games at (CLIENT_REGISTRATION). It keeps what is registered in this program; nothing in this source reads the list
+// back (the internet-game list of 008, which shows an ArrayOfGame, is opened nowhere).
 using System;
 using System.Collections;
 using Belmebex.Game;
@@ -38,29 +38,6 @@ namespace Belmebex.Network.GameServer
 			lock (_games)
 			{
 				_games[url] = game;
-			}
-		}
-
-		public ArrayOfGame GetGames()
-		{
-			lock (_games)
-			{
-				ArrayOfGame aog = new ArrayOfGame(_games.Count);
-				int i = 0;
-				foreach (Hashtable game in _games.Values)
-				{
-					aog.NameAdmin[i] = (string)game["NameAdmin"];
-					aog.URL[i] = (string)game["URL"];
-					aog.NameMap[i] = (string)game["NameMap"];
-					aog.Started[i] = (bool)game["Started"];
-					aog.FOW[i] = (bool)game["FOW"];
-					aog.CountPlayers[i] = (int)game["CountPlayers"];
-					aog.CountPlayersAI[i] = (int)game["CountPlayersAI"];
-					aog.CountPlayersHuman[i] = (int)game["CountPlayersHuman"];
-					aog.Public[i] = true;
-					i++;
-				}
-				return aog;
 			}
 		}
 	}

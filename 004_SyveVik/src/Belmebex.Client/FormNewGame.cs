@@ -87,11 +87,6 @@ namespace Belmebex.Client
 			get { return _gameState; }
 		}
 
-		public PlayerEntriesControl PlayerEntriesControl
-		{
-			get { return _playerEntriesControl; }
-		}
-
 		private NumericUpDown AddNumeric(string text, int top, int min, int max, int value)
 		{
 			Label label = new Label();
