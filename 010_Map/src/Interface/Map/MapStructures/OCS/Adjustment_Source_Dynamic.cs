@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace Belmebex.Map.MapStructures.OCS
@@ -53,18 +54,8 @@ namespace Belmebex.Map.MapStructures.OCS
         /// <summary>The default count of stretches, all of one kind, each with count points (int.MinValue: 2).</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal Adjustment_Source_Dynamic(Random random, MainGroupType mainGroup, SubGroupType subGroup, int count)
-            : base(_defaultCount, _defaultCount * _defaultCount, 0, _defaultCount - 1)
+            : this(random, Enumerable.Repeat(subGroup, _defaultCount).ToArray(), Enumerable.Repeat(count == int.MinValue ? 2 : count, _defaultCount).ToArray())
         {
-            _random = random;
-            _width = _defaultCount * _defaultCount;
-            _subGroups_LSS = new SubGroupType[_count_LSS];
-            _counts_LSS = new int[_count_LSS];
-            for (int c = 0; c < _count_LSS; c++)
-            {
-                _subGroups_LSS[c] = subGroup;
-                _counts_LSS[c] = count == int.MinValue ? 2 : (count < 1 ? 1 : count);
-            }
-            Shape_OC = new Shape_Source_OC(this, GetPoints());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
