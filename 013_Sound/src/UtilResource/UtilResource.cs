@@ -43,7 +43,6 @@ namespace Belmebex.Resources
 
         private readonly string _dirResources;
         private readonly Dictionary<string, string> _strings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, string> _stringsFast = new Dictionary<string, string>();
         private readonly Dictionary<string, Image> _images = new Dictionary<string, Image>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, int> _imageListIndices = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, Dictionary<string, GenuineChunkedStream>> _sounds = new Dictionary<string, Dictionary<string, GenuineChunkedStream>>(StringComparer.OrdinalIgnoreCase);
@@ -177,24 +176,11 @@ namespace Belmebex.Resources
         }
 
         /// <summary>
-        /// Same as GetResourceString(key), cached.
+        /// Same as GetResourceString(key): the texts are held in a dictionary already.
         /// </summary>
         public string GetResourceStringFast(string key)
         {
-            if (key == null)
-            {
-                return string.Empty;
-            }
-            lock (_stringsFast)
-            {
-                string value;
-                if (!_stringsFast.TryGetValue(key, out value))
-                {
-                    value = GetResourceString(key);
-                    _stringsFast[key] = value;
-                }
-                return value;
-            }
+            return GetResourceString(key);
         }
 
         /// <summary>
