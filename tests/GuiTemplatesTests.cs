@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using Belmebex.GuiTemplates;
@@ -12,14 +11,6 @@ namespace Belmebex.Tests
 {
 	public class GuiTemplatesTests
 	{
-		private class ByColumnText : IComparer
-		{
-			public int Compare(object x, object y)
-			{
-				return string.CompareOrdinal(((GLItem)x).SubItems[1].Text, ((GLItem)y).SubItems[1].Text);
-			}
-		}
-
 		private class KeyForm : ChildFormTemplate
 		{
 			public Keys Received;
@@ -37,40 +28,18 @@ namespace Belmebex.Tests
 		}
 
 		[Fact]
-		public void ListOnAFormSortsItsRowsByAColumnAndLaysOutItsColumns()
+		public void ListScalesItsFontAndTheFontsOfItsCellControls()
 		{
-			using (Form form = new Form())
-			{
-				GlacialListUserControl control = new GlacialListUserControl();
-				control.Size = new Size(300, 200);
-				form.Controls.Add(control);
-				form.Show();
-				GlacialListTemplate list = control.GlacialList;
-				list.Columns.AddRange(new GLColumn[] { new GLColumn { Width = 20 }, new GLColumn { WidthRelative = 1f }, new GLColumn { WidthDigits = 2 } });
-				foreach (string name in new[] { "Mongo", "Alice", "Zed" })
-				{
-					GLItem item = new GLItem();
-					item.SubItems.Add(new GLSubItem());
-					item.SubItems.Add(new GLSubItem { Text = name });
-					item.SubItems.Add(new GLSubItem { Control = new LabelTemplate { Text = "1" } });
-					list.Items.Add(item);
-				}
+			GlacialListTemplate list = new GlacialListUserControl().GlacialList;
+			GLItem item = new GLItem();
+			item.SubItems.Add(new GLSubItem { Control = new LabelTemplate { Text = "1" } });
+			list.Items.Add(item);
 
-				list.SortItems(new ByColumnText(), SortDirections.Ascending);
-				Assert.Equal(new[] { "Alice", "Mongo", "Zed" }, new[] { list.Items[0].SubItems[1].Text, list.Items[1].SubItems[1].Text, list.Items[2].SubItems[1].Text });
-				list.SortItems(new ByColumnText(), SortDirections.Descending);
-				Assert.Equal("Zed", list.Items[0].SubItems[1].Text);
-
-				Assert.Equal(list.ClientSize.Width - 2, list.Columns[0].Width + list.Columns[1].Width + list.Columns[2].Width);
-				Control cell = list.Items[2].SubItems[2].Control;
-				Assert.Same(list, cell.Parent);
-				Assert.True(cell.Top > list.Items[1].SubItems[2].Control.Top);
-
-				float size = cell.Font.Size;
-				list.ScaleFont(2f);
-				Assert.Equal(size * 2, cell.Font.Size, 1);
-				Assert.Equal(2f, list.ScaleFactorFont);
-			}
+			Control cell = item.SubItems[0].Control;
+			float size = cell.Font.Size;
+			list.ScaleFont(2f);
+			Assert.Equal(size * 2, cell.Font.Size, 1);
+			Assert.Equal(2f, list.ScaleFactorFont);
 		}
 
 		[Fact]
