@@ -90,7 +90,7 @@ namespace Belmebex.GuiReusable
 		{
 			get
 			{
-				return _utilResource.GetImageFromFile(System.IO.Path.Combine("ai", _personalityAI.TypeNameBMC.ToLower() + ".png"));
+				return _utilResource.GetImageFromFile(@"ai\" + _personalityAI.TypeNameBMC.ToLower() + ".png");
 			}
 		}
 
