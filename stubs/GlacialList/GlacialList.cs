@@ -11,10 +11,10 @@ using System.Windows.Forms;
 namespace GlacialComponents.Controls
 {
 	public enum GLControlStyles { Normal, HotTracking }
-	public enum GLGridLines { None, Horizontal, Vertical, Both }
-	public enum GLGridLineStyles { Solid, Dot, Dash }
-	public enum SortDirections { Unsorted, Ascending, Descending }
-	public enum ChangedTypes { SelectionChanged, ItemChanged, ItemCollectionChanged }
+	public enum GLGridLines { None, Both }
+	public enum GLGridLineStyles { Solid, Dot }
+	public enum SortDirections { Unsorted, Ascending }
+	public enum ChangedTypes { SelectionChanged }
 
 	public class ChangedEventArgs : EventArgs
 	{
@@ -335,7 +335,7 @@ namespace GlacialComponents.Controls
 
 		private int HeaderHeight { get { return HeaderVisible ? ItemHeight : 0; } }
 
-		/// <summary>Orders the items by the comparer (Descending: reversed; Unsorted and Ascending: the comparer's order).</summary>
+		/// <summary>Orders the items by the comparer (Unsorted and Ascending alike), items it finds equal in their order.</summary>
 		public void SortItems(IComparer comparer, SortDirections direction)
 		{
 			List<GLItem> items = Items.Items;
@@ -345,7 +345,6 @@ namespace GlacialComponents.Controls
 			Array.Sort(order, (a, b) =>
 			{
 				int result = comparer.Compare(sorted[a], sorted[b]);
-				if (direction == SortDirections.Descending) result = -result;
 				return result != 0 ? result : a.CompareTo(b);
 			});
 			items.Clear();
@@ -507,7 +506,7 @@ namespace GlacialComponents.Controls
 			int width = ClientSize.Width;
 			using (Pen gridPen = new Pen(GridColor))
 			{
-				gridPen.DashStyle = GridLineStyle == GLGridLineStyles.Dot ? DashStyle.Dot : GridLineStyle == GLGridLineStyles.Dash ? DashStyle.Dash : DashStyle.Solid;
+				gridPen.DashStyle = GridLineStyle == GLGridLineStyles.Dot ? DashStyle.Dot : DashStyle.Solid;
 				int top = HeaderHeight + AutoScrollPosition.Y;
 				foreach (GLItem item in Items.Items)
 				{
@@ -536,10 +535,10 @@ namespace GlacialComponents.Controls
 							}
 						}
 						x += Columns[i].Width;
-						if (GridLines == GLGridLines.Vertical || GridLines == GLGridLines.Both) g.DrawLine(gridPen, x - 1, top, x - 1, top + ItemHeight - 1);
+						if (GridLines == GLGridLines.Both) g.DrawLine(gridPen, x - 1, top, x - 1, top + ItemHeight - 1);
 					}
 					top += ItemHeight;
-					if (GridLines == GLGridLines.Horizontal || GridLines == GLGridLines.Both) g.DrawLine(gridPen, 0, top - 1, width, top - 1);
+					if (GridLines == GLGridLines.Both) g.DrawLine(gridPen, 0, top - 1, width, top - 1);
 				}
 			}
 			if (HeaderVisible)
