@@ -25,20 +25,6 @@ namespace Belmebex.Map
             _temp_GES_WtW_CalcDistance = new FastArrayList_Point(6, -1, -1, false);
         }
 
-        /// <summary>Adds to fringe all territories reachable from territory over neighbours.</summary>
-        private void GetConnectedTerritories_WithoutCost(FastArrayList_IIndex fringe, Territory territory)
-        {
-            if (fringe.Contains(territory))
-            {
-                return;
-            }
-            fringe.Add(territory);
-            foreach (Territory neighbor in territory.Neighbors)
-            {
-                GetConnectedTerritories_WithoutCost(fringe, neighbor);
-            }
-        }
-
         /// <summary>Creates an activated road between the centers of two territories; null when no road can be made.</summary>
         internal Road CreateRoad(Territory territory1, Territory territory2)
         {

@@ -367,8 +367,8 @@ namespace Belmebex.Map {
           return true;
         }
 
-        FastArrayList_IIndex fringe = new FastArrayList_IIndex(Territories.Length, 63, false);
-        GetConnectedTerritories_WithoutCost(fringe, Territories[0]);
+        System.Collections.Hashtable fringe = new System.Collections.Hashtable(Territories.Length);
+        CreateNetworkedTerr(fringe, Territories[0]);
 
         if (fringe.Count == Territories.Length) {
           return true;
