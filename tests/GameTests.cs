@@ -269,6 +269,7 @@ namespace Belmebex.Tests
 		{
 			GameStateVolatile game = NewGame();
 			PlaceUntilPlaying(game);
+			PlaceArmies(game); // the armies of a continent held from the start come first
 			int[] attack = FindAttack(game, false);
 			Assert.NotNull(attack);
 			int defender = game.GetTerritoryState(attack[1]).Player;
@@ -449,6 +450,31 @@ namespace Belmebex.Tests
 			Assert.Equal(game.CalcNextPlayer(player), game.PlayerTurn.Player);
 			Assert.False(game.PlayerTurn.HasReinforced);
 			Assert.Equal(game.CalcArmiesToAddContinents(game.PlayerTurn.Player, true), game.PlayerTurn.ArmiesToAdd);
+		}
+
+		[Fact]
+		public void AHeldContinentAddsItsGeneratedArmiesAndAManualValueWins()
+		{
+			GameStateVolatile game = NewGame();
+			PlaceUntilPlaying(game);
+			for (int turn = 0; turn < 300 && game.PlayerTurn.PlayerState.Continents.Count == 0; turn++)
+				PlayTurn(game);
+			PlayerState ps = game.PlayerTurn.PlayerState;
+			Belmebex.Map.Map map = game.GameStateConstant.Map;
+			int armies = 0;
+			for (int i = 0; i < ps.Continents.Count; i++)
+				armies += map.Continents[ps.Continents[i]].Armies;
+
+			Assert.True(armies >= ps.Continents.Count && ps.Continents.Count > 0);
+			Assert.Equal(armies, game.CalcArmiesToAddContinents(game.PlayerTurn.Player, false));
+
+			Belmebex.Map.Continent continent = map.Continents[ps.Continents[0]];
+			int generated = continent.Armies;
+			Assert.True(map.ExecuteMove(map.SetContinentProps_Move(continent, generated + 5, continent.FullName, continent.Texture, continent.Color, continent.Transparency), Belmebex.Map.MoveDirectionType.New));
+			Assert.Equal(generated + 5, continent.Armies);
+			// no manual value (0) again: the generated one, and the shared map as it was
+			Assert.True(map.ExecuteMove(map.SetContinentProps_Move(continent, 0, continent.FullName, continent.Texture, continent.Color, continent.Transparency), Belmebex.Map.MoveDirectionType.New));
+			Assert.Equal(generated, continent.Armies);
 		}
 
 		[Fact]

@@ -226,6 +226,25 @@ namespace Belmebex.Map.MapCreation {
 			BGOIJJJGOLMMBLLDODJMAMLDCOGHOLCEAOKL();
 			FCNGAIFKKDBLNKMHMPDOKBHGPJLNFMEKECGC();
 			ICNJGIBNGNAOGFAEBOBBPHJAMMNGBJEKHMFP();
+
+			AssignContinentArmies();
+		}
+
+		// A continent is worth what it costs to take and to hold: (its territories + its territories that border
+		// another continent) / 2, at least 1.
+		private void AssignContinentArmies() {
+			foreach (Continent c in _continents) {
+				int border = 0;
+				foreach (Territory t in c.Territories) {
+					foreach (Territory n in t.Neighbors) {
+						if (n.Continent != c) {
+							border++;
+							break;
+						}
+					}
+				}
+				c.SetArmiesGenerated(Math.Max(1, (c.Territories.Count + border) / 2));
+			}
 		}
 
 		private void AssignContinentColors() {

@@ -103,7 +103,7 @@ namespace Belmebex.Game
             for (int i = 0; i < _continents.Length; i++)
             {
                 _continents[i] = new ContinentState(i, this);
-                _continents[i].Armies = map.Continents[i].Armies;
+                _continents[i].Armies = (int)Math.Round(map.Continents[i].Armies * _gsConstBase.RuleProfile.ReinforceContinentEmphasis);
             }
             for (int i = 0; i < _players.Length; i++)
             {

@@ -55,7 +55,7 @@ namespace Belmebex.Map
 
 		public int Armies
 		{
-			get { return _armiesManual; }
+			get { return _armiesManual != 0 ? _armiesManual : _armiesGenerated; }
 		}
 
 		internal void SetArmiesGenerated(int q)
