@@ -172,6 +172,27 @@ namespace Belmebex.Tests
 		}
 
 		[Fact]
+		public void TheMainWindowShowsTheContinentArmiesATurnBeginsWith()
+		{
+			GameStateVolatile gs = NewGame(2, 4); // its first player holds a continent from the deal
+			PlaceArmies(gs, gs.GetPlayerState(gs.PlayerTurn.Player).Territories[0]);
+			Execute(gs, gs.Create_Move_EndTurn());
+			PlaceArmies(gs, gs.GetPlayerState(gs.PlayerTurn.Player).Territories[0]);
+			using (Belmebex.Client.FormMain form = new Belmebex.Client.FormMain())
+			{
+				form.GameState = gs;
+
+				Execute(gs, gs.Create_Move_EndTurn()); // the placing ends: the first player's turn begins
+
+				Assert.True(gs.PlayerTurn.PlayerState.ContReinforcements > 0);
+				FormInformation information = FormInformation.GetInstance();
+				Assert.True(information.Visible);
+				Assert.Equal(Belmebex.Resources.UtilResource.GetInstance().GetResourceString("playerreceivescontarmiestitle"), information.Text);
+				information.Hide();
+			}
+		}
+
+		[Fact]
 		public void TheCardTableOrdersTheTradeInsOfAHandAsTheRuleProfileValuesThem()
 		{
 			GameStateVolatile gs = NewGame(2, 1);

@@ -187,6 +187,14 @@ namespace Belmebex.Client
 			}
 			_renderer.PlayAnimation(null);
 			_mapForm.Invalidate();
+			if (md == MoveDirectionType.New && move.Type == MoveType.HandInCards)
+			{
+				FormInformation.GetInstance().ShowTradeCards(this, _gameState, GameStateVolatile.CardCollectionResourceFrom(move.ParametersOriginal));
+			}
+			else if (md == MoveDirectionType.New && move.Type == MoveType.EndTurn && _gameState.GameStatus == GameStatusType.Playing && _gameState.PlayerTurn.PlayerState.ContReinforcements > 0)
+			{
+				FormInformation.GetInstance().ShowContReinforcements(this, _gameState);
+			}
 		}
 
 		private void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)

@@ -608,7 +608,7 @@ namespace Belmebex.Game
             return (Move)_moveNewTemp;
         }
 
-        private static CardCollectionResource CardCollectionResourceFrom(FastArrayList_Int32_NoBitIndex_ReadOnly parameters)
+        public static CardCollectionResource CardCollectionResourceFrom(FastArrayList_Int32_NoBitIndex_ReadOnly parameters)
         {
             int[] cards = new int[parameters.Count - 2];
             Array.Copy(parameters.Array, 0, cards, 0, cards.Length);
