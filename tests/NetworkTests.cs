@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using Belikov.GenuineChannels.GenuineTcp;
 using Belmebex.Game;
 using Belmebex.GlobalUtil;
@@ -16,6 +18,20 @@ namespace Belmebex.Tests
 	/// </summary>
 	public class NetworkTests
 	{
+		static NetworkTests()
+		{
+			// the Client sends the entry assembly's version when it connects, and the test host has none: run an empty program
+			AssemblyName name = new AssemblyName("EmptyProgram");
+			AssemblyBuilder assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(name, AssemblyBuilderAccess.Save, Path.GetTempPath());
+			TypeBuilder program = assembly.DefineDynamicModule(name.Name, name.Name + ".exe").DefineType("Program");
+			MethodBuilder main = program.DefineMethod("Main", MethodAttributes.Static | MethodAttributes.Public, typeof(void), Type.EmptyTypes);
+			main.GetILGenerator().Emit(OpCodes.Ret);
+			program.CreateType();
+			assembly.SetEntryPoint(main);
+			assembly.Save(name.Name + ".exe");
+			AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(Path.GetTempPath(), name.Name + ".exe"));
+		}
+
 		private static GameStateVolatile NewGameOfTwoHumans()
 		{
 			typeof(UtilEnvironment).GetField("_environmentType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, EnvironmentType.Belmebex);
@@ -100,6 +116,47 @@ namespace Belmebex.Tests
 			}
 			finally
 			{
+				server.Dispose();
+			}
+		}
+
+		[Fact]
+		public void AClientConnectedByTheLoopbackAddressGetsChatAndTheGameBack()
+		{
+			GenuineTcpChannel channel = (GenuineTcpChannel)UtilNetwork.CreateGenuineTcpChannel(28745, 28748);
+			Belmebex.Server.Server server = new Belmebex.Server.Server(channel);
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			BlockingCollection<string> chat = new BlockingCollection<string>();
+			BlockingCollection<GameStateVolatile> shown = new BlockingCollection<GameStateVolatile>();
+			Belmebex.Client.Client.EventHandlerChatMessageReceived chatHandler = delegate(string message, ArrayList receivers, string sender) { chat.Add(message); };
+			Belmebex.Client.EventHandlerGameStateChangedGUI gsHandler = delegate(GameStateVolatile gs) { if (gs != null) shown.Add(gs); };
+			client.ChatMessageReceived += chatHandler;
+			client.GameStateChangedGUI += gsHandler;
+			try
+			{
+				Assert.True(server.Connect(string.Empty, new ClientReceiver(), NetworkSettings.GetInstance().RemotePassword, Guid.NewGuid(), "admin", null, 1f).Succes);
+				Assert.True(client.ConnectToRemoteServer("127.0.0.1:" + channel.LocalPort, null).Succes);
+				client.SendChatMessage("hello", null);
+				string text;
+				do
+				{
+					Assert.True(chat.TryTake(out text, 10000), "no chat message came back");
+				} while (text != "hello");
+
+				GameStateVolatile gs = NewGameOfTwoHumans();
+				MessageGameState load = new MessageGameState();
+				load.GameState = gs;
+				load.TypeCTS = MessageCTSType.LOAD_GAMESTATE;
+				Assert.True(server.SendMessageCTS(load).Succes);
+				GameStateVolatile gsGui;
+				Assert.True(shown.TryTake(out gsGui, 10000));
+				Assert.Equal(gs.GameStateConstant.UniqueID, gsGui.GameStateConstant.UniqueID);
+			}
+			finally
+			{
+				client.ChatMessageReceived -= chatHandler;
+				client.GameStateChangedGUI -= gsHandler;
+				client.LoadGameState(null);
 				server.Dispose();
 			}
 		}

@@ -12,6 +12,8 @@ namespace Belikov.GenuineChannels
 		private static ArrayList _transportContexts = new ArrayList();
 		[ThreadStatic]
 		private static HostInformation _currentRemoteHost;
+		[ThreadStatic]
+		private static HostInformation _currentLocalHost;
 
 		/// <summary>
 		/// The host the call being served on this thread came from; null for a call within this program.
@@ -20,6 +22,16 @@ namespace Belikov.GenuineChannels
 		{
 			get { return _currentRemoteHost; }
 			internal set { _currentRemoteHost = value; }
+		}
+
+		/// <summary>
+		/// This program's host as the call being served was sent to it (the address the caller connected to); null for
+		/// a call within this program.
+		/// </summary>
+		public static HostInformation CurrentLocalHost
+		{
+			get { return _currentLocalHost; }
+			internal set { _currentLocalHost = value; }
 		}
 
 		internal static void RegisterTransportContext(ITransportContext context)

@@ -1,7 +1,7 @@
 // Part of the GenuineChannels stand-in (see GenuineTcpChannel.cs): GenuineChannels tells a server which host a call
-// comes from (GenuineUtility.CurrentRemoteHost). .NET remoting's TcpChannel does not, so the stand-in's channel puts
-// its own URI into the transport headers of each call it sends and, on the receiving side, makes it the current
-// remote host while the call runs.
+// comes from (GenuineUtility.CurrentRemoteHost) and knows a connection's other end as the caller named it. .NET
+// remoting's TcpChannel does not, so the stand-in's channel puts its own URI and the URI it sends to into the transport
+// headers of each call and, on the receiving side, makes them the current remote and local host while the call runs.
 using System;
 using System.Collections;
 using System.IO;
@@ -31,20 +31,24 @@ namespace Belikov.GenuineChannels.GenuineTcp
 		public IClientChannelSink CreateSink(IChannelSender channel, string url, object remoteChannelData)
 		{
 			IClientChannelSink next = _next.CreateSink(channel, url, remoteChannelData);
-			return next == null ? null : new RemoteHostClientSink(next, _localUri);
+			string objectUri;
+			return next == null ? null : new RemoteHostClientSink(next, _localUri, GenuineUtility.Parse(url, out objectUri));
 		}
 	}
 
 	internal class RemoteHostClientSink : IClientChannelSink
 	{
 		internal const string HeaderName = "GenuineRemoteHost";
+		internal const string LocalHeaderName = "GenuineLocalHost";
 		private IClientChannelSink _next;
 		private string _localUri;
+		private string _remoteUri;
 
-		public RemoteHostClientSink(IClientChannelSink next, string localUri)
+		public RemoteHostClientSink(IClientChannelSink next, string localUri, string remoteUri)
 		{
 			_next = next;
 			_localUri = localUri;
+			_remoteUri = remoteUri;
 		}
 
 		public IClientChannelSink NextChannelSink
@@ -60,12 +64,14 @@ namespace Belikov.GenuineChannels.GenuineTcp
 		public void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream, out ITransportHeaders responseHeaders, out Stream responseStream)
 		{
 			requestHeaders[HeaderName] = _localUri;
+			requestHeaders[LocalHeaderName] = _remoteUri;
 			_next.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
 		}
 
 		public void AsyncProcessRequest(IClientChannelSinkStack sinkStack, IMessage msg, ITransportHeaders headers, Stream stream)
 		{
 			headers[HeaderName] = _localUri;
+			headers[LocalHeaderName] = _remoteUri;
 			_next.AsyncProcessRequest(sinkStack, msg, headers, stream);
 		}
 
@@ -130,7 +136,9 @@ namespace Belikov.GenuineChannels.GenuineTcp
 		public ServerProcessing ProcessMessage(IServerChannelSinkStack sinkStack, IMessage requestMsg, ITransportHeaders requestHeaders, Stream requestStream, out IMessage responseMsg, out ITransportHeaders responseHeaders, out Stream responseStream)
 		{
 			HostInformation previous = GenuineUtility.CurrentRemoteHost;
+			HostInformation previousLocal = GenuineUtility.CurrentLocalHost;
 			GenuineUtility.CurrentRemoteHost = _knownHosts.Get(requestHeaders[RemoteHostClientSink.HeaderName] as string);
+			GenuineUtility.CurrentLocalHost = _knownHosts.Get(requestHeaders[RemoteHostClientSink.LocalHeaderName] as string);
 			try
 			{
 				return _next.ProcessMessage(sinkStack, requestMsg, requestHeaders, requestStream, out responseMsg, out responseHeaders, out responseStream);
@@ -138,6 +146,7 @@ namespace Belikov.GenuineChannels.GenuineTcp
 			finally
 			{
 				GenuineUtility.CurrentRemoteHost = previous;
+				GenuineUtility.CurrentLocalHost = previousLocal;
 			}
 		}
 

@@ -1,8 +1,8 @@
 // Stand-in for the game server a program opens for a network game, Belmebex.Server.Server (not part of this source).
 // Written from its caller, 004 Client.cs: it keeps the game state and the connected clients, answers each request with
 // the request's UniqueID, hands state changes, chat and client-state changes on to its clients and fills the sender
-// (this server) on every message that goes to another program. Remote programs reach it through the GenuineTcpChannel
-// stand-in at <UrlPrefix>://address:port/ServerURI.
+// (this server, as the address that program connected to) on every message that goes to another program. Remote
+// programs reach it through the GenuineTcpChannel stand-in at <UrlPrefix>://address:port/ServerURI.
 using System;
 using System.Collections;
 using System.Net;
@@ -25,6 +25,7 @@ namespace Belmebex.Server
 			public ClientReceiver Receiver;
 			public ClientState ClientState;
 			public HostInformation Host;
+			public Belikov.GenuineChannels.Messaging.Message Message;
 		}
 
 		private ArrayList _connections = new ArrayList();
@@ -80,6 +81,7 @@ namespace Belmebex.Server
 				connection = new Connection();
 				connection.Receiver = receiver;
 				connection.Host = GenuineUtility.CurrentRemoteHost;
+				connection.Message = new Belikov.GenuineChannels.Messaging.Message(GenuineUtility.CurrentLocalHost);
 				connection.ClientState = new ClientState(networkAlias, _connections.Count == 0, connection.Host == null);
 				_connections.Add(connection);
 				_clientStateManager.Add(connection.ClientState);
@@ -260,7 +262,7 @@ namespace Belmebex.Server
 			MessageP2P copy = (MessageP2P)UtilMemory.DeepCopy(msg);
 			if (connection.Host != null)
 			{
-				copy.Message = _transportMessage;
+				copy.Message = connection.Message;
 			}
 			try
 			{
