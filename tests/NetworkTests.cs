@@ -160,6 +160,46 @@ namespace Belmebex.Tests
 				server.Dispose();
 			}
 		}
+
+		[Fact]
+		public void TheAdminsClientDisconnectsAUserFromTheServer()
+		{
+			GenuineTcpChannel channel = (GenuineTcpChannel)UtilNetwork.CreateGenuineTcpChannel(28749, 28752);
+			Belmebex.Server.Server server = new Belmebex.Server.Server(channel);
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			BlockingCollection<object> added = new BlockingCollection<object>(), removed = new BlockingCollection<object>();
+			EventHandlerGUI addedHandler = delegate(object cs, Hashtable data) { added.Add(cs); };
+			EventHandlerGUI removedHandler = delegate(object cs, Hashtable data) { removed.Add(cs); };
+			client.ClientStateAdded += addedHandler;
+			client.ClientStateRemoved += removedHandler;
+			try
+			{
+				// the first client of a server is its admin
+				Assert.True(client.ConnectToRemoteServer("127.0.0.1:" + channel.LocalPort, null).Succes);
+				BlockingCollection<MessageP2P> atB = new BlockingCollection<MessageP2P>();
+				ClientReceiver receiverB = new ClientReceiver();
+				receiverB.ProcessMessage += delegate(MessageP2P msg) { atB.Add(msg); };
+				Assert.True(server.Connect(string.Empty, receiverB, NetworkSettings.GetInstance().RemotePassword, Guid.NewGuid(), "B", null, 1f).Succes);
+				object csB;
+				do
+				{
+					Assert.True(added.TryTake(out csB, 10000), "B was not listed");
+				} while (((Belmebex.Server.ClientState)csB).NetworkAlias != "B");
+
+				client.DisconnectClientStates(new ArrayList { csB });
+				Next<MessageP2P>(atB, MessageSTCType.SERVER_SHUTDOWN);
+				object csRemoved;
+				Assert.True(removed.TryTake(out csRemoved, 10000), "B was not removed");
+				Assert.Equal("B", ((Belmebex.Server.ClientState)csRemoved).NetworkAlias);
+			}
+			finally
+			{
+				client.ClientStateAdded -= addedHandler;
+				client.ClientStateRemoved -= removedHandler;
+				client.LoadGameState(null);
+				server.Dispose();
+			}
+		}
 	
 		[Fact]
 		public void EachProgramHasOnlyItsOwnPlayersAndTakesAFreeNetworkPlayer()

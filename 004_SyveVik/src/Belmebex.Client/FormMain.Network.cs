@@ -26,7 +26,9 @@ namespace Belmebex.Client
 		{
 			ToolStripMenuItem menuNetwork = new ToolStripMenuItem("&Network");
 			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Connect...", null, delegate { ConnectToRemoteServer(); }));
+			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Reconnect", null, delegate { ReConnectToRemoteServer(); }));
 			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Disconnect", null, delegate { _client.DisconnectFromActiveServer(); }));
+			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("Disconnect selected &users", null, delegate { DisconnectSelectedUsers(); }));
 			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Start network game", null, delegate { if (_gsGui != null) _client.StartNetworkGame(_gsGui.GameStateConstant.UniqueID); }));
 			_menu.Items.Add(menuNetwork);
 
@@ -97,6 +99,24 @@ namespace Belmebex.Client
 				{
 					_client_MessageBoxInfoReceived("erroroccurred", result.ErrorResult == null ? string.Empty : result.ErrorResult.MsgUserFriendly);
 				}
+			}
+		}
+
+		private void ReConnectToRemoteServer()
+		{
+			FunctionResult result = _client.ReConnectToRemoteServer(_gsGui == null ? null : _gsGui.GameStateConstant.UniqueID);
+			if (!result.Succes)
+			{
+				_client_MessageBoxInfoReceived("erroroccurred", result.ErrorResult == null ? string.Empty : result.ErrorResult.MsgUserFriendly);
+			}
+		}
+
+		private void DisconnectSelectedUsers()
+		{
+			ArrayList clientStates = _listChatUsers.GetSelectedClientStates(true);
+			if (clientStates.Count > 0)
+			{
+				_client.DisconnectClientStates(clientStates);
 			}
 		}
 
