@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Belmebex.AI_lib;
 using Belmebex.Game;
 using Belmebex.GlobalUtil;
@@ -135,6 +136,34 @@ namespace Belmebex.Tests
 			finally
 			{
 				illegalStateChangeReceived.GetRemoveMethod(true).Invoke(manager, new object[] { report });
+				client.GameStateChangedGUI -= handler;
+				client.LoadGameState(null);
+			}
+		}
+	
+		[Fact]
+		public void TheNewGameDialogWithFogOfWarCheckedMakesAFogOfWarGameShownStarted()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			GameStateVolatile gsGui = null;
+			ManualResetEvent shown = new ManualResetEvent(false);
+			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
+			client.GameStateChangedGUI += handler;
+			try
+			{
+				using (Belmebex.Client.FormNewGame form = new Belmebex.Client.FormNewGame())
+				{
+					((CheckBox)typeof(Belmebex.Client.FormNewGame).GetField("_checkBoxFOW", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Checked = true;
+					typeof(Belmebex.Client.FormNewGame).GetMethod("buttonOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, System.EventArgs.Empty });
+					Assert.True(form.GameState.IsFOWGame);
+					client.LoadGameState(form.GameState);
+				}
+				Assert.True(shown.WaitOne(10000));
+				// the human's view of the game, started as the game is
+				Assert.True(gsGui is GameStateVolatileFOW && gsGui.Started);
+			}
+			finally
+			{
 				client.GameStateChangedGUI -= handler;
 				client.LoadGameState(null);
 			}

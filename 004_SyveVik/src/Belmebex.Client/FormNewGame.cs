@@ -23,6 +23,7 @@ namespace Belmebex.Client
 		private NumericUpDown _numericTerritories;
 		private NumericUpDown _numericContinents;
 		private NumericUpDown _numericSeed;
+		private CheckBox _checkBoxFOW;
 		private GameStateVolatile _gameState;
 
 		public FormNewGame()
@@ -64,6 +65,10 @@ namespace Belmebex.Client
 			_numericTerritories = AddNumeric("Territories", 440, 10, 120, 30);
 			_numericContinents = AddNumeric("Continents", 470, 2, 20, 6);
 			_numericSeed = AddNumeric("Seed (0 = random)", 500, 0, 99999, 0);
+			_checkBoxFOW = new CheckBox();
+			_checkBoxFOW.Text = "Fog of war";
+			_checkBoxFOW.Location = new Point(340, 440);
+			Controls.Add(_checkBoxFOW);
 
 			Button buttonOK = new Button();
 			buttonOK.Text = "OK";
@@ -125,6 +130,10 @@ namespace Belmebex.Client
 				settings.Map = Belmebex.Map.Map.CreateMap(mapSettings);
 				settings.Seed = seed;
 				settings.SetPlayerEntriesProfile(settings.CurrentPlayerEntriesProfileType, entries);
+				if (_checkBoxFOW.Checked)
+				{
+					settings.FOWSettings = new FOWSettings();
+				}
 				_gameState = new GameStateVolatile(settings);
 				_gameState.Started = !settings.IsNetworkGame;
 				if (settings.IsNetworkGame)

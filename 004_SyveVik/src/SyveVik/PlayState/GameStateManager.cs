@@ -312,6 +312,7 @@ namespace Belmebex.Client
                     }
                    
                     this._gsGui = new GameStateVolatileFOW(this._gsReal.GSSFOW[this._guiViewpointFOW]);
+                    this._gsGui.Started = true; //the views are made with the game, before it was started
                 }
                 else if(!this._gsReal.IsFOWGame)
                 {
