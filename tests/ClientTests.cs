@@ -169,6 +169,42 @@ namespace Belmebex.Tests
 			}
 		}
 	
+		private static object Call(object target, string method, params object[] args)
+		{
+			return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+		}
+
+		[Fact]
+		public void TheMainWindowSaysWhyAMoveIsRefusedAndShowsAServersMessageTranslated()
+		{
+			using (Belmebex.Client.FormMain form = new Belmebex.Client.FormMain())
+			{
+				GameStateVolatile gs = NewGame(14, PlayerType.Human, PlayerType.Human);
+				Call(form, "InitializeGameView");
+				Call(form, "_client_GameStateChangedGUI", gs);
+				int notOwned = 0;
+				while (gs.GetTerritoryState(notOwned).Player == gs.PlayerTurn.Player)
+					notOwned++;
+				Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { notOwned, 1 });
+				Assert.Equal("Select one of your territories.", ((Label)typeof(Belmebex.Client.FormMain).GetField("_labelStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text);
+
+				// the server stand-in refuses an alias in use with "{networkaliasinuse} <alias>"
+				Belmebex.GuiReusable.Forms.FormMessageBox box = Belmebex.GuiReusable.Forms.FormMessageBox.GetInstance();
+				string shown = null;
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+				timer.Interval = 300;
+				timer.Tick += delegate
+				{
+					timer.Stop();
+					shown = ((Control)typeof(Belmebex.GuiReusable.Forms.FormMessageBox).GetField("labelMessage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).Text;
+					box.Close();
+				};
+				timer.Start();
+				Call(form, "_client_MessageBoxInfoReceived", "erroroccurred", "{networkaliasinuse} root");
+				Assert.Equal("This network alias is in use already: root", shown);
+			}
+		}
+	
 		[Fact]
 		public void AMoveIsTakenBackAndForwardAndTheGameIsReplayedFromItsStart()
 		{

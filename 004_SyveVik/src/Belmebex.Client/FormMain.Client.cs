@@ -261,7 +261,8 @@ namespace Belmebex.Client
 			}
 			else
 			{
-				_labelStatus.Text = "That move is not allowed now.";
+				ErrorResult reason = ((FunctionResult)move).ErrorResult;
+				_labelStatus.Text = reason == null ? "That move is not allowed now." : UtilResource.GetInstance().GetResourceString(reason.MsgUserFriendly);
 			}
 		}
 
