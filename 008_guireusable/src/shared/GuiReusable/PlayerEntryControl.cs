@@ -312,13 +312,13 @@ namespace Belmebex.GuiReusable
 		{
 			int marginX = UtilConstants.MarginXControls;
 			this.comboBoxColor.Width = this.Width / 9;
-			this.comboBoxColor.ItemHeight += this.Height - this.comboBoxColor.Height;
+			this.comboBoxColor.ItemHeight = Math.Min(this.comboBoxColor.ItemHeight + this.Height - this.comboBoxColor.Height, this.Height);
 			this.comboBoxColor.Left = this.Right - this.comboBoxColor.Width;
 			this.comboBoxPlayerType.Width = (this.Width - marginX * 2 - this.comboBoxColor.Width) / 2;
-			this.comboBoxPlayerType.ItemHeight += this.Height - this.comboBoxPlayerType.Height;
+			this.comboBoxPlayerType.ItemHeight = Math.Min(this.comboBoxPlayerType.ItemHeight + this.Height - this.comboBoxPlayerType.Height, this.Height);
 			this.comboBoxPlayerType.Left = 0;
 			this.comboBoxPersonalityAI.Width = this.comboBoxPlayerType.Width;
-			this.comboBoxPersonalityAI.ItemHeight += this.Height - this.comboBoxPersonalityAI.Height;
+			this.comboBoxPersonalityAI.ItemHeight = Math.Min(this.comboBoxPersonalityAI.ItemHeight + this.Height - this.comboBoxPersonalityAI.Height, this.Height);
 			this.comboBoxPersonalityAI.Left = this.comboBoxPlayerType.Right + marginX;
 		}
 
