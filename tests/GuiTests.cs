@@ -373,5 +373,36 @@ namespace Belmebex.Tests
 			Assert.True(ui.Join(60000));
 			Assert.Equal(2, played);
 		}
+
+		[Fact]
+		public void ARoadClickedAfterARoadTradeInChangesAndTheTurnCanEnd()
+		{
+			GameStateVolatile gs = NewGame(2, 1);
+			for (int i = 0; i <= gs.PlayersCount; i++)
+			{
+				PlaceArmies(gs, gs.GetPlayerState(gs.PlayerTurn.Player).Territories[0]);
+				if (i < gs.PlayersCount)
+					Execute(gs, gs.Create_Move_EndTurn());
+			}
+			gs.PlayerTurn.PlayerState.Cards.AddCards(new int[] { (int)CardType.Engineer, (int)CardType.Engineer });
+			Execute(gs, gs.Create_Move_HandInCards(gs.PlayerTurn.PlayerState.GetPossibleCardCollectionsResource(ResourceType.ActivationRoad)[0]));
+			Assert.False(gs.PlayerTurn.CanEndTurn());
+
+			// the middle of a road the turn may change, clicked on the map as the main window does
+			Belmebex.Map.Roads.Road road = Array.Find(_map.Roads, r => gs.IsChangeActivationRoadAllowed(r.IndexGameState).Succes);
+			FormTemplate form = new FormTemplate();
+			form.ClientSize = _map.PixelBounds.Size;
+			GameRendererSkins renderer = new GameRendererSkins(form, false);
+			renderer.GSGui = gs;
+			Point point = _map.GECalculator.GetMiddelpuntMap(road.GES[road.GES.Count / 2]);
+			Belmebex.Map.Roads.Road clicked = renderer.GetRoads(new Point(point.X - _map.PixelBounds.X, point.Y - _map.PixelBounds.Y)).Find(r => gs.IsChangeActivationRoadAllowed(r.IndexGameState).Succes);
+			bool activated = gs.GetRoad(clicked.IndexGameState).IsActivated;
+			FastArrayList_Int32_NoBitIndex p = new FastArrayList_Int32_NoBitIndex(1, true);
+			p.Add(clicked.IndexGameState);
+			Execute(gs, (Move)gs.Create_Move(MoveType.ChangeActivationRoad, p));
+
+			Assert.NotEqual(activated, gs.GetRoad(clicked.IndexGameState).IsActivated);
+			Assert.True(gs.PlayerTurn.CanEndTurn());
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Belmebex.Game;
@@ -171,6 +172,12 @@ namespace Belmebex.Client
 			{
 				_labelStatus.Text = "Waiting for the network game to start.";
 			}
+			else if (humanOnTurn && gs.PlayerTurn.CanChangeActivationRoad())
+			{
+				int count = gs.PlayerTurn.RoadActionCountToDo;
+				string key = gs.PlayerTurn.RoadActionTypeToDo == ResourceType.ActivationRoad ? "ChangeActivationRoad" : "ChangeActivationSeaBelmebex";
+				_labelStatus.Text = player + ": " + UtilResource.GetInstance().GetResourceString(key + (count == 1 ? "_1" : "_Multiple"), count.ToString()) + ": click it on the map.";
+			}
 			else if (humanOnTurn)
 			{
 				_labelStatus.Text = player + ": " + (gs.PlayerTurn.ArmiesToAdd > 0 ? "click your territories to place " + gs.PlayerTurn.ArmiesToAdd + " armies (Shift: all)." : "click your territory, then a target to attack or move to.");
@@ -188,11 +195,19 @@ namespace Belmebex.Client
 		}
 
 		/// <summary>
-		/// A click on the map: places armies, or selects the territory to attack or move from, then the target.
+		/// A click on the map: changes the activation of a road the player handed cards in for, places armies, or
+		/// selects the territory to attack or move from, then the target.
 		/// </summary>
 		private void _mapForm_MouseClick(object sender, MouseEventArgs e)
 		{
 			GameStateVolatile gs = _gsGui;
+			if (IsHumanOnTurn(gs) && gs.PlayerTurn.CanChangeActivationRoad())
+			{
+				List<Belmebex.Map.Roads.Road> roads = _renderer.GetRoads(e.Location);
+				if (roads.Count > 0)
+					ExecuteMove(MoveType.ChangeActivationRoad, new int[] { (roads.Find(r => gs.IsChangeActivationRoadAllowed(r.IndexGameState).Succes) ?? roads[0]).IndexGameState });
+				return;
+			}
 			Belmebex.Map.Territory territory = _renderer.SelectTerritory(e.Location);
 			if (!IsHumanOnTurn(gs) || territory == null)
 			{
