@@ -26,7 +26,7 @@ namespace Belmebex.Client
 		{
 			ToolStripMenuItem menuNetwork = new ToolStripMenuItem("&Network");
 			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Connect...", null, delegate { ConnectToRemoteServer(); }));
-			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Reconnect", null, delegate { ReConnectToRemoteServer(); }));
+			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Reconnect", null, delegate { ShowConnectFailure(_client.ReConnectToRemoteServer(_gsGui == null ? null : _gsGui.GameStateConstant.UniqueID)); }));
 			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Disconnect", null, delegate { _client.DisconnectFromActiveServer(); }));
 			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("Disconnect selected &users", null, delegate { DisconnectSelectedUsers(); }));
 			menuNetwork.DropDownItems.Add(new ToolStripMenuItem("&Start network game", null, delegate { if (_gsGui != null) _client.StartNetworkGame(_gsGui.GameStateConstant.UniqueID); }));
@@ -94,17 +94,15 @@ namespace Belmebex.Client
 				networkSettings.ConnectRemoteType = ConnectRemoteType.LAN;
 				networkSettings.RemoteUrlLAN = formConnect.Address;
 				networkSettings.RemotePasswordLAN = formConnect.Password;
-				FunctionResult result = _client.ConnectToRemoteServer(formConnect.Address, _gsGui == null ? null : _gsGui.GameStateConstant.UniqueID);
-				if (!result.Succes)
-				{
-					_client_MessageBoxInfoReceived("erroroccurred", result.ErrorResult == null ? string.Empty : result.ErrorResult.MsgUserFriendly);
-				}
+				ShowConnectFailure(_client.ConnectToRemoteServer(formConnect.Address, _gsGui == null ? null : _gsGui.GameStateConstant.UniqueID));
 			}
 		}
 
-		private void ReConnectToRemoteServer()
+		/// <summary>
+		/// A failed connection (Connect..., Reconnect) in the message box.
+		/// </summary>
+		private void ShowConnectFailure(FunctionResult result)
 		{
-			FunctionResult result = _client.ReConnectToRemoteServer(_gsGui == null ? null : _gsGui.GameStateConstant.UniqueID);
 			if (!result.Succes)
 			{
 				_client_MessageBoxInfoReceived("erroroccurred", result.ErrorResult == null ? string.Empty : result.ErrorResult.MsgUserFriendly);
