@@ -205,6 +205,112 @@ namespace Belmebex.Tests
 			}
 		}
 	
+		// The game loaded into the Client; the GUI copy it shows.
+		private static GameStateVolatile Load(Belmebex.Client.Client client, GameStateVolatile game)
+		{
+			GameStateVolatile gsGui = null;
+			ManualResetEvent shown = new ManualResetEvent(false);
+			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
+			client.GameStateChangedGUI += handler;
+			client.LoadGameState(game);
+			bool loaded = shown.WaitOne(10000);
+			client.GameStateChangedGUI -= handler;
+			Assert.True(loaded);
+			return gsGui;
+		}
+
+		// A main window showing the Client's game; its events come back to this thread, as in the program.
+		private static Belmebex.Client.FormMain MainWindow(Belmebex.Client.Client client, GameStateVolatile gsGui)
+		{
+			Belmebex.Client.FormMain form = new Belmebex.Client.FormMain();
+			typeof(Belmebex.Client.FormMain).GetField("_client", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, client);
+			IntPtr handle = form.Handle;
+			Call(form, "InitializeGameView");
+			Call(form, "_client_GameStateChangedGUI", gsGui);
+			return form;
+		}
+
+		// Runs the window's events until done, 10 s at most.
+		private static void Pump(Func<bool> done)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!done() && DateTime.Now < end)
+				Application.DoEvents();
+			Application.DoEvents();
+		}
+
+		[Fact]
+		public void ACardSetSelectedWhileArmiesAreToBePlacedLeavesTheGameTakingThePlacing()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			try
+			{
+				GameStateVolatile game = NewGame(15, PlayerType.Human, PlayerType.Human);
+				game.PlayerTurn.PlayerState.Cards.AddCards(new int[] { (int)CardType.Soldier, (int)CardType.Soldier, (int)CardType.Soldier });
+				GameStateVolatile gsGui = Load(client, game);
+				using (Belmebex.Client.FormMain form = MainWindow(client, gsGui))
+				{
+					Assert.True(gsGui.PlayerTurn.ArmiesToAdd > 0);
+					int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
+					int armies = gsGui.GetTerritoryState(territory).Armies;
+
+					// the player clicks a set in the card table, then places an army
+					Belmebex.GuiReusable.TableLayoutPanelCards table = (Belmebex.GuiReusable.TableLayoutPanelCards)typeof(Belmebex.Client.FormMain).GetField("_tableCards", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+					RadioButton set = (RadioButton)table.GetControlFromPosition(0, 0);
+					set.Checked = true;
+					Assert.False(set.Checked); // refused, and to be selected again once allowed
+					Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 });
+
+					Pump(() => gsGui.GetTerritoryState(territory).Armies > armies);
+					Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
+					Assert.Equal(3, gsGui.PlayerTurn.PlayerState.Cards.CardsToInt.Length);
+				}
+			}
+			finally
+			{
+				client.LoadGameState(null);
+			}
+		}
+
+		[Fact]
+		public void ALoneSetTheCardTableSelectsAfterAMoveIsHandedInOnceAndTheGameGoesOn()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			try
+			{
+				GameStateVolatile game = NewGame(16, PlayerType.Human, PlayerType.Human);
+				for (int i = 0; i <= game.PlayersCount; i++) // each player places his armies, then the first one's turn begins
+				{
+					GuiTests.PlaceArmies(game, game.GetPlayerState(game.PlayerTurn.Player).Territories[0]);
+					if (i < game.PlayersCount)
+						game.ExecuteMove(game.Create_Move_EndTurn(), MoveDirectionType.New);
+				}
+				game.PlayerTurn.PlayerState.Cards.AddCards(new int[] { (int)CardType.Soldier, (int)CardType.Soldier }); // one set only
+				GameStateVolatile gsGui = Load(client, game);
+				int handedIn = 0;
+				gsGui.MoveExecutionEnded += delegate(Move move, MoveDirectionType md) { if (move.Type == MoveType.HandInCards && md == MoveDirectionType.New) handedIn++; };
+				using (Belmebex.Client.FormMain form = MainWindow(client, gsGui))
+				{
+					// the table selects the lone set and hands it in; taken back, the cards come back in one move that
+					// raises AddCards twice, and the table selects the set again
+					Pump(() => handedIn == 1);
+					client.GotoMove(gsGui.LastMove - 1, true, gsGui.GameStateConstant.UniqueID);
+					Pump(() => handedIn == 2);
+					int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
+					int armies = gsGui.GetTerritoryState(territory).Armies;
+					Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 });
+
+					Pump(() => gsGui.GetTerritoryState(territory).Armies > armies);
+					Assert.Equal(2, handedIn);
+					Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
+				}
+			}
+			finally
+			{
+				client.LoadGameState(null);
+			}
+		}
+	
 		[Fact]
 		public void AMoveIsTakenBackAndForwardAndTheGameIsReplayedFromItsStart()
 		{

@@ -58,7 +58,7 @@ namespace Belmebex.Tests
 		}
 
 		// The player to move puts its armies to add on its territories, the given one first.
-		private static void PlaceArmies(GameStateVolatile gs, int first)
+		internal static void PlaceArmies(GameStateVolatile gs, int first)
 		{
 			FastArrayList_Int32_ReadOnly own = gs.GetPlayerState(gs.PlayerTurn.Player).Territories;
 			for (int i = -1; i < own.Count && gs.PlayerTurn.ArmiesToAdd > 0; i++)

@@ -248,21 +248,26 @@ namespace Belmebex.Client
 
 		private void _tableCards_CardCollectionResourceSelected(CardCollectionResource cards)
 		{
-			if (IsHumanOnTurn(_gsGui))
+			//the move's parameters: the cards, then what they give; a refused set is unselected so that it can be selected
+			//again (a refill of the table would select a lone set again)
+			List<int> parameters = new List<int>(cards.CardsToInt) { cards.ResourceCount, (int)cards.ResourceType };
+			if (!ExecuteMove(MoveType.HandInCards, parameters.ToArray()))
 			{
-				_client.ExecuteMove(_gsGui.Create_Move_HandInCards(cards), MoveDirectionType.New, _gsGui.GameStateConstant.UniqueID);
+				foreach (Control control in _tableCards.Controls)
+					if (control is RadioButton)
+						((RadioButton)control).Checked = false;
 			}
 		}
 
 		/// <summary>
 		/// Creates the move the player on turn may make and sends it to the Client; says so when it is not allowed.
 		/// </summary>
-		private void ExecuteMove(MoveType type, int[] parameters)
+		private bool ExecuteMove(MoveType type, int[] parameters)
 		{
 			GameStateVolatile gs = _gsGui;
 			if (!IsHumanOnTurn(gs))
 			{
-				return;
+				return false;
 			}
 			FastArrayList_Int32_NoBitIndex p = new FastArrayList_Int32_NoBitIndex(parameters.Length, true);
 			foreach (int parameter in parameters)
@@ -279,6 +284,7 @@ namespace Belmebex.Client
 				ErrorResult reason = ((FunctionResult)move).ErrorResult;
 				_labelStatus.Text = reason == null ? "That move is not allowed now." : UtilResource.GetInstance().GetResourceString(reason.MsgUserFriendly);
 			}
+			return move is Move;
 		}
 
 		private void _client_MessageBoxInfoReceived(string title, string message)

@@ -27,6 +27,7 @@ namespace Belmebex.Client
 		private GlacialListUserControlContinentGame _listContinents;
 		private TableLayoutPanelCards _tableCards;
 		private GameStateVolatile _gameState;
+		private bool _cardsChanged;
 
 		public FormMain()
 		{
@@ -55,7 +56,7 @@ namespace Belmebex.Client
 			_tableCards.Dock = DockStyle.Fill;
 			_listContinents = new GlacialListUserControlContinentGame();
 			_listContinents.Dock = DockStyle.Top;
-			_listContinents.Height = 220;
+			_listContinents.Height = 150; //the card table below gets the rest: at the start size a whole set row or two
 			_listPlayers = new GlacialListUserControlPlayerGame();
 			_listPlayers.Dock = DockStyle.Top;
 			_listPlayers.Height = 160;
@@ -121,14 +122,14 @@ namespace Belmebex.Client
 			}
 			if (obj is PlayerTurn && modificationType == (int)PlayerTurnModificationType.Player)
 			{
-				UpdateCards();
+				_cardsChanged = true;
 			}
 			else if (obj is PlayerState && modificationType == (int)PlayerStateModificationType.AddCards)
 			{
 				PlayerState playerState = (PlayerState)obj;
 				if (playerState.Index == _gameState.PlayerTurn.Player)
 				{
-					UpdateCards();
+					_cardsChanged = true;
 				}
 				if (_gameState.LocalPlayersHuman.Contains(playerState.Index))
 				{
@@ -140,7 +141,7 @@ namespace Belmebex.Client
 			}
 			else if (obj is PlayerState && modificationType == (int)PlayerStateModificationType.RemoveCards)
 			{
-				UpdateCards();
+				_cardsChanged = true;
 			}
 		}
 
@@ -187,6 +188,13 @@ namespace Belmebex.Client
 			}
 			_renderer.PlayAnimation(null);
 			_mapForm.Invalidate();
+			//the card table is refilled once the move has ended: a lone set it selects itself is then judged on the
+			//whole move, and only once (a card received raises AddCards twice)
+			if (_cardsChanged)
+			{
+				_cardsChanged = false;
+				UpdateCards();
+			}
 			if (md == MoveDirectionType.New && move.Type == MoveType.HandInCards)
 			{
 				FormInformation.GetInstance().ShowTradeCards(this, _gameState, GameStateVolatile.CardCollectionResourceFrom(move.ParametersOriginal));
