@@ -47,20 +47,29 @@ namespace Belmebex.Tests
 			return gs;
 		}
 
-		[Fact]
-		public void ALocalGameOfComputersIsPlayedByTheAIUntilAPlayerHasWon()
+		// The game loaded into the Client; the GUI copy it shows.
+		private static GameStateVolatile Load(Belmebex.Client.Client client, GameStateVolatile game)
 		{
-			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
 			GameStateVolatile gsGui = null;
 			ManualResetEvent shown = new ManualResetEvent(false);
 			// the null state of the game a test before unloaded may still come: wait for this test's game
 			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
 			client.GameStateChangedGUI += handler;
+			client.LoadGameState(game);
+			bool loaded = shown.WaitOne(10000);
+			client.GameStateChangedGUI -= handler;
+			Assert.True(loaded);
+			return gsGui;
+		}
+
+		[Fact]
+		public void ALocalGameOfComputersIsPlayedByTheAIUntilAPlayerHasWon()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
 			try
 			{
 				GameStateVolatile game = NewGame(11, PlayerType.AI, PlayerType.AI, PlayerType.AI);
-				client.LoadGameState(game);
-				Assert.True(shown.WaitOne(10000));
+				GameStateVolatile gsGui = Load(client, game);
 				Assert.NotSame(game, gsGui);
 
 				const int MoveCap = 3000;
@@ -85,7 +94,6 @@ namespace Belmebex.Tests
 			finally
 			{
 				client.StopAI();
-				client.GameStateChangedGUI -= handler;
 				client.LoadGameState(null);
 			}
 		}
@@ -106,21 +114,16 @@ namespace Belmebex.Tests
 		public void AnIllegalStateChangeIsReportedThroughIllegalStateChangeReceived()
 		{
 			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
-			ManualResetEvent shown = new ManualResetEvent(false);
-			GameStateVolatile gsGui = null;
-			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
 			// the Client's game state manager and its internal event, as the Client subscribes to it
 			object manager = typeof(Belmebex.Client.Client).GetField("_gsManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
 			EventInfo illegalStateChangeReceived = manager.GetType().GetEvent("IllegalStateChangeReceived", BindingFlags.NonPublic | BindingFlags.Instance);
 			IllegalStateChangeRecorder recorder = new IllegalStateChangeRecorder();
 			Delegate report = Delegate.CreateDelegate(illegalStateChangeReceived.EventHandlerType, recorder, typeof(IllegalStateChangeRecorder).GetMethod("Report"));
 			illegalStateChangeReceived.GetAddMethod(true).Invoke(manager, new object[] { report });
-			client.GameStateChangedGUI += handler;
 			try
 			{
 				GameStateVolatile game = NewGame(12, PlayerType.Human, PlayerType.Human);
-				client.LoadGameState(game);
-				Assert.True(shown.WaitOne(10000));
+				GameStateVolatile gsGui = Load(client, game);
 
 				int player = gsGui.PlayerTurn.Player;
 				int notOwned = 0;
@@ -136,7 +139,6 @@ namespace Belmebex.Tests
 			finally
 			{
 				illegalStateChangeReceived.GetRemoveMethod(true).Invoke(manager, new object[] { report });
-				client.GameStateChangedGUI -= handler;
 				client.LoadGameState(null);
 			}
 		}
@@ -145,26 +147,21 @@ namespace Belmebex.Tests
 		public void TheNewGameDialogWithFogOfWarCheckedMakesAFogOfWarGameShownStarted()
 		{
 			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
-			GameStateVolatile gsGui = null;
-			ManualResetEvent shown = new ManualResetEvent(false);
-			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
-			client.GameStateChangedGUI += handler;
 			try
 			{
+				GameStateVolatile gsGui;
 				using (Belmebex.Client.FormNewGame form = new Belmebex.Client.FormNewGame())
 				{
 					((CheckBox)typeof(Belmebex.Client.FormNewGame).GetField("_checkBoxFOW", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Checked = true;
 					typeof(Belmebex.Client.FormNewGame).GetMethod("buttonOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, System.EventArgs.Empty });
 					Assert.True(form.GameState.IsFOWGame);
-					client.LoadGameState(form.GameState);
+					gsGui = Load(client, form.GameState);
 				}
-				Assert.True(shown.WaitOne(10000));
 				// the human's view of the game, started as the game is
 				Assert.True(gsGui is GameStateVolatileFOW && gsGui.Started);
 			}
 			finally
 			{
-				client.GameStateChangedGUI -= handler;
 				client.LoadGameState(null);
 			}
 		}
@@ -205,20 +202,6 @@ namespace Belmebex.Tests
 			}
 		}
 	
-		// The game loaded into the Client; the GUI copy it shows.
-		private static GameStateVolatile Load(Belmebex.Client.Client client, GameStateVolatile game)
-		{
-			GameStateVolatile gsGui = null;
-			ManualResetEvent shown = new ManualResetEvent(false);
-			Belmebex.Client.EventHandlerGameStateChangedGUI handler = delegate(GameStateVolatile gs) { if (gs != null) { gsGui = gs; shown.Set(); } };
-			client.GameStateChangedGUI += handler;
-			client.LoadGameState(game);
-			bool loaded = shown.WaitOne(10000);
-			client.GameStateChangedGUI -= handler;
-			Assert.True(loaded);
-			return gsGui;
-		}
-
 		// A main window showing the Client's game; its events come back to this thread, as in the program.
 		private static Belmebex.Client.FormMain MainWindow(Belmebex.Client.Client client, GameStateVolatile gsGui)
 		{
