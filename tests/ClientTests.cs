@@ -295,6 +295,35 @@ namespace Belmebex.Tests
 		}
 	
 		[Fact]
+		public void TakeForwardAtTheNewestMoveSendsNothingAndTheNextPlacementIsTaken()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			try
+			{
+				GameStateVolatile gsGui = Load(client, NewGame(17, PlayerType.Human, PlayerType.Human));
+				using (Belmebex.Client.FormMain form = MainWindow(client, gsGui))
+				{
+					int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
+					int armies = gsGui.GetTerritoryState(territory).Armies;
+					Call(form, "GotoMove", 1);
+					Assert.Equal("That move is not allowed now.", ((Label)typeof(Belmebex.Client.FormMain).GetField("_labelStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text);
+					Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 });
+					Pump(() => gsGui.GetTerritoryState(territory).Armies > armies);
+					Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
+
+					// and Take back move undoes it
+					Call(form, "GotoMove", -1);
+					Pump(() => gsGui.GetTerritoryState(territory).Armies == armies);
+					Assert.Equal(armies, gsGui.GetTerritoryState(territory).Armies);
+				}
+			}
+			finally
+			{
+				client.LoadGameState(null);
+			}
+		}
+
+		[Fact]
 		public void AMoveIsTakenBackAndForwardAndTheGameIsReplayedFromItsStart()
 		{
 			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();

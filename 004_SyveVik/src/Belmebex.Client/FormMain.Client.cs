@@ -102,7 +102,11 @@ namespace Belmebex.Client
 		{
 			if (_gsGui != null)
 			{
-				_client.GotoMove(_gsGui.LastMove + step, true, _gsGui.GameStateConstant.UniqueID);
+				//only to a move there is: a refused GotoMove stops a local game's state changes
+				if (_gsGui.CanExecuteMove(null, step > 0 ? MoveDirectionType.TakeForward : MoveDirectionType.TakeBack))
+					_client.GotoMove(_gsGui.LastMove + step, true, _gsGui.GameStateConstant.UniqueID);
+				else
+					_labelStatus.Text = "That move is not allowed now.";
 			}
 		}
 
