@@ -222,6 +222,17 @@ namespace Belmebex.Tests
 			Application.DoEvents();
 		}
 
+		// The human on turn places an army on his first territory through the main window, and the game takes it.
+		private static int PlaceAnArmy(Belmebex.Client.FormMain form, GameStateVolatile gsGui)
+		{
+			int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
+			int armies = gsGui.GetTerritoryState(territory).Armies;
+			Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 });
+			Pump(() => gsGui.GetTerritoryState(territory).Armies > armies);
+			Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
+			return territory;
+		}
+
 		[Fact]
 		public void ACardSetSelectedWhileArmiesAreToBePlacedLeavesTheGameTakingThePlacing()
 		{
@@ -234,18 +245,13 @@ namespace Belmebex.Tests
 				using (Belmebex.Client.FormMain form = MainWindow(client, gsGui))
 				{
 					Assert.True(gsGui.PlayerTurn.ArmiesToAdd > 0);
-					int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
-					int armies = gsGui.GetTerritoryState(territory).Armies;
 
 					// the player clicks a set in the card table, then places an army
 					Belmebex.GuiReusable.TableLayoutPanelCards table = (Belmebex.GuiReusable.TableLayoutPanelCards)typeof(Belmebex.Client.FormMain).GetField("_tableCards", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 					RadioButton set = (RadioButton)table.GetControlFromPosition(0, 0);
 					set.Checked = true;
 					Assert.False(set.Checked); // refused, and to be selected again once allowed
-					Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 });
-
-					Pump(() => gsGui.GetTerritoryState(territory).Armies > armies);
-					Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
+					PlaceAnArmy(form, gsGui);
 					Assert.Equal(3, gsGui.PlayerTurn.PlayerState.Cards.CardsToInt.Length);
 				}
 			}
@@ -279,13 +285,8 @@ namespace Belmebex.Tests
 					Pump(() => handedIn == 1);
 					client.GotoMove(gsGui.LastMove - 1, true, gsGui.GameStateConstant.UniqueID);
 					Pump(() => handedIn == 2);
-					int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
-					int armies = gsGui.GetTerritoryState(territory).Armies;
-					Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 });
-
-					Pump(() => gsGui.GetTerritoryState(territory).Armies > armies);
+					PlaceAnArmy(form, gsGui);
 					Assert.Equal(2, handedIn);
-					Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
 				}
 			}
 			finally
@@ -303,13 +304,10 @@ namespace Belmebex.Tests
 				GameStateVolatile gsGui = Load(client, NewGame(17, PlayerType.Human, PlayerType.Human));
 				using (Belmebex.Client.FormMain form = MainWindow(client, gsGui))
 				{
-					int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
-					int armies = gsGui.GetTerritoryState(territory).Armies;
 					Call(form, "GotoMove", 1);
 					Assert.Equal("That move is not allowed now.", ((Label)typeof(Belmebex.Client.FormMain).GetField("_labelStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text);
-					Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 });
-					Pump(() => gsGui.GetTerritoryState(territory).Armies > armies);
-					Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
+					int territory = PlaceAnArmy(form, gsGui);
+					int armies = gsGui.GetTerritoryState(territory).Armies - 1;
 
 					// and Take back move undoes it
 					Call(form, "GotoMove", -1);
