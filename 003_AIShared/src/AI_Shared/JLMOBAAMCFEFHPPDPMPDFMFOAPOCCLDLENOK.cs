@@ -286,7 +286,7 @@ namespace AI_Shared {
                     if (Cont_Cont_MinDist[j, i] > lowest)
                         {
                         lowest = Cont_Cont_MinDist[j, i];
-                        this.Cont_MinCostToEnter[i] = j;
+                        this.Cont_MinCostToEnter[i] = lowest;
                         }
                     }
                 }
