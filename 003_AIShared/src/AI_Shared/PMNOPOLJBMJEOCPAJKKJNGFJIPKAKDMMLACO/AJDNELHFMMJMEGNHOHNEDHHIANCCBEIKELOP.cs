@@ -162,6 +162,9 @@ namespace PMNOPOLJBMJEOCPAJKKJNGFJIPKAKDMMLACO {
             int armiesToAdd = this._gameState.PlayerTurn.ArmiesToAdd;
             this._territoriesToReinforce.Clear();
             this._territoriesWork.Clear();
+            if (this.FMBALKMMGCCPNIFILBJAPBINGFHLLECDPONO[this.MBNLCANHBDBAOOCFGBIPCOMDLLDJACBLMBPH] == Int32.MinValue) {
+                return;
+            }
             FastArrayList_Int32_ReadOnly territoriesInOurPlayer = this.KGOECEJDCOCDBEJNNPFHPMGNBADPKEBEHAEK[this.MBNLCANHBDBAOOCFGBIPCOMDLLDJACBLMBPH].Territories;
             int[] territoriesArray = territoriesInOurPlayer.Array;
             int territoriesCount = territoriesInOurPlayer.Count;
