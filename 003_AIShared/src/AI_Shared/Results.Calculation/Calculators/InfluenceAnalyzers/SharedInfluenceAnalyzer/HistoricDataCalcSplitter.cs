@@ -41,7 +41,7 @@ namespace Belmebex.AI_Shared.Results.Calculators.InfluenceAnalyzers.Single
                 }
                 if (p_move.PreviousMove == null)
                     p_move = null;
-                else p_move = p_move.PreviousMove.NextMove;
+                else p_move = p_move.PreviousMove;
             }
         }
         internal void Init(int MAXPLAYERS_, int MAXSQUARES_)
