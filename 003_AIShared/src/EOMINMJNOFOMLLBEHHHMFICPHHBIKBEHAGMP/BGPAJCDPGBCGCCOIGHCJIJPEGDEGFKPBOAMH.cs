@@ -1147,7 +1147,8 @@ namespace EOMINMJNOFOMLLBEHHHMFICPHHBIKBEHAGMP
             }
 
             float BF = 0;
-            BF = P / Q * CO;
+            if (Q > float.Epsilon)
+              BF = P / Q * CO;
             if (BE > float.Epsilon)
             {
               BF += CO2;
@@ -1174,7 +1175,7 @@ namespace EOMINMJNOFOMLLBEHHHMFICPHHBIKBEHAGMP
         for (int Ca = 0; Ca < playerCount; Ca++)
           Cd += BF[Ca, Ce];
         for (int Cf = 0; Cf < playerCount; Cf++)
-          resultContinentScoreNormalized[Cf, Ce] = BF[Cf, Ce] / Cd;
+          resultContinentScoreNormalized[Cf, Ce] = Cd != 0 ? BF[Cf, Ce] / Cd : 0;
       }
 
       return (resultContinentScoreNormalized);
