@@ -107,7 +107,7 @@ namespace MMNGAIIMIDMIGOGNCMMCIJJGPKDNJDPOEPHG
                         int value3 = atom[3];
                         int value4 = atom[4];
                         int value5 = atom[5];
-                        OnPositionAtom(value1, value2, value3, value4, value5, Belmebex.Game.MoveDirectionType.Forward);
+                        OnPositionAtom(value1, value2, value3, value4, value5, Belmebex.Game.MoveDirectionType.Backward);
                     }
                     else if (atomType == Belmebex.Game.MoveAtomType.BlockForward)
                     {
@@ -121,7 +121,7 @@ namespace MMNGAIIMIDMIGOGNCMMCIJJGPKDNJDPOEPHG
                         int territoryValue2 = atom[2];
                         int territoryValue3 = atom[3];
                         int territoryValue4 = atom[4];
-                        OnTerritoryAtom(territoryValue1, territoryValue2, territoryValue3, territoryValue4, Belmebex.Game.MoveDirectionType.Forward);
+                        OnTerritoryAtom(territoryValue1, territoryValue2, territoryValue3, territoryValue4, Belmebex.Game.MoveDirectionType.Backward);
                     }
                 }
             }
