@@ -172,6 +172,18 @@ namespace Belmebex.Tests
 		}
 
 		[Fact]
+		public void AServerStateCallThatFailsLeavesTheLockFreeForTheNextConnect()
+		{
+			Belmebex.Client.Client client = Belmebex.Client.Client.GetInstance();
+			MethodInvocation failing = new MethodInvocation();
+			failing.MethodName = "NoSuchMethod";
+			failing.ParamValues = new object[0];
+			Assert.ThrowsAny<Exception>(() => Call(client, "_queueServerState_ProcessMessage", failing));
+			ReaderWriterLock lockServerState = (ReaderWriterLock)typeof(Belmebex.Client.Client).GetField("_lockServerState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
+			Assert.False(lockServerState.IsReaderLockHeld);
+		}
+
+		[Fact]
 		public void TheMainWindowSaysWhyAMoveIsRefusedAndShowsAServersMessageTranslated()
 		{
 			using (Belmebex.Client.FormMain form = new Belmebex.Client.FormMain())

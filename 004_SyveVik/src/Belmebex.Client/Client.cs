@@ -952,9 +952,15 @@ namespace Belmebex.Client
       private void _queueServerState_ProcessMessage(object obj)
       {
          _lockServerState.AcquireReaderLock(Timeout.Infinite);
-         MethodInvocation mi = (MethodInvocation)obj;
-         UtilThreading.InvokeMemberSync(this, mi);
-         _lockServerState.ReleaseReaderLock();
+         try
+         {
+            MethodInvocation mi = (MethodInvocation)obj;
+            UtilThreading.InvokeMemberSync(this, mi);
+         }
+         finally
+         {
+            _lockServerState.ReleaseReaderLock();
+         }
       }
 
       private void _clientReceiver_ProcessMessage(MessageP2P msg)
