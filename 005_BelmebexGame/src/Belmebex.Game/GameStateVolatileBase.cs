@@ -1188,8 +1188,8 @@ namespace Belmebex.Game
 					ModifyPlayerTurn_Package((Int32) PlayerTurnModificationType.RoadActionTypeToDo, (Int32) _playerTurn.RoadActionTypeToDo, false);
 					break;
 				case ResourceType.ArmiesToAdd:
-					ModifyPlayerTurn_Package((Int32) PlayerTurnModificationType.ArmiesToAdd, addNewValue.ResourceCount, true);
-					ModifyPlayerTurn_Package((Int32) PlayerTurnModificationType.ArmiesToAdd, 0, false);
+					ModifyPlayerTurn_Package((Int32) PlayerTurnModificationType.ArmiesToAdd, addNewValue.ResourceCount + _playerTurn.ArmiesToAdd, true);
+					ModifyPlayerTurn_Package((Int32) PlayerTurnModificationType.ArmiesToAdd, _playerTurn.ArmiesToAdd, false);
 
 					ModifyPlayerTurn_Package((Int32) PlayerTurnModificationType.RoadActionTypeToDo, 0, true); // reset SL/RA action
 					ModifyPlayerTurn_Package((Int32) PlayerTurnModificationType.RoadActionTypeToDo, (Int32) _playerTurn.RoadActionTypeToDo, false);
