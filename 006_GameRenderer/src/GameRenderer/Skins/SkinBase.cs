@@ -91,11 +91,13 @@ namespace Belmebex.GameRenderer.Skins
 		//****************************************************************************************
 		internal GraphicsPath GetGraphicsPath(int digitCount)
 		{
+			if (digitCount >= _digitCount_ArmyIndicator_GP.Length) digitCount = _digitCount_ArmyIndicator_GP.Length - 1;
 			return _digitCount_ArmyIndicator_GP[digitCount];
 		}
 		//****************************************************************************************
 		internal void GetDrawingMaterial(int player, int digitCount, bool semiTransparent, out GraphicsPath gp, out PathGradientBrush brush, out Pen pen, out Font font, out Brush brushText, out StringFormat stringFormat)
 		{
+			if (digitCount >= _digitCount_ArmyIndicator_GP.Length) digitCount = _digitCount_ArmyIndicator_GP.Length - 1;
 			gp = _digitCount_ArmyIndicator_GP[digitCount];
 			if (semiTransparent)
 				brush = _player_DigitCount_ArmyIndicator_Brush_SemiTransparent[player, digitCount];
@@ -122,6 +124,7 @@ namespace Belmebex.GameRenderer.Skins
 			TerritoryState territoryState = _gsGui.GetTerritoryState(terr);
 			int digitCount = territoryState.Armies.ToString().Length;//Don't cache this, territoryState.Armies might change
 			if (digitCount == 0) return Rectangle.Empty;
+			if (digitCount >= _digitCount_ArmyIndicator_GP.Length) digitCount = _digitCount_ArmyIndicator_GP.Length - 1;
 			Territory territory = _gsGui.GameStateConstant.Map.Territories[terr];
 			GraphicsPath gp = _digitCount_ArmyIndicator_GP[digitCount];//Do not dispose
 
