@@ -127,6 +127,9 @@ namespace Belmebex.GlobalUtil
         public SlopeEquation Clone()
         {
             SlopeEquation newSE = new SlopeEquation(_start,_end);
+            newSE._slope = _slope;
+            newSE._angle = _angle;
+            newSE._constant = _constant;
             return newSE;
         }
         public void RotateAndMakeInfinite(int degreesRotation, Point newStart)
