@@ -23,7 +23,7 @@ namespace Belmebex.GlobalUtil
 	
 		public static string MakeValidFileName(string fileName)
 		{
-			char [] invalidPathChars = Path.InvalidPathChars;
+			char [] invalidPathChars = Path.GetInvalidFileNameChars();
 			foreach (char invalidPathChar in invalidPathChars)
 			{
 				fileName = fileName.Replace(invalidPathChar, ' ');
