@@ -73,7 +73,7 @@ namespace Belmebex.GlobalUtil
 			FieldInfo []fields = type.GetFields(BindingFlags.Instance| BindingFlags.Public | BindingFlags.NonPublic);
 			foreach (FieldInfo field in fields)
 			{
-				if (!field.FieldType.BaseType.Equals(typeof(System.MulticastDelegate)))
+				if (!typeof(System.MulticastDelegate).Equals(field.FieldType.BaseType))
 				{
 					field.SetValue(objTo, field.GetValue(objFrom));
 				}
