@@ -108,7 +108,12 @@ namespace Belmebex.GlobalUtil
             _maxY = fa.MaxY;
             if(_maxX > 0 && _maxY > 0)
             {
-                _bitIndex = (ulong[])fa.BitIndex.Clone();
+                _bitIndex = new ulong[fa.BitIndex.Length];
+                for(int i=0; i<_count; i++)
+                {
+                    int indexWritten = (_maxX+1)*_array[i].Y + _array[i].X;
+                    _bitIndex[(int)(indexWritten / 64.0f)] |= _lookupPow2[indexWritten % 64];
+                }
             }
             _preserveOrder = fa.PreserveOrder;
 		}
