@@ -90,7 +90,7 @@ namespace Belmebex.GlobalUtil
             }
             catch(Exception ex)
             {
-                Exception exNew = new Exception("InvokeEvent_MT_NonGuiFirst error, mDel = " + mDel.ToString() + ", Target object = " + del.Target.ToString() + ", Target method = " + del.Method.ToString(), ex);
+                Exception exNew = new Exception("InvokeEvent_MT_NonGuiFirst error, mDel = " + mDel.ToString() + ", Target object = " + del.Target + ", Target method = " + del.Method.ToString(), ex);
                 throw exNew;
             }
         }
@@ -133,7 +133,7 @@ namespace Belmebex.GlobalUtil
             }
             catch(Exception ex)
             {
-                Exception exNew = new Exception("InvokeEvent_MT_NonGuiFirst error, mDel = " + mDel.ToString() + ", Target object = " + del.Target.ToString() + ", Target method = " + del.Method.ToString(), ex);
+                Exception exNew = new Exception("InvokeEvent_MT_NonGuiFirst error, mDel = " + mDel.ToString() + ", Target object = " + del.Target + ", Target method = " + del.Method.ToString(), ex);
                 throw exNew;
             }
         }
