@@ -36,6 +36,9 @@ namespace Belmebex.Tests
 
 			Assert.Equal(new Point(5, 5), UtilGraphics.CalcSlopeEquationsIntersection(rising, falling));
 			Assert.Equal(UtilConstants.EmptyPoint, UtilGraphics.CalcSlopeEquationsIntersection(rising, parallel));
+			Assert.Equal(UtilConstants.EmptyPoint, UtilGraphics.CalcSlopeEquationsIntersection(parallel, new SlopeEquation(new Point(0, -5), new Point(20, 15))));
+			// two pieces of one vertical line, drawn in opposite directions, meet where they overlap
+			Assert.Equal(new Point(5, 10), UtilGraphics.CalcSlopeEquationsIntersection(new SlopeEquation(new Point(5, 0), new Point(5, 10)), new SlopeEquation(new Point(5, 20), new Point(5, 8))));
 		}
 
 		[Fact]

@@ -152,7 +152,7 @@ namespace Belmebex.GlobalUtil
 			{
 				for(int y=0;y<heightImage;y++)
 				{
-					if(image.GetPixel(x,y)==colorOld)
+					if(image.GetPixel(x,y).ToArgb()==colorOld.ToArgb())
 						image.SetPixel(x,y,colorNew);
 				}
 			}
@@ -641,7 +641,7 @@ namespace Belmebex.GlobalUtil
 			if(Math.Abs(se1.Slope-se2.Slope)<double.Epsilon
 				||double.IsInfinity(se1.Slope)&&double.IsInfinity(se2.Slope))
 			{
-				if(Math.Abs(se1.Constant)!=Math.Abs(se2.Constant))
+				if(double.IsInfinity(se1.Slope)&&double.IsInfinity(se2.Slope)?se1.Start.X!=se2.Start.X:se1.Constant!=se2.Constant)
 					return UtilConstants.EmptyPoint;
 
 				//Het kan zijn dat beide de zelfde formules/vlakken zijn: dan moet er iets anders gelden
