@@ -174,6 +174,14 @@ namespace Belmebex.GlobalUtil {
       }
 
       for (int i = 0; i < _count; i++) {
+        if (_array[i].Index > _maxIndex) {
+          ulong[] newBitIndex = new ulong[(int) Math.Ceiling(((_array[i].Index + 1) / 64.0))];
+
+          System.Array.Copy(_bitIndex, 0, newBitIndex, 0, _bitIndex.Length);
+          _bitIndex = newBitIndex;
+          _maxIndex = _bitIndex.Length * 64 - 1;
+        }
+
         _bitIndex[(int) (_array[i].Index / 64.0)] |= _lookupPow2[_array[i].Index % 64];
       }
     }
