@@ -118,7 +118,8 @@ namespace Belmebex.GlobalUtil {
         return;
       }
 
-      FieldInfo[] fields = type.GetFields(
+      for (Type t = type; t != null; t = t.BaseType) {
+      FieldInfo[] fields = t.GetFields(
         BindingFlags.DeclaredOnly | 
         BindingFlags.Public | 
         BindingFlags.NonPublic | 
@@ -131,6 +132,7 @@ namespace Belmebex.GlobalUtil {
             FindInGraph(field.GetValue(obj), dict, typeToFind);
           }
         }
+      }
       }
     }
 
