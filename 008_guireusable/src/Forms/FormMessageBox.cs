@@ -467,6 +467,17 @@ namespace Belmebex.GuiReusable.Forms
 			}
 			else if(e.KeyCode == Keys.Return)
 			{	
+				if(this._value == "")
+				{
+					for(int i=0; i<_buttons.Length; i++)
+					{
+						if(_buttons[i].TabIndex == 0 && _buttons[i] != this.buttonView && _buttons[i] != this.buttonHide)
+						{
+							_buttons[i].PerformClick();
+						}
+					}
+				}
+				
 				DialogResult = DialogResult.OK;
 			}
 						
