@@ -254,7 +254,7 @@ namespace Belmebex.GuiReusable {
 						case PlayerStateModificationType.FOWStatusDisplay :
 							PlayerStateFOW playerStateFOW = (PlayerStateFOW) obj;
 
-							if (playerStateFOW.FOWStatusDisplay == FOWStatusType.CurrentlyExplored) {
+							if (playerStateFOW.FOWStatusDisplay == FOWStatusType.CurrentlyExplored && !_psAdded[playerStateFOW.Index]) {
 								AddPlayerState(playerStateFOW);
 								GlacialList.SortItems(_comparer, SortDirections.Unsorted);
 							}
