@@ -192,7 +192,7 @@ namespace Belmebex.GuiReusable
                         break;
                     case Belmebex.Game.ContinentStateModificationType.FOWStatusDisplay:
                         Belmebex.Game.ContinentStateFOW csFOW = (Belmebex.Game.ContinentStateFOW)obj;
-                        if (csFOW.FOWStatusDisplay == Belmebex.Game.FOWStatusType.CurrentlyExplored)
+                        if (csFOW.FOWStatusDisplay == Belmebex.Game.FOWStatusType.CurrentlyExplored && !_csAdded[csFOW.Index])
                         {
                             AddContinentState(csFOW);
                             GlacialList.SortItems(_comparer, GlacialComponents.Controls.SortDirections.Ascending);
