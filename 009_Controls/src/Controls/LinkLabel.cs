@@ -44,7 +44,7 @@ namespace Belmebex.GuiTemplates.Controls
                             shiftLeft -= 3;
 
                             s = s.Substring(0, linkPosAry[0])
-                                      + s.Substring(linkPosAry[0], linkPosAry[2] - linkPosAry[0] + 1).Replace(sLinkTarget, "")
+                                      + s.Substring(linkPosAry[0], linkPosAry[1] - linkPosAry[0] + 1) + linkIndicator
                                       + s.Substring(linkPosAry[2] + 1, s.Length - (linkPosAry[2] + 1));
                         }
                     }
