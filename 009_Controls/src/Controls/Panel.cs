@@ -722,8 +722,8 @@ namespace Belmebex.GuiTemplates.Controls
 			_pbVerticaal.Visible = false;
 
 			DeselectAllCorners();
-			// just to change the cursor  
-			base.OnMouseMove (e);
+			// raise the mouse up event
+			base.OnMouseUp (e);
 		}
 		#endregion
 
@@ -744,7 +744,8 @@ namespace Belmebex.GuiTemplates.Controls
 				Parent.Controls.Add(_pbHorizontaal);
 				_pbHorizontaal.BringToFront();
 
-				((Form)Parent).Deactivate	+=new EventHandler(Parent_Deactivate);
+				Form parentForm = FindForm();
+				if (parentForm != null) parentForm.Deactivate	+=new EventHandler(Parent_Deactivate);
 				Parent.KeyUp				+=new KeyEventHandler(Parent_KeyUp);
 			}
 			
