@@ -350,8 +350,10 @@ namespace Belmebex.Map
 			{
 				if (this.IsClosed)
 				{
-					result.AddRange(this.GetLijnstukken(start, this.PointsManual.Count - 1));
-					result.AddRange(this.GetLijnstukken(0, to));
+					if (start < this.PointsManual.Count - 1)
+						result.AddRange(this.GetLijnstukken(start, this.PointsManual.Count - 1));
+					if (to > 0)
+						result.AddRange(this.GetLijnstukken(0, to));
 				}
 				else
 				{
