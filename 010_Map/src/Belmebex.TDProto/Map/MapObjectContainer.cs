@@ -825,7 +825,7 @@ namespace Belmebex.Map
                 Dictionary<int, MapObject> mosTarget = target[type];
                 foreach(MapObject mo in mos.Values)
                 {
-                    mosTarget.Add(mo.Index, mo);
+                    mosTarget[mo.Index] = mo;
                 }
             }
         }
