@@ -354,7 +354,7 @@ namespace Belmebex.Map
                         if (r != null) { roadCreated = true; break; } // continue outer loop
                     }
                 }
-                if (!roadCreated && !distantTerrsAllowed) { distantTerrsAllowed = true; }
+                if (!roadCreated) { if (distantTerrsAllowed) { break; } distantTerrsAllowed = true; }
                 ht.Clear(); CreateNetworkedTerr(ht, list[0]);
             }
         }
