@@ -71,14 +71,18 @@ namespace Belmebex.Map.MapCreation {
 	                    bestDistance = distance;
 	                    if (EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.IsHarbor(source)) {
 	                        fromHarbor = source;
+	                        fromCoast = UtilConstants.EmptyPoint;
 	                    } else {
 	                        fromCoast = source;
+	                        fromHarbor = UtilConstants.EmptyPoint;
 	                    }
 
 	                    if (EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF.IsHarbor(target)) {
 	                        toHarbor = target;
+	                        toCoast = UtilConstants.EmptyPoint;
 	                    } else {
 	                        toCoast = target;
+	                        toHarbor = UtilConstants.EmptyPoint;
 	                    }
 	                }
 	            }
