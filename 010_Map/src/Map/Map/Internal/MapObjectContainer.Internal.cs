@@ -358,7 +358,20 @@ namespace Belmebex.Map.MapCreation
                     if(!found)
                     {
                         source = PickAdjustmentSource(curve, true);
-                        source.GetShapes(DIFGPOPFMIBMPMBICKPJIMMGKNDFBBDGBNMD.Next(0, source.DJCDGBDGECFIMHHKNKBEOAFFKBCOAGNNEJJD()), segments[index].AALODOFFMCHICDBHDKDBAFJDGDFOPIAMEIEH(), lastFree - index, segments[segments.Length - 1].AALODOFFMCHICDBHDKDBAFJDGDFOPIAMEIEH() ? segments.Length - 1 - index : int.MinValue, out firstShape, out lastShape, out shapeSource, out closedShapes);
+                        found = source.GetShapes(DIFGPOPFMIBMPMBICKPJIMMGKNDFBBDGBNMD.Next(0, source.DJCDGBDGECFIMHHKNKBEOAFFKBCOAGNNEJJD()), segments[index].AALODOFFMCHICDBHDKDBAFJDGDFOPIAMEIEH(), lastFree - index, segments[segments.Length - 1].AALODOFFMCHICDBHDKDBAFJDGDFOPIAMEIEH() ? segments.Length - 1 - index : int.MinValue, out firstShape, out lastShape, out shapeSource, out closedShapes);
+                    }
+
+                    if(!found)
+                    {
+                        for(; index <= lastFree; index++)
+                        {
+                            if(result.Count == 0 || result[result.Count - 1] != segments[index].FJHPIFDAAJDIBAFKHKCFHBEHPLEGHDMPCDOD)
+                                result.Add(segments[index].FJHPIFDAAJDIBAFKHKCFHBEHPLEGHDMPCDOD);
+
+                            result.Add(segments[index].GOEDNEMANGLHLIBBDEFHNAOGEIFNEMFGJNDI);
+                        }
+
+                        continue;
                     }
 
                     int shapePointIndex = shapeSource.JNNNCMOAIAKFBFIOFMHNBKDAMKOJIOKAIPHB()[firstShape];
