@@ -22,7 +22,7 @@ namespace Belmebex.Map.MapStructures.OCS
             }
             else
             {
-                if (_countEntrance_LSS[index1] != 1)
+                if (_countEntrance_LSS[index1] != 0)
                 {
                     return false;
                 }
@@ -37,7 +37,7 @@ namespace Belmebex.Map.MapStructures.OCS
             }
             else
             {
-                if (_countEntrance_LSS[index2] != 1)
+                if (_countEntrance_LSS[index2] != 0)
                 {
                     return false;
                 }
