@@ -335,6 +335,7 @@ namespace Belmebex.Map.Roads
 
                         case Adjustment_Source_Dynamic.SubGroupType.VeryBusy:
                             {
+                                minvalue = (int)Math.Round(3 * factor);
                                 maxvalue = (int)Math.Round(3 * factor);
                             }
                             break;
