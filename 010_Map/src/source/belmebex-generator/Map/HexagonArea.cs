@@ -456,7 +456,7 @@ namespace Belmebex.Map
             if (ipString > 0)
             {
               var pMidden = UtilGraphics.GetPointBetweenPoints(pointsDisplayArray[ipString - 1], pointsDisplayArray[ipString]);
-              var pBits = UtilGraphics.TranslatePoint(pMidden, this.PTranslation_CopyToOrig);
+              var pBits = UtilGraphics.TranslatePoint(UtilGraphics.TranslatePoint(pMidden, this.PTranslation_CopyToOrig), this.PTranslation_MapToBits);
               if (this.PBitsCopyRect.Contains(pBits))
               {
                 this.PBitsList.Add(pBits);
@@ -467,7 +467,7 @@ namespace Belmebex.Map
                 }
               }
             }
-            var p = UtilGraphics.TranslatePoint(pointsDisplayArray[ipString], this.PTranslation_CopyToOrig);
+            var p = UtilGraphics.TranslatePoint(UtilGraphics.TranslatePoint(pointsDisplayArray[ipString], this.PTranslation_CopyToOrig), this.PTranslation_MapToBits);
             if (this.PBitsCopyRect.Contains(p))
             {
               this.PBitsList.Add(p);
