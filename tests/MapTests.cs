@@ -153,7 +153,8 @@ namespace Belmebex.Tests
 			settings.CountContinents = 6;
 			settings.SeedInput = 7;
 			Map map = Map.CreateMap(settings);
-			Hashtable fow = new MapBuilderFOW().BuildFOWInfo(map);
+			MapBuilderFOW builder = new MapBuilderFOW();
+			Hashtable fow = builder.BuildFOWInfo(map);
 
 			Assert.NotEmpty(fow);
 			int inland = 0;
@@ -183,6 +184,9 @@ namespace Belmebex.Tests
 			map.UpdateFOW(fow);
 			Assert.True(map.UpdateFOWCompleted);
 			Assert.Null(new MapBuilderFOW().BuildFOWInfo(map));
+			// on a map that wraps, a line from the left edge to the right edge is split at the edges, between the two rows
+			Point[] split = (Point[])typeof(MapBuilderFOW).GetMethod("SplitWrappedLine", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(builder, new object[] { new Point(0, 3), new Point(map.GridGrootte.X - 1, 5) });
+			Assert.All(split, p => Assert.InRange(p.Y, 3, 5));
 		}
 	}
 }

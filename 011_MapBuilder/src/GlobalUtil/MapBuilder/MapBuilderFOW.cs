@@ -109,7 +109,7 @@ namespace Belmebex.MapBuilder
             Point[] pointArray = new Point[4];
             Point point = (a.X < b.X) ? a : b;
             Point point2 = (a.X >= b.X) ? a : b;
-            float num = ((float) point.X) / ((float) (point.X + ((this._map.GridGrootte.X - 1) - point2.X)));
+            float num = ((point.X + ((this._map.GridGrootte.X - 1) - point2.X)) == 0) ? 0.5f : (((float) point.X) / ((float) (point.X + ((this._map.GridGrootte.X - 1) - point2.X))));
             float num2 = 1f - num;
             if (a == point)
             {
