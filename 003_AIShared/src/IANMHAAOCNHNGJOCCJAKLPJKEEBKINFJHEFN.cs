@@ -7,7 +7,6 @@ namespace PKEMGMPHDJNCBDOBMOGJAPLKEAKPKDLHAIHC
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public IANMHAAOCNHNGJOCCJAKLPJKEEBKINFJHEFN()
 		{
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -75,7 +75,6 @@ namespace Belmebex.Map.MapCreation {
 			Map map, int seed, float islandFactor,
 			float landFactor, float shapeFactor, float spreadFactor, int territoryCount, int continentCount
 			) {
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 			_stepWeights = new[] {10, 30, 10};
 			_cache = Cache.GetInstance();
 			_previousIndex = int.MinValue;

@@ -18,13 +18,11 @@ namespace TerritoryEvaluation
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		static TerritoryNode()
 		{
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal TerritoryNode()
 		{
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 			Territories = new FastArrayList_Int32(false);
 			BarrierTerritories = new FastArrayList_Int32(false);
 		}

@@ -7,7 +7,6 @@ namespace TerritoryEvaluation
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TerritoryNodeComparer()
 		{
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -26,7 +26,6 @@ namespace AttackInfluence
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal AttackInfluenceCalculator(Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType minType)
         {
-            CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
             comparer = new AI_Shared.InfluenceIndexComparer();
             armiesLookup = new ArmiesLookup();
             countMinType = minType;
@@ -39,7 +38,6 @@ namespace AttackInfluence
         internal AttackInfluenceCalculator(Belmebex.AI_Shared.Influence.Calculators.Attack.InfluenceCountMinType minType, bool withVerification)
             : this(minType)
         {
-            CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 
             if (withVerification)
                 verificationCalculator = new AttackInfluenceCalculator(minType, false);

@@ -24,7 +24,6 @@ namespace MMNGAIIMIDMIGOGNCMMCIJJGPKDNJDPOEPHG
         internal abstract void OnTerritoryAtom(int value1, int value2, int value3, int value4, Belmebex.Game.MoveDirectionType direction);
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal BotBase(OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE.JENCKJEGFHGBLGLBFMFGPLMABMKCGBBFIGHP botHelper) {
-            CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
             primaryMetrics = new System.Collections.Generic.List<CMLHIMDDGOMIOKLGFCMHNFCPNIKLADGPOHAM>();
             secondaryMetrics = new System.Collections.Generic.List<CMLHIMDDGOMIOKLGFCMHNFCPNIKLADGPOHAM>();
             helper = botHelper;

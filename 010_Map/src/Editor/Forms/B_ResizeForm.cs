@@ -197,7 +197,6 @@ namespace Belmebex.Map.MapCreation
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ClosedCurveIndexComparer()
 		{
-			EPIJIOIJBLAPBOJPBMHIAAPEIOEFABCLDJEK.LEILFLGJHMIKHJHKJGNPONIEKHDMPALOLGAP.DBLJKJJCBDPJANEPEFIPBOCCGGDPMBCNNJAF();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -212,7 +211,6 @@ namespace Belmebex.Map.MapCreation
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal TerritoryNeighborComparer()
 		{
-			EPIJIOIJBLAPBOJPBMHIAAPEIOEFABCLDJEK.LEILFLGJHMIKHJHKJGNPONIEKHDMPALOLGAP.DBLJKJJCBDPJANEPEFIPBOCCGGDPMBCNNJAF();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -244,7 +242,6 @@ namespace Belmebex.Map.MapCreation
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ClosedCurveNeighborRatioComparer()
 		{
-			EPIJIOIJBLAPBOJPBMHIAAPEIOEFABCLDJEK.LEILFLGJHMIKHJHKJGNPONIEKHDMPALOLGAP.DBLJKJJCBDPJANEPEFIPBOCCGGDPMBCNNJAF();
 
 			neighborRatios = new Dictionary<ClosedCurve, float>();
 
@@ -302,7 +299,6 @@ namespace Belmebex.Map.MapCreation
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public GridElementComparer()
 		{
-			EPIJIOIJBLAPBOJPBMHIAAPEIOEFABCLDJEK.LEILFLGJHMIKHJHKJGNPONIEKHDMPALOLGAP.DBLJKJJCBDPJANEPEFIPBOCCGGDPMBCNNJAF();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

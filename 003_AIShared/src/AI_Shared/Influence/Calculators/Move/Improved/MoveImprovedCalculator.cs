@@ -30,14 +30,12 @@ namespace Belmebex.AI_Shared.Influence.Calculators.Move
 		#region Constructors
 			internal MoveImprovedCalculator()
 			{
-				CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 				distanceComparer = new InfluenceDistanceComparer();
 				processedTerritories = new FastArrayList_Int32(100, 63, false);
 				borderTerritories = new FastArrayList_Int32(100, 63, false);
 			}
 			internal MoveImprovedCalculator(bool isNormal) : this()
 			{
-				CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 				if(isNormal)
 					verificationCalculator = new MoveImprovedCalculator(false);
 			}

@@ -11,7 +11,6 @@ namespace KKCECEKAFLBKJMHCONCDPDCGAOHEIIPBFEFG {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal DynamicSourceCache(Map map) {
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 			_map = map;
 			_sources = new Adjustment_Source_Dynamic[Enum.GetValues(typeof(Adjustment_Source_Dynamic.MainGroupType)).Length, Enum.GetValues(typeof(Adjustment_Source_Dynamic.SubGroupType)).Length];
 			_heightScale = _map.GECalculator.Hoogte / 32f;

@@ -6,7 +6,6 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 	internal class TerritoryCenterComparer : IComparer<ClosedCurve> {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal TerritoryCenterComparer() {
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

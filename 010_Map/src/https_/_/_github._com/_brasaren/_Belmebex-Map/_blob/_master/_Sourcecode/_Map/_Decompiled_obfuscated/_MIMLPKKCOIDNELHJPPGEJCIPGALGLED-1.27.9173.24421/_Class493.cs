@@ -9,7 +9,6 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CurveCreationAreaComparer(bool descending) {
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 			_descending = descending;
 		}
 

@@ -11,7 +11,6 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SourceDestDistanceComparer(Map map) {
-			CIDGIJFDHDKCCOLMJKDNFABDKHHJBJJABPEP.IPEKOGGIGGCEIODLGMHFCIHDKEBABICMMJAA.LBOIDLAKFMBOBLCBNKKALCALPGAHIMAANHBD();
 			_distances = new Dictionary<ClosedCurve, Dictionary<ClosedCurve, double>>();
 			_map = map;
 		}
