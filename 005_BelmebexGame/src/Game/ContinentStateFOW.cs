@@ -118,20 +118,19 @@ namespace Belmebex.Game
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void _fowVisibility_FOWVisibilityChangedEvent(FOWStatusType fowStatusOld, FOWStatusType fowStatusNew)
+		private void _fowVisibility_FOWVisibilityChangedEvent(FOWStatusType fowStatusNew, FOWStatusType fowStatusOld)
 		{
-			FOWStatusType fOWStatusType = fowStatusOld;
-			switch (fOWStatusType)
+			switch (fowStatusNew)
 			{
 			case FOWStatusType.NeverExplored:
-				if (fowStatusNew != FOWStatusType.CurrentlyExplored)
+				if (fowStatusOld != FOWStatusType.CurrentlyExplored)
 				{
 					throw new Exception("_fowVisibility_FOWVisibilityChangedEvent error");
 				}
 				this.FOWStatusDisplay_Internal = FOWStatusType.NeverExplored;
 				return;
 			case FOWStatusType.PreviouslyExplored:
-				if (fowStatusNew != FOWStatusType.CurrentlyExplored)
+				if (fowStatusOld != FOWStatusType.CurrentlyExplored)
 				{
 					throw new Exception("_fowVisibility_FOWVisibilityChangedEvent error");
 				}

@@ -3,5 +3,5 @@ namespace Belmebex.Game
     /// <summary>
     /// FOWVisibilityChangedDelegate
     /// </summary>
-    internal delegate void FOWVisibilityChangedDelegate(FOWStatusType value, FOWStatusType newv);
+    internal delegate void FOWVisibilityChangedDelegate(FOWStatusType newStatus, FOWStatusType oldStatus);
 }

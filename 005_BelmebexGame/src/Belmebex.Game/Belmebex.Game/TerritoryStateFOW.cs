@@ -319,19 +319,19 @@ namespace Belmebex.Game
         #region FOWLevel determines what Visiblity + Store means
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void _fowVisibility_FOWVisibilityChangedEvent(FOWStatusType value, FOWStatusType newv)
+        void _fowVisibility_FOWVisibilityChangedEvent(FOWStatusType newStatus, FOWStatusType oldStatus)
         {
-            switch (value)
+            switch (newStatus)
             {
                 case FOWStatusType.NeverExplored:
-                    if (newv != FOWStatusType.CurrentlyExplored)
+                    if (oldStatus != FOWStatusType.CurrentlyExplored)
                     {
                         throw new Exception("_fowVisibility_FOWVisibilityChangedEvent error");
                     }
                     Set_FOWStatusDisplay(FOWStatusType.NeverExplored);
                     return;
                 case FOWStatusType.PreviouslyExplored:
-                    if (newv != FOWStatusType.CurrentlyExplored)
+                    if (oldStatus != FOWStatusType.CurrentlyExplored)
                     {
                         throw new Exception("_fowVisibility_FOWVisibilityChangedEvent error");
                     }

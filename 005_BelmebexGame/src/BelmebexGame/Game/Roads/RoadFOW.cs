@@ -180,12 +180,12 @@ namespace Belmebex.Game
             _fowVisibility.EndUpdate();
         }
 
-        private void _fowVisibility_FOWVisibilityChangedEvent(FOWStatusType oldStatus, FOWStatusType newStatus)
+        private void _fowVisibility_FOWVisibilityChangedEvent(FOWStatusType newStatus, FOWStatusType oldStatus)
         {
-            switch (oldStatus)
+            switch (newStatus)
             {
                 case FOWStatusType.NeverExplored:
-                    if (newStatus != FOWStatusType.CurrentlyExplored)
+                    if (oldStatus != FOWStatusType.CurrentlyExplored)
                     {
                         throw new Exception("_fowVisibility_FOWVisibilityChangedEvent error");
                     }
@@ -193,7 +193,7 @@ namespace Belmebex.Game
                 case FOWStatusType.CurrentlyExplored:
                     break;
                 case FOWStatusType.PreviouslyExplored:
-                    if (newStatus != FOWStatusType.CurrentlyExplored)
+                    if (oldStatus != FOWStatusType.CurrentlyExplored)
                     {
                         throw new Exception("_fowVisibility_FOWVisibilityChangedEvent error");
                     }
