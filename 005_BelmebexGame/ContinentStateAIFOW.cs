@@ -25,7 +25,7 @@ namespace Belmebex.Game
 				switch (continentStateFOW.FOWVisibility.Status)
 				{
 				case FOWStatusType.NeverExplored:
-					this._player = -2147483648;
+					this._player = int.MinValue;
 					this._armies = 0;
 					break;
 				case FOWStatusType.PreviouslyExplored:
@@ -41,19 +41,19 @@ namespace Belmebex.Game
 			}
 			int[] array = this._territories.Array;
 			int count = this._territories.Count;
-			if (this._player == -2147483648)
+			if (this._player == int.MinValue)
 			{
 				bool flag = true;
-				int num = -2147483648;
+				int num = int.MinValue;
 				for (int i = 0; i < count; i++)
 				{
 					int num2 = array[i];
-					if (territoryStates[num2].Player == -2147483648)
+					if (territoryStates[num2].Player == int.MinValue)
 					{
 						flag = false;
 						break;
 					}
-					if (territoryStates[num2].Player != num && num != -2147483648)
+					if (territoryStates[num2].Player != num && num != int.MinValue)
 					{
 						flag = false;
 						break;
@@ -67,7 +67,7 @@ namespace Belmebex.Game
 						int num3 = array[j];
 						if (territoryStates[num3].FOWVisibility.Status == FOWStatusType.NeverExplored)
 						{
-							territoryStates[num3].Player_Internal = -2147483648;
+							territoryStates[num3].Player_Internal = int.MinValue;
 							territoryStates[num3].Armies_Internal = 0;
 							flag = false;
 							break;
@@ -81,7 +81,7 @@ namespace Belmebex.Game
 						int num4 = array[k];
 						if (territoryStates[num4].FOWVisibility.Status == FOWStatusType.PreviouslyExplored)
 						{
-							territoryStates[num4].Player_Internal = -2147483648;
+							territoryStates[num4].Player_Internal = int.MinValue;
 							territoryStates[num4].Armies_Internal = 0;
 							flag = false;
 							return;
@@ -90,7 +90,7 @@ namespace Belmebex.Game
 					return;
 				}
 			}
-			else if (this._player != -2147483648)
+			else if (this._player != int.MinValue)
 			{
 				int num5 = 1;
 				int num6 = (int)Math.Round((double)(armiesToPlacePerCardTypeAvg - (float)num5 + armiesToPlacePerCardTypeAvg));

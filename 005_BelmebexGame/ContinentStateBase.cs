@@ -16,7 +16,7 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected ContinentStateBase(int index, GameStateVolatileBase gsVol) : base(index, gsVol)
 		{
-			this._player = -2147483648;
+			this._player = int.MinValue;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -80,8 +80,8 @@ namespace Belmebex.Game
 				
 				return;
 			}
-			this._player = -2147483648;
-			this._player_Frozen = -2147483648;
+			this._player = int.MinValue;
+			this._player_Frozen = int.MinValue;
 			this._fowVisibility = new FOWVisibility();
 
 			this._fowVisibility.FOWVisibilityChangedEvent += new FOWVisibilityChangedDelegate(_fowVisibility_FOWVisibilityChangedEvent);

@@ -14,7 +14,7 @@ namespace OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE {
 			Array.Clear(LKCEJPBCAKONNDMECNCCEPLKAAACAHEEENJL, 0, LKCEJPBCAKONNDMECNCCEPLKAAACAHEEENJL.Length);
 			for (int i = 0; i < KHFHOHBGKMCBOBPFMAOBPBGPCMBMOFHOEICJ; i++)
 			{
-				if (x[i] == -2147483648) continue;
+				if (x[i] == int.MinValue) continue;
 				int addition = max - y[i];
 				if (addition < 0) addition = 0;
 				LKCEJPBCAKONNDMECNCCEPLKAAACAHEEENJL[x[i], z[i]] += addition;
@@ -93,7 +93,7 @@ namespace OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE {
 				for (int i = 0; i < count; i++)
 				{
 					int territory = myTerritoriesArray[i];
-					if (x[territory] == -2147483648)
+					if (x[territory] == int.MinValue)
 					{
 						JDIAHMAFAIJEGOJGEJHNJPIMIPLDICCHDGOK[j]++;
 						MKPLLIAAKJKFBEGANLENDLJLGKCCHHOCLDGI[j] += y[territory];
@@ -117,7 +117,7 @@ namespace OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE {
 			}
 			for (int i = 0; i < KHFHOHBGKMCBOBPFMAOBPBGPCMBMOFHOEICJ; i++)
 			{
-				if (x[i] == -2147483648) continue;
+				if (x[i] == int.MinValue) continue;
 				bool isCapital = false;
 				for (int j = 0; j < ECHMOAAGHFJIMKBNAEIBFAIDKGKGBIOMDMLH; j++)
 				{
@@ -146,7 +146,7 @@ namespace OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE {
 			}
 			for (int i = 0; i < KHFHOHBGKMCBOBPFMAOBPBGPCMBMOFHOEICJ; i++)
 			{
-				if (x[i] == -2147483648) continue;
+				if (x[i] == int.MinValue) continue;
 				bool isCapital = true;
 				for (int j = 0; j < ECHMOAAGHFJIMKBNAEIBFAIDKGKGBIOMDMLH; j++)
 				{
@@ -175,7 +175,7 @@ namespace OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE {
 			}
 			for (int i = 0; i < KHFHOHBGKMCBOBPFMAOBPBGPCMBMOFHOEICJ; i++)
 			{
-				if (x[i] == -2147483648) continue;
+				if (x[i] == int.MinValue) continue;
 				bool isCapital = false;
 				for (int j = 0; j < ECHMOAAGHFJIMKBNAEIBFAIDKGKGBIOMDMLH; j++)
 				{
@@ -197,7 +197,7 @@ namespace OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE {
 			Array.Clear(IFCMJBEDNHGAOIACNFPAKOEALCKKMLJBFOBP, 0, IFCMJBEDNHGAOIACNFPAKOEALCKKMLJBFOBP.Length);
 			for (int i = 0; i < KHFHOHBGKMCBOBPFMAOBPBGPCMBMOFHOEICJ; i++)
 			{
-				if (x[i] == -2147483648) continue;
+				if (x[i] == int.MinValue) continue;
 				if (z[i] == 1)
 					IFCMJBEDNHGAOIACNFPAKOEALCKKMLJBFOBP[x[i], y[i]]++;
 			}
@@ -268,7 +268,7 @@ namespace OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE {
 				{
 					for (int j = 0; j < KHFHOHBGKMCBOBPFMAOBPBGPCMBMOFHOEICJ; j++)
 					{
-						if (x[j] != -2147483648) continue;
+						if (x[j] != int.MinValue) continue;
 						if (a[i, j] != 0)
 						{
 							Belmebex.GlobalUtil.SourceDestCombi combi = Belmebex.GlobalUtil.SourceDestCombi.CreateOrGetFromCache();
@@ -331,7 +331,7 @@ namespace OEDACMEDEDFBFMDKBHGAEFPHJDMEIIAIMGJE {
 			Array.Clear(PPIJGGLKFFLDNGMIKLJPPCAAFCECKLHIOJFK, 0, PPIJGGLKFFLDNGMIKLJPPCAAFCECKLHIOJFK.Length);
 			for (int iEnemySource = 0; iEnemySource < KHFHOHBGKMCBOBPFMAOBPBGPCMBMOFHOEICJ; iEnemySource++)
 			{
-				if (x[iEnemySource] == -2147483648) continue;
+				if (x[iEnemySource] == int.MinValue) continue;
 				Belmebex.Game.Influence.Move.Influence influence = influences[iEnemySource, iEnemySource];
 				for (int j = influence.Next.Count, i = 0; i < j; i++) PMAAGNANGFMLPMONANPIHIAOBEJLNJPPCCJM(iEnemySource, influence.Next[i], max, z, LCGGCDMFNACLOEIHPHLKCKEDNPOMGDEGPALD, PPIJGGLKFFLDNGMIKLJPPCAAFCECKLHIOJFK);
 			}

@@ -19,10 +19,10 @@ namespace Belmebex.Map.Plains
             ModuleSupport.ModuleInitializer.Initialize();
             this._type = _type;
             this._countGES_MinHeight = _countGES_MinHeight;
-            this._geYLow = -2147483648;
-            this._geYHigh = -2147483648;
-            this._pYLow = -2147483648;
-            this._pYHigh = -2147483648;
+            this._geYLow = int.MinValue;
+            this._geYHigh = int.MinValue;
+            this._pYLow = int.MinValue;
+            this._pYHigh = int.MinValue;
         }
 
         internal void SetHighValues(int geYHigh, int pYHigh)

@@ -38,7 +38,7 @@ namespace Belmebex.Map.Roads
             this._previous = null;
             this._count_CMB = 0;
             this._extraPathCost = 0;
-            this._tag = -2147483648;
+            this._tag = int.MinValue;
         }
 
         // Properties
