@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Belmebex.GlobalUtil;
 using Belmebex.Map;
-using GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
-using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
 
 namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP
 {

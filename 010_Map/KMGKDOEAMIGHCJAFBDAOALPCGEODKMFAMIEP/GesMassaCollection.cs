@@ -1,18 +1,18 @@
 namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 	using System;
 	using System.Collections.Generic;
-	using GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
+	using GEMassa = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
 	using System.Runtime.CompilerServices;
 		
 	internal class GesMassaCollection {
-		private List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> _masses;
+		private List<GEMassa> _masses;
 		private List<NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK> _links;
 		private int _firstSum;
 		private int _secondSum;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal GesMassaCollection() {
-			_masses = new List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG>();
+			_masses = new List<GEMassa>();
 			_links = new List<NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK>();
 			_firstSum = 0;
 			_secondSum = 0;
@@ -20,7 +20,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		internal List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI() {
+		internal List<GEMassa> GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI() {
 			return _masses;
 		}
 
@@ -43,7 +43,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass) {
+		internal void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(GEMassa mass) {
 			if (_masses.Count > 0) {
 				throw new Exception("GESMassaCollection.Add error");
 			}
@@ -55,7 +55,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK link) {
 			byte count = 0;
-			GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG other = null;
+			GEMassa other = null;
 			if (_masses.Contains(link.MLJEPCHLFLACDMJMAFELFAEFLCEJBNCGGDPE()._gesMassa)) {
 				count++;
 				other = link.LCLBDLDPOOFEDFDJJBDAPGGAEMNLFKJMDAKB()._gesMassa;
@@ -82,10 +82,10 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(GesMassaCollection collection, NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK link) {
-			List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> masses = collection.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI();
+			List<GEMassa> masses = collection.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI();
 			List<NJKBLHIADPFILOBPIFDEFCKHJONCPJCOJHFK> links = collection.GetLinks();
 			for (int i = 0; i < masses.Count; i++) {
-				GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass = masses[i];
+				GEMassa mass = masses[i];
 				if (_masses.Contains(mass)) {
 					throw new Exception("GESMassaCollection.Add error");
 				}

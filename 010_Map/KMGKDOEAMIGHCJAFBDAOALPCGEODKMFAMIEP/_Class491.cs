@@ -1,18 +1,18 @@
 namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 	using System.Collections.Generic;
-	using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
+	using TerritoryCreation = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
 	using System.Runtime.CompilerServices;
 
 	internal class BAMJGMKADJINFPGFHDCMIOIJCOJPDHKMHCOH {
 		private GesMassaCollection _collection;
 		private IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF _reference;
 		private int _number;
-		private List<GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB> _items;
+		private List<TerritoryCreation> _items;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal BAMJGMKADJINFPGFHDCMIOIJCOJPDHKMHCOH() {
 			_collection = new GesMassaCollection();
-			_items = new List<GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB>();
+			_items = new List<TerritoryCreation>();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -47,7 +47,7 @@ namespace KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP {
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal List<GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB> HIPHOIFGIKLKIPONPLKPBFJJKFOLGMJMMNBO() {
+		internal List<TerritoryCreation> HIPHOIFGIKLKIPONPLKPBFJJKFOLGMJMMNBO() {
 			return _items;
 		}
 	}

@@ -1,5 +1,4 @@
 using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
-using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -82,7 +81,7 @@ namespace Belmebex.Map.MapCreation
 
 			foreach (BAMJGMKADJINFPGFHDCMIOIJCOJPDHKMHCOH someGridMassa in source.JCPBNOGDNAAKOLHKCEDKEEAHMEELCJEHGFNO())
 			{
-                foreach (GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB someGrid in someGridMassa.HIPHOIFGIKLKIPONPLKPBFJJKFOLGMJMMNBO())
+                foreach (TerritoryCreation someGrid in someGridMassa.HIPHOIFGIKLKIPONPLKPBFJJKFOLGMJMMNBO())
                 {
 					Territory nextTerritory = someGrid.HFKKFNBMJCECCCBFKPKFKLMLMEGGFHGFPAHD();
 					if (nextTerritory.Continent == null)

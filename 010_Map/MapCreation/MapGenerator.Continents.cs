@@ -2,8 +2,6 @@ namespace Belmebex.Map.MapCreation
 {
     using global::System;
     using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
-    using GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
-    using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
     using global::System.Collections.Generic;
     using global::System.Drawing;
     using global::System.Runtime.CompilerServices;
@@ -76,7 +74,7 @@ namespace Belmebex.Map.MapCreation
             {
                 Belmebex.Map.Territory territory = this
                     .GOHOEKMLMMNEEMGJNGHBPLCDLEIDNBBKBGDJ[territoryIndex];
-                foreach (GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass in this
+                foreach (GEMassa mass in this
                     .JFNGGFGDBFAOFCDENJONKBFAEMCDANCABNBB[territory].Keys)
                 {
                     Belmebex.GlobalUtil.FastArrayList_IIndex elements = this
@@ -142,7 +140,7 @@ namespace Belmebex.Map.MapCreation
             {
                 Belmebex.Map.Territory territory = this
                     .GOHOEKMLMMNEEMGJNGHBPLCDLEIDNBBKBGDJ[territoryIndex];
-                foreach (GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass in this
+                foreach (GEMassa mass in this
                     .JFNGGFGDBFAOFCDENJONKBFAEMCDANCABNBB[territory].Keys)
                 {
                     List<Belmebex.Map.Lijnstuk> segments = this
@@ -184,7 +182,7 @@ namespace Belmebex.Map.MapCreation
             {
                 Belmebex.Map.Territory territory = this
                     .GOHOEKMLMMNEEMGJNGHBPLCDLEIDNBBKBGDJ[territoryIndex];
-                foreach (GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass in this
+                foreach (GEMassa mass in this
                     .JFNGGFGDBFAOFCDENJONKBFAEMCDANCABNBB[territory].Keys)
                 {
                     System.Collections.ArrayList curveCreations =
@@ -252,7 +250,7 @@ namespace Belmebex.Map.MapCreation
             int remainingMass = part.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI()
                 .FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG();
             int remainingCount = part.LMAHOCCFPBANDOBNOMLHKNKPHDGOKANICBEM();
-            foreach (GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass in part
+            foreach (GEMassa mass in part
                 .GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI()
                 .GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI())
             {
@@ -265,7 +263,7 @@ namespace Belmebex.Map.MapCreation
                 }
             }
 
-            foreach (GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass in part
+            foreach (GEMassa mass in part
                 .GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI()
                 .GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI())
             {
@@ -303,8 +301,8 @@ namespace Belmebex.Map.MapCreation
                         targetMass = this.NEDMMBHMBPKPCBOHAMNEEIKGCFIAAODJCANH;
                     }
 
-                    GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB creation =
-                        new GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB(this
+                    TerritoryCreation creation =
+                        new TerritoryCreation(this
                             .EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF);
                     part.HIPHOIFGIKLKIPONPLKPBFJJKFOLGMJMMNBO().Add(creation);
                     seed._territoryCreation = creation;
@@ -325,7 +323,7 @@ namespace Belmebex.Map.MapCreation
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MMMGJEPEIKGNLBCELKNGGPHLNOICEINGHPJH(
-            GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB creation)
+            TerritoryCreation creation)
         {
             creation.OANMOFGJLIJFNCFLBNBGNIDGOELHLHFEBELN.Clear();
             for (int i = 0; i < creation.EDGONHDFJNGDOCEFPHKKNKOHJHBOHCPLCLJJ().Count; i++)
@@ -347,7 +345,7 @@ namespace Belmebex.Map.MapCreation
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BDJKLILEEBAHDJMLGPKPDGBNJAIKDNPHCPFK(
-            GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB creation)
+            TerritoryCreation creation)
         {
             while (creation.FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG() <
                    creation.IJPLKCFCJKAADJEAJPHKEFFGGMMPHFLBFPOI &&
@@ -377,7 +375,7 @@ namespace Belmebex.Map.MapCreation
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LLPIAIPHKGPDJDMCMLPGHICHGHLPCJCCAMJJ(
-            GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB creation)
+            TerritoryCreation creation)
         {
             while (creation.OANMOFGJLIJFNCFLBNBGNIDGOELHLHFEBELN.Count > 0)
             {
@@ -414,7 +412,7 @@ namespace Belmebex.Map.MapCreation
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void FDCMOAAHNLHCMAJCKHJLECOCPEIEHLOOHLIB(
-            GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB creation,
+            TerritoryCreation creation,
             Belmebex.GlobalUtil.FastArrayList_IIndex cluster,
             Belmebex.Map.GridElement element)
         {
@@ -437,7 +435,7 @@ namespace Belmebex.Map.MapCreation
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LEJECLNMGFHJLKAOFNEPBBIIFAJJMFGEBKDD(
-            GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB creation)
+            TerritoryCreation creation)
         {
             Belmebex.Map.Territory territory = new Belmebex.Map.Territory(this
                 .EOCBMABNHHLEINNKPNODCDIJEMPHNLLNPMBF
@@ -447,13 +445,13 @@ namespace Belmebex.Map.MapCreation
             creation.OEMIHLDAFCDADHEOLBIKHMJBJDEKHGKEGMIF(territory);
             this.OIBLFOCGMADPKGIHAENANKFBCCFNLPNJPAFH.Add(territory, creation);
             this.JFNGGFGDBFAOFCDENJONKBFAEMCDANCABNBB.Add(territory,
-                new Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG,
+                new Dictionary<GEMassa,
                     Belmebex.GlobalUtil.FastArrayList_IIndex>());
             this.PGDPKKPCOOEOFEBLMONDMAPFDNFLCLFPIBOO.Add(territory,
-                new Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG,
+                new Dictionary<GEMassa,
                     List<Belmebex.Map.Lijnstuk>>());
             this.FDILDMOOJPPPGGMKJMOAKPNHGBHKOGLCMGDL.Add(territory,
-                new Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG,
+                new Dictionary<GEMassa,
                     List<Belmebex.Map.OpenCurve>>());
             for (int i = 0; i < creation.EDGONHDFJNGDOCEFPHKKNKOHJHBOHCPLCLJJ().Count; i++)
             {

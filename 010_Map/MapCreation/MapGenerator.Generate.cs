@@ -1,6 +1,4 @@
 using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
-using GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
-using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -50,10 +48,10 @@ namespace Belmebex.Map.MapCreation {
 		private int _gridMaxX;
 		private int _gridMaxY;
 		private List<GridElement> _landElements;
-		private List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> _borderKinds;
+		private List<GEMassa> _borderKinds;
 		private List<IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF> _features;
 		private FastArrayList_IIndex _openElements;
-		private Dictionary<Territory, GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB> _territoryInfo;
+		private Dictionary<Territory, TerritoryCreation> _territoryInfo;
 		private FastArrayList_Int32 _indexBuffer;
 		private FastArrayList_Point _pointBufferA;
 		private FastArrayList_Point _pointBufferB;
@@ -61,9 +59,9 @@ namespace Belmebex.Map.MapCreation {
 		private SortPointsOnDistance_DESC _sortPointsDescending;
 		private LKGPEFNODHAGHPEHKCPGPCANNKPPAJMFJKDB _primaryHelper;
 		private LKFJCDCJGKAKAAGIJADBGPGEEFDBNPFDLEII _secondaryHelper;
-		private Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, FastArrayList_IIndex>> _borderElements;
-		private Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, List<Lijnstuk>>> _borderSegments;
-		private Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, List<OpenCurve>>> _borderCurves;
+		private Dictionary<Territory, Dictionary<GEMassa, FastArrayList_IIndex>> _borderElements;
+		private Dictionary<Territory, Dictionary<GEMassa, List<Lijnstuk>>> _borderSegments;
+		private Dictionary<Territory, Dictionary<GEMassa, List<OpenCurve>>> _borderCurves;
 		private List<Territory> _territories;
 		private ArrayList _pendingItems;
 		private Dictionary<Continent, FGFCCHGILCNAIEGHCNDACCEINCJGOBJBDOAK> _continentInfo;
@@ -84,11 +82,11 @@ namespace Belmebex.Map.MapCreation {
 			_path =
 				new GraphicsPath();
 			_borderKinds =
-				new List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG>();
+				new List<GEMassa>();
 			_features =
 				new List<IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF>();
 			_territoryInfo =
-				new Dictionary<Territory, GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB>();
+				new Dictionary<Territory, TerritoryCreation>();
 			_indexBuffer =
 				new FastArrayList_Int32(5, 63, false);
 			_pointBufferA =
@@ -104,11 +102,11 @@ namespace Belmebex.Map.MapCreation {
 			_secondaryHelper =
 				new LKFJCDCJGKAKAAGIJADBGPGEEFDBNPFDLEII();
 			_borderElements =
-				new Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, FastArrayList_IIndex>>();
+				new Dictionary<Territory, Dictionary<GEMassa, FastArrayList_IIndex>>();
 			_borderSegments =
-				new Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, List<Lijnstuk>>>();
+				new Dictionary<Territory, Dictionary<GEMassa, List<Lijnstuk>>>();
 			_borderCurves =
-				new Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, List<OpenCurve>>>();
+				new Dictionary<Territory, Dictionary<GEMassa, List<OpenCurve>>>();
 			_territories =
 				new List<Territory>();
 			_pendingItems =
@@ -292,7 +290,7 @@ namespace Belmebex.Map.MapCreation {
 			}
 		}
 
-		private ArrayList CreateClosedCurves(Territory territory, GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG borderKind) {
+		private ArrayList CreateClosedCurves(Territory territory, GEMassa borderKind) {
 			ArrayList closedCurves = new ArrayList();
 			ArrayList remainingCurves;
 

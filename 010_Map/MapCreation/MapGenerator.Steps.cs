@@ -13,8 +13,6 @@ using Belmebex.Map.MapCreation;
 namespace Belmebex.Map.MapCreation
 {
 	using KMGKDOEAMIGHCJAFBDAOALPCGEODKMFAMIEP;
-	using GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG = Belmebex.Map.MapCreation.MapGenerator.GEMassa;
-	using GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB = Belmebex.Map.MapCreation.MapGenerator.TerritoryCreation;
 
 	// The pieces of the random map generator call each other under three sets of names: the readable fields of the
 	// main piece, the obfuscated names of the step pieces and the readable names of the MapGenerator piece.
@@ -38,19 +36,19 @@ namespace Belmebex.Map.MapCreation
 		private int FLFKJCOFLBAEMCJGDENBOBJDOOFFECCFOHFD { get { return _gridMaxX; } }
 		private int GKKAMEKKFLLKNEDLHBFGCLKAPKJDCGMANGGA { get { return _gridMaxY; } }
 		private List<GridElement> NCPDJPKPGLHDNPGNBBMDFIJMGLBBJKCFOCEE { get { return _landElements; } set { _landElements = value; } }
-		private List<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG> PAPOCLPHIDKCIKJLNCJAKJAGOJNGENIDCPJJ { get { return _borderKinds; } }
+		private List<GEMassa> PAPOCLPHIDKCIKJLNCJAKJAGOJNGENIDCPJJ { get { return _borderKinds; } }
 		private List<IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF> ABMEHKMDJMNCGPKEKGNNGLNDMAGGJBOEGMDG { get { return _features; } }
 		private List<IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF> _territoryGroups { get { return _features; } }
 		private FastArrayList_IIndex PGNGEKOODPGEECMCGBFAHENELIFOEJAOOGLH { get { return _openElements; } }
-		private Dictionary<Territory, GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB> OIBLFOCGMADPKGIHAENANKFBCCFNLPNJPAFH { get { return _territoryInfo; } }
-		private Dictionary<Territory, GIPPPFFJGOABGDIOBPGJKNCBNJLHGJMEINDB> _territoryInfos { get { return _territoryInfo; } }
+		private Dictionary<Territory, TerritoryCreation> OIBLFOCGMADPKGIHAENANKFBCCFNLPNJPAFH { get { return _territoryInfo; } }
+		private Dictionary<Territory, TerritoryCreation> _territoryInfos { get { return _territoryInfo; } }
 		private FastArrayList_Int32 ENHBCMMJHBBLGDLFLJOKKGMKLKAKBBFIOLCD { get { return _indexBuffer; } }
 		private FastArrayList_Point AJBDNGLKNMMDALJCGIBDNBDANNBCKPEFDCGG { get { return _pointBufferA; } }
 		private FastArrayList_Point HFMOBDEHBNIMBBFAOEOBJGPBEEGNHEHGGBDD { get { return _pointBufferB; } }
-		private Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, FastArrayList_IIndex>> JFNGGFGDBFAOFCDENJONKBFAEMCDANCABNBB { get { return _borderElements; } }
-		private Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, FastArrayList_IIndex>> _territoryLinks { get { return _borderElements; } }
-		private Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, List<Lijnstuk>>> PGDPKKPCOOEOFEBLMONDMAPFDNFLCLFPIBOO { get { return _borderSegments; } }
-		private Dictionary<Territory, Dictionary<GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG, List<OpenCurve>>> FDILDMOOJPPPGGMKJMOAKPNHGBHKOGLCMGDL { get { return _borderCurves; } }
+		private Dictionary<Territory, Dictionary<GEMassa, FastArrayList_IIndex>> JFNGGFGDBFAOFCDENJONKBFAEMCDANCABNBB { get { return _borderElements; } }
+		private Dictionary<Territory, Dictionary<GEMassa, FastArrayList_IIndex>> _territoryLinks { get { return _borderElements; } }
+		private Dictionary<Territory, Dictionary<GEMassa, List<Lijnstuk>>> PGDPKKPCOOEOFEBLMONDMAPFDNFLCLFPIBOO { get { return _borderSegments; } }
+		private Dictionary<Territory, Dictionary<GEMassa, List<OpenCurve>>> FDILDMOOJPPPGGMKJMOAKPNHGBHKOGLCMGDL { get { return _borderCurves; } }
 		private List<Territory> GOHOEKMLMMNEEMGJNGHBPLCDLEIDNBBKBGDJ { get { return _territories; } }
 		private ArrayList OAHBNNIIGIOEAPCDKGAEGMPIBCJJOAECMLDA { get { return _pendingItems; } }
 		private ArrayList _continentInfoList { get { return _pendingItems; } }
@@ -132,7 +130,7 @@ namespace Belmebex.Map.MapCreation
 
 		private int ALBEBMEKHIBMNKDLOBGINJANMNIHOGDOLDAM(Point from, Point to) { return CountPlainsWeight(from, to); }
 		private int IKIGLBKEHDOGIOIDAKPJKAHODCGNAJPNBCKN(BAMJGMKADJINFPGFHDCMIOIJCOJPDHKMHCOH v, BAMJGMKADJINFPGFHDCMIOIJCOJPDHKMHCOH u) { return CompareRegionSize(v, u); }
-		private System.Collections.ArrayList PJBDAMLIHOEIOIGAHHCOFBEKNCLIOHBFKCEJ(Territory territory, GPJJLEKEBJFEAMLKPJDJEJHNBGLHNGKBMNJG mass) { return CreateClosedCurves(territory, mass); }
+		private System.Collections.ArrayList PJBDAMLIHOEIOIGAHHCOFBEKNCLIOHBFKCEJ(Territory territory, GEMassa mass) { return CreateClosedCurves(territory, mass); }
 		private bool HJIDIIIAOHBEKOGBJPHKDCBGHJHKLCFIDHON(ClosedCurve first, ClosedCurve second, int maxLength, out bool crossMapBoundary, out bool wrapsVertically, out int length) { return MeasureConnection(first, second, maxLength, out crossMapBoundary, out wrapsVertically, out length); }
 		private bool KCPDMCKADIGKCAFBKCBMBABOOGAKGHEFEEJD(ClosedCurve first, ClosedCurve second, bool crossMapBoundary) { return ConnectClosedCurves(first, second, crossMapBoundary); }
 		private bool FindConnectionPoints(ClosedCurve fromCurve, ClosedCurve toCurve, out Point fromHarbor, out Point toHarbor, out Point fromCoast, out Point toCoast) { return FindClosestConnection(fromCurve, toCurve, out fromHarbor, out toHarbor, out fromCoast, out toCoast); }
