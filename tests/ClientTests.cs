@@ -234,13 +234,23 @@ namespace Belmebex.Tests
 			Application.DoEvents();
 		}
 
+		// Waits until the move the action sends has ended, so the main window has handled its end too.
+		private static void UntilTheMoveHasEnded(GameStateVolatile gsGui, Action action)
+		{
+			bool ended = false;
+			GameStateVolatile.EventHandlerMoveExecuted handler = delegate { ended = true; };
+			gsGui.MoveExecutionEnded += handler;
+			action();
+			Pump(() => ended);
+			gsGui.MoveExecutionEnded -= handler;
+		}
+
 		// The human on turn places an army on his first territory through the main window, and the game takes it.
 		private static int PlaceAnArmy(Belmebex.Client.FormMain form, GameStateVolatile gsGui)
 		{
 			int territory = gsGui.GetPlayerState(gsGui.PlayerTurn.Player).Territories[0];
 			int armies = gsGui.GetTerritoryState(territory).Armies;
-			Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 });
-			Pump(() => gsGui.GetTerritoryState(territory).Armies > armies);
+			UntilTheMoveHasEnded(gsGui, () => Call(form, "ExecuteMove", MoveType.AddArmies, new int[] { territory, 1 }));
 			Assert.Equal(armies + 1, gsGui.GetTerritoryState(territory).Armies);
 			return territory;
 		}
@@ -322,8 +332,7 @@ namespace Belmebex.Tests
 					int armies = gsGui.GetTerritoryState(territory).Armies - 1;
 
 					// and Take back move undoes it
-					Call(form, "GotoMove", -1);
-					Pump(() => gsGui.GetTerritoryState(territory).Armies == armies);
+					UntilTheMoveHasEnded(gsGui, () => Call(form, "GotoMove", -1));
 					Assert.Equal(armies, gsGui.GetTerritoryState(territory).Armies);
 				}
 			}
