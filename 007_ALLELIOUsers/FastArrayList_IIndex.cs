@@ -68,13 +68,7 @@ namespace Belmebex.GlobalUtil {
       _array[_count] = obj;
       _count++;
 
-      if (obj.Index > _maxIndex) {
-        ulong[] newBitIndex = new ulong[(int) Math.Ceiling(((obj.Index + 1) / 64.0))];
-
-        System.Array.Copy(_bitIndex, 0, newBitIndex, 0, _bitIndex.Length);
-        _bitIndex = newBitIndex;
-        _maxIndex = _bitIndex.Length * 64 - 1;
-      }
+      GrowBitIndex(obj.Index);
 
       _bitIndex[(int) (obj.Index / 64.0)] |= _lookupPow2[obj.Index % 64];
     }
@@ -116,13 +110,7 @@ namespace Belmebex.GlobalUtil {
       _array[index] = obj;
       _count++;
 
-      if (obj.Index > _maxIndex) {
-        ulong[] newBitIndex = new ulong[(int) Math.Ceiling(((obj.Index + 1) / 64.0))];
-
-        System.Array.Copy(_bitIndex, 0, newBitIndex, 0, _bitIndex.Length);
-        _bitIndex = newBitIndex;
-        _maxIndex = _bitIndex.Length * 64 - 1;
-      }
+      GrowBitIndex(obj.Index);
 
       _bitIndex[(int) (obj.Index / 64.0)] |= _lookupPow2[obj.Index % 64];
     }
@@ -174,15 +162,20 @@ namespace Belmebex.GlobalUtil {
       }
 
       for (int i = 0; i < _count; i++) {
-        if (_array[i].Index > _maxIndex) {
-          ulong[] newBitIndex = new ulong[(int) Math.Ceiling(((_array[i].Index + 1) / 64.0))];
-
-          System.Array.Copy(_bitIndex, 0, newBitIndex, 0, _bitIndex.Length);
-          _bitIndex = newBitIndex;
-          _maxIndex = _bitIndex.Length * 64 - 1;
-        }
-
+        GrowBitIndex(_array[i].Index);
         _bitIndex[(int) (_array[i].Index / 64.0)] |= _lookupPow2[_array[i].Index % 64];
+      }
+    }
+
+
+    // the bit index grows to hold the index
+    private void GrowBitIndex(int index) {
+      if (index > _maxIndex) {
+        ulong[] newBitIndex = new ulong[(int) Math.Ceiling(((index + 1) / 64.0))];
+
+        System.Array.Copy(_bitIndex, 0, newBitIndex, 0, _bitIndex.Length);
+        _bitIndex = newBitIndex;
+        _maxIndex = _bitIndex.Length * 64 - 1;
       }
     }
 

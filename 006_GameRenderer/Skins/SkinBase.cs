@@ -124,9 +124,8 @@ namespace Belmebex.GameRenderer.Skins
 			TerritoryState territoryState = _gsGui.GetTerritoryState(terr);
 			int digitCount = territoryState.Armies.ToString().Length;//Don't cache this, territoryState.Armies might change
 			if (digitCount == 0) return Rectangle.Empty;
-			if (digitCount >= _digitCount_ArmyIndicator_GP.Length) digitCount = _digitCount_ArmyIndicator_GP.Length - 1;
 			Territory territory = _gsGui.GameStateConstant.Map.Territories[terr];
-			GraphicsPath gp = _digitCount_ArmyIndicator_GP[digitCount];//Do not dispose
+			GraphicsPath gp = GetGraphicsPath(digitCount);//Do not dispose
 
 			Rectangle r = GlobalUtil.UtilGraphics.RectangleFToRectangle(gp.GetBounds());
 			r.Offset(territory.Center.X - r.Width / 2, territory.Center.Y - r.Height / 2);
