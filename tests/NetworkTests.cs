@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Threading;
 using Belikov.GenuineChannels.GenuineTcp;
 using Belmebex.Game;
 using Belmebex.GlobalUtil;
@@ -47,6 +48,18 @@ namespace Belmebex.Tests
 			entries.Add(new PlayerEntry(PlayerType.Network, null, Color.Green));
 			settings.SetPlayerEntriesProfile(settings.CurrentPlayerEntriesProfileType, entries);
 			return new GameStateVolatile(settings);
+		}
+
+		/// <summary>
+		/// Leaves the server as closing a network game does. The Client queues the call: wait until it has run, else it
+		/// leaves the next test's server.
+		/// </summary>
+		private static void LeaveTheServer(Belmebex.Client.Client client)
+		{
+			client.LoadGameState(null);
+			PropertyInfo connectedRemote = typeof(Belmebex.Client.Client).GetProperty("ConnectedRemote", BindingFlags.NonPublic | BindingFlags.Instance);
+			for (int i = 0; i < 200 && (bool)connectedRemote.GetValue(client, null); i++)
+				Thread.Sleep(50);
 		}
 
 		private static T Next<T>(BlockingCollection<MessageP2P> queue, MessageSTCType type) where T : MessageP2P
@@ -156,7 +169,7 @@ namespace Belmebex.Tests
 			{
 				client.ChatMessageReceived -= chatHandler;
 				client.GameStateChangedGUI -= gsHandler;
-				client.LoadGameState(null);
+				LeaveTheServer(client);
 				server.Dispose();
 			}
 		}
@@ -196,7 +209,7 @@ namespace Belmebex.Tests
 			{
 				client.ClientStateAdded -= addedHandler;
 				client.ClientStateRemoved -= removedHandler;
-				client.LoadGameState(null);
+				LeaveTheServer(client);
 				server.Dispose();
 			}
 		}
