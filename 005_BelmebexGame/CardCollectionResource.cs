@@ -163,19 +163,19 @@ namespace Belmebex.Game
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override int CalcHashCode()
 		{
-			int num = base.CalcHashCode();
-			int num2 = (int)Math.Round(Math.Log((double)this._resourceType, 2.0));
-			int num3 = CardCollection._cardTypeEnumLength * 4;
-			num += num2 << num3;
-			int num4 = 6;
-			int num5 = (int)Math.Pow(2.0, (double)num4) - 1;
-			num3 += num4;
-			if (this._resourceCount > num5)
+			int hashCode = base.CalcHashCode();
+			int resourceTypeBitIndex = (int)Math.Round(Math.Log((double)this._resourceType, 2.0));
+			int bitOffset = CardCollection._cardTypeEnumLength * 4;
+			hashCode += resourceTypeBitIndex << bitOffset;
+			int resourceCountBits = 6;
+			int maxResourceCount = (int)Math.Pow(2.0, (double)resourceCountBits) - 1;
+			bitOffset += resourceCountBits;
+			if (this._resourceCount > maxResourceCount)
 			{
 				throw new Exception("CalcHashCode error");
 			}
-			num += this._resourceCount << num3;
-			return num;
+			hashCode += this._resourceCount << bitOffset;
+			return hashCode;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -186,19 +186,19 @@ namespace Belmebex.Game
 				return false;
 			}
 			int[] cardTypesCount = cardCollection.CardTypesCount;
-			int num = 0;
+			int missingCardsCount = 0;
 			for (int i = 0; i < CardCollection._cardTypeEnumLength; i++)
 			{
 				if (i != 3 && i != 4)
 				{
-					int num2 = this._cardTypesCount[i] - cardTypesCount[i];
-					if (num2 > 0)
+					int cardTypeShortage = this._cardTypesCount[i] - cardTypesCount[i];
+					if (cardTypeShortage > 0)
 					{
-						num += num2;
+						missingCardsCount += cardTypeShortage;
 					}
 				}
 			}
-			return num <= cardTypesCount[3] + cardTypesCount[4];
+			return missingCardsCount <= cardTypesCount[3] + cardTypesCount[4];
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -209,64 +209,64 @@ namespace Belmebex.Game
 				return null;
 			}
 			int[] cardTypesCount = cardCollection.CardTypesCount;
-			int[] array = new int[CardCollection._cardTypeEnumLength];
-			int num = 0;
+			int[] complementTypesCount = new int[CardCollection._cardTypeEnumLength];
+			int missingCardsCount = 0;
 			for (int i = 0; i < CardCollection._cardTypeEnumLength; i++)
 			{
 				if (i != 3 && i != 4)
 				{
-					int num2 = this._cardTypesCount[i] - cardTypesCount[i];
-					if (num2 > 0)
+					int cardTypeShortage = this._cardTypesCount[i] - cardTypesCount[i];
+					if (cardTypeShortage > 0)
 					{
-						array[i] = cardTypesCount[i];
-						num += num2;
+						complementTypesCount[i] = cardTypesCount[i];
+						missingCardsCount += cardTypeShortage;
 					}
 					else
 					{
-						array[i] = this._cardTypesCount[i];
+						complementTypesCount[i] = this._cardTypesCount[i];
 					}
 				}
 			}
-			if (num <= cardTypesCount[3] + cardTypesCount[4])
+			if (missingCardsCount <= cardTypesCount[3] + cardTypesCount[4])
 			{
-				if (num > cardTypesCount[3])
+				if (missingCardsCount > cardTypesCount[3])
 				{
-					array[3] = cardTypesCount[3];
-					num -= cardTypesCount[3];
-					array[4] = num;
+					complementTypesCount[3] = cardTypesCount[3];
+					missingCardsCount -= cardTypesCount[3];
+					complementTypesCount[4] = missingCardsCount;
 				}
 				else
 				{
-					array[3] = num;
+					complementTypesCount[3] = missingCardsCount;
 				}
-				int num3 = 0;
+				int complementCardsCount = 0;
 				int j;
-				for (j = 0; j < array.Length; j++)
+				for (j = 0; j < complementTypesCount.Length; j++)
 				{
-					num3 += array[j];
+					complementCardsCount += complementTypesCount[j];
 				}
-				int[] array2 = new int[num3];
-				int num4 = 0;
+				int[] complementCards = new int[complementCardsCount];
+				int cardIndex = 0;
 				int k;
 				int l;
-				for (k = 0; k < array.Length; k++)
+				for (k = 0; k < complementTypesCount.Length; k++)
 				{
-					for (l = 1; l <= array[k]; l++)
+					for (l = 1; l <= complementTypesCount[k]; l++)
 					{
-						array2[num4] = k;
-						num4++;
+						complementCards[cardIndex] = k;
+						cardIndex++;
 					}
 				}
-				int num5 = array[4];
-				int num6 = num3 - num5;
-				float p = (float)num6 / (float)num3;
-				float num7 = (float)num5 / (float)num3;
-				int num8 = (int)Math.Round((double)(p * (float)this._resourceCount + num7 * (float)ruleProfile.CardChanceCalculator.EstimateAvgResourceCount(this._resourceType, num3)));
+				int virtualJokersCount = complementTypesCount[4];
+				int realCardsCount = complementCardsCount - virtualJokersCount;
+				float p = (float)realCardsCount / (float)complementCardsCount;
+				float virtualJokersFraction = (float)virtualJokersCount / (float)complementCardsCount;
+				int complementResourceCount = (int)Math.Round((double)(p * (float)this._resourceCount + virtualJokersFraction * (float)ruleProfile.CardChanceCalculator.EstimateAvgResourceCount(this._resourceType, complementCardsCount)));
 				if (cached)
 				{
-					return CardCollectionResource.CreateOrGetFromCache(array2, num8, this._resourceType);
+					return CardCollectionResource.CreateOrGetFromCache(complementCards, complementResourceCount, this._resourceType);
 				}
-				return new CardCollectionResource(array2, num8, this._resourceType);
+				return new CardCollectionResource(complementCards, complementResourceCount, this._resourceType);
 			}
 			return null;
 		}

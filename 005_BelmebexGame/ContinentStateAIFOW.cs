@@ -39,51 +39,51 @@ namespace Belmebex.Game
 				this._armies = continentStateFOW.Armies;
 				break;
 			}
-			int[] array = this._territories.Array;
+			int[] territoryIndices = this._territories.Array;
 			int count = this._territories.Count;
 			if (this._player == int.MinValue)
 			{
-				bool flag = true;
-				int num = int.MinValue;
+				bool isOwnedBySinglePlayer = true;
+				int ownerPlayer = int.MinValue;
 				for (int i = 0; i < count; i++)
 				{
-					int num2 = array[i];
-					if (territoryStates[num2].Player == int.MinValue)
+					int territory = territoryIndices[i];
+					if (territoryStates[territory].Player == int.MinValue)
 					{
-						flag = false;
+						isOwnedBySinglePlayer = false;
 						break;
 					}
-					if (territoryStates[num2].Player != num && num != int.MinValue)
+					if (territoryStates[territory].Player != ownerPlayer && ownerPlayer != int.MinValue)
 					{
-						flag = false;
+						isOwnedBySinglePlayer = false;
 						break;
 					}
-					num = territoryStates[num2].Player;
+					ownerPlayer = territoryStates[territory].Player;
 				}
-				if (flag)
+				if (isOwnedBySinglePlayer)
 				{
 					for (int j = 0; j < count; j++)
 					{
-						int num3 = array[j];
-						if (territoryStates[num3].FOWVisibility.Status == FOWStatusType.NeverExplored)
+						int territory = territoryIndices[j];
+						if (territoryStates[territory].FOWVisibility.Status == FOWStatusType.NeverExplored)
 						{
-							territoryStates[num3].Player_Internal = int.MinValue;
-							territoryStates[num3].Armies_Internal = 0;
-							flag = false;
+							territoryStates[territory].Player_Internal = int.MinValue;
+							territoryStates[territory].Armies_Internal = 0;
+							isOwnedBySinglePlayer = false;
 							break;
 						}
 					}
 				}
-				if (flag)
+				if (isOwnedBySinglePlayer)
 				{
 					for (int k = 0; k < count; k++)
 					{
-						int num4 = array[k];
-						if (territoryStates[num4].FOWVisibility.Status == FOWStatusType.PreviouslyExplored)
+						int territory = territoryIndices[k];
+						if (territoryStates[territory].FOWVisibility.Status == FOWStatusType.PreviouslyExplored)
 						{
-							territoryStates[num4].Player_Internal = int.MinValue;
-							territoryStates[num4].Armies_Internal = 0;
-							flag = false;
+							territoryStates[territory].Player_Internal = int.MinValue;
+							territoryStates[territory].Armies_Internal = 0;
+							isOwnedBySinglePlayer = false;
 							return;
 						}
 					}
@@ -92,19 +92,19 @@ namespace Belmebex.Game
 			}
 			else if (this._player != int.MinValue)
 			{
-				int num5 = 1;
-				int num6 = (int)Math.Round((double)(armiesToPlacePerCardTypeAvg - (float)num5 + armiesToPlacePerCardTypeAvg));
-				if (num6 < num5)
+				int minArmies = 1;
+				int maxArmies = (int)Math.Round((double)(armiesToPlacePerCardTypeAvg - (float)minArmies + armiesToPlacePerCardTypeAvg));
+				if (maxArmies < minArmies)
 				{
-					num6 = num5;
+					maxArmies = minArmies;
 				}
 				for (int l = 0; l < count; l++)
 				{
-					int num7 = array[l];
-					if (territoryStates[num7].Player != this._player)
+					int territory = territoryIndices[l];
+					if (territoryStates[territory].Player != this._player)
 					{
-						territoryStates[num7].Player_Internal = this._player;
-						territoryStates[num7].Armies_Internal = random.Next(num5, num6 + 1);
+						territoryStates[territory].Player_Internal = this._player;
+						territoryStates[territory].Armies_Internal = random.Next(minArmies, maxArmies + 1);
 					}
 				}
 			}

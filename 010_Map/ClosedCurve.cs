@@ -184,34 +184,34 @@ public class ClosedCurve : ClosedCurveBase
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private Point CalculateAverageManualPoint()
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
+		int sumX = 0;
+		int sumY = 0;
+		int pointCount = 0;
 		foreach (OpenCurve openCurve in OpenCurves)
 		{
-			int num4 = openCurve.PointsManualLength();
-			num3 += num4;
-			for (int i = 0; i < num4; i++)
+			int curvePointCount = openCurve.PointsManualLength();
+			pointCount += curvePointCount;
+			for (int i = 0; i < curvePointCount; i++)
 			{
 				Point point = openCurve.PointsManual[i];
-				num += point.X;
-				num2 += point.Y;
+				sumX += point.X;
+				sumY += point.Y;
 			}
 		}
-		return new Point(num / num3, num2 / num3);
+		return new Point(sumX / pointCount, sumY / pointCount);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private int[] CalculatePlainTypeCounts()
 	{
-		int[] array = new int[Enum.GetValues(typeof(Plains.PlainType)).Length];
+		int[] plainTypeCounts = new int[Enum.GetValues(typeof(Plains.PlainType)).Length];
 		FastArrayList_Point_ReadOnly coordinatenGridTerritory = CoordinatenGridTerritory;
 		for (int i = coordinatenGridTerritory.Count; i > 0; i--)
 		{
 			Point point = coordinatenGridTerritory[i - 1];
-			array[(int)_map.GetPlainType(point.Y)]++;
+			plainTypeCounts[(int)_map.GetPlainType(point.Y)]++;
 		}
-		return array;
+		return plainTypeCounts;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -248,9 +248,9 @@ public class ClosedCurve : ClosedCurveBase
 		}
 		FastArrayList_Point coordinatenGrid = _map.GECalculator.GetCoordinatenGrid(UtilGraphics.RectangleFToRectangle(GraphicsPathLines.GetBounds()), clearTemp: true);
 		int count = coordinatenGrid.Count;
-		for (int num = 0; num < count; num++)
+		for (int gridIndex = 0; gridIndex < count; gridIndex++)
 		{
-			Point point = coordinatenGrid[num];
+			Point point = coordinatenGrid[gridIndex];
 			GridElement gridElement = _map.GES[point.X, point.Y];
 			if (gridElement._closedCurve == null && GraphicsPathLines.IsVisible(_map.GECalculator.GetMiddelpuntMap(point)))
 			{
@@ -313,272 +313,272 @@ public class ClosedCurve : ClosedCurveBase
 				return;
 			}
 		}
-		FastArrayList_Point fastArrayList_Point = new FastArrayList_Point(neighbors.Count, _map.GridGrootte.X - 1, _map.GridGrootte.Y - 1, false);
-		FastArrayList_Point fastArrayList_Point2 = _coordinatenGridTerritory.Clone();
-		foreach (ClosedCurve value in neighbors.Values)
+		FastArrayList_Point existingCenters = new FastArrayList_Point(neighbors.Count, _map.GridGrootte.X - 1, _map.GridGrootte.Y - 1, false);
+		FastArrayList_Point candidatePoints = _coordinatenGridTerritory.Clone();
+		foreach (ClosedCurve neighborCurve in neighbors.Values)
 		{
-			Point gECenter = value.GECenter;
+			Point gECenter = neighborCurve.GECenter;
 			if (gECenter != UtilConstants.EmptyPoint)
 			{
-				fastArrayList_Point.Add(gECenter);
+				existingCenters.Add(gECenter);
 			}
 		}
-		for (int i = 0; i < fastArrayList_Point2.Count; i++)
+		for (int candidateIndex = 0; candidateIndex < candidatePoints.Count; candidateIndex++)
 		{
-			Point point = fastArrayList_Point2[i];
+			Point point = candidatePoints[candidateIndex];
 			_ = _map.GES[point.X, point.Y];
-			for (int j = 1; j <= UtilConstants.Max_DistanceGES_Above_TerrCenter; j++)
+			for (int offset = 1; offset <= UtilConstants.Max_DistanceGES_Above_TerrCenter; offset++)
 			{
-				Point point2 = new Point(point.X, point.Y - j);
-				if (point2.Y >= 0)
+				Point verticalPoint = new Point(point.X, point.Y - offset);
+				if (verticalPoint.Y >= 0)
 				{
-					GridElement gridElement = _map.GES[point2.X, point2.Y];
-					if ((gridElement.Location & GELocationType.TerrCenter) == GELocationType.TerrCenter && !fastArrayList_Point.Contains(point2))
+					GridElement gridElement = _map.GES[verticalPoint.X, verticalPoint.Y];
+					if ((gridElement.Location & GELocationType.TerrCenter) == GELocationType.TerrCenter && !existingCenters.Contains(verticalPoint))
 					{
-						fastArrayList_Point.Add(point2);
+						existingCenters.Add(verticalPoint);
 					}
 				}
-				point2 = new Point(point.X, point.Y + j);
-				if (point2.Y < _map.GridGrootte.Y)
+				verticalPoint = new Point(point.X, point.Y + offset);
+				if (verticalPoint.Y < _map.GridGrootte.Y)
 				{
-					GridElement gridElement = _map.GES[point2.X, point2.Y];
-					if ((gridElement.Location & GELocationType.TerrCenter) == GELocationType.TerrCenter && !fastArrayList_Point.Contains(point2))
+					GridElement gridElement = _map.GES[verticalPoint.X, verticalPoint.Y];
+					if ((gridElement.Location & GELocationType.TerrCenter) == GELocationType.TerrCenter && !existingCenters.Contains(verticalPoint))
 					{
-						fastArrayList_Point.Add(point2);
+						existingCenters.Add(verticalPoint);
 					}
 				}
 			}
 		}
-		int count = fastArrayList_Point.Count;
-		for (int k = 1; k <= UtilConstants.Max_DistanceGES_Above_TerrCenter; k++)
+		int existingCenterCount = existingCenters.Count;
+		for (int offset = 1; offset <= UtilConstants.Max_DistanceGES_Above_TerrCenter; offset++)
 		{
-			int num = 0;
-			while (num < fastArrayList_Point2.Count && fastArrayList_Point2.Count > 1)
+			int candidateIndex = 0;
+			while (candidateIndex < candidatePoints.Count && candidatePoints.Count > 1)
 			{
-				Point point = fastArrayList_Point2[num];
-				if (point.Y == -1 + k)
+				Point point = candidatePoints[candidateIndex];
+				if (point.Y == -1 + offset)
 				{
-					fastArrayList_Point2.RemoveAt(num);
+					candidatePoints.RemoveAt(candidateIndex);
 				}
 				else
 				{
-					num++;
+					candidateIndex++;
 				}
 			}
 		}
 		if (renamed_closed_curve != null)
 		{
-			for (int l = 1; l <= UtilConstants.Max_DistanceGES_Above_TerrCenter; l++)
+			for (int offset = 1; offset <= UtilConstants.Max_DistanceGES_Above_TerrCenter; offset++)
 			{
-				int num2 = 0;
-				while (num2 < fastArrayList_Point2.Count && fastArrayList_Point2.Count > 1)
+				int candidateIndex = 0;
+				while (candidateIndex < candidatePoints.Count && candidatePoints.Count > 1)
 				{
-					Point point = fastArrayList_Point2[num2];
-					Point point2 = new Point(point.X, point.Y - l);
-					if (point2.Y >= 0)
+					Point point = candidatePoints[candidateIndex];
+					Point abovePoint = new Point(point.X, point.Y - offset);
+					if (abovePoint.Y >= 0)
 					{
-						GridElement gridElement = _map.GES[point2.X, point2.Y];
+						GridElement gridElement = _map.GES[abovePoint.X, abovePoint.Y];
 						if (gridElement.Harbor != null)
 						{
-							fastArrayList_Point2.RemoveAt(num2);
+							candidatePoints.RemoveAt(candidateIndex);
 						}
 						else
 						{
-							num2++;
+							candidateIndex++;
 						}
 					}
 				}
 			}
 		}
-		for (int m = 1; m <= UtilConstants.Max_DistanceGES_Above_TerrCenter; m++)
+		for (int offset = 1; offset <= UtilConstants.Max_DistanceGES_Above_TerrCenter; offset++)
 		{
-			int num3 = 0;
-			while (num3 < fastArrayList_Point2.Count && fastArrayList_Point2.Count > 1)
+			int candidateIndex = 0;
+			while (candidateIndex < candidatePoints.Count && candidatePoints.Count > 1)
 			{
-				Point point = fastArrayList_Point2[num3];
-				bool flag = false;
-				for (int n = 0; n < count; n++)
+				Point point = candidatePoints[candidateIndex];
+				bool isNearExistingCenter = false;
+				for (int centerIndex = 0; centerIndex < existingCenterCount; centerIndex++)
 				{
-					Point point2 = fastArrayList_Point[n];
-					if (point.X != point2.X)
+					Point existingCenter = existingCenters[centerIndex];
+					if (point.X != existingCenter.X)
 					{
 						continue;
 					}
-					if (point.Y == point2.Y - m || point.Y == point2.Y + m)
+					if (point.Y == existingCenter.Y - offset || point.Y == existingCenter.Y + offset)
 					{
-						flag = true;
+						isNearExistingCenter = true;
 						break;
 					}
 				}
-				if (flag)
+				if (isNearExistingCenter)
 				{
-					fastArrayList_Point2.RemoveAt(num3);
+					candidatePoints.RemoveAt(candidateIndex);
 				}
 				else
 				{
-					num3++;
+					candidateIndex++;
 				}
 			}
 		}
-		if (fastArrayList_Point2.Count > 1)
+		if (candidatePoints.Count > 1)
 		{
-			int num4 = 0;
-			while (num4 < fastArrayList_Point2.Count && fastArrayList_Point2.Count > 1)
+			int candidateIndex = 0;
+			while (candidateIndex < candidatePoints.Count && candidatePoints.Count > 1)
 			{
-				Point point = fastArrayList_Point2[num4];
+				Point point = candidatePoints[candidateIndex];
 				Point neighbor = _map.GECalculator.GetNeighbor(point, KijkRichtingType.Boven, false);
 				if (neighbor != UtilConstants.EmptyPoint && _map.GES[neighbor.X, neighbor.Y]._landscape == Landscape.Water)
 				{
-					num4++;
+					candidateIndex++;
 					continue;
 				}
 				neighbor = _map.GECalculator.GetNeighbor(point, KijkRichtingType.Linksboven, false);
 				if (neighbor != UtilConstants.EmptyPoint && _map.GES[neighbor.X, neighbor.Y]._landscape == Landscape.Territory)
 				{
-					num4++;
+					candidateIndex++;
 					continue;
 				}
 				neighbor = _map.GECalculator.GetNeighbor(point, KijkRichtingType.Rechtsboven, false);
 				if (neighbor != UtilConstants.EmptyPoint && _map.GES[neighbor.X, neighbor.Y]._landscape == Landscape.Territory)
 				{
-					num4++;
+					candidateIndex++;
 				}
 				else
 				{
-					fastArrayList_Point2.RemoveAt(num4);
+					candidatePoints.RemoveAt(candidateIndex);
 				}
 			}
 		}
-		int num5 = 0;
-		int num6 = 0;
-		int num7 = 0;
-		for (int num8 = 0; num8 < fastArrayList_Point2.Count; num8++)
+		int moderateCount = 0;
+		int desertCount = 0;
+		int polarCount = 0;
+		for (int candidateIndex = 0; candidateIndex < candidatePoints.Count; candidateIndex++)
 		{
-			Point point = fastArrayList_Point2[num8];
+			Point point = candidatePoints[candidateIndex];
 			if (_map.GetPlainType(point.Y) == Plains.PlainType.Moderate)
 			{
-				num5++;
+				moderateCount++;
 			}
 			else if (_map.GetPlainType(point.Y) == Plains.PlainType.Desert)
 			{
-				num6++;
+				desertCount++;
 			}
 			else if (_map.GetPlainType(point.Y) == Plains.PlainType.Polar)
 			{
-				num7++;
+				polarCount++;
 			}
 		}
-		bool flag2 = false;
-		if (num6 > 0)
+		bool removeDesert = false;
+		if (desertCount > 0)
 		{
-			flag2 = ((!GetNeighbors_AreIsolated()) ? (num5 > 1 && num5 > num6 / 3) : (num5 > 1));
+			removeDesert = ((!GetNeighbors_AreIsolated()) ? (moderateCount > 1 && moderateCount > desertCount / 3) : (moderateCount > 1));
 		}
-		bool flag3 = num5 > 1 && num5 > num7 / 3;
-		int num9 = 0;
-		while (num9 < fastArrayList_Point2.Count && fastArrayList_Point2.Count > 1)
+		bool removePolar = moderateCount > 1 && moderateCount > polarCount / 3;
+		int plainFilterIndex = 0;
+		while (plainFilterIndex < candidatePoints.Count && candidatePoints.Count > 1)
 		{
-			Point point = fastArrayList_Point2[num9];
-			if (flag2 && _map.GetPlainType(point.Y) == Plains.PlainType.Desert)
+			Point point = candidatePoints[plainFilterIndex];
+			if (removeDesert && _map.GetPlainType(point.Y) == Plains.PlainType.Desert)
 			{
-				fastArrayList_Point2.RemoveAt(num9);
+				candidatePoints.RemoveAt(plainFilterIndex);
 			}
-			else if (flag3 && _map.GetPlainType(point.Y) == Plains.PlainType.Polar)
+			else if (removePolar && _map.GetPlainType(point.Y) == Plains.PlainType.Polar)
 			{
-				fastArrayList_Point2.RemoveAt(num9);
+				candidatePoints.RemoveAt(plainFilterIndex);
 			}
 			else
 			{
-				num9++;
+				plainFilterIndex++;
 			}
 		}
-		int count2 = fastArrayList_Point2.Count;
+		int candidateCount = candidatePoints.Count;
 		if (renamed_closed_curve != null)
 		{
-			double num10 = 0.0;
+			double bestDistance = 0.0;
 			if (high)
 			{
-				num10 = double.MaxValue;
+				bestDistance = double.MaxValue;
 			}
-			Point[] array = renamed_closed_curve.CoordinatenGridTerritory.Array;
-			int count3 = renamed_closed_curve.CoordinatenGridTerritory.Count;
-			for (int num11 = 0; num11 < count2; num11++)
+			Point[] otherTerritoryPoints = renamed_closed_curve.CoordinatenGridTerritory.Array;
+			int otherTerritoryPointCount = renamed_closed_curve.CoordinatenGridTerritory.Count;
+			for (int candidateIndex = 0; candidateIndex < candidateCount; candidateIndex++)
 			{
-				Point point3 = fastArrayList_Point2[num11];
-				double num12 = double.MaxValue;
-				for (int num13 = 0; num13 < count3; num13++)
+				Point candidate = candidatePoints[candidateIndex];
+				double nearestDistance = double.MaxValue;
+				for (int otherIndex = 0; otherIndex < otherTerritoryPointCount; otherIndex++)
 				{
-					double num14 = UtilGraphics.CalcDistance(point3, array[num13]);
-					if (num14 < num12 - double.Epsilon)
+					double distance = UtilGraphics.CalcDistance(candidate, otherTerritoryPoints[otherIndex]);
+					if (distance < nearestDistance - double.Epsilon)
 					{
-						num12 = num14;
+						nearestDistance = distance;
 					}
 				}
 				if (high)
 				{
-					if (num12 < num10 - double.Epsilon || (Math.Abs(num12 - num10) < double.Epsilon && UtilGraphics.CalcComparison(_geCenter, point3) < 0))
+					if (nearestDistance < bestDistance - double.Epsilon || (Math.Abs(nearestDistance - bestDistance) < double.Epsilon && UtilGraphics.CalcComparison(_geCenter, candidate) < 0))
 					{
-						num10 = num12;
-						_geCenter = point3;
+						bestDistance = nearestDistance;
+						_geCenter = candidate;
 					}
 				}
-				else if (num12 > num10 + double.Epsilon || (Math.Abs(num12 - num10) < double.Epsilon && UtilGraphics.CalcComparison(_geCenter, point3) < 0))
+				else if (nearestDistance > bestDistance + double.Epsilon || (Math.Abs(nearestDistance - bestDistance) < double.Epsilon && UtilGraphics.CalcComparison(_geCenter, candidate) < 0))
 				{
-					num10 = num12;
-					_geCenter = point3;
+					bestDistance = nearestDistance;
+					_geCenter = candidate;
 				}
 			}
 		}
 		else
 		{
-			if (count > 0)
+			if (existingCenterCount > 0)
 			{
-				double num15 = 0.0;
-				for (int num16 = 0; num16 < count2; num16++)
+				double bestDistance = 0.0;
+				for (int candidateIndex = 0; candidateIndex < candidateCount; candidateIndex++)
 				{
-					Point point3 = fastArrayList_Point2[num16];
-					double num17 = double.MaxValue;
-					for (int num18 = 0; num18 < count; num18++)
+					Point candidate = candidatePoints[candidateIndex];
+					double nearestDistance = double.MaxValue;
+					for (int centerIndex = 0; centerIndex < existingCenterCount; centerIndex++)
 					{
-						double num19 = UtilGraphics.CalcDistance(point3, fastArrayList_Point[num18]);
-						if (num19 < num17 - double.Epsilon)
+						double distance = UtilGraphics.CalcDistance(candidate, existingCenters[centerIndex]);
+						if (distance < nearestDistance - double.Epsilon)
 						{
-							num17 = num19;
+							nearestDistance = distance;
 						}
 					}
-					if (num17 > num15 + double.Epsilon || (Math.Abs(num17 - num15) < double.Epsilon && UtilGraphics.CalcComparison(_geCenter, point3) < 0))
+					if (nearestDistance > bestDistance + double.Epsilon || (Math.Abs(nearestDistance - bestDistance) < double.Epsilon && UtilGraphics.CalcComparison(_geCenter, candidate) < 0))
 					{
-						num15 = num17;
-						_geCenter = point3;
+						bestDistance = nearestDistance;
+						_geCenter = candidate;
 					}
 				}
 				return;
 			}
-			int num20 = 0;
-			for (int num21 = 0; num21 < count2; num21++)
+			int bestRadius = 0;
+			for (int candidateIndex = 0; candidateIndex < candidateCount; candidateIndex++)
 			{
-				Point point3 = fastArrayList_Point2[num21];
-				GridElement gridElement2 = _map.GES[point3.X, point3.Y];
-				bool flag4 = false;
-				int num22 = 0;
-				while (!flag4)
+				Point candidate = candidatePoints[candidateIndex];
+				GridElement candidateGridElement = _map.GES[candidate.X, candidate.Y];
+				bool foundOutsidePoint = false;
+				int radius = 0;
+				while (!foundOutsidePoint)
 				{
-					num22++;
-					FastArrayList_Point surroundingLineGrid = _map.GECalculator.GetSurroundingLineGrid(point3, num22, tempPolarity: false, tempResultaat: false, clearTemp: true);
-					int count4 = surroundingLineGrid.Count;
-					for (int num23 = 0; num23 < count4; num23++)
+					radius++;
+					FastArrayList_Point surroundingLineGrid = _map.GECalculator.GetSurroundingLineGrid(candidate, radius, tempPolarity: false, tempResultaat: false, clearTemp: true);
+					int ringPointCount = surroundingLineGrid.Count;
+					for (int ringIndex = 0; ringIndex < ringPointCount; ringIndex++)
 					{
-						Point point4 = surroundingLineGrid[num23];
-						if (!_coordinatenGridTerritory.Contains(point4))
+						Point ringPoint = surroundingLineGrid[ringIndex];
+						if (!_coordinatenGridTerritory.Contains(ringPoint))
 						{
-							flag4 = true;
+							foundOutsidePoint = true;
 							break;
 						}
 					}
 				}
-				if (num22 > num20)
+				if (radius > bestRadius)
 				{
-					num20 = num22;
-					_geCenter = point3;
+					bestRadius = radius;
+					_geCenter = candidate;
 				}
 			}
 		}

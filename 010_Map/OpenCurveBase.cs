@@ -80,7 +80,7 @@ namespace Belmebex.Map
             ArrayList list = new ArrayList(this._lijnstukken.Values);
             while (list.Count > 0)
             {
-                bool flag = false;
+                bool lijnstukAdded = false;
                 for (int i = 0; i < list.Count; i++)
                 {
                     LijnstukOpenCurve ls = (LijnstukOpenCurve) list[i];
@@ -88,40 +88,40 @@ namespace Belmebex.Map
                     {
                         points.Add(ls.GetPointManual(0));
                         points.Add(ls.GetPointManual(1));
-                        flag = true;
+                        lijnstukAdded = true;
                         list.RemoveAt(i);
                         break;
                     }
                     if (points[0] == ls.GetPointManual(0))
                     {
                         points.InsertAt(0, ls.GetPointManual(1));
-                        flag = true;
+                        lijnstukAdded = true;
                         list.RemoveAt(i);
                         break;
                     }
                     if (points[0] == ls.GetPointManual(1))
                     {
                         points.InsertAt(0, ls.GetPointManual(0));
-                        flag = true;
+                        lijnstukAdded = true;
                         list.RemoveAt(i);
                         break;
                     }
                     if (points[points.Count - 1] == ls.GetPointManual(0))
                     {
                         points.Add(ls.GetPointManual(1));
-                        flag = true;
+                        lijnstukAdded = true;
                         list.RemoveAt(i);
                         break;
                     }
                     if (points[points.Count - 1] == ls.GetPointManual(1))
                     {
                         points.Add(ls.GetPointManual(0));
-                        flag = true;
+                        lijnstukAdded = true;
                         list.RemoveAt(i);
                         break;
                     }
                 }
-                if (!flag)
+                if (!lijnstukAdded)
                 {
                     throw new Exception("CalcPointsManual error");
                 }

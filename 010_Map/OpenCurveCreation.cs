@@ -25,10 +25,10 @@ namespace Belmebex.Map
             for (int i = 0; i < ls.PointsManualLength(); i++)
             {
                 System.Drawing.Point pointManual = ls.GetPointManual(i);
-                bool flag = false;
-                while (!flag)
+                bool junctionReached = false;
+                while (!junctionReached)
                 {
-                    LijnstukOpenCurve curve2;
+                    LijnstukOpenCurve nextLijnstuk;
                     int count;
                     list = mapObjectContainer.GetLijnstukHinges(pointManual, type, true);
                     switch (list.Count)
@@ -64,9 +64,9 @@ namespace Belmebex.Map
                                     throw new Exception("OpenCurveCreation.Create error");
 
                                 case 1:
-                                    curve2 = (LijnstukOpenCurve) list[0];
-                                    curve.AddLijnstuk(curve2);
-                                    pointManual = (curve2.GetPointManual(0) == pointManual) ? curve2.GetPointManual(1) : curve2.GetPointManual(0);
+                                    nextLijnstuk = (LijnstukOpenCurve) list[0];
+                                    curve.AddLijnstuk(nextLijnstuk);
+                                    pointManual = (nextLijnstuk.GetPointManual(0) == pointManual) ? nextLijnstuk.GetPointManual(1) : nextLijnstuk.GetPointManual(0);
                                     break;
 
                                 case 2:
@@ -75,7 +75,7 @@ namespace Belmebex.Map
                             break;
 
                         case 3:
-                            flag = true;
+                            junctionReached = true;
                             break;
                     }
                 }

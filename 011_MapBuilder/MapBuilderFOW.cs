@@ -53,47 +53,47 @@ namespace Belmebex.MapBuilder
                     if (this._inland[cx, cy])
                     {
                         Point pointA;
-                        Point empty;
-                        ClosedCurve b;
+                        Point waterPoint;
+                        ClosedCurve waterCurve;
                         pointA = new Point {
                             X = cx,
                             Y = cy
                         };
-                        empty = UtilConstants.EmptyPoint;
-                        b = null;
-                        for (radius = 1; (b == null) && (radius < maxRadius); radius++)
+                        waterPoint = UtilConstants.EmptyPoint;
+                        waterCurve = null;
+                        for (radius = 1; (waterCurve == null) && (radius < maxRadius); radius++)
                         {
                             int index;
-                            ClosedCurve baseReference;
+                            ClosedCurve candidateCurve;
                             FastArrayList_Point surroundingLineGrid = this._map.GECalculator.GetSurroundingLineGrid(pointA, radius, this._map.CrossMapBoundary, false, true);
                             int count = surroundingLineGrid.Count;
                             for (index = 0; index < count; index++)
                             {
-                                empty = surroundingLineGrid[index];
-                                if (gEs[empty.X, empty.Y].Landscape == Landscape.Water)
+                                waterPoint = surroundingLineGrid[index];
+                                if (gEs[waterPoint.X, waterPoint.Y].Landscape == Landscape.Water)
                                 {
-                                    baseReference = gEs[empty.X, empty.Y].ClosedCurve;
-                                    if (((baseReference != null) && (baseReference.Territory != null)) && (baseReference.Territory.Continent != null))
+                                    candidateCurve = gEs[waterPoint.X, waterPoint.Y].ClosedCurve;
+                                    if (((candidateCurve != null) && (candidateCurve.Territory != null)) && (candidateCurve.Territory.Continent != null))
                                     {
-                                        b = baseReference;
+                                        waterCurve = candidateCurve;
                                         break;
                                     }
                                 }
                             }
                         }
-                        if (b != null)
+                        if (waterCurve != null)
                         {
-                            bool flag = this._map.CrossMapBoundary && (System.Math.Abs(pointA.X - empty.X) > (width / 2));
-                            if (flag)
+                            bool wrapsAround = this._map.CrossMapBoundary && (System.Math.Abs(pointA.X - waterPoint.X) > (width / 2));
+                            if (wrapsAround)
                             {
-                                Point[] pointArray;
-                                pointArray = this.SplitWrappedLine(pointA, empty);
-                                this.AssignLine(pointArray[0], pointArray[1], b);
-                                this.AssignLine(pointArray[2], pointArray[3], b);
+                                Point[] lineParts;
+                                lineParts = this.SplitWrappedLine(pointA, waterPoint);
+                                this.AssignLine(lineParts[0], lineParts[1], waterCurve);
+                                this.AssignLine(lineParts[2], lineParts[3], waterCurve);
                             }
                             else
                             {
-                                this.AssignLine(pointA, empty, b);
+                                this.AssignLine(pointA, waterPoint, waterCurve);
                             }
                         }
                     }
@@ -106,26 +106,26 @@ namespace Belmebex.MapBuilder
         {
             int dyLeft;
             int dyRight;
-            Point[] pointArray = new Point[4];
+            Point[] lineParts = new Point[4];
             Point point = (a.X < b.X) ? a : b;
-            Point point2 = (a.X >= b.X) ? a : b;
-            float num = ((point.X + ((this._map.GridGrootte.X - 1) - point2.X)) == 0) ? 0.5f : (((float) point.X) / ((float) (point.X + ((this._map.GridGrootte.X - 1) - point2.X))));
-            float num2 = 1f - num;
+            Point rightPoint = (a.X >= b.X) ? a : b;
+            float leftFraction = ((point.X + ((this._map.GridGrootte.X - 1) - rightPoint.X)) == 0) ? 0.5f : (((float) point.X) / ((float) (point.X + ((this._map.GridGrootte.X - 1) - rightPoint.X))));
+            float rightFraction = 1f - leftFraction;
             if (a == point)
             {
-                dyLeft = point2.Y - point.Y;
-                pointArray[0] = point;
-                pointArray[1] = new Point(0, (int) (point.Y + (num * dyLeft)));
-                pointArray[2] = new Point(this._map.GridGrootte.X - 1, (int) (point2.Y - (num2 * dyLeft)));
-                pointArray[3] = point2;
-                return pointArray;
+                dyLeft = rightPoint.Y - point.Y;
+                lineParts[0] = point;
+                lineParts[1] = new Point(0, (int) (point.Y + (leftFraction * dyLeft)));
+                lineParts[2] = new Point(this._map.GridGrootte.X - 1, (int) (rightPoint.Y - (rightFraction * dyLeft)));
+                lineParts[3] = rightPoint;
+                return lineParts;
             }
-            dyRight = point.Y - point2.Y;
-            pointArray[0] = point2;
-            pointArray[1] = new Point(this._map.GridGrootte.X - 1, (int) (point2.Y + (num2 * dyRight)));
-            pointArray[2] = new Point(0, (int) (point.Y - (num * dyRight)));
-            pointArray[3] = point;
-            return pointArray;
+            dyRight = point.Y - rightPoint.Y;
+            lineParts[0] = rightPoint;
+            lineParts[1] = new Point(this._map.GridGrootte.X - 1, (int) (rightPoint.Y + (rightFraction * dyRight)));
+            lineParts[2] = new Point(0, (int) (point.Y - (leftFraction * dyRight)));
+            lineParts[3] = point;
+            return lineParts;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -27,9 +27,9 @@ namespace Belmebex.Game.Util
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void sf_TwoBattle_Exact(int n1_StatStart, out int n1_StatEnd, int n2_StatStart, out int n2_StatEnd, bool isAttack)
         {
-            int num = (n1_StatStart < n2_StatStart) ? n1_StatStart : n2_StatStart;
-            n1_StatEnd = n1_StatStart - num;
-            n2_StatEnd = n2_StatStart - num;
+            int losses = (n1_StatStart < n2_StatStart) ? n1_StatStart : n2_StatStart;
+            n1_StatEnd = n1_StatStart - losses;
+            n2_StatEnd = n2_StatStart - losses;
             if (isAttack && n1_StatEnd == 0 && n2_StatEnd == 0)
             {
                 n2_StatEnd = 1;
@@ -43,8 +43,8 @@ namespace Belmebex.Game.Util
             n2_StatEnd = n2_StatStart;
             while (n1_StatEnd > 0 && n2_StatEnd > 0)
             {
-                int num = rnd.Next(0, 2);
-                switch (num)
+                int loser = rnd.Next(0, 2);
+                switch (loser)
                 {
                     case (0):
                         n1_StatEnd--;
@@ -100,10 +100,10 @@ namespace Belmebex.Game.Util
                 int dif_StatEnd_Stat = n1_stat;
 
                 // To avoid numerical problems we iterate 5 times
-                int num = 0;
-                while (dif_StatEnd_Stat != 0 && num < 5)
+                int correctionCount = 0;
+                while (dif_StatEnd_Stat != 0 && correctionCount < 5)
                 {
-                    num++;
+                    correctionCount++;
                     if (dif_StatEnd_Stat > 0)
                     {
                         // steal n2_StatEnd

@@ -30,12 +30,12 @@ namespace Belmebex.Map.MapCreation
 				}
 			}
 			this.NEDMMBHMBPKPCBOHAMNEEIKGCFIAAODJCANH *= 3;
-			int num3 = this.BMBGLAPFMMGMBHPLGNHKGDJOICCICDNLMENF / this.CBCGHNOEFJHGEMMLDEHKGCODNAEFLGNFIFJG;
-			if (num3 < this.NEDMMBHMBPKPCBOHAMNEEIKGCFIAAODJCANH)
+			int weightPerTerritory = this.BMBGLAPFMMGMBHPLGNHKGDJOICCICDNLMENF / this.CBCGHNOEFJHGEMMLDEHKGCODNAEFLGNFIFJG;
+			if (weightPerTerritory < this.NEDMMBHMBPKPCBOHAMNEEIKGCFIAAODJCANH)
 			{
-				num3 = this.NEDMMBHMBPKPCBOHAMNEEIKGCFIAAODJCANH;
+				weightPerTerritory = this.NEDMMBHMBPKPCBOHAMNEEIKGCFIAAODJCANH;
 			}
-			this.HLBPAFGCNHLAHGPFDPAJJKIJFIJPFDINMAIN = this.EAOLOMGBNMGHCNODHIMGLOJNFHLFPBKINADA * num3;
+			this.HLBPAFGCNHLAHGPFDPAJJKIJFIJPFDINMAIN = this.EAOLOMGBNMGHCNODHIMGLOJNFHLFPBKINADA * weightPerTerritory;
 			this.HDFACGHDDHODFEDFNLCCCEGDNALIKOPNBHDE = this.BMBGLAPFMMGMBHPLGNHKGDJOICCICDNLMENF / this.PBIPIABAAEDDLMMMDGMKHCHHPEBPEFBGBIBE;
 			if (this.HDFACGHDDHODFEDFNLCCCEGDNALIKOPNBHDE < this.HLBPAFGCNHLAHGPFDPAJJKIJFIJPFDINMAIN)
 			{
@@ -128,10 +128,10 @@ namespace Belmebex.Map.MapCreation
 			FastArrayList_IIndex listAugmentedNPs = new FastArrayList_IIndex();
 			foreach (GEMassa mass in ownMasses)
 			{
-				int num = mass.EDGONHDFJNGDOCEFPHKKNKOHJHBOHCPLCLJJ().Count;
-				for (int num2 = 0; num2 < num; num2++)
+				int elementCount = mass.EDGONHDFJNGDOCEFPHKKNKOHJHBOHCPLCLJJ().Count;
+				for (int elementIndex = 0; elementIndex < elementCount; elementIndex++)
 				{
-					GridElement element = (GridElement)mass.EDGONHDFJNGDOCEFPHKKNKOHJHBOHCPLCLJJ()[num2];
+					GridElement element = (GridElement)mass.EDGONHDFJNGDOCEFPHKKNKOHJHBOHCPLCLJJ()[elementIndex];
 					if (element._territoryNeighbors.Count < 6)
 					{
 						listAugmentedNPs.Add(element);
@@ -187,13 +187,13 @@ namespace Belmebex.Map.MapCreation
 					continent = new IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF();
 					continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().IONDIDBIAEPBJCOJHDOHBBFCMGIGJHMHGNHF(mass);
 					mass.HDFBHIMJDAOGMAHGAFEBHJLHNEGEPPNGMNPD(continent);
-					bool flag = false;
-					while (!flag)
+					bool groupFinished = false;
+					while (!groupFinished)
 					{
 						if (continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG() >= this.HDFACGHDDHODFEDFNLCCCEGDNALIKOPNBHDE)
 						{
 							this.ABMEHKMDJMNCGPKEKGNNGLNDMAGGJBOEGMDG.Add(continent);
-							flag = true;
+							groupFinished = true;
 						}
 						else
 						{
@@ -201,7 +201,7 @@ namespace Belmebex.Map.MapCreation
 							if (connection.IKGMLHKFIHNHJMIJMJDFDGMICMIFCDFBLCKK() > this.LNLCLLKBELBIPIHNIKCEEHIKPJAALNJKKAND && continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG() >= this.HLBPAFGCNHLAHGPFDPAJJKIJFIJPFDINMAIN)
 							{
 								this.ABMEHKMDJMNCGPKEKGNNGLNDMAGGJBOEGMDG.Add(continent);
-								flag = true;
+								groupFinished = true;
 							}
 							else
 							{
@@ -219,7 +219,7 @@ namespace Belmebex.Map.MapCreation
 									{
 										ownMass.HDFBHIMJDAOGMAHGAFEBHJLHNEGEPPNGMNPD(targetContinent);
 									}
-									flag = true;
+									groupFinished = true;
 								}
 							}
 						}
@@ -237,14 +237,14 @@ namespace Belmebex.Map.MapCreation
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SetContinentCounts()
 		{
-			int num = this.BMBGLAPFMMGMBHPLGNHKGDJOICCICDNLMENF;
-			int num2 = this.CBCGHNOEFJHGEMMLDEHKGCODNAEFLGNFIFJG;
-			int num3 = this.PBIPIABAAEDDLMMMDGMKHCHHPEBPEFBGBIBE;
+			int remainingWeight = this.BMBGLAPFMMGMBHPLGNHKGDJOICCICDNLMENF;
+			int remainingTerritories = this.CBCGHNOEFJHGEMMLDEHKGCODNAEFLGNFIFJG;
+			int remainingContinents = this.PBIPIABAAEDDLMMMDGMKHCHHPEBPEFBGBIBE;
 			this.ABMEHKMDJMNCGPKEKGNNGLNDMAGGJBOEGMDG.Sort(new Comparison<IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF>(this.CompareContinentSize));
 			foreach (IAOCJBFLOFGAEPGDBEHPCDHBGEEGADCAEKCF continent in this.ABMEHKMDJMNCGPKEKGNNGLNDMAGGJBOEGMDG)
 			{
-				continent.HOEMOLDDHBKPGFAFCDGLKHFPEKKCJNENLNLK((int)Math.Round((double)(((float)continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG() / ((float)num)) * num2)));
-				continent.CBGAGJJKFDADOIGHLOOMMJOALPOCOGCMCADI((int)Math.Round((double)(((float)continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG() / ((float)num)) * num3)));
+				continent.HOEMOLDDHBKPGFAFCDGLKHFPEKKCJNENLNLK((int)Math.Round((double)(((float)continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG() / ((float)remainingWeight)) * remainingTerritories)));
+				continent.CBGAGJJKFDADOIGHLOOMMJOALPOCOGCMCADI((int)Math.Round((double)(((float)continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG() / ((float)remainingWeight)) * remainingContinents)));
 				if (continent.LMAHOCCFPBANDOBNOMLHKNKPHDGOKANICBEM() < 1)
 				{
 					continent.HOEMOLDDHBKPGFAFCDGLKHFPEKKCJNENLNLK(1);
@@ -266,11 +266,11 @@ namespace Belmebex.Map.MapCreation
 					continent.CBGAGJJKFDADOIGHLOOMMJOALPOCOGCMCADI(1);
 					continent.HOEMOLDDHBKPGFAFCDGLKHFPEKKCJNENLNLK(this.EAOLOMGBNMGHCNODHIMGLOJNFHLFPBKINADA);
 				}
-				num -= continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG();
-				num2 -= continent.LMAHOCCFPBANDOBNOMLHKNKPHDGOKANICBEM();
-				num3 -= continent.MEEBAAIBHDAOGFDBDFDJODLNFPLPMAKKLMMO();
+				remainingWeight -= continent.GEPBEHJFAKBILKCDLJLKCJCGFNDLBBPDFAJI().FPNCIKNJJEGCEFMCCGHJJHNKDEGLNANOGFMG();
+				remainingTerritories -= continent.LMAHOCCFPBANDOBNOMLHKNKPHDGOKANICBEM();
+				remainingContinents -= continent.MEEBAAIBHDAOGFDBDFDJODLNFPLPMAKKLMMO();
 			}
-			if (num != 0)
+			if (remainingWeight != 0)
 			{
 				throw new Exception("ContinentMassasSetCountTerrCont error");
 			}

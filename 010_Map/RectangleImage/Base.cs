@@ -35,11 +35,11 @@ namespace Belmebex.Map.RectangleImage
             int x = pixelCenter.X - (sizeMaxImagesMap.Width / 2);
             int y = this.PixelCenter.Y;
             sizeMaxImagesMap = UtilConstants.SizeMax_Images_Map;
-            int num2 = y - (sizeMaxImagesMap.Height / 2);
+            int top = y - (sizeMaxImagesMap.Height / 2);
             sizeMaxImagesMap = UtilConstants.SizeMax_Images_Map;
             int width = sizeMaxImagesMap.Width;
             sizeMaxImagesMap = UtilConstants.SizeMax_Images_Map;
-            return new System.Drawing.Rectangle(x, num2, width, sizeMaxImagesMap.Height);
+            return new System.Drawing.Rectangle(x, top, width, sizeMaxImagesMap.Height);
         }
 
         // Properties
