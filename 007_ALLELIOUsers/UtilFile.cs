@@ -174,6 +174,10 @@ namespace Belmebex.GlobalUtil
 					{
 						string directoryName = Path.GetDirectoryName(theEntry.Name);
 						string fileName      = Path.GetFileName(theEntry.Name);
+						if (!Path.GetFullPath(Path.Combine(destDir, theEntry.Name)).StartsWith(Path.GetFullPath(destDir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.Ordinal))
+						{
+							throw new IOException("Entry outside " + destDir + " : " + theEntry.Name);
+						}
 
 						// create directory
 						if (directoryName.Length > 0 && !Directory.Exists(Path.Combine(destDir, directoryName))) 

@@ -28,6 +28,27 @@ namespace Belmebex.Tests
 		}
 
 		[Fact]
+		public void AnArchiveIsExtractedOnlyInsideItsDestination()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "belmebex-tests", "zip");
+			string zip = Path.Combine(dir, "maps.zip");
+			Directory.CreateDirectory(dir);
+			File.Delete(Path.Combine(dir, "outside.txt"));
+			using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipStream = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(zip)))
+			{
+				foreach (string name in new string[] { "maps/inside.txt", "../outside.txt" })
+				{
+					zipStream.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(name));
+					zipStream.Write(new byte[] { 1 }, 0, 1);
+				}
+			}
+
+			Assert.False(UtilFile.ExtractZipFile(zip, Path.Combine(dir, "dest")).Succes);
+			Assert.True(File.Exists(Path.Combine(dir, "dest", "maps", "inside.txt")));
+			Assert.False(File.Exists(Path.Combine(dir, "outside.txt")));
+		}
+
+		[Fact]
 		public void LinesWithOppositeSlopesCrossAndParallelLinesDoNot()
 		{
 			SlopeEquation rising = new SlopeEquation(new Point(0, 0), new Point(10, 10));

@@ -106,6 +106,7 @@ namespace Belmebex.AI_Shared.Determinism {
 					Evaluator.UndoMove(node);
 				}
 			}
+			Evaluator.PropagateValues(level, nodes);
 		}
 
 		private bool IsPostponed(HashNode node, int level) {
