@@ -106,8 +106,9 @@ namespace AI_Shared {
             //add bonus stuff
             for (int i = 0; i < NumberOfPlayers; i++) {
                 for (int j = 0; j < NumberOfTerritories; j++) {
-                    this.Cont_Cont_MaxDistTerrArmiesLost[i,j] = (int)System.Math.Round(Cont_PercentageBonusValue[i])
-                       + this.Cont_Cont_MaxDistTerrArmiesLost[i,j];
+                    if (this.Cont_Cont_MaxDistTerrArmiesLost[i,j] != int.MinValue)
+                        this.Cont_Cont_MaxDistTerrArmiesLost[i,j] = (int)System.Math.Round(Cont_PercentageBonusValue[i])
+                           + this.Cont_Cont_MaxDistTerrArmiesLost[i,j];
                     if (this.Cont_Cont_MaxDistTerrArmiesLost[i,j] < 0) {
                          this.Cont_Cont_MaxDistTerrArmiesLost[i,j] = 0;
                         }
